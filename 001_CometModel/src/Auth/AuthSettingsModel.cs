@@ -1,0 +1,10 @@
+namespace Comet.Model.Auth
+{
+    /// <summary>
+    /// Settings shown on the login page.
+    /// </summary>
+    public class AuthSettingsModel
+    {
+        public string LoginNotificationMessage { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Comet.Model.Models.Paging;
+
+/// <summary>
+/// Sort direction for paged queries.
+/// </summary>
+public enum OrderByDirection
+{
+    Asc,
+    Desc
+}

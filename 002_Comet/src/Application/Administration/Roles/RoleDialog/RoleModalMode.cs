@@ -1,0 +1,12 @@
+namespace Comet.Application.Administration.Roles.RoleDialog
+{
+    /// <summary>
+    /// Create is zero, so it is the value of an unassigned mode.
+    /// </summary>
+    public enum RoleModalMode
+    {
+        Create,
+        Clone,
+        Merge
+    }
+}

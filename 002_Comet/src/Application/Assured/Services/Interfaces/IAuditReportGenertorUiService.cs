@@ -1,0 +1,17 @@
+using Comet.Model.Audit;
+using Comet.Model.ImpactedParty;
+using Comet.Model.ImpactedPartyDetail;
+using Comet.Model.LicensingBody;
+using Comet.Shared.Abstractions;
+using System.Threading.Tasks;
+
+namespace Comet.Application.Assured.Services.Interfaces
+{
+    /// <summary>
+    /// Marked transient, so it should keep no state between reports.
+    /// </summary>
+    public interface IAuditReportGenertorUiService : ITransientService
+    {
+        Task DownloadReport(AuditModel audit);
+    }
+}
