@@ -1,6 +1,11 @@
 using Microsoft.Extensions.DependencyInjection;
 using Syncfusion.Blazor;
 using Comet.Resources;
+using Comet.Security;
+using Comet.Shared.Abstractions;
+using Comet.Utility;
+using Blazored.LocalStorage;
+using Microsoft.AspNetCore.Components.Authorization;
 
 namespace Comet
 {
@@ -13,7 +18,81 @@ namespace Comet
             // and input control for the life of the app.
             serviceCollection.AddSingleton<ISyncfusionStringLocalizer, SyncfusionLocalizer>();
 
+            serviceCollection.AddBlazoredLocalStorage();
+            serviceCollection.AddAuthorizationCore();
+            serviceCollection.AddScoped<ClaimsUtility>();
+            serviceCollection.AddScoped<TokenParser>();
+            serviceCollection.AddScoped<ApiAuthenticationStateProvider>();
+            serviceCollection.AddScoped<AuthenticationStateProvider>(provider => provider.GetRequiredService<ApiAuthenticationStateProvider>());
+
+            AddMarkedServices(serviceCollection);
+            AddViewModels(serviceCollection);
+
             return serviceCollection;
+        }
+
+        /// <summary>
+        /// A class marked ITransientService, IScopedService or IUiService (directly or through one
+        /// of its interfaces) is registered for each of its other interfaces with that lifetime;
+        /// IUiService classes are scoped.
+        /// </summary>
+        private static void AddMarkedServices(IServiceCollection serviceCollection)
+        {
+            var markers = new[] { typeof(ITransientService), typeof(IScopedService), typeof(IUiService) };
+
+            foreach (var type in GetConcreteTypes())
+            {
+                ServiceLifetime lifetime;
+                if (typeof(ITransientService).IsAssignableFrom(type))
+                {
+                    lifetime = ServiceLifetime.Transient;
+                }
+                else if (typeof(IScopedService).IsAssignableFrom(type) || typeof(IUiService).IsAssignableFrom(type))
+                {
+                    lifetime = ServiceLifetime.Scoped;
+                }
+                else
+                {
+                    continue;
+                }
+
+                // The class itself is registered too, for the few injected by class (PageDataTransfer);
+                // a scoped class's interfaces resolve to that one instance, so they share its state.
+                serviceCollection.Add(new ServiceDescriptor(type, type, lifetime));
+                foreach (var serviceType in type.GetInterfaces().Where(i => !markers.Contains(i)))
+                {
+                    if (lifetime == ServiceLifetime.Transient)
+                    {
+                        serviceCollection.Add(new ServiceDescriptor(serviceType, type, lifetime));
+                    }
+                    else
+                    {
+                        serviceCollection.Add(new ServiceDescriptor(serviceType, provider => provider.GetRequiredService(type), lifetime));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Every view model is registered as itself and as each interface it implements, transient.
+        /// </summary>
+        private static void AddViewModels(IServiceCollection serviceCollection)
+        {
+            foreach (var type in GetConcreteTypes().Where(t => typeof(ViewModelBase).IsAssignableFrom(t)))
+            {
+                serviceCollection.AddTransient(type);
+                foreach (var serviceType in type.GetInterfaces().Where(i => i != typeof(IDisposable) && i != typeof(IAsyncDisposable) && i != typeof(System.ComponentModel.INotifyPropertyChanged)))
+                {
+                    serviceCollection.AddTransient(serviceType, type);
+                }
+            }
+        }
+
+        private static IEnumerable<Type> GetConcreteTypes()
+        {
+            // Open generic classes can't be built from their interface alone, so they are left out.
+            return typeof(ServiceCollectionExtensions).Assembly.GetTypes()
+                .Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition);
         }
 
     }

@@ -38,12 +38,12 @@ public class AuditReportModel
     [Required]
     public DateTime StartDate { get; set; }
     
-    public string StartDateString => StartDate.ToString(FormatConstants.DateFormat, CultureInfo.CurrentUICulture); 
+    public string StartDateString => StartDate.ToString(FormatConstants.DateFormat, System.Globalization.CultureInfo.CurrentUICulture); 
 
     [Required]
     public DateTime EndDate { get; set; }
     
-    public string EndDateString => EndDate.ToString(FormatConstants.DateFormat, CultureInfo.CurrentUICulture); 
+    public string EndDateString => EndDate.ToString(FormatConstants.DateFormat, System.Globalization.CultureInfo.CurrentUICulture); 
     
     public RecurrenceEnum.Recurrence Recurrence { get; set; }
 

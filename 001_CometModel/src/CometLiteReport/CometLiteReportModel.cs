@@ -46,7 +46,7 @@ namespace Comet.Model.CometLiteReport
             {
                 // Depends on CurrentUICulture, so the same report can render differently per
                 // request thread.
-                return IncidentDate.ToString(FormatConstants.DateFormat, CultureInfo.CurrentUICulture);
+                return IncidentDate.ToString(FormatConstants.DateFormat, System.Globalization.CultureInfo.CurrentUICulture);
             }
         }
 

@@ -1,5 +1,4 @@
 using Comet.Common.Constants;
-using Comet.Model.Auditing;
 using Comet.Model.IncidentTag;
 using System.ComponentModel.DataAnnotations;
 

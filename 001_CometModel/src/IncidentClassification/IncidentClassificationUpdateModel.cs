@@ -1,4 +1,3 @@
-using Comet.Model.Auditing;
 using Comet.Model.Resources.ValidationMessages;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Comet.Model.Auditing;
 
 namespace Comet.Model.IncidentTag;
 

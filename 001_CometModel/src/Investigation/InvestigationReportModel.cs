@@ -34,7 +34,7 @@ namespace Comet.Model.Investigation
         /// Unlike the base dd-MMM-yyyy strings, this uses the shared date format and the current UI
         /// culture.
         /// </summary>
-        public string IncidentDateString => IncidentDate.ToString(FormatConstants.DateFormat, CultureInfo.CurrentUICulture);
+        public string IncidentDateString => IncidentDate.ToString(FormatConstants.DateFormat, System.Globalization.CultureInfo.CurrentUICulture);
         public List<IncidentFieldAnswerModel> Fields { get; set; }
         public List<TagModel> InvestigationTags { get; set; }
         public List<CategoryModel> InvestigationCategories { get; set; }

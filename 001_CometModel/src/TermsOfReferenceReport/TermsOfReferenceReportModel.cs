@@ -1,12 +1,7 @@
 using Comet.Common.Enums;
 using Comet.Model.Audit;
 using Comet.Model.AuditType;
-using Comet.Model.CMS;
-using Comet.Model.Master;
 using Comet.Model.Resources.ValidationMessages;
-using Comet.Model.TermsOfReferenceCriteria;
-using Comet.Model.TermsOfReferenceFile;
-using Comet.Model.TermsOfReferenceTeamMember;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 

@@ -7,7 +7,7 @@ namespace Comet.Model.Validation
     /// Flags an empty Guid as missing, which Required alone would accept since a Guid is never
     /// null.
     /// </summary>
-    class NonEmptyGuidAttribute : RequiredAttribute
+    public class NonEmptyGuidAttribute : RequiredAttribute
     {
         protected override ValidationResult IsValid(object value, ValidationContext validationContext)
         {

@@ -5,7 +5,7 @@ namespace Comet.Model.Validation
     /// <summary>
     /// Declares no rule of its own, so it adds no check beyond the base ValidationAttribute.
     /// </summary>
-    class ValidateComplexTypeAttribute : ValidationAttribute
+    public class ValidateComplexTypeAttribute : ValidationAttribute
     {
         public ValidateComplexTypeAttribute()
         {

@@ -1,11 +1,9 @@
 using Comet.Model;
 using Comet.Model.AuditLog;
-using Comet.Model.Models.Extended;
 using Comet.Model.Models.Paging;
 using Comet.RestServices.Interfaces;
 using Comet.Services;
 using Comet.Services.Interface;
-using Comet.Model.Models.NoticeBoard;
 using Comet.Model.Models.QuestionSet;
 using Comet.Model.Models.Case;
 using Comet.Model.Models.AutoSaveTextField;

@@ -1,5 +1,4 @@
 using Comet.Model.Change;
-using Comet.Model.Models.Location;
 using Comet.RestServices.Interfaces;
 using Comet.Services;
 using Comet.Services.Interface;

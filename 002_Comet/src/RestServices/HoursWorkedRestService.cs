@@ -4,7 +4,6 @@ using Comet.Model.Models.Paging;
 using Comet.RestServices.Interfaces;
 using Comet.Services;
 using Comet.Services.Interface;
-using Comet.Services.Models;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;
 

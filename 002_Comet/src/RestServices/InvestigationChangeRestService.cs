@@ -3,7 +3,6 @@ using Comet.Model.Models.InvestigationChange;
 using Comet.RestServices.Interfaces;
 using Comet.Services;
 using Comet.Services.Interface;
-using Comet.Services.Models;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;
 

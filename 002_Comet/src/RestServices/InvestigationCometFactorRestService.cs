@@ -2,7 +2,6 @@ using Comet.Model.InvestigationCometFactor;
 using Comet.RestServices.Interfaces;
 using Comet.Services;
 using Comet.Services.Interface;
-using Comet.Services.Models;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;
 

@@ -1,10 +1,8 @@
 using Comet.Common.Enums;
-using Comet.Common.Exceptions;
-using Comet.Common.RestServices.Interface;
+using CometTabIndexEnum = Comet.Common.Enums.CometTabIndexEnum;
 using Comet.RestServices.Interfaces;
 using Comet.Model.NotepadRootMap;
 using Comet.Services;
-using Comet.Services.Exceptions;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;

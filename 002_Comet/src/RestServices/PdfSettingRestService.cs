@@ -1,11 +1,8 @@
-using Comet.Common.Exceptions;
-using Comet.Common.RestServices.Interface;
 using Comet.RestServices.Interfaces;
 using Comet.Model.AuditLog;
 using Comet.Model.Models.Paging;
 using Comet.Model.Models.Setting;
 using Comet.Services;
-using Comet.Services.Exceptions;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;

@@ -1,13 +1,9 @@
-using Comet.Common.Exceptions;
-using Comet.Common.RestServices.Interface;
 using Comet.RestServices.Interfaces;
 using Comet.Services;
-using Comet.Services.Exceptions;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;
 using PerformanceFactor = Comet.Model.PerformanceFactor;
-using static Comet.Shared.Localization.Localization.SharedResources;
 
 namespace Comet.RestServices
 {

@@ -1,4 +1,3 @@
-using Comet.Common.RestServices.Interface;
 using Comet.Model.Models.PowerBi;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;

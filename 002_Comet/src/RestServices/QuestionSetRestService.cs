@@ -1,10 +1,7 @@
-using Comet.Common.Exceptions;
-using Comet.Common.RestServices.Interface;
 using Comet.RestServices.Interfaces;
 using Comet.Model.Models.Paging;
 using Comet.Model.Models.QuestionSet;
 using Comet.Services;
-using Comet.Services.Exceptions;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;

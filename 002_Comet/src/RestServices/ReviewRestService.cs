@@ -1,9 +1,6 @@
-using Comet.Common.Exceptions;
-using Comet.Common.RestServices.Interface;
 using Comet.RestServices.Interfaces;
 using Comet.Model.Models.Review;
 using Comet.Services;
-using Comet.Services.Exceptions;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;

@@ -1,7 +1,6 @@
 using Comet.RestServices.Interfaces;
 using Comet.Model.AuditFunction;
 using Comet.Services.Interface;
-using Comet.Model.Paging;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;
 

@@ -1,7 +1,6 @@
 using Comet.Model.Models.Comment;
 using Comet.RestServices.Intefaces;
 using Comet.Shared.Abstractions;
-using Comet.Shared.Extensions;
 using Comet.UiServices.Interface;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;

@@ -2,7 +2,6 @@ using Comet.Model.Category;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
-using Comet.Shared.Extensions;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 

@@ -6,7 +6,6 @@ using Comet.Services.Interface;
 using Comet.Services.Interfaces;
 using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Logging;
-using Comet.Model.Paging;
 using Comet.RestServices.Interfaces;
 
 namespace Comet.Services;

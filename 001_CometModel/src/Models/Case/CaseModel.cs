@@ -37,7 +37,7 @@ public class CaseModel : CreateCaseModel
     public Guid UserId { get; set; }
     public string UserName { get; set; }
     public Guid? InvestigationId { get; set; }
-    public Investigation.InvestigationModel Investigation { get; set; }
+    public Comet.Model.Investigation.InvestigationModel Investigation { get; set; }
     public string InvestigationFormat { get; set; }
     public string ClosingRemarks { get; set; }
     public List<EntityReviewModel<CaseModel>> CaseReviews { get; set; }

@@ -1,6 +1,5 @@
 using Comet.Common.Constants;
 using Comet.Common.Extensions;
-using Comet.Model.Base;
 using System;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,5 +1,4 @@
 using Comet.Common.Constants;
-using Comet.Model.Base;
 using System.ComponentModel.DataAnnotations;
 
 namespace Comet.Model.Models.Paging

@@ -1,4 +1,5 @@
 using Comet.Common.Enums;
+using CometTabIndexEnum = Comet.Common.Enums.CometTabIndexEnum;
 using Comet.Model.NotepadRootMap;
 using Comet.Shared.Abstractions;
 using System;

@@ -1,4 +1,3 @@
-using Comet.Model.Interfaces;
 using Comet.Model.Models.Review;
 using Comet.Shared.Abstractions;
 using System;

@@ -1,4 +1,3 @@
-using Comet.Model.Common;
 using Comet.Model.Action;
 using Comet.Model.InvestigationAction;
 using Comet.Model.InvestigationCometFactor;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Comet.Model.Common;
 using Comet.Model.Hazard;
 using Comet.Model.InvestigationBarrier;
 using Comet.Model.InvestigationEvent;

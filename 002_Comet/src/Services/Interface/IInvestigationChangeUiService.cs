@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Comet.Model.Common;
 using Comet.Model.Change;
 using Comet.Model.InvestigationChange;
 using Comet.Model.InvestigationEvent;

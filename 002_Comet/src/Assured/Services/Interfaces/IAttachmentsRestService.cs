@@ -16,7 +16,7 @@ namespace Comet.Assured.Services.Interfaces
         /// <summary>
         /// imagesOnly limits the results to image attachments.
         /// </summary>
-        Task<List<TAttachmentModel>> GetAllAttachments(Guid id, bool imagesOnly);
+        Task<List<TAttachmentModel>> GetAllAttachments(Guid id, bool imagesOnly = false);
         
         Task<TAttachmentModel> PostAsync(TAttachmentModel model);
 

@@ -1,0 +1,134 @@
+using Comet.Common.Extensions;
+
+namespace Comet.Common.Constants
+{
+    /// <summary>
+    /// The COMET root cause categories and sub-categories. A root cause code is its category's
+    /// prefix and a number, e.g. "C12" or "OE3". The code base names no root cause codes and
+    /// does not say which codes fall in which sub-category, so the code lists are empty.
+    /// </summary>
+    public static class RootCauseConstant
+    {
+        /// <summary>
+        /// Category prefix to the InvestigationCometFactorNavModel flag it sets, in COMET tab
+        /// order.
+        /// </summary>
+        public static readonly Dictionary<string, string> Categories = new Dictionary<string, string>
+        {
+            { "C", "Communication" },
+            { "OE", "OperatingEnvironment" },
+            { "M", "Management" },
+            { "E", "Equipment" },
+            { "T", "Training" }
+        };
+
+        /// <summary>
+        /// Category prefix to its name, in COMET tab order.
+        /// </summary>
+        public static readonly Dictionary<string, string> SuperCategories = new Dictionary<string, string>
+        {
+            { "C", "Communication" },
+            { "OE", "Operating environment" },
+            { "M", "Management" },
+            { "E", "Equipment" },
+            { "T", "Training" }
+        };
+
+        /// <summary>
+        /// Sub-category to the InvestigationCometFactorNavModel flag it sets. The code base gives
+        /// no sub-category codes, so each is keyed by its flag.
+        /// </summary>
+        public static readonly Dictionary<string, string> SubCategories = new[]
+        {
+            "CommunicationWritten", "CommunicationVerbal",
+            "OperatingEnvironmentIndividual", "OperatingEnvironmentOrganisational",
+            "ManagementSupervision", "ManagementTaskPlanning", "ManagementTaskExecution", "ManagementTaskLearning",
+            "EquipmentInstallation", "EquipmentOperation",
+            "TrainingProvision", "TrainingQuality"
+        }.ToDictionary(x => x, x => x);
+
+        public static readonly string[] Com_WrittenList = Array.Empty<string>();
+        public static readonly string[] Com_VerbalList = Array.Empty<string>();
+        public static readonly string[] Ope_IndividualHumanFactorsList = Array.Empty<string>();
+        public static readonly string[] Ope_OrganisationHumanFactorsList = Array.Empty<string>();
+        public static readonly string[] Man_SupervisionList = Array.Empty<string>();
+        public static readonly string[] Man_PreTaskPlanningList = Array.Empty<string>();
+        public static readonly string[] Man_SafeSystemOfWorkList = Array.Empty<string>();
+        public static readonly string[] Man_AssuranceAndLearningList = Array.Empty<string>();
+        public static readonly string[] Equ_InstallationList = Array.Empty<string>();
+        public static readonly string[] Equ_OperationList = Array.Empty<string>();
+        public static readonly string[] Tra_ProvisionList = Array.Empty<string>();
+        public static readonly string[] Tra_QualityList = Array.Empty<string>();
+
+        /// <summary>
+        /// Root cause code to its text. The code base gives none.
+        /// </summary>
+        public static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Every root cause code in COMET order.
+        /// </summary>
+        public static readonly string[] GetRootCauseList = ValuesAndDescriptions.Keys.ToArray();
+
+        private static readonly Dictionary<string, string[]> SubCategoryLists = new Dictionary<string, string[]>
+        {
+            { "CommunicationWritten", Com_WrittenList },
+            { "CommunicationVerbal", Com_VerbalList },
+            { "OperatingEnvironmentIndividual", Ope_IndividualHumanFactorsList },
+            { "OperatingEnvironmentOrganisational", Ope_OrganisationHumanFactorsList },
+            { "ManagementSupervision", Man_SupervisionList },
+            { "ManagementTaskPlanning", Man_PreTaskPlanningList },
+            { "ManagementTaskExecution", Man_SafeSystemOfWorkList },
+            { "ManagementTaskLearning", Man_AssuranceAndLearningList },
+            { "EquipmentInstallation", Equ_InstallationList },
+            { "EquipmentOperation", Equ_OperationList },
+            { "TrainingProvision", Tra_ProvisionList },
+            { "TrainingQuality", Tra_QualityList }
+        };
+
+        /// <summary>
+        /// The text of a category, sub-category or root cause code; an unknown code is returned
+        /// as it is.
+        /// </summary>
+        public static string GetDescription(string code)
+        {
+            if (code == null)
+            {
+                return null;
+            }
+
+            if (SuperCategories.TryGetValue(code, out var category))
+            {
+                return category;
+            }
+
+            if (SubCategories.ContainsKey(code))
+            {
+                return code.PadWords();
+            }
+
+            return ValuesAndDescriptions.TryGetValue(code, out var description) ? description : code;
+        }
+
+        /// <summary>
+        /// The category name of a root cause code by its prefix ("OE" before the one-letter
+        /// prefixes); null for a null code or an unknown prefix.
+        /// </summary>
+        public static string GetCategoryFromRootCauseCode(string code)
+        {
+            if (string.IsNullOrEmpty(code))
+            {
+                return null;
+            }
+
+            var prefix = code.StartsWith("OE") ? "OE" : code.Substring(0, 1);
+            return SuperCategories.TryGetValue(prefix, out var category) ? category : null;
+        }
+
+        /// <summary>
+        /// The sub-category a notepad row's code falls in; null when it is in none.
+        /// </summary>
+        public static string SetSubCategoryFromNotepadCode(string code) =>
+            SubCategoryLists.FirstOrDefault(x => x.Value.Contains(code)).Key;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Comet.Common.Enums
+{
+    public static class RecurrenceEnum
+    {
+        public enum Recurrence
+        {
+            None
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Comet.Model.Models.CaseUser;
+using Comet.Services.Interface;
+
+namespace Comet.RestServices.Interfaces;
+
+public interface ICaseUserRestService
+{
+    Task AddCaseTeamUserAsync(CaseUserModel model);
+    Task<bool> DeleteCaseTeamUserAsync(CaseUserModel model);
+    Task<List<CaseUserModel>> GetCaseTeam(Guid caseId);
+}

@@ -1,0 +1,12 @@
+using Comet.Model.CometFactorPerformanceFactor;
+using Comet.Services.Interface;
+
+namespace Comet.RestServices.Interfaces;
+
+public interface ICometFactorPerformanceFactorRestService
+{
+    Task DeleteAsync(Guid id);
+    Task<CometFactorPerformanceFactorModel> GetByCfAndPifIds(Guid cfId, Guid pifId);
+    Task<CometFactorPerformanceFactorModel> PostAsync(CometFactorPerformanceFactorCreateModel model);
+    Task<CometFactorPerformanceFactorModel> PutAsync(Guid id, CometFactorPerformanceFactorUpdateModel model);
+}

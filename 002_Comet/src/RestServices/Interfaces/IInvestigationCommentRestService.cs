@@ -1,0 +1,14 @@
+using Comet.Model.InvestigationComment;
+using Comet.Services.Interface;
+
+namespace Comet.RestServices.Interfaces
+{
+    public interface IInvestigationCommentRestService
+    {
+        Task<IEnumerable<InvestigationCommentModel>> GetAllAsync();
+        Task<List<InvestigationCommentModel>> GetAllByInvestigationAsync(Guid investigationId);
+        Task<InvestigationCommentUpdateModel> GetByIdAsync(Guid id);
+        Task<InvestigationCommentModel> PostAsync(InvestigationCommentCreateModel model);
+        Task<InvestigationCommentUpdateModel> PutAsync(Guid id, InvestigationCommentUpdateModel model);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Comet.Shared.Services.Interfaces
+{
+	public interface IAuthNavigationUiService
+	{
+		void NavigateToLogin(bool returnToCurrentPage);
+	}
+}

@@ -1,0 +1,13 @@
+using Comet.Application.CometLite.Services.Interfaces;
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Comet.Shared.Services.Interfaces
+{
+	public interface IValidationUiService
+	{
+		Task<bool> ValidateNotepad(Guid investigationEventId);
+		Task<bool> ValidateRootCauses(Guid cometFactorId);
+	}
+}

@@ -1,0 +1,85 @@
+// Stand-in for the COMET REST API server: sign-in against the seed file, and the login page settings.
+using System.Security.Claims;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Comet.Model.Auth;
+using Comet.Model.User;
+using Microsoft.IdentityModel.JsonWebTokens;
+using Microsoft.IdentityModel.Tokens;
+
+namespace CometApi
+{
+    /// <summary>
+    /// auth/token checks the e-mail address and password against seed.json and answers the client's
+    /// TokenModel with a signed JWT. Its claims are the ones the client reads: unique_name (the user
+    /// id), name, email, and one claim a module named after the module's permission property of
+    /// UserRoleModel (InvestigatePermission, AssuredPermission, ...) holding the numeric flags.
+    /// </summary>
+    public static class AuthEndpoints
+    {
+        public static void MapAuth(this WebApplication app)
+        {
+            var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
+            var jwt = app.Configuration.GetSection("Jwt");
+
+            app.MapPost("auth/token", (AuthModel login) =>
+            {
+                var user = seed["users"].AsArray().OfType<JsonObject>().FirstOrDefault(u =>
+                    string.Equals(u["emailAddress"]?.ToString(), login?.EmailAddress, StringComparison.OrdinalIgnoreCase)
+                    && u["password"]?.ToString() == login?.Password);
+                // A refused sign-in answers no token: the client's Login then stores nothing and stays put.
+                if (user is null)
+                {
+                    return Results.NoContent();
+                }
+
+                var expires = DateTimeOffset.UtcNow.AddMinutes(jwt.GetValue("Minutes", 60));
+                var token = new TokenModel
+                {
+                    UserId = Guid.Parse(user["userId"].ToString()),
+                    Firstname = user["firstname"]?.ToString(),
+                    Lastname = user["lastname"]?.ToString(),
+                    EmailAddress = user["emailAddress"]?.ToString(),
+                    Culture = user["culture"]?.ToString(),
+                    Enabled = true,
+                    AccessTokenExpires = expires,
+                    RefreshToken = Convert.ToBase64String(Guid.NewGuid().ToByteArray()),
+                };
+
+                var claims = new List<Claim>
+                {
+                    new("unique_name", token.UserId.ToString()),
+                    new("name", $"{token.Firstname} {token.Lastname}"),
+                    new("email", token.EmailAddress),
+                };
+                foreach (var module in user["permissions"]?.AsArray().Select(p => p.ToString()) ?? Enumerable.Empty<string>())
+                {
+                    claims.Add(new Claim(module, AllFlags(module).ToString(), ClaimValueTypes.Integer64));
+                }
+
+                token.AccessToken = new JsonWebTokenHandler().CreateToken(new SecurityTokenDescriptor
+                {
+                    Subject = new ClaimsIdentity(claims),
+                    Issuer = jwt["Issuer"],
+                    Audience = jwt["Audience"],
+                    Expires = expires.UtcDateTime,
+                    SigningCredentials = new SigningCredentials(new SymmetricSecurityKey(Encoding.UTF8.GetBytes(jwt["SigningKey"])), SecurityAlgorithms.HmacSha256),
+                });
+
+                return Results.Json(token, Handlers.Json);
+            });
+
+            app.MapGet("auth/settings", () => Results.Json(new AuthSettingsModel { LoginNotificationMessage = seed["loginNotificationMessage"]?.ToString() }, Handlers.Json));
+        }
+
+        /// <summary>
+        /// Every flag of the module's permission enum (the type of that property of UserRoleModel).
+        /// </summary>
+        private static long AllFlags(string module)
+        {
+            var type = typeof(UserRoleModel).GetProperty(module)?.PropertyType;
+            return type is null ? 0 : Enum.GetValues(type).Cast<object>().Aggregate(0L, (all, flag) => all | Convert.ToInt64(flag));
+        }
+    }
+}

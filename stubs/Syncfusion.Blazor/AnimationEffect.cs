@@ -1,0 +1,10 @@
+// Stands in for the Syncfusion Blazor AnimationEffect enum.
+namespace Syncfusion.Blazor
+{
+    public enum AnimationEffect
+    {
+        None,
+        SlideLeft,
+        SlideRight,
+    }
+}

@@ -1,0 +1,65 @@
+// Shared by the stand-ins for the Syncfusion Blazor buttons, inputs, drop-downs, pickers and navigations.
+using System.ComponentModel;
+using System.Globalization;
+
+namespace Syncfusion.Blazor.Buttons
+{
+    internal static class StandIn
+    {
+        // Later dictionaries win, like attributes written later on an element.
+        public static Dictionary<string, object> Merge(params IReadOnlyDictionary<string, object>[] sources)
+        {
+            Dictionary<string, object> result = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            foreach (IReadOnlyDictionary<string, object> source in sources)
+            {
+                if (source == null)
+                    continue;
+                foreach (KeyValuePair<string, object> pair in source)
+                    result[pair.Key] = pair.Value;
+            }
+            return result;
+        }
+
+        public static string Classes(params string[] classes) =>
+            string.Join(" ", classes.Where(c => !string.IsNullOrWhiteSpace(c)));
+
+        public static T FromString<T>(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return default;
+            Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            if (type == typeof(string))
+                return (T)(object)text;
+            return (T)TypeDescriptor.GetConverter(type).ConvertFromString(null, CultureInfo.InvariantCulture, text);
+        }
+
+        public static object FromString(Type type, string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return null;
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type == typeof(string) ? text : TypeDescriptor.GetConverter(type).ConvertFromString(null, CultureInfo.InvariantCulture, text);
+        }
+
+        public static string ToText(object value) =>
+            value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
+
+        // Reads a property (or dotted path) of a data item by name; without a name the item itself.
+        public static object Read(object item, string field)
+        {
+            if (item == null || string.IsNullOrEmpty(field))
+                return item;
+            object current = item;
+            foreach (string part in field.Split('.'))
+            {
+                if (current == null)
+                    return null;
+                System.Reflection.PropertyInfo property = current.GetType().GetProperty(part);
+                if (property == null)
+                    return null;
+                current = property.GetValue(current);
+            }
+            return current;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stands in for the Syncfusion Blazor TextWrap enum.
+namespace Syncfusion.Blazor
+{
+    public enum TextWrap
+    {
+        Wrap,
+    }
+}
