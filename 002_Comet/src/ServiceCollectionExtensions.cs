@@ -59,7 +59,7 @@ namespace Comet
                 // The class itself is registered too, for the few injected by class (PageDataTransfer);
                 // a scoped class's interfaces resolve to that one instance, so they share its state.
                 serviceCollection.Add(new ServiceDescriptor(type, type, lifetime));
-                foreach (var serviceType in type.GetInterfaces().Where(i => !markers.Contains(i)))
+                foreach (var serviceType in type.GetInterfaces().Where(i => !markers.Contains(i) && !IsSystemInterface(i)))
                 {
                     if (lifetime == ServiceLifetime.Transient)
                     {
@@ -81,11 +81,19 @@ namespace Comet
             foreach (var type in GetConcreteTypes().Where(t => typeof(ViewModelBase).IsAssignableFrom(t)))
             {
                 serviceCollection.AddTransient(type);
-                foreach (var serviceType in type.GetInterfaces().Where(i => i != typeof(IDisposable) && i != typeof(IAsyncDisposable) && i != typeof(System.ComponentModel.INotifyPropertyChanged)))
+                foreach (var serviceType in type.GetInterfaces().Where(i => !IsSystemInterface(i)))
                 {
                     serviceCollection.AddTransient(serviceType, type);
                 }
             }
+        }
+
+        /// <summary>
+        /// IDisposable, INotifyPropertyChanged and the like are not services.
+        /// </summary>
+        private static bool IsSystemInterface(Type type)
+        {
+            return type.Namespace?.StartsWith("System", StringComparison.Ordinal) == true;
         }
 
         private static IEnumerable<Type> GetConcreteTypes()

@@ -1,5 +1,4 @@
 using Comet.Model.Models.CaseUser;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces;
 

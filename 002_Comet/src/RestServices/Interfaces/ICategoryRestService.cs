@@ -1,5 +1,4 @@
 using Comet.Model.Category;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces;
 

@@ -1,5 +1,4 @@
 using Comet.Model.Change;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces;
 

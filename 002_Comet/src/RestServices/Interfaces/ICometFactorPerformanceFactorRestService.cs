@@ -1,5 +1,4 @@
 using Comet.Model.CometFactorPerformanceFactor;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces;
 

@@ -1,7 +1,6 @@
 using Comet.Model.AuditLog;
 using Comet.Model.Models.HoursWorked;
 using Comet.Model.Models.Paging;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces
 {

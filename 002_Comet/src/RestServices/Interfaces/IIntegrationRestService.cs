@@ -1,6 +1,5 @@
 using Comet.Model.Models.Integration;
 using Comet.Model.Models.Paging;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces
 {

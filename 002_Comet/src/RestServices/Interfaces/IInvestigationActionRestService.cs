@@ -2,7 +2,6 @@ using Comet.Model.Models.Action;
 using Comet.Model.Action;
 using Comet.Model.InvestigationAction;
 using Comet.Model.Models.Paging;
-using Comet.Services.Interface;
 using Comet.Services.Interfaces;
 
 namespace Comet.RestServices.Interfaces;

@@ -1,7 +1,6 @@
 using Comet.Model;
 using Comet.Model.InvestigationBarrier;
 using Comet.Model.Models.Barrier;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces
 {

@@ -1,6 +1,5 @@
 using Comet.Model.InvestigationChange;
 using Comet.Model.Models.InvestigationChange;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces
 {

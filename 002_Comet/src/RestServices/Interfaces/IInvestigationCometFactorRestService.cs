@@ -1,5 +1,4 @@
 using Comet.Model.InvestigationCometFactor;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces
 {

@@ -1,5 +1,4 @@
 using Comet.Model.InvestigationComment;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces
 {

@@ -1,7 +1,6 @@
 using Comet.Model.InvestigationEventData;
 using Comet.Model.Models.Barrier;
 using Comet.Model.Models.Change;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces;
 

@@ -1,6 +1,5 @@
 using Comet.Shared.Abstractions;
 using Comet.Model.InvestigationEventLatentFactor;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces
 {

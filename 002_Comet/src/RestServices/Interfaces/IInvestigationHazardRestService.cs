@@ -1,5 +1,4 @@
 using Comet.Model.InvestigationHazard;
-using Comet.Services.Interface;
 
 namespace Comet.RestServices.Interfaces;
 

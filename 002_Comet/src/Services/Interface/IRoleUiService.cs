@@ -1,8 +1,6 @@
 using Comet.Model.Models.Role;
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reactive;
 using System.Threading.Tasks;
 
 namespace Comet.Services.Interface

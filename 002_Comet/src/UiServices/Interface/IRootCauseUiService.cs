@@ -1,7 +1,6 @@
 using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.Models.InvestigationRootCause;
-using Comet.Services.Interface;
 
 namespace Comet.UiServices.Interface;
 

@@ -1,5 +1,4 @@
 using Comet.Common.Enums;
-using Comet.Services.Interface;
 using System;
 
 namespace Comet.Shared.Services.Interfaces

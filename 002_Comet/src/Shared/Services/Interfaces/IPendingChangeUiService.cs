@@ -1,7 +1,4 @@
-using Comet.Common.Helpers;
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace Comet.Shared.Services.Interfaces
 {

@@ -1,6 +1,5 @@
 using Comet.Application.CometLite.Services.Interfaces;
 using System;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace Comet.Shared.Services.Interfaces

@@ -1,0 +1,10 @@
+using Syncfusion.Blazor.Notifications;
+
+namespace Comet.Shared
+{
+    public interface IToastViewModel : IDisposable
+    {
+        void Init(SfToast toast);
+        void OnToastClosed();
+    }
+}
