@@ -5,6 +5,7 @@ using Comet.Security;
 using Comet.Shared.Abstractions;
 using Comet.Utility;
 using Blazored.LocalStorage;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 
 namespace Comet
@@ -20,6 +21,7 @@ namespace Comet
 
             serviceCollection.AddBlazoredLocalStorage();
             serviceCollection.AddAuthorizationCore();
+            serviceCollection.AddSingleton<IAuthorizationPolicyProvider, PermissionPolicyProvider>();
             serviceCollection.AddScoped<ClaimsUtility>();
             serviceCollection.AddScoped<TokenParser>();
             serviceCollection.AddScoped<ApiAuthenticationStateProvider>();
