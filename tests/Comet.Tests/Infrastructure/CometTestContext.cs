@@ -1,0 +1,39 @@
+using Blazored.LocalStorage;
+using Bunit;
+using Comet.Common.Settings;
+using Comet.Model.Auth;
+using Comet.Services.Interface;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Comet.Tests.Infrastructure
+{
+    /// <summary>
+    /// A bUnit context joined as Program.cs joins the program: the HttpClient on the API stand-in,
+    /// the settings with every module flag off, and AddCometApplication. Pages are rendered
+    /// directly, so those of an unlicensed module are tried behind the licence check.
+    /// </summary>
+    public abstract class CometTestContext : BunitContext, IClassFixture<ApiServer>
+    {
+        public const string AdminEmail = "admin@comet.local";
+        public const string AdminPassword = "Comet-Admin-1";
+
+        protected CometTestContext(ApiServer api)
+        {
+            this.Api = api;
+            this.JSInterop.Mode = JSRuntimeMode.Loose;
+            this.Services.AddScoped(_ => new HttpClient { BaseAddress = api.BaseAddress });
+            this.Services.Configure<CometSettings>(_ => { });
+            this.Services.AddCometApplication();
+            this.Services.AddSingleton<ILocalStorageService, MemoryLocalStorage>();
+        }
+
+        protected ApiServer Api { get; }
+
+        /// <summary>
+        /// Signs the seed administrator in through the program's own authentication service.
+        /// </summary>
+        protected Task<TokenModel> SignInAsync() =>
+            this.Services.GetRequiredService<IAuthenticationService>().Login(new AuthModel { EmailAddress = AdminEmail, Password = AdminPassword }, null);
+    }
+}
