@@ -1,5 +1,4 @@
 using Comet.Common.Enums;
-using CometTabIndexEnum = Comet.Common.Enums.CometTabIndexEnum;
 using Comet.Model.NotepadRootMap;
 using Comet.Shared.Abstractions;
 using System;
