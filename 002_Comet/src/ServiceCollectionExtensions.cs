@@ -88,6 +88,14 @@ namespace Comet
                     serviceCollection.AddTransient(serviceType, type);
                 }
             }
+
+            // An open generic view model (ReviewAndApprovalViewModel<TModel>) is built for the model
+            // type that its component is given.
+            foreach (var type in typeof(ServiceCollectionExtensions).Assembly.GetTypes()
+                .Where(t => t.IsClass && !t.IsAbstract && t.IsGenericTypeDefinition && typeof(ViewModelBase).IsAssignableFrom(t)))
+            {
+                serviceCollection.AddTransient(type);
+            }
         }
 
         /// <summary>

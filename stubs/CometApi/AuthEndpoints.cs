@@ -28,10 +28,10 @@ namespace CometApi
                 var user = seed["users"].AsArray().OfType<JsonObject>().FirstOrDefault(u =>
                     string.Equals(u["emailAddress"]?.ToString(), login?.EmailAddress, StringComparison.OrdinalIgnoreCase)
                     && u["password"]?.ToString() == login?.Password);
-                // A refused sign-in answers no token: the client's Login then stores nothing and stays put.
+                // A refused sign-in answers 401: the client's rest layer raises it and nothing is stored.
                 if (user is null)
                 {
-                    return Results.NoContent();
+                    return Results.Unauthorized();
                 }
 
                 var expires = DateTimeOffset.UtcNow.AddMinutes(jwt.GetValue("Minutes", 60));

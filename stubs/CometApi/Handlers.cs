@@ -67,6 +67,12 @@ namespace CometApi
                         DocumentStore.Set(created, key.Key, key.Value);
                     }
 
+                    // "Property=value" pairs of the line are what a new record starts with where the client sent none.
+                    foreach (var value in route.Values.Where(v => DocumentStore.Find(created, v.Key) is null))
+                    {
+                        DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
+                    }
+
                     return Results.Json(store.Save(resource, created, Guid.NewGuid()), Json);
                 case "Update":
                     if (store.Get(resource, id) is null)
@@ -79,8 +85,14 @@ namespace CometApi
                     var sent = await BodyAsync(context) as JsonObject ?? new JsonObject();
                     return Results.Json(store.Save(resource, sent, DocumentStore.IdOf(resource, sent) ?? Guid.NewGuid()), Json);
                 case "PutOne":
-                    var single = await BodyAsync(context) as JsonObject ?? new JsonObject();
-                    return Results.Json(store.Save(resource, single, store.All(resource).Select(d => DocumentStore.IdOf(resource, d)).FirstOrDefault() ?? Guid.NewGuid()), Json);
+                    // The one record takes the properties sent, named as sent (settings are read back by name), and keeps the others.
+                    var single = store.All(resource).FirstOrDefault() ?? new JsonObject();
+                    foreach (var sentValue in await BodyAsync(context) as JsonObject ?? new JsonObject())
+                    {
+                        single[single.Select(p => p.Key).FirstOrDefault(k => string.Equals(k, sentValue.Key, StringComparison.OrdinalIgnoreCase)) ?? sentValue.Key] = sentValue.Value?.DeepClone();
+                    }
+
+                    return Results.Json(store.Save(resource, single, DocumentStore.IdOf(resource, single) ?? Guid.NewGuid()), Json);
                 case "Set":
                     var current = store.Get(resource, id);
                     if (current is null)
@@ -90,7 +102,8 @@ namespace CometApi
 
                     if (await BodyAsync(context) is JsonObject changes)
                     {
-                        foreach (var change in changes)
+                        // "only=" names the body's properties that the route takes; the others are filler.
+                        foreach (var change in changes.Where(c => route.Arg("only") is not string only || only.Split(',').Contains(c.Key, StringComparer.OrdinalIgnoreCase)))
                         {
                             DocumentStore.Set(current, change.Key, change.Value?.DeepClone());
                         }
@@ -162,6 +175,41 @@ namespace CometApi
 
                     DocumentStore.Set(owner1, route.Arg("into"), assigned);
                     return Results.Json(store.Save(route.Arg("from"), owner1, targetId), Json);
+                case "Compose":
+                    // A record read with the records of other resources that belong to it (by "<resource>Id"), each
+                    // "store:property" of "with=" put into that property; "store:property>store:property" also fills
+                    // each child with its own children. A list sent inside the record stays while no such record exists.
+                    var composed = store.Get(resource, id);
+                    if (composed is null)
+                    {
+                        return Results.NotFound();
+                    }
+
+                    foreach (var part in route.Arg("with").Split(','))
+                    {
+                        var levels = part.Split('>').Select(l => l.Split(':')).ToArray();
+                        var children = Children(store, levels[0][0], resource, id);
+                        if (children.Count == 0 && DocumentStore.Find(composed, levels[0][1]) is JsonArray)
+                        {
+                            continue;
+                        }
+
+                        if (levels.Length > 1)
+                        {
+                            foreach (var child in children)
+                            {
+                                var grandChildren = Children(store, levels[1][0], levels[0][0], DocumentStore.IdOf(levels[0][0], child) ?? Guid.Empty);
+                                if (grandChildren.Count > 0 || DocumentStore.Find(child, levels[1][1]) is not JsonArray)
+                                {
+                                    DocumentStore.Set(child, levels[1][1], new JsonArray(grandChildren.ToArray<JsonNode>()));
+                                }
+                            }
+                        }
+
+                        DocumentStore.Set(composed, levels[0][1], new JsonArray(children.ToArray<JsonNode>()));
+                    }
+
+                    return Results.Json(composed, Json);
                 case "Delete":
                     return store.Remove(resource, id) ? Results.Json(id, Json) : Results.NotFound();
                 case "DeleteUnused":
@@ -308,14 +356,20 @@ namespace CometApi
                         store.SaveFile(fileId, buffer.ToArray(), file.ContentType ?? "application/octet-stream", file.FileName);
                         if (route.Kind == "UploadOnto")
                         {
-                            var target = store.Get(resource, id);
+                            // The record by id, or the one that "match=" selects; "Property=value" pairs are set on it too.
+                            var target = id != Guid.Empty ? store.Get(resource, id) : Select(store, resource, keys, route, context).FirstOrDefault();
                             if (target is null)
                             {
                                 return Results.NotFound();
                             }
 
                             DocumentStore.Set(target, route.Arg("key"), fileId.ToString());
-                            return Results.Json(store.Save(resource, target, id), Json);
+                            foreach (var value in route.Values)
+                            {
+                                DocumentStore.Set(target, value.Key, Value(DocumentStore.Find(target, value.Key), value.Value, context));
+                            }
+
+                            return Results.Json(store.Save(resource, target, DocumentStore.IdOf(resource, target)), Json);
                         }
 
                         var document = new JsonObject { ["name"] = file.FileName, ["fileName"] = file.FileName, ["type"] = file.ContentType, ["created"] = DateTime.UtcNow };
@@ -386,6 +440,13 @@ namespace CometApi
 
             return keys;
         }
+
+        /// <summary>
+        /// The records of a resource whose "<parent>Id" is the parent's id, in their "order".
+        /// </summary>
+        private static List<JsonObject> Children(DocumentStore store, string resource, string parent, Guid parentId) =>
+            store.All(resource).Where(d => DocumentStore.Find(d, DocumentStore.IdName(parent))?.ToString() == parentId.ToString())
+                .OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToList();
 
         private static List<JsonObject> Select(DocumentStore store, string resource, List<KeyValuePair<string, string>> keys, Route route, HttpContext context)
         {

@@ -27,6 +27,26 @@ namespace CometApi
                 .AllowAnyMethod()));
 
             var app = builder.Build();
+            // The records a first start of the server already holds: the company info and one pdf setting per report type.
+            var seed = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")),
+                documentOptions: new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip });
+            foreach (var records in seed["records"]?.AsObject() ?? new System.Text.Json.Nodes.JsonObject())
+            {
+                foreach (var record in records.Value.AsArray().OfType<System.Text.Json.Nodes.JsonObject>())
+                {
+                    app.Services.GetRequiredService<DocumentStore>().Save(records.Key, record);
+                }
+            }
+
+            // The seed users are users of the server too, without their passwords.
+            foreach (var user in seed["users"].AsArray().OfType<System.Text.Json.Nodes.JsonObject>())
+            {
+                var record = (System.Text.Json.Nodes.JsonObject)user.DeepClone();
+                record.Remove("password");
+                record.Remove("permissions");
+                app.Services.GetRequiredService<DocumentStore>().Save("user", record);
+            }
+
             app.UseCors();
             app.MapAuth();
             app.MapRouteTable();

@@ -27,6 +27,7 @@ namespace Comet.Common.Settings
         public bool LanguageSelector { get; set; }
         public bool Sandbox { get; set; }
         public bool EnableManualActionNotification { get; set; }
+        public bool CometCompanion { get; set; }
 
         public bool ExpertExtensions { get; set; }
         public string ExpertExtensionsUrl { get; set; }

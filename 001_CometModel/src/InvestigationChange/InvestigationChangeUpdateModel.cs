@@ -9,6 +9,14 @@ namespace Comet.Model.InvestigationChange;
 public class InvestigationChangeUpdateModel
 {
     /// <summary>
+    /// The form starts empty; the client creates it with new() and the form fills the required members.
+    /// </summary>
+    [System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
+    public InvestigationChangeUpdateModel()
+    {
+    }
+
+    /// <summary>
     /// Gets or sets the InvestigationId.
     /// </summary>
     [Display(ResourceType = typeof(Resources.ValidationMessages.ValidationMessages), 

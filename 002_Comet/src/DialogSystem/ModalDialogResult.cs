@@ -20,5 +20,10 @@ namespace Comet.DialogSystem
         public static ModalDialogResult Ok<T>(T data) => new ModalDialogResult(data, false);
 
         public static ModalDialogResult Cancel() => new ModalDialogResult(null, true);
+
+        /// <summary>
+        /// The data the dialog closed with, as T; default when it holds none of that type.
+        /// </summary>
+        public T GetResult<T>() => Data is T data ? data : default;
     }
 }

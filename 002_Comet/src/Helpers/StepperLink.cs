@@ -5,7 +5,7 @@ namespace Comet.Helpers
     /// </summary>
     public class StepperLink
     {
-        public StepperLink(string route, string title, bool disabled)
+        public StepperLink(string route, string title, bool disabled = false)
         {
             Route = route;
             Title = title;

@@ -22,7 +22,6 @@ using Comet.Application.Investigation.AddInvestigationUserRoleModal;
 using Comet.Application.Investigation.Barrier;
 using Comet.Application.Investigation.CometFactorEventModal;
 using Comet.Application.Investigation.CometFactorOptOutModal;
-using Comet.Application.Investigation.Commentary;
 using Comet.Application.Investigation.EditInvestigationUserRoleModal;
 using Comet.Application.Investigation.EventDataEditor;
 using Comet.Application.Investigation.EventEditor;
@@ -46,7 +45,6 @@ using Comet.Common.Permissions;
 using Comet.DialogSystem;
 using Comet.DialogSystem.Services;
 using Comet.ModalResults;
-using Comet.Model.Barrier;
 using Comet.Model.Location;
 using Comet.Model.Models.Barrier;
 using Comet.Model.Models.ReleaseNote;
@@ -64,7 +62,6 @@ using Comet.Shared.Components.Locations;
 using Comet.Shared.Components.ReviewAndApproval.SendForReviewModal;
 using Comet.Shared.ModalDialogs;
 using Comet.Shared.ReleaseNotes;
-using Comet.Shared.StepProcessor;
 using Comet.Shared.Abstractions;
 using Comet.UiServices.Interface;
 
@@ -454,7 +451,7 @@ namespace Comet.Services
             return !result.Cancelled;
         }
 
-        public async Task<(bool Ok, Guid? parentLocationid)> ShowLocationParentModal(List<LocationModel> locations, Guid? parentLocationId)
+        public async Task<(bool resultIndicator, Guid? parentLocationId)> ShowLocationParentModal(List<LocationModel> locations, Guid? parentLocationId)
         {
             ModalDialogParameters parameters = new()
             {

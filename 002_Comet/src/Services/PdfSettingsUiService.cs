@@ -53,9 +53,9 @@ public class PdfSettingsUiService : IPdfSettingsUiService, IUiService
         this.pdfSettingsSubject.OnNext(settings);
     }
 
-    public async Task UpdateReportTemplate(MultipartFormDataContent content, int reportType)
+    public async Task UpdateReportTemplate(MultipartFormDataContent content, ReportTypeEnum.ReportType reportType)
     {
-        await this.pdfSettingRestService.UploadReportTemplate(content,reportType);
+        await this.pdfSettingRestService.UploadReportTemplate(content,(int)reportType);
 
         // Update list
         await this.LoadSettings();

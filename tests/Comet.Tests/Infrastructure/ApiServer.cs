@@ -17,6 +17,11 @@ namespace Comet.Tests.Infrastructure
 
         public Uri BaseAddress { get; private set; }
 
+        /// <summary>
+        /// The stand-in's records, for what only the server writes (release notes): the client never sends them.
+        /// </summary>
+        public CometApi.DocumentStore Store => this.app.Services.GetRequiredService<CometApi.DocumentStore>();
+
         public async Task InitializeAsync()
         {
             this.app = CometApi.Program.Build("http://127.0.0.1:0");

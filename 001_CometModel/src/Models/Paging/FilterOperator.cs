@@ -14,5 +14,6 @@ public enum FilterOperator
     GreaterThan = 5,
     GreaterThanOrEqual = 6,
     LessThan = 7,
-    LessThanOrEqual = 8
+    LessThanOrEqual = 8,
+    IsIn = 9
 }

@@ -6,5 +6,6 @@ namespace Comet.Model.Models.ScoringSet;
 public enum ScoringSetType
 {
     Findings = 0,
-    Risk = 1
+    Risk = 1,
+    Competency = 2
 }

@@ -1,6 +1,5 @@
 using Comet.Common;
 using Comet.Common.Constants;
-using Comet.Common.Services;
 using Comet.Model.Action;
 using Comet.Services;
 using Comet.Shared;

@@ -137,7 +137,7 @@ namespace Comet.Application.ActionTracker
             // skipped. The copy keeps the grid's own column list unchanged.
             newColumns.Remove(newColumns.Where(x => x.HeaderText == "Re-open")
                 .FirstOrDefault());
-            newColumns.Remove(newColumns.Where(x => x.Field == nameof(ActionsDisplayModel.Status))
+            newColumns.Remove(newColumns.Where(x => x.Field == nameof(ActionTableRowModel.Status))
                 .FirstOrDefault());
 
             ExcelExportProperties properties = new ExcelExportProperties()

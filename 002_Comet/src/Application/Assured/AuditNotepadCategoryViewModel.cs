@@ -21,7 +21,7 @@ namespace Comet.Application.Assured
         public List<NotepadRootMapModel> Rootmaps
         {
             get => rootmaps;
-            set => SetValue(ref rootmaps, value, raisePropertyChangeEvent: true);
+            set => SetValue(ref rootmaps, value, raisePropertyChanged: true);
         }
         private List<NotepadRootMapModel> rootmaps;
 

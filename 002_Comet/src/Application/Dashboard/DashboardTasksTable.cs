@@ -63,7 +63,7 @@ namespace Comet.Application.Dashboard
               __builder2.OpenComponent<GridFilterSettings>(15);
               // Menu filtering is needed for the date column below, because FilterTemplate only
               // applies in the menu filter type.
-              __builder2.AddComponentParameter(16, "Type", (object) FilterType.Menu);
+              __builder2.AddComponentParameter(16, "Type", (object) Syncfusion.Blazor.Grids.FilterType.Menu);
               __builder2.CloseComponent();
               __builder2.AddMarkupContent(17, "\r\n    ");
               __builder2.OpenComponent<GridColumns>(18);

@@ -42,7 +42,7 @@ public class GlossaryTermsTable : ComponentBase
             card.AddAttribute(13, "ChildContent", (RenderFragment)(grid =>
             {
                 grid.OpenComponent<GridFilterSettings>(14);
-                grid.AddComponentParameter(15, "Type", FilterType.Menu);
+                grid.AddComponentParameter(15, "Type", Syncfusion.Blazor.Grids.FilterType.Menu);
                 grid.CloseComponent();
 
                 grid.OpenComponent<GridTextWrapSettings>(16);

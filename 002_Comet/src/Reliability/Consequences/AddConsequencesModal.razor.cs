@@ -9,7 +9,7 @@ using Syncfusion.Blazor.Popups;
 using System;
 using System.Linq.Expressions;
 using CommonResources = Comet.Resources.Common.Common;
-using ConsequencesResources = Comet.Resources.InvestigateModule.Admin.Сonsequences.Сonsequences;
+using ConsequencesResources = Comet.Resources.InvestigateModule.Admin.Consequences.Consequences;
 
 namespace Comet.Reliability.Consequences
 {

@@ -10,12 +10,11 @@ using Comet.Common;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Navigations;
-using Comet.Client;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Syncfusion.Blazor.Cards;
 using CommonResources = Comet.Resources.Common.Common;
-using ConsequencesResources = Comet.Resources.InvestigateModule.Admin.Сonsequences.Сonsequences;
+using ConsequencesResources = Comet.Resources.InvestigateModule.Admin.Consequences.Consequences;
 
 namespace Comet.Reliability.Consequences
 {

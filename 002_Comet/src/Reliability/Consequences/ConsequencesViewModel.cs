@@ -11,7 +11,7 @@ using Comet.Shared.Abstractions;
 using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Navigations;
-using ConsequencesLabels = Comet.Resources.InvestigateModule.Admin.Сonsequences.Сonsequences;
+using ConsequencesLabels = Comet.Resources.InvestigateModule.Admin.Consequences.Consequences;
 using CommonLabels = Comet.Resources.Common.Common;
 
 namespace Comet.Reliability.Consequences;

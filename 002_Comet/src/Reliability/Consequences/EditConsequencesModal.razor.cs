@@ -9,7 +9,7 @@ using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using CommonResources = Comet.Resources.Common.Common;
-using ConsequencesResources = Comet.Resources.InvestigateModule.Admin.Сonsequences.Сonsequences;
+using ConsequencesResources = Comet.Resources.InvestigateModule.Admin.Consequences.Consequences;
 
 namespace Comet.Reliability.Consequences
 {

@@ -1,5 +1,4 @@
 using Comet.Application.Investigation.Services.Interfaces;
-using Comet.Model.Models.Requests;
 using Comet.Model.Models.SidChart;
 using Comet.Reliability.Services.Interfaces;
 using Comet.RestServices.Interfaces;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Comet.Application.Assured.Security;
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;

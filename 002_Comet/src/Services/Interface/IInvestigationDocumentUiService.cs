@@ -6,7 +6,7 @@ namespace Comet.Services.Interface
     /// <summary>
     /// Adds image viewing, download and lookup by id on top of the shared attachments contract.
     /// </summary>
-    public interface IInvestigationDocumentUiService : IAttachmentsUiService
+    public interface IInvestigationDocumentUiService : IAttachmentsUiService, IUiService
     {
         /// <summary>
         /// The image currently chosen for display, set by LoadCurrentImage.

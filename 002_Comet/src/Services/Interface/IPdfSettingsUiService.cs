@@ -33,7 +33,7 @@ namespace Comet.Services.Interface
         /// Call to update the given report template on the server
         /// </summary>
         /// <returns>A Task object.</returns>
-        Task UpdateReportTemplate(MultipartFormDataContent content, int reportType);
+        Task UpdateReportTemplate(MultipartFormDataContent content, ReportTypeEnum.ReportType reportType);
 
         /// <summary>
         /// Calls API to trigger sending existing action notifications.

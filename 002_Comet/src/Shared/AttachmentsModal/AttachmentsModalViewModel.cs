@@ -12,6 +12,9 @@ using Microsoft.JSInterop;
 
 namespace Comet.Shared.AttachmentsModal
 {
+    // Inside the namespace, so that Investigation names the resource class, not the Comet.Investigation namespace.
+    using Investigation = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
+
     public class AttachmentsModalViewModel: ViewModelBase, IDisposable
     {
         private readonly INavigationUiService navigationUiService;

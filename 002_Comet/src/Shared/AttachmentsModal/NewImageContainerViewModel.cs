@@ -7,6 +7,9 @@ using Syncfusion.Blazor.SplitButtons;
 
 namespace Comet.Shared.AttachmentsModal
 {
+    // Inside the namespace, so that Investigation names the resource class, not the Comet.Investigation namespace.
+    using Investigation = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
+
     public class NewImageContainerViewModel :ViewModelBase
     {
         /// <summary>

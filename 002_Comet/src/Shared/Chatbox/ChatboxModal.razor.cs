@@ -5,7 +5,6 @@ using Comet.DialogSystem;
 using Comet.Model.Models.Comment;
 using Comet.Resources;
 using Comet.UiServices.Interface;
-using Comet.UiServices.Services.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Popups;

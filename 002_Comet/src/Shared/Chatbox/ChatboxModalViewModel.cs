@@ -1,12 +1,6 @@
 using Microsoft.AspNetCore.Components.Forms;
-using Comet.Model.Account;
-using Comet.Model.Models.Automail;
-using Comet.Model.Models.Chatbox;
 using Comet.Model.Models.Comment;
 using Comet.Shared.Abstractions;
-using Comet.Shared.Components.Automail;
-using Comet.Shared.Constants;
-using Comet.Shared.Interface.Notification;
 using Comet.UiServices.Interface;
 using Microsoft.AspNetCore.Components;
 using System;

@@ -115,8 +115,8 @@ public class CometApiAdaptor<TModel> : DataAdaptor
     private static Dictionary<string, FilterOperator> operatorMapping = new()
     {
         { "contains", FilterOperator.Contains },
-        { "equal", FilterOperator.Equals },
-        { "notequal", FilterOperator.NotEquals },
+        { "equal", FilterOperator.Equal },
+        { "notequal", FilterOperator.NotEqual },
         { "startswith", FilterOperator.StartsWith },
         { "endswith", FilterOperator.EndsWith },
         { "greaterthan", FilterOperator.GreaterThan },
@@ -127,8 +127,8 @@ public class CometApiAdaptor<TModel> : DataAdaptor
     
     private static Dictionary<string, OrderByDirection> directionMapping = new()
     {
-        { "ascending", OrderByDirection.Ascending },
-        { "descending", OrderByDirection.Descending },
+        { "ascending", OrderByDirection.Asc },
+        { "descending", OrderByDirection.Desc },
     };
     
     private static List<PageOrder> GetSorting(DataManagerRequest dataManagerRequest)

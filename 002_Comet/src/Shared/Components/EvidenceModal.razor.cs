@@ -1,5 +1,4 @@
 using Comet.Application.Investigation.HumanFactorsAnalysis;
-using Comet.Application.Investigation.HumanFactorsAnalysis.FactorTree;
 using Comet.Application.ViewModels;
 using Comet.DialogSystem;
 using Comet.Resources.InvestigateModule.Investigation.HumanFactorsAnalysis;

@@ -1,6 +1,5 @@
 using Comet.DialogSystem;
 using Comet.Resources.Common;
-using Comet.Resources.ConfigurationModule.Roles.RolesManagement;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

@@ -45,14 +45,14 @@ public class InputTextModal : ComponentBase
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<Syncfusion.Blazor.Popups.SfDialog>(0);
-        __builder.AddComponentParameter(1, nameof(Syncfusion.Blazor.Popups.SfDialog.IsModal), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( true));
-        __builder.AddComponentParameter(2, nameof(Syncfusion.Blazor.Popups.SfDialog.Visible), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( true));
-        __builder.AddComponentParameter(3, nameof(Syncfusion.Blazor.Popups.SfDialog.Width), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>)( "800px"));
-        __builder.AddComponentParameter(4, nameof(Syncfusion.Blazor.Popups.SfDialog.MinHeight), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>)( "250px"));
-        __builder.AddComponentParameter(5, nameof(Syncfusion.Blazor.Popups.SfDialog.AllowPrerender), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( false));
-        __builder.AddComponentParameter(6, nameof(Syncfusion.Blazor.Popups.SfDialog.ShowCloseIcon), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( false));
-        __builder.AddComponentParameter(7, nameof(Syncfusion.Blazor.Popups.SfDialog.CloseOnEscape), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( false));
-        __builder.AddComponentParameter(8, nameof(Syncfusion.Blazor.Popups.SfDialog.AllowDragging), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( true));
+        __builder.AddComponentParameter(1, nameof(Syncfusion.Blazor.Popups.SfDialog.IsModal), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( true));
+        __builder.AddComponentParameter(2, nameof(Syncfusion.Blazor.Popups.SfDialog.Visible), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( true));
+        __builder.AddComponentParameter(3, nameof(Syncfusion.Blazor.Popups.SfDialog.Width), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>( "800px"));
+        __builder.AddComponentParameter(4, nameof(Syncfusion.Blazor.Popups.SfDialog.MinHeight), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>( "250px"));
+        __builder.AddComponentParameter(5, nameof(Syncfusion.Blazor.Popups.SfDialog.AllowPrerender), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( false));
+        __builder.AddComponentParameter(6, nameof(Syncfusion.Blazor.Popups.SfDialog.ShowCloseIcon), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( false));
+        __builder.AddComponentParameter(7, nameof(Syncfusion.Blazor.Popups.SfDialog.CloseOnEscape), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( false));
+        __builder.AddComponentParameter(8, nameof(Syncfusion.Blazor.Popups.SfDialog.AllowDragging), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( true));
         __builder.AddAttribute(9, nameof(Syncfusion.Blazor.Popups.SfDialog.ChildContent), (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
             __builder2.OpenComponent<Syncfusion.Blazor.Popups.DialogTemplates>(10);
             __builder2.AddAttribute(11, nameof(Syncfusion.Blazor.Popups.DialogTemplates.Header), (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
@@ -64,14 +64,14 @@ public class InputTextModal : ComponentBase
                 __builder3.AddAttribute(15, "class", "col");
                 __builder3.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(16);
                 // "e-error" gives the box its error styling once a save has been rejected.
-                __builder3.AddComponentParameter(17, nameof(Syncfusion.Blazor.Inputs.SfTextBox.CssClass), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>)( invalid ? "e-error" : ""));
-                __builder3.AddComponentParameter(18, nameof(Syncfusion.Blazor.Inputs.SfTextBox.Placeholder), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>)( PlaceholderText));
-                __builder3.AddComponentParameter(19, nameof(Syncfusion.Blazor.Inputs.SfTextBox.FloatLabelType), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Inputs.FloatLabelType>)( Syncfusion.Blazor.Inputs.FloatLabelType.Always));
+                __builder3.AddComponentParameter(17, nameof(Syncfusion.Blazor.Inputs.SfTextBox.CssClass), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>( invalid ? "e-error" : ""));
+                __builder3.AddComponentParameter(18, nameof(Syncfusion.Blazor.Inputs.SfTextBox.Placeholder), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>( PlaceholderText));
+                __builder3.AddComponentParameter(19, nameof(Syncfusion.Blazor.Inputs.SfTextBox.FloatLabelType), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Inputs.FloatLabelType>( Syncfusion.Blazor.Inputs.FloatLabelType.Always));
                 // Value, ValueChanged and ValueExpression together form a two-way binding to Item.
-                __builder3.AddComponentParameter(20, nameof(Syncfusion.Blazor.Inputs.SfTextBox.Value), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>)( Item));
-                __builder3.AddComponentParameter(21, nameof(Syncfusion.Blazor.Inputs.SfTextBox.ValueChanged), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
+                __builder3.AddComponentParameter(20, nameof(Syncfusion.Blazor.Inputs.SfTextBox.Value), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>( Item));
+                __builder3.AddComponentParameter(21, nameof(Syncfusion.Blazor.Inputs.SfTextBox.ValueChanged), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
                 __value => Item = __value, Item))));
-                __builder3.AddComponentParameter(22, nameof(Syncfusion.Blazor.Inputs.SfTextBox.ValueExpression), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>)( () => Item));
+                __builder3.AddComponentParameter(22, nameof(Syncfusion.Blazor.Inputs.SfTextBox.ValueExpression), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Linq.Expressions.Expression<System.Func<System.String>>>( () => Item));
                 __builder3.CloseComponent();
                 // The message is rendered only after a rejected save, not while the user is
                 // typing.
@@ -90,15 +90,15 @@ public class InputTextModal : ComponentBase
             __builder2.OpenComponent<Syncfusion.Blazor.Popups.DialogButtons>(27);
             __builder2.AddAttribute(28, nameof(Syncfusion.Blazor.Popups.DialogButtons.ChildContent), (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
                 __builder3.OpenComponent<Syncfusion.Blazor.Popups.DialogButton>(29);
-                __builder3.AddComponentParameter(30, nameof(Syncfusion.Blazor.Popups.DialogButton.IsPrimary), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( true));
-                __builder3.AddComponentParameter(31, nameof(Syncfusion.Blazor.Popups.DialogButton.OnClick), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnOkAsync)));
-                __builder3.AddComponentParameter(32, nameof(Syncfusion.Blazor.Popups.DialogButton.Content), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>)( SaveText));
+                __builder3.AddComponentParameter(30, nameof(Syncfusion.Blazor.Popups.DialogButton.IsPrimary), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( true));
+                __builder3.AddComponentParameter(31, nameof(Syncfusion.Blazor.Popups.DialogButton.OnClick), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnOkAsync)));
+                __builder3.AddComponentParameter(32, nameof(Syncfusion.Blazor.Popups.DialogButton.Content), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>( SaveText));
                 __builder3.CloseComponent();
                 __builder3.AddMarkupContent(33, "\r\n        ");
                 __builder3.OpenComponent<Syncfusion.Blazor.Popups.DialogButton>(34);
-                __builder3.AddComponentParameter(35, nameof(Syncfusion.Blazor.Popups.DialogButton.IsPrimary), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>)( false));
-                __builder3.AddComponentParameter(36, nameof(Syncfusion.Blazor.Popups.DialogButton.OnClick), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>)(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnCancelAsync)));
-                __builder3.AddComponentParameter(37, nameof(Syncfusion.Blazor.Popups.DialogButton.Content), (Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>)( CancelText));
+                __builder3.AddComponentParameter(35, nameof(Syncfusion.Blazor.Popups.DialogButton.IsPrimary), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>( false));
+                __builder3.AddComponentParameter(36, nameof(Syncfusion.Blazor.Popups.DialogButton.OnClick), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnCancelAsync)));
+                __builder3.AddComponentParameter(37, nameof(Syncfusion.Blazor.Popups.DialogButton.Content), Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>( CancelText));
                 __builder3.CloseComponent();
             }
             ));

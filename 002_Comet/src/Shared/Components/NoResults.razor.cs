@@ -3,6 +3,9 @@ using Microsoft.AspNetCore.Components;
 
 namespace Comet.Shared.Components;
 
+// After the namespace, so that Investigation names the resource class, not the Comet.Investigation namespace.
+using Investigation = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
+
 /// <summary>
 /// Panel shown when a search or list has nothing to show, with an image, a heading, an optional
 /// message and optional action content.

@@ -3,10 +3,7 @@ using Comet.Utility;
 using Comet.Common.Permissions;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
-using Comet.Services.Enums;
-using Comet.Model.Menu;
 using Comet.Model.Video;
-using Comet.Shared.State;
 using Comet.Common.Settings;
 using Microsoft.Extensions.Options;
 

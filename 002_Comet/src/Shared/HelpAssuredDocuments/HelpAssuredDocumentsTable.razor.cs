@@ -1,5 +1,4 @@
 using Comet.Model.Models.Document;
-using Comet.Shared.HelpAssuredDocuments.ViewModels;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -71,7 +70,7 @@ public class HelpAssuredDocumentsTable : ComponentBase
     private void BuildGridContent(RenderTreeBuilder builder)
     {
         builder.OpenComponent<GridFilterSettings>(0);
-        builder.AddComponentParameter(1, "Type", FilterType.Menu);
+        builder.AddComponentParameter(1, "Type", Syncfusion.Blazor.Grids.FilterType.Menu);
         builder.CloseComponent();
 
         builder.OpenComponent<GridTextWrapSettings>(2);

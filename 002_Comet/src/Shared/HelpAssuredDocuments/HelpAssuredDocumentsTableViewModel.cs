@@ -33,9 +33,9 @@ namespace Comet.Shared.HelpAssuredDocuments
         public async Task DownloadDocument(Guid id, string fileName, string fileType)
         {
             var fileByte = await GetFileByteAsync(id);
-            // The three values travel as one tuple argument, so the JavaScript function must
-            // accept a single combined value.
-            await jSRuntime.InvokeVoidAsync("downloadFromByteArray", (fileByte, fileName, fileType));
+            // The three values travel as one object, whose fields the JavaScript function reads by
+            // name.
+            await jSRuntime.InvokeVoidAsync("downloadFromByteArray", new { ByteArray = fileByte, FileName = fileName, FileType = fileType });
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Comet.Shared.HelpAssuredVideos
 		private void BuildGridContent(RenderTreeBuilder builder)
 		{
 			builder.OpenComponent<GridFilterSettings>(15);
-			builder.AddComponentParameter(16, "Type", FilterType.Menu);
+			builder.AddComponentParameter(16, "Type", Syncfusion.Blazor.Grids.FilterType.Menu);
 			builder.CloseComponent();
 
 			builder.OpenComponent<GridTextWrapSettings>(18);

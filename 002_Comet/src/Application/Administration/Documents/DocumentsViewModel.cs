@@ -6,13 +6,12 @@ using System.Threading.Tasks;
 using Comet.Common;
 using Comet.Model.Models;
 using Comet.Services;
-using Comet.Services.Formatting;
 using Comet.Services.Interface;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
-using Comet.Model.Models.Festival;
 using Comet.Model.Models.Document;
+using Comet.Shared.Components.Uploader;
 using Comet.Shared.Abstractions;
 
 namespace Comet.Application.Administration.Documents

@@ -1,5 +1,4 @@
 using Comet.Common;
-using Comet.Model.Models.Glossary;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Comet.Model.Models.GlossaryTerm;
@@ -7,7 +6,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Calendars;
 using Syncfusion.Blazor.Cards;
-using Syncfusion.Blazor.Diagram.Internal;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
@@ -33,6 +31,11 @@ namespace Comet.Application.Administration.GlossaryTerms
     /// </summary>
     [Inject]
     private GlossaryTermsViewModel ViewModel { get; set; }
+
+    /// <summary>
+    /// Set by the grid's @ref after the first render; the export reads it.
+    /// </summary>
+    private SfGrid<GlossaryTermModel> tableGrid;
 
     protected override async Task OnInitializedAsync()
     {

@@ -1,6 +1,4 @@
-using Comet.Utilties.DataFormatters;
 using Comet.DialogSystem;
-using Comet.Model.DataLists;
 using Comet.Model.Location;
 using Comet.Shared.Abstractions;
 using Microsoft.AspNetCore.Components.Forms;

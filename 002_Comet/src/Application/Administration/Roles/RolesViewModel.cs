@@ -8,7 +8,7 @@ using Comet.Shared.Abstractions;
 using Microsoft.Extensions.Options;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using static Comet.Application.Administration.Roles.RoleDialog;
+using Comet.Application.Administration.Roles.RoleDialog;
 
 namespace Comet.Application.Administration.Roles;
 

@@ -1,5 +1,4 @@
 using System.Reactive.Disposables;
-using Comet.Common.Constant;
 using Comet.Common.Enums;
 using Comet.Common.Extensions;
 using Comet.Common.Settings;
@@ -449,7 +448,7 @@ public class SettingsViewModel : ViewModelBase, IDisposable, IPendingChangeSourc
         // Restores the last saved values and clears tracking; uploaded templates are not affected.
         BindSettingValues(originalValues);
     }
-    public void OnInvestigationApprovalChanged(ChangeEventArgs<bool> args)
+    public void OnInvestigationApprovalChanged(Syncfusion.Blazor.Buttons.ChangeEventArgs<bool> args)
     {
         // Turning approval off also clears review, keeping review from staying on without
         // approval; turning it on leaves review as it was.

@@ -7,6 +7,8 @@ using Comet.Model.User;
 using Comet.Model.UserLog;
 using Comet.Resources.Admin.Users.UserModal;
 using Comet.Resources.Common;
+using CommonResources = Comet.Resources.Common.Common;
+using UserModalResources = Comet.Resources.Admin.Users.UserModal.UserModal;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Microsoft.AspNetCore.Components.Forms;
@@ -206,13 +208,13 @@ public class UserModalViewModel : ViewModelBase, IDisposable
 
         if (!isEdit)
         {
-            Title = UserModal.AddUser;
+            Title = UserModalResources.AddUser;
             User = new UserModel();
             SelectedLocationIds = [];
         }
         else
         {
-            Title = UserModal.EditUser;
+            Title = UserModalResources.EditUser;
             var response = await userUiService.GetByIdAsync(UserId);
 
             // A missing user falls back to an empty model so the fields below still bind, though
@@ -250,11 +252,11 @@ public class UserModalViewModel : ViewModelBase, IDisposable
     {
         // Fields are copied into User before validation because the EditContext validates User,
         // not these view-model properties.
-        User.Firstname = Firstname.Trim();
-        User.Lastname = Lastname.Trim();
-        User.EmailAddress = Email.Trim();
+        User.Firstname = Firstname?.Trim();
+        User.Lastname = Lastname?.Trim();
+        User.EmailAddress = Email?.Trim();
         User.CountryCode = CountryCode;
-        User.Phone = PhoneNumber.Trim();
+        User.Phone = PhoneNumber?.Trim();
         // Assumes SelectedLocationIds was set by InitAsync; calling SaveAsync first would throw on
         // the null array.
         User.LocationIds = selectedLocationIds.ToList();
@@ -295,18 +297,18 @@ public class UserModalViewModel : ViewModelBase, IDisposable
             var createResponse = await userUiService.CreateUser(user);
             if (createResponse != null)
             {
-                toastUiService.ShowSuccess(Common.Success,
-                    string.Format(UserModal.UserCreated, createResponse.Fullname));
+                toastUiService.ShowSuccess(CommonResources.Success,
+                    string.Format(UserModalResources.UserCreated, createResponse.Fullname));
                 return createResponse;
             }
-            toastUiService.ShowError(Common.Error, UserModal.UserNotCreated);
+            toastUiService.ShowError(CommonResources.Error, UserModalResources.UserNotCreated);
             return null;
         }
 
         if (!existingUser.Enabled)
         {
-            if (await cometModalUiService.ConfirmYesNoAsync(UserModal.ExistingUser,
-                        UserModal.ExistingUserMess))
+            if (await cometModalUiService.ConfirmYesNoAsync(UserModalResources.ExistingUser,
+                        UserModalResources.ExistingUserMess))
             {
                 existingUser.Enabled = true;
                 // LocationIds is rebuilt from UserLocations because UpdateUser is sent the fetched
@@ -317,14 +319,14 @@ public class UserModalViewModel : ViewModelBase, IDisposable
                 return await ReEnableUserAsync(existingUser);
             }
 
-            toastUiService.ShowInfo(UserModal.UserNotEnabled, UserModal.ProvideNewEmail);
+            toastUiService.ShowInfo(UserModalResources.UserNotEnabled, UserModalResources.ProvideNewEmail);
 
             return null;
         }
 
         // An active account with this email is never changed; the admin is only offered a password
         // reset, and the modal closes either way.
-        return await PromptResetPasswordAsync(existingUser, UserModal.ExistingUser, UserModal.ActiveUserReset);
+        return await PromptResetPasswordAsync(existingUser, UserModalResources.ExistingUser, UserModalResources.ActiveUserReset);
     }
 
     private async Task<UserModel> ReEnableUserAsync(UserModel user)
@@ -332,9 +334,9 @@ public class UserModalViewModel : ViewModelBase, IDisposable
         var response = await userUiService.UpdateUser(user.UserId, user);
         // Success is shown without checking the update response; a null response still keeps the
         // modal open.
-        toastUiService.ShowSuccess(Common.Success, UserModal.ReEnabled);
+        toastUiService.ShowSuccess(CommonResources.Success, UserModalResources.ReEnabled);
 
-        await PromptResetPasswordAsync(user, UserModal.ResetPassword, UserModal.ResetPasswordMess);
+        await PromptResetPasswordAsync(user, UserModalResources.ResetPassword, UserModalResources.ResetPasswordMess);
 
         return response;
     }
@@ -345,7 +347,7 @@ public class UserModalViewModel : ViewModelBase, IDisposable
         {
             var requestModel = new PasswordRequestModel { EmailAddress = user.EmailAddress };
             await userUiService.RequestPasswordResetAsync(requestModel);
-            toastUiService.ShowSuccess(Common.Success, UserModal.PasswordResetEmail);
+            toastUiService.ShowSuccess(CommonResources.Success, UserModalResources.PasswordResetEmail);
         }
         // The user is always returned, whether or not a reset was requested, so callers treat both
         // answers as success.
@@ -373,19 +375,19 @@ public class UserModalViewModel : ViewModelBase, IDisposable
     {
         if (SelectedRoleIds == null || SelectedRoleIds.Count == 0)
         {
-            LocationLabel = UserModal.LocationLabelNoUser;
+            LocationLabel = UserModalResources.LocationLabelNoUser;
             LocationEnabled = false;
         }
         else
         {
             if (SelectedRoleIds.Contains(systemAdminRoleId))
             {
-                LocationLabel = UserModal.LocationLabelSysAdmn;
+                LocationLabel = UserModalResources.LocationLabelSysAdmn;
                 LocationEnabled = false;
             }
             else
             {
-                LocationLabel = UserModal.LocationLabel;
+                LocationLabel = UserModalResources.LocationLabel;
                 LocationEnabled = true;
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
-using Comet.Blazor.ComponentServices.Services;
 using Comet.Common.Enums;
 using Comet.Model.Audit;
 using Comet.Services.Interface;

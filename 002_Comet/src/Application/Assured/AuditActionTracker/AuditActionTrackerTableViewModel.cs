@@ -85,7 +85,7 @@ namespace Comet.Application.Assured.AuditActionTracker
             this.auditId = auditId;
             // The audit state service is set up before the first load, and the load runs only
             // after that setup finishes.
-            await this.auditStateUiService.InitAsync(auditId, isSingleStage: false);
+            await this.auditStateUiService.InitAsync(auditId, ignoreFilters: false);
             await this.SetActions(auditId);
         }
 

@@ -5,7 +5,6 @@ using Comet.Common.Constants;
 using Comet.Model.AuditSectionQuestionFinding;
 using Comet.Model.Investigation;
 using Comet.Shared;
-using Comet.Shared.Utility;
 using Microsoft.AspNetCore.Components;
 
 namespace Comet.Application.Assured.AuditInvestigationFindings

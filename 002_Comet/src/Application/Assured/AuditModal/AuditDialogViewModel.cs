@@ -1,8 +1,7 @@
 using System.Reactive.Disposables;
 using Comet.Application.Assured.Services.Interfaces;
-using Comet.Common.Constant;
 using Comet.Common.Enums;
-using Comet.Common.Enums.RecurrenceEnum;
+using static Comet.Common.Enums.RecurrenceEnum;
 using Comet.Common.Permissions;
 using Comet.DialogSystem;
 using Comet.Model.AuditCriteria;
@@ -567,7 +566,7 @@ public class AuditDialogViewModel : ViewModelBase {
         Audit.StartDate = DateTime.Now;
         await UpdateAudit();
         modalDialogReference!.Close();
-        navigationUiService.NavigateToAudit(Audit.AuditId, started: true);
+        navigationUiService.NavigateToAudit(Audit.AuditId, forceReload: true);
     }
 
     private bool IsUnstarted() {

@@ -1,6 +1,3 @@
-using Comet.Application.Assured.AuditSetup.Audit.ArchivedAudits;
-using Comet.Application.Assured.AuditSetup.Audit.DeletedTableModal;
-using Comet.Application.Assured.AuditSetup.Audit.TermsOfReferenceModal;
 using Comet.Common.Constants;
 using Comet.Model.Audit;
 using Microsoft.AspNetCore.Components;

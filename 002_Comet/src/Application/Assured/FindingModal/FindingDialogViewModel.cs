@@ -108,7 +108,7 @@ namespace Comet.Application.Assured.FindingModal
         public AuditSectionQuestionFindingModel Finding
         {
             get => finding;
-            set => SetValue(ref finding, value, isParent: true);
+            set => SetValue(ref finding, value, raisePropertyChanged: true);
         }
 
         public string FindingName
@@ -162,67 +162,67 @@ namespace Comet.Application.Assured.FindingModal
         public AuditSectionQuestionModel CurrentQuestion
         {
             get => currentQuestion;
-            set => SetValue(ref currentQuestion, value, isParent: true);
+            set => SetValue(ref currentQuestion, value, raisePropertyChanged: true);
         }
 
         public List<AuditSectionQuestionFindingDocumentModel> Documents
         {
             get => documents;
-            set => SetValue(ref documents, value, isParent: true);
+            set => SetValue(ref documents, value, raisePropertyChanged: true);
         }
 
         public List<AuditFindingNoteModel> Notes
         {
             get => notes;
-            set => SetValue(ref notes, value, isParent: true);
+            set => SetValue(ref notes, value, raisePropertyChanged: true);
         }
 
         public List<AssuredActionModel> Actions
         {
             get => actions;
-            set => SetValue(ref actions, value, isParent: true);
+            set => SetValue(ref actions, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<ScoreModel> FindingScores
         {
             get => scores;
-            set => SetValue(ref scores, value, isParent: true);
+            set => SetValue(ref scores, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<AuditFindingTypeModel> FindingTypes
         {
             get => findingTypes;
-            set => SetValue(ref findingTypes, value, isParent: true);
+            set => SetValue(ref findingTypes, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<TagModel> Tags
         {
             get => tags;
-            set => SetValue(ref tags, value, isParent: true);
+            set => SetValue(ref tags, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<AuditCriteriaModel> AuditCriteria
         {
             get => auditCriteria;
-            set => SetValue(ref auditCriteria, value, isParent: true);
+            set => SetValue(ref auditCriteria, value, raisePropertyChanged: true);
         }
 
         public List<AuditReferenceFileModel> ReferenceFiles
         {
             get => referenceFiles;
-            set => SetValue(ref referenceFiles, value, isParent: true);
+            set => SetValue(ref referenceFiles, value, raisePropertyChanged: true);
         }
 
         public List<List<NotepadRootMapModel>> RootMapCategories
         {
             get => rootMapCategories;
-            set => SetValue(ref rootMapCategories, value, isParent: true);
+            set => SetValue(ref rootMapCategories, value, raisePropertyChanged: true);
         }
 
         public List<NotepadRootMapModel> FilteredRootMapCategories
         {
             get => filteredRootMapCategories;
-            set => SetValue(ref filteredRootMapCategories, value, isParent: true);
+            set => SetValue(ref filteredRootMapCategories, value, raisePropertyChanged: true);
         }
 
         public bool IsReadOnly
@@ -300,7 +300,7 @@ namespace Comet.Application.Assured.FindingModal
         public EditContext EditContext
         {
             get => editContext;
-            set => SetValue(ref editContext, value, isParent: true);
+            set => SetValue(ref editContext, value, raisePropertyChanged: true);
         }
 
         public Guid FindingId

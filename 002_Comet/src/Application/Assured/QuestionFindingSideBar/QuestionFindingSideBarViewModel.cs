@@ -1,7 +1,6 @@
 using Comet.Application.Assured.Services.Interfaces;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Model.AuditSectionQuestionFinding;
-using Comet.Model.Finding;
 using Comet.Model.Investigation;
 using Comet.Shared.Abstractions;
 using Comet.Services.Interface;
@@ -54,19 +53,19 @@ namespace Comet.Application.Assured.QuestionFindingSideBar
             get => hasFindings;
             // HasFindings, InvestigationName and Visible raise no change; their updates show only
             // when Findings changes or the view re-renders for another reason.
-            set => SetValue(ref hasFindings, value, raiseChanged: false);
+            set => SetValue(ref hasFindings, value, raisePropertyChanged: false);
         }
 
         public string InvestigationName
         {
             get => investigationName;
-            set => SetValue(ref investigationName, value, raiseChanged: false);
+            set => SetValue(ref investigationName, value, raisePropertyChanged: false);
         }
 
         public bool Visible
         {
             get => visible;
-            set => SetValue(ref visible, value, raiseChanged: false);
+            set => SetValue(ref visible, value, raisePropertyChanged: false);
         }
        
         /// <summary>

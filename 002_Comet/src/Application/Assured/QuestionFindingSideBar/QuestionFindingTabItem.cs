@@ -1,5 +1,4 @@
 using Comet.Application.Investigation.CometNotePad;
-using Comet.Application.Investigation.DocumentsTable;
 using Comet.Common.Constants;
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
@@ -267,7 +266,7 @@ public class QuestionFindingTabItem : ComponentBase
                         {
                             __builder5.OpenComponent<global::Comet.Shared.Components.ActionsTable.ActionsTable>(123);
                             __builder5.AddComponentParameter(124, "Actions", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<global::Comet.Model.Action.ActionTableRowModel>>(
-                                Finding.AssuredActions.Select(x => x.ActionEntity).ToList()
+                                Finding.AssuredActions.Select(x => x.ActionEntity).ToList<global::Comet.Model.Action.ActionTableRowModel>()
                             ));
                             __builder5.AddComponentParameter(125, "HasAudits", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(
                                 true

@@ -315,12 +315,12 @@ public class QuestionDialogViewModel : ViewModelBase, IDisposable
         {
             // IsNullOrEmpty treats both null and empty text as missing, but whitespace-only text
             // passes.
-            if (CurrentQuestion.Evidence.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(CurrentQuestion.Evidence))
             {
                 validationMessageStore.Add(() => CurrentQuestion.Evidence, "Auditor's Commentary is required");
             }
 
-            if (CurrentQuestion.AuditSample.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(CurrentQuestion.AuditSample))
             {
                 validationMessageStore.Add(() => CurrentQuestion.AuditSample, "Audit Sample is required");
             }

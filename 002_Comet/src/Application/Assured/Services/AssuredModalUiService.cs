@@ -6,12 +6,8 @@ using Comet.Application.Assured.Admin.AuditTemplates.SectionAddModal;
 using Comet.Application.Assured.Admin.AuditTemplates.SectionEditModal;
 using Comet.Application.Assured.Admin.AuditTemplates.SupportingAttachments;
 using Comet.Application.Assured.Admin.AuditTemplates.TemplateCloneModal;
-using Comet.Application.Assured.Admin.AuditTemplates.NominatedGroups;
-using Comet.Application.Assured.Admin.AuditTemplates.Notifications;
 using Comet.Application.Assured.Admin.ScoringSystem;
-using Comet.Application.Assured.Admin.TenantSettings.TenantAuditLocationSettings;
 using Comet.Application.Assured.AuditFindings.Sections.CreateQuestion;
-using Comet.Application.Assured.AuditLocations.Modal;
 using Comet.Application.Assured.AuditLogModal;
 using Comet.Application.Assured.AuditModal;
 using Comet.Application.Assured.FindingModal;
@@ -22,24 +18,13 @@ using Comet.Assured.Services.Interfaces;
 using Comet.Common.Constants;
 using Comet.DialogSystem;
 using Comet.DialogSystem.Services;
-using Comet.Model.Assured.Viewmodels;
-using Comet.Model.Attachment.Requests;
 using Comet.Model.AuditSection;
 using Comet.Model.AuditSectionQuestion;
-using Comet.Model.AuditSectionQuestion.Viewmodels;
 using Comet.Model.AuditSectionQuestionFinding;
-using Comet.Model.AuditSectionQuestionFinding.Viewmodels;
 using Comet.Model.AuditTemplate;
-using Comet.Model.AuditTemplate.Viewmodels;
-using Comet.Model.Data;
-using Comet.Model.Enumerations.AuditFindings.FindingHistoryType;
-using Comet.Model.Enumerations.FIlters;
-using Comet.Model.TenantSetting.Requests;
-using Comet.Model.TenantSetting.Viewmodels;
 using Comet.Services;
 using Comet.Shared.Abstractions;
 using Comet.Shared.AttachmentsModal;
-using Comet.Shared.ListModal.ViewModels;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
@@ -259,13 +244,13 @@ namespace Comet.Application.Assured.Services
 
         public async Task<ModalDialogResult> ShowAuditAttachmentsModal(Guid auditId, IAuditAttachmentsUiService auditAttachmentsUiService, bool readOnly)
         {
-            // Only ParentEntityId and ParentEntity take their keys from AttachmentsModalViewModel.
+            // Only ParentEntityId and ParentEntity take their keys from AttachmentsModal.
             // "UiService" and "ReadOnly" are literal strings, so they have to match the parameter
             // names on AttachmentsModal exactly, or those values never reach the dialog.
             ModalDialogParameters parameters = new()
             {
-                {nameof(AttachmentsModalViewModel.ParentEntityId), auditId},
-                {nameof(AttachmentsModalViewModel.ParentEntity), "Audit" },
+                {nameof(AttachmentsModal.ParentEntityId), auditId},
+                {nameof(AttachmentsModal.ParentEntity), "Audit" },
                 {"UiService", auditAttachmentsUiService },
                 {"ReadOnly", readOnly}
             };

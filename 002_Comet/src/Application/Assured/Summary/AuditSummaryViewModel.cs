@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using Comet.Application.Assured.Services.Interfaces;
+using Comet.Common.Enums;
 using Comet.Common.Extensions;
 using Comet.Common.Permissions;
 using Comet.Model.Audit;
@@ -101,13 +102,13 @@ namespace Comet.Application.Assured.Summary
 		public AuditModel Audit
 		{
 			get => audit;
-			set => SetValue(ref audit, value, forceConcurrency: true);
+			set => SetValue(ref audit, value, raisePropertyChanged: true);
 		}
 
 		public EditContext EditContext
 		{
 			get => editContext;
-			set => SetValue(ref editContext, value, forceConcurrency: true);
+			set => SetValue(ref editContext, value, raisePropertyChanged: true);
 		}
 
 		public bool AuditSectionsLoaded
@@ -221,31 +222,31 @@ namespace Comet.Application.Assured.Summary
 		public IEnumerable<ModalUserModel> Users
         {
 	        get => users;
-	        set => SetValue(ref users, value, forceConcurrency: true);
+	        set => SetValue(ref users, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<AuditTypeModel> AuditTypes
         {
 	        get => auditTypes;
-	        set => SetValue(ref auditTypes, value, forceConcurrency: true);
+	        set => SetValue(ref auditTypes, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<AuditFunctionModel> AuditFunctions
         {
 	        get => auditFunctions;
-	        set => SetValue(ref auditFunctions, value, forceConcurrency: true);
+	        set => SetValue(ref auditFunctions, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<AuditVendorModel> AuditVendors
         {
 	        get => auditVendors;
-	        set => SetValue(ref auditVendors, value, forceConcurrency: true);
+	        set => SetValue(ref auditVendors, value, raisePropertyChanged: true);
         }
 
         public IEnumerable<ScoreModel> Scores
         {
 	        get => scores;
-	        set => SetValue(ref scores, value, forceConcurrency: true);
+	        set => SetValue(ref scores, value, raisePropertyChanged: true);
         }
 
         public bool ButtonStatesLoaded
@@ -354,6 +355,34 @@ namespace Comet.Application.Assured.Summary
 			}
 
 			loading = false;
+		}
+
+		/// <summary>
+		/// Each audit the state service publishes refills the form, its edit context and the button
+		/// states; a null audit changes nothing. Tracking restarts after the fields are filled, so
+		/// only the user's later edits count as changes.
+		/// </summary>
+		public void OnNextCurrentAudit(AuditModel incomingAudit)
+		{
+			if (incomingAudit == null) return;
+
+			DisableChangeTracking();
+			Audit = incomingAudit;
+			allAnswered = incomingAudit.AllAnswered;
+			AuditSectionsLoaded = incomingAudit.AuditSections?.Any() == true;
+			AuditTitleLoaded = true;
+			IsCompleted = incomingAudit.Status == AuditStatusEnum.Status.Closed || incomingAudit.Status == AuditStatusEnum.Status.Complete;
+			IsArchivedOrDeleted = incomingAudit.Archived || incomingAudit.IsDeleted;
+			IsEdit = !IsCompleted && !IsArchivedOrDeleted;
+			// As in the audit dialog, only a child audit (one with a ParentId) keeps its location.
+			IsReadOnly = incomingAudit.ParentId.HasValue;
+			ReviewApproveEnabled = incomingAudit.ReviewRequired || incomingAudit.ApprovalRequired;
+			ReOpenAuditButtonEnabled = UserIsAdmin && !IsArchivedOrDeleted;
+			ButtonStatesLoaded = true;
+			BindAuditPropsToViewModelProps(incomingAudit);
+			LocationSelected = LocationId.HasValue && LocationId != Guid.Empty;
+			EditContext = new EditContext(incomingAudit);
+			TrackFormChanges();
 		}
 
 		public void OnNextAuditTypes(List<AuditTypeModel> incomingAuditTypes)

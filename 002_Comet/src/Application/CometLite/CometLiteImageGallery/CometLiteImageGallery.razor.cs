@@ -1,7 +1,6 @@
 using Blazored.LocalStorage;
 using Comet.Model.Models.Attachment;
 using Comet.Shared;
-using Comet.Shared.Abstractions.Property;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

@@ -6,7 +6,6 @@ using Comet.DialogSystem;
 using Comet.ModalResults;
 using Comet.Model.Investigation;
 using Comet.Model.InvestigationDocument;
-using Comet.Model.PathwayTemplate;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 

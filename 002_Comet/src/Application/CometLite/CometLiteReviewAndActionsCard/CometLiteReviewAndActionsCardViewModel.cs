@@ -15,7 +15,7 @@ public class CometLiteReviewAndActionsCardViewModel : ViewModelBase
     {
         get => category;
 
-        set => SetValue(ref category, value, notify: true);
+        set => SetValue(ref category, value, raisePropertyChanged: true);
     }
 
     private bool categoryHasRootCauses;

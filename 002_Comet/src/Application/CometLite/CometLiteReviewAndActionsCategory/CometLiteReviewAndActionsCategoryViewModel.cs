@@ -15,7 +15,7 @@ public class CometLiteReviewAndActionsCategoryViewModel : ViewModelBase
     {
         get => rootCauses;
 
-        set => SetValue(ref rootCauses, value, notify: true);
+        set => SetValue(ref rootCauses, value, raisePropertyChanged: true);
     }
 
     private bool rootCausesLoaded;

@@ -36,7 +36,7 @@ public class CometLiteReviewAndActionsRowViewModel : ViewModelBase
     {
         get => rootCauses;
 
-        set => SetValue(ref rootCauses, value, notify: true);
+        set => SetValue(ref rootCauses, value, raisePropertyChanged: true);
     }
 
     private InvestigationRootCauseModel rootCause;
@@ -52,7 +52,7 @@ public class CometLiteReviewAndActionsRowViewModel : ViewModelBase
     {
         get => actions;
 
-        set => SetValue(ref actions, value, notify: true);
+        set => SetValue(ref actions, value, raisePropertyChanged: true);
     }
 
     private bool editingDescription;

@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Comet.Application.Dashboard.Services.Interface;
 using Comet.Blazor.Common;
-using Comet.Blazor.Services.Interface;
 using Comet.Common;
 using Comet.DialogSystem;
 using Comet.Model.Investigation;

@@ -161,7 +161,7 @@ namespace Comet.Application.Dashboard.InvestigationTable
                __builder2.OpenComponent<global::Syncfusion.Blazor.Grids.GridFilterSettings>(67);
                // Columns use the menu filter unless they set their own; the checkbox columns below
                // override it.
-               __builder2.AddComponentParameter(68, "Type", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterType>(FilterType.Menu));
+               __builder2.AddComponentParameter(68, "Type", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterType>(Syncfusion.Blazor.Grids.FilterType.Menu));
                __builder2.CloseComponent();
                __builder2.AddMarkupContent(69, "\r\n    ");
                __builder2.OpenComponent<global::Syncfusion.Blazor.Grids.GridTextWrapSettings>(70);
@@ -301,7 +301,7 @@ namespace Comet.Application.Dashboard.InvestigationTable
                    __builder3.AddComponentParameter(142, "TextAlign", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.TextAlign>(TextAlign.Left));
                    // Checkbox filtering lists the distinct values of this column, so users tick
                    // the incident types they want.
-                   __builder3.AddComponentParameter(143, "FilterSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterSettings>(new FilterSettings { Type = FilterType.CheckBox }));
+                   __builder3.AddComponentParameter(143, "FilterSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterSettings>(new FilterSettings { Type = Syncfusion.Blazor.Grids.FilterType.CheckBox }));
                    __builder3.AddComponentParameter(144, "Width", "120");
                    __builder3.CloseComponent();
                    __builder3.AddMarkupContent(145, "\r\n        ");
@@ -319,7 +319,7 @@ namespace Comet.Application.Dashboard.InvestigationTable
                    __builder3.AddComponentParameter(153, "Field", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(nameof(InvestigationTableRowModel.StatusDescription)));
                    __builder3.AddComponentParameter(154, "HeaderText", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(DashboardResources.Status));
                    __builder3.AddComponentParameter(155, "TextAlign", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.TextAlign>(TextAlign.Center));
-                   __builder3.AddComponentParameter(156, "FilterSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterSettings>(new FilterSettings { Type = FilterType.CheckBox }));
+                   __builder3.AddComponentParameter(156, "FilterSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterSettings>(new FilterSettings { Type = Syncfusion.Blazor.Grids.FilterType.CheckBox }));
                    __builder3.AddComponentParameter(157, "Width", "150");
                    __builder3.AddAttribute(158, "Template", (Microsoft.AspNetCore.Components.RenderFragment<object>)((context) => (__builder4) => {
                        var investigation = context as InvestigationTableRowModel;
@@ -362,7 +362,7 @@ namespace Comet.Application.Dashboard.InvestigationTable
                    // The Category field drives the checkbox filter, while the cell itself is built
                    // from the Categories collection.
                    __builder3.AddComponentParameter(178, "Field", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(nameof(InvestigationTableRowModel.Category)));
-                   __builder3.AddComponentParameter(179, "FilterSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterSettings>(new FilterSettings { Type = FilterType.CheckBox }));
+                   __builder3.AddComponentParameter(179, "FilterSettings", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.FilterSettings>(new FilterSettings { Type = Syncfusion.Blazor.Grids.FilterType.CheckBox }));
                    __builder3.AddComponentParameter(180, "HeaderText", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(DashboardResources.Categories));
                    __builder3.AddComponentParameter(181, "TextAlign", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Syncfusion.Blazor.Grids.TextAlign>(TextAlign.Center));
                    __builder3.AddComponentParameter(182, "Width", "112px");

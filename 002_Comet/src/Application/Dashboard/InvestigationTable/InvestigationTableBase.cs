@@ -1,12 +1,10 @@
 using Comet.Application.Dashboard.Services;
-using Comet.Common.ApplicationSettings;
 using Comet.Model.Investigation;
 using Comet.Model.User;
 using Microsoft.AspNetCore.Components;
 using Syncfusion.Blazor.Grids;
 using System.Linq;
 using System.Threading.Tasks;
-using Comet.Application.Shared.HelpRenderer;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
 using System;

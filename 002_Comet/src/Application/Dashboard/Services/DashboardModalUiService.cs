@@ -31,7 +31,7 @@ namespace Comet.Application.Dashboard.Services
 
             // Awaiting the dialog result means callers resume only after the dialog closes, so
             // they can refresh afterwards.
-            await modalService.Show<AssignUserModal>(parameters).DialogResult.ToTask();
+            await modalService.Show<AssignUserModal>(parameters).DialogResult;
         }
     }
 }

@@ -27,6 +27,8 @@ using System.Threading.Tasks;
 
 namespace Comet.Application.Dashboard.UnassignedInvestigationsTable
 {
+    using Common = Comet.Resources.Common.Common;
+    using Dashboard = Comet.Resources.InvestigateModule.Dashboard.Dashboard;
     [Layout(typeof(MainLayout))]
     public class UnassignedInvestigationsTable : ComponentBase
     {

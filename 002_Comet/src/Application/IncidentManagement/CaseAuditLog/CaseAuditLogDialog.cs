@@ -5,7 +5,6 @@ using Comet.Model;
 using Comet.Model.AuditLog;
 using Comet.Model.Models.Paging;
 using Comet.Shared.Components;
-using Comet.Shared.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

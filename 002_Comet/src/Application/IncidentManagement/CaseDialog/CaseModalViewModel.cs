@@ -6,7 +6,6 @@ namespace Comet.Application.IncidentManagement.CaseDialog
     using System.Linq;
     using System.Security.Claims;
     using System.Threading.Tasks;
-    using Comet.Application.LessonsLearned.LessonsLearnedModal;
     using Comet.Common.Constants;
     using Comet.Common.Helpers;
     using Comet.Common.Permissions;
@@ -197,7 +196,7 @@ namespace Comet.Application.IncidentManagement.CaseDialog
         {
             this.AvailableCaseTypes = CaseTypeConstants.GetItems();
             AvailableIncidentTypes = IncidentTypeConstant.GetValuesAndDescriptionsToList.ToList();
-            Categories = await lookupUiService.LoadCategoriesAsync(canEdit: false);
+            Categories = await lookupUiService.LoadCategoriesAsync(includeDeleted: false);
             // Guid.Empty is passed as the location argument when loading the list for this dialog.
             Locations = await lookupUiService.GetLocationsForModal(Guid.Empty);
             this.AffectedParties = await this.lookupUiService.LoadAffectedPartiesAsync();

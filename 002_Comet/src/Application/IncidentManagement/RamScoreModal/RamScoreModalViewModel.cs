@@ -2,7 +2,6 @@ using Comet.Common.Constants;
 using Comet.Common.Enums;
 using Comet.Common.Helpers;
 using Comet.Common.Settings;
-using Comet.Common.TableReferenceEnums;
 using Comet.Model.RiskMatrixScore;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;

@@ -5,20 +5,15 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.Popups;
 using Syncfusion.Blazor.Navigations;
-using Comet.Common.NavigationParameters;
 using Microsoft.Extensions.Logging;
 using Comet.Services.Interface;
 using Comet.Shared;
 using Comet.Model.RiskMatrix;
 using Comet.DialogSystem;
-using Comet.Services.RefreshViewServices;
 using System.Reactive;
 using Microsoft.AspNetCore.Components.Forms;
 using Comet.Common.Enums;
 using Comet.Shared.Abstractions;
-using Comet.Common.TableReferenceEnums;
-using Comet.Services.Messages.Case;
-using Comet.Model.Case;
 
 namespace Comet.Application.IncidentManagement.RamUpdateDialog
 {

@@ -1,6 +1,5 @@
 using Comet.Model.Models.AssuredAction;
 using Comet.Shared;
-using Comet.Shared.Components.TaskView;
 using Microsoft.AspNetCore.Components;
 
 namespace Comet.Application.Investigation.ActionRow

@@ -98,7 +98,7 @@ public class ActionTrackerTable : ComponentBase
                     columnsBuilder.OpenComponent<GridColumn>(30);
                     columnsBuilder.AddComponentParameter(31, "Field", "DueDate");
                     columnsBuilder.AddComponentParameter(32, "HeaderText", ActionTrackerResources.DueDate);
-                    columnsBuilder.AddComponentParameter(33, "Format", Constants.FormatConstants.DateFormat);
+                    columnsBuilder.AddComponentParameter(33, "Format", Comet.Common.Constants.FormatConstants.DateFormat);
                     // Type Date lets the grid apply Format to DueDate; without it the value is not
                     // date-formatted.
                     columnsBuilder.AddComponentParameter(34, "Type", ColumnType.Date);

@@ -1,7 +1,4 @@
 #nullable disable
-using Comet.Application.Investigation.AddPreventativeActionsModal;
-using Comet.Application.Investigation.AddPreventativeActionsModal.Model;
-using Comet.Application.Investigation.Tasks.Modals.TaskModal;
 using Comet.Common;
 using Comet.Common.Constants;
 using Comet.DialogSystem;

@@ -109,7 +109,7 @@ namespace Comet.Application.Investigation.AddInvestigationUserRoleModal
                     // Close skips validation and does not save. Whatever was typed is simply
                     // discarded.
                     buttons.AddComponentParameter(44, "OnClick",
-                        EventCallback.Factory.Create<MouseEventArgs>(this, new Action(ViewModel.Close)));
+                        EventCallback.Factory.Create<MouseEventArgs>(this, new System.Action(ViewModel.Close)));
                     buttons.CloseComponent();
                     buttons.AddMarkupContent(45, "\r\n        ");
                     buttons.OpenComponent<DialogButton>(46);

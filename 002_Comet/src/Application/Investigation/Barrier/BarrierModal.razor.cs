@@ -125,7 +125,7 @@ public class BarrierModal : ComponentBase
     {
         builder.OpenComponent<DialogButton>(0);
         builder.AddComponentParameter(1, "Content", CommonResources.Close);
-        builder.AddComponentParameter(2, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(ViewModel.CloseModal)));
+        builder.AddComponentParameter(2, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new System.Action(ViewModel.CloseModal)));
         builder.AddComponentParameter(3, "CssClass", "e-outline hf-outline-btn");
         builder.CloseComponent();
 

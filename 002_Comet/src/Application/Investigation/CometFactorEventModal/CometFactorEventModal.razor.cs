@@ -4,7 +4,6 @@ namespace Comet.Application.Investigation.CometFactorEventModal
 {
     using Comet.Application.Investigation.CometFactorEventModal;
     using Comet.DialogSystem;
-    using LayoutComponents;
     using Syncfusion.Blazor.Buttons;
     using System;
     using global::System.ComponentModel;

@@ -315,7 +315,12 @@ namespace Comet.Application.Investigation.CometFactorEventModal
                 case "3" when useEventDataMode && EventData?.IsLatentFactor is null or false:
                     EventData.LatentFactor = new InvestigationEventDataLatentFactorModel
                     {
-                        InvestigationEventDataId = EventData.PK
+                        InvestigationEventDataId = EventData.PK,
+                        IsCommunication = false,
+                        IsOperating = false,
+                        IsManagement = false,
+                        IsEquipment = false,
+                        IsTraining = false
                     };
                     CurrentQuestion = 4;
                     break;

@@ -15,7 +15,6 @@ using Comet.ModalResults;
 using Comet.Model.Investigation;
 using Comet.Resources.Common;
 using Comet.Resources.InvestigateModule.Investigation.SidGrid;
-using Comet.Resources.InvestigateModule.Investigation.Tiles;
 using Comet.DialogSystem;
 using Comet.Helpers;
 using Microsoft.JSInterop;
@@ -23,6 +22,9 @@ using Comet.Shared.Services.Interfaces;
 
 namespace Comet.Application.Investigation.EventEditor
 {
+    using Common = Comet.Resources.Common.Common;
+    using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
+
     /// <summary>
     /// View model for the event editor dialog. Init must run before any other member, since it
     /// binds the dialog reference and the state subscriptions that fill Event and EditContext.

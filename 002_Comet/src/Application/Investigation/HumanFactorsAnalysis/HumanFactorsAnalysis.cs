@@ -303,7 +303,7 @@ namespace Comet.Application.Investigation.HumanFactorsAnalysis
         /// <summary>
         /// Renders an outlined navigation button
         /// </summary>
-        private void RenderNavigationButton(RenderTreeBuilder builder, int sequence, Action onClick, string iconCss, string text)
+        private void RenderNavigationButton(RenderTreeBuilder builder, int sequence, System.Action onClick, string iconCss, string text)
         {
             builder.OpenComponent<SfButton>(sequence);
             builder.AddComponentParameter(sequence + 1, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClick));

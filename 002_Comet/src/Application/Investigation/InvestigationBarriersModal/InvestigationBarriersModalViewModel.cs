@@ -1,5 +1,4 @@
 using System.Reactive.Disposables;
-using Comet.Application.Constants;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Common.Constants;
 using Comet.Model.Hazard;
@@ -14,6 +13,8 @@ using Microsoft.AspNetCore.Components.Forms;
 
 namespace Comet.Application.Investigation.InvestigationBarriersModal
 {
+    using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
+
     /// <summary>
     /// Backs the investigation barriers modal: creates barriers, edits one at a time inline, and
     /// saves the investigation's hazards and targets. Service subscriptions live in

@@ -16,6 +16,8 @@ using System.Threading.Tasks;
 
 namespace Comet.Application.Investigation.InvestigationChanges
 {
+    using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
+
     public class InvestigationChangesViewModel : ViewModelBase, IDisposable
     {
         private readonly ICometModalUiService cometModalUiService;

@@ -8,8 +8,6 @@ using Comet.Resources;
 using Microsoft.AspNetCore.Components.Forms;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
-using Comet.Application.Investigation.Investigation;
-using Comet.ServiceLayer;
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -13,6 +13,8 @@ using Comet.Shared.Abstractions;
 
 namespace Comet.Application.Investigation.InvestigationChangesModal;
 
+using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
+
 /// <summary>
 /// Edits and deletes an investigation's changes; subscriptions to the shared UI services live in
 /// subscriptionSink and end on Dispose.
@@ -66,25 +68,25 @@ public class InvestigationChangesModalViewModel : ViewModelBase, IDisposable
         get => investigationChanges;
         // Stored without raising PropertyChanged, so consumers see the new list only on their next
         // render.
-        set => SetValue(ref investigationChanges, value, trigger: false);
+        set => SetValue(ref investigationChanges, value, raisePropertyChanged: false);
     }
 
     public bool IsClosed
     {
         get => isClosed;
-        set => SetValue(ref isClosed, value, trigger: false);
+        set => SetValue(ref isClosed, value, raisePropertyChanged: false);
     }
 
     public bool IsArchived
     {
         get => isArchived;
-        set => SetValue(ref isArchived, value, trigger: false);
+        set => SetValue(ref isArchived, value, raisePropertyChanged: false);
     }
 
     public bool IsDeleted
     {
         get => isDeleted;
-        set => SetValue(ref isDeleted, value, trigger: false);
+        set => SetValue(ref isDeleted, value, raisePropertyChanged: false);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Comet.Application.Services.Interfaces;
 using Comet.Application.ViewModels;
 using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationEventData;
@@ -19,6 +18,8 @@ using Comet.Common.Settings;
 
 namespace Comet.Application.Investigation.InvestigationEventDataTile
 {
+	using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
+
 	public class InvestigationEventDataTileViewModel : InvestigationTileViewModelBase
 	{
 		private readonly IInvestigationEventDataUiService investigationEventDataUiService;
@@ -215,7 +216,7 @@ namespace Comet.Application.Investigation.InvestigationEventDataTile
 			else
 			{
 				InvestigationStateUiService.SetSelectedEventData(eventDataModel);
-				await CometModalUiService.ShowEventDataEditorModal(readOnly: IsReadOnly,isOnSidGrid: IsOnSidGrid);
+				await CometModalUiService.ShowEventDataEditorModal(readOnlyMode: IsReadOnly,isOnSidGrid: IsOnSidGrid);
 			}
 		}
 
@@ -242,7 +243,7 @@ namespace Comet.Application.Investigation.InvestigationEventDataTile
 			else
 			{
 				investigationStateUiService.SetSelectedEventData(eventDataModel);
-				await CometModalUiService.ShowCometFactorEventModal(isOpen: true);
+				await CometModalUiService.ShowCometFactorEventModal(useEventDataMode: true);
 			}
 		}
 

@@ -7,7 +7,6 @@ using Comet.Model.InvestigationEvent;
 using Comet.Model.InvestigationCometFactor;
 using Comet.Common.Constants;
 using Comet.Shared;
-using Comet.Model.Registry;
 
 namespace Comet.Application.Investigation.InvestigationEventTile
 {

@@ -12,13 +12,14 @@ using Comet.Shared.Services.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Options;
 using Microsoft.JSInterop;
-using Syncfusion.Blazor.TreeView;
 using System.Linq;
 using System.Threading.Tasks;
 using static Comet.Services.Interface.ICometModalUiService;
 
 namespace Comet.Application.Investigation.InvestigationEventTile
 {
+    using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
+
     public partial class InvestigationEventTileViewModel(
         IInvestigationEventUiService investigationEventUiService,
         Services.Interfaces.IInvestigationStateUiService investigationStateUiService,
@@ -86,7 +87,7 @@ namespace Comet.Application.Investigation.InvestigationEventTile
             get => eventModel;
             // forceNotify raises a change even when the same instance is assigned again. Callers
             // mutate the model in place, so a reference check alone would miss those changes.
-            set => SetValue(ref eventModel, value, forceNotify: true);
+            set => SetValue(ref eventModel, value, raisePropertyChanged: true);
         }
 
         public bool IsOnSidGrid
@@ -94,7 +95,7 @@ namespace Comet.Application.Investigation.InvestigationEventTile
             get => isOnSidGrid;
             // forceNotify here means that calling Init again with an unchanged value still
             // notifies listeners.
-            set => SetValue(ref isOnSidGrid, value, forceNotify: true);
+            set => SetValue(ref isOnSidGrid, value, raisePropertyChanged: true);
         }
 
         /// <summary>

@@ -12,6 +12,8 @@ using Syncfusion.Blazor.Inputs;
 
 namespace Comet.Application.Investigation.InvestigationEventTileCreate;
 
+using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
+
 /// <summary>
 /// Inline creator that shows an "add new" button until clicked, then a text box that saves on Enter
 /// or when focus leaves it.

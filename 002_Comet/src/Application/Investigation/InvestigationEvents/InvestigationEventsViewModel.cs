@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using BlazorSortableJS.Components;
 using Comet.Application.Investigation.Services;
 using Comet.Application.Investigation.Services.Interfaces;
-using BlazorSortableJS.Models;
 using Comet.Application.ViewModels;
 using Comet.Model.InvestigationEvent;
 using Comet.Model.InvestigationEventData;

@@ -16,13 +16,12 @@ using Comet.Model.Models.Case;
 using Comet.Model.Models.User;
 using Comet.Model.Tag;
 using Comet.Services.Interface;
-using Comet.Services.Modals.Interfaces;
 using Comet.Shared.Abstractions;
 using Comet.Shared.Services.Interfaces;
 using Comet.Utility;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.Options;
-using Comet.Common.Constants.IncidentTypeConstant;
+using static Comet.Common.Constants.IncidentTypeConstant;
 using Syncfusion.Blazor.Buttons;
 using Blazored.LocalStorage;
 using ChangeEventArgs = Syncfusion.Blazor.Buttons.ChangeEventArgs<bool>;
@@ -378,14 +377,14 @@ public class InvestigationModalViewModel : ViewModelBase, IDisposable
         if (InvestigationUpdateModel.Format == "C60")
         {
             if (!InvestigationUpdateModel.AuditSectionQuestionId.IsNullOrEmpty() && !InvestigationUpdateModel.Private)
-                navigationUiService.NavigateToRootCauseAnalysis(result.InvestigationId, newInvestigation: true);
+                navigationUiService.NavigateToRootCauseAnalysis(result.InvestigationId, forceReload: true);
             else
-                navigationUiService.NavigateToDiscoveryLite(result.InvestigationId, newInvestigation: true);
+                navigationUiService.NavigateToDiscoveryLite(result.InvestigationId, forceReload: true);
             
             return;
         }
         
-        navigationUiService.NavigateToSidGrid(result.InvestigationId, newInvestigation: true);
+        navigationUiService.NavigateToSidGrid(result.InvestigationId, forceReload: true);
 
 
     }
@@ -507,8 +506,8 @@ public class InvestigationModalViewModel : ViewModelBase, IDisposable
                 var userAccepts = await cometModalUiService.ConfirmYesNoAsync(
                     title: Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation.LocationChanged,
                     message: Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation.LocationChangedMes,
-                    yesText: Comet.Resources.Common.Common.No,
-                    noText: Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation.ManageTeam);
+                    yesButtonContent: Comet.Resources.Common.Common.No,
+                    noButtonContent: Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation.ManageTeam);
 
                 if(!userAccepts)
                 {

@@ -7,8 +7,6 @@ using Comet.Common.Constants;
 using Comet.Common.Extensions;
 using Comet.Common.Permissions;
 using Comet.Model.Investigation;
-using Comet.Shared.Extensions;
-using Comet.Shared.Factory;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

@@ -92,7 +92,7 @@ public class InvestigationReviewAndApprovalDetail : ComponentBase, IDisposable
     {
         // The explicit Action picks the parameterless EventCallback overload even though the
         // button raises MouseEventArgs.
-        Action navigateToStepOne = ViewModel.NavigateToStepOne;
+        System.Action navigateToStepOne = ViewModel.NavigateToStepOne;
         builder.OpenComponent<SfButton>(28);
         builder.AddComponentParameter(29, "IsPrimary", true);
         builder.AddComponentParameter(30, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, navigateToStepOne));

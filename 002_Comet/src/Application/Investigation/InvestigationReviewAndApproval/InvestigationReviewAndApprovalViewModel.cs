@@ -68,7 +68,7 @@ namespace Comet.Application.Investigation.InvestigationReviewAndApproval
 		public bool IsInitialized
 		{
 			get => isInitialized;
-			set => SetValue(ref isInitialized, value, propName: nameof(IsInitialized));
+			set => SetValue(ref isInitialized, value, propertyName: nameof(IsInitialized));
 		}
 
 		public InvestigationModel InvestigationModel
@@ -80,31 +80,31 @@ namespace Comet.Application.Investigation.InvestigationReviewAndApproval
 		public bool ShowReview
 		{
 			get => showReview;
-			set => SetValue(ref showReview, value, propName: nameof(ShowReview));
+			set => SetValue(ref showReview, value, propertyName: nameof(ShowReview));
 		}
 
 		public bool IsEdit
 		{
 			get => isEdit;
-			set => SetValue(ref isEdit, value, propName: nameof(IsEdit));
+			set => SetValue(ref isEdit, value, propertyName: nameof(IsEdit));
 		}
 
 		public bool Complete
 		{
 			get => complete;
-			set => SetValue(ref complete, value, propName: nameof(Complete));
+			set => SetValue(ref complete, value, propertyName: nameof(Complete));
 		}
 
 		public bool ShowApproval
 		{
 			get => showApproval;
-			set => SetValue(ref showApproval, value, propName: nameof(ShowApproval));
+			set => SetValue(ref showApproval, value, propertyName: nameof(ShowApproval));
 		}
 
 		public bool CanReview
 		{
 			get => canReview;
-			set => SetValue(ref canReview, value, propName: nameof(CanReview));
+			set => SetValue(ref canReview, value, propertyName: nameof(CanReview));
 		}
 
 		public bool CanReopen

@@ -8,6 +8,7 @@ using Syncfusion.Blazor.Cards;
 using CommonResources = Comet.Resources.Common.Common;
 
 namespace Comet.Application.Investigation.PifCard;
+using HumanFactorsAnalysis = Comet.Resources.InvestigateModule.Investigation.HumanFactorsAnalysis.HumanFactorsAnalysis;
 
 /// <summary>
 /// Card showing one PIF category at a time, with navigation between categories and human factors in
@@ -128,7 +129,7 @@ public class PifCard : ComponentBase
     /// Each caller passes its own sequence, and the region gives the button its own numbering
     /// space, so the same 0 to 3 sequences can be reused for every button.
     /// </summary>
-    private void AddButton(RenderTreeBuilder builder, int sequence, Action onClick, string cssClass, string text)
+    private void AddButton(RenderTreeBuilder builder, int sequence, System.Action onClick, string cssClass, string text)
     {
         builder.OpenRegion(sequence);
         builder.OpenComponent<SfButton>(0);

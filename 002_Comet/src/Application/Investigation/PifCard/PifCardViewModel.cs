@@ -9,6 +9,7 @@ using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Model.PerformanceFactor;
 
 namespace Comet.Application.Investigation.PifCard;
+using HumanFactorsAnalysis = Comet.Resources.InvestigateModule.Investigation.HumanFactorsAnalysis.HumanFactorsAnalysis;
 
 /// <summary>
 /// View model for the performance-influencing-factor card; state arrives through service

@@ -2,7 +2,6 @@ using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Common.Settings;
 using Comet.Model.Models.SuggestedAction;
 using Comet.Services.Interface;
-using Comet.Shared.Application.Investigation;
 using Comet.Shared.Abstractions;
 using Comet.Model.Investigation;
 using Comet.Model.InvestigationAction;
@@ -10,12 +9,12 @@ using Microsoft.Extensions.Options;
 using System.Reactive.Disposables;
 using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
-using Action = Comet.Model.InvestigationAction.InvestigationActionModel;
 using Comet.Resources.InvestigateModule.Investigation.ReviewAndActionLite;
 using Comet.Resources.Common;
 
 namespace Comet.Application.Investigation.PreventativeActions
 {
+    using Action = Comet.Model.InvestigationAction.InvestigationActionModel;
     /// <summary>
     /// View model behind the preventive action dialog for one root cause. It mirrors the
     /// investigation and action streams into bindable properties, and every property set goes

@@ -5,7 +5,7 @@ namespace Comet.Application.Investigation.Reporting
 {
     [Route("/investigate/reporting")]
     [HasPermission(Permissions.InvestigatePermissions.Reports)]
-    public partial class InvestigateReport
+    public partial class Investigation
     {
     }
 }

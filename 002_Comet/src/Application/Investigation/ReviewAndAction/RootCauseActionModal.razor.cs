@@ -1,7 +1,6 @@
 using Comet.DialogSystem;
 using Comet.Shared;
 using Comet.Shared.Components;
-using Comet.Shared.NotificationSystem;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

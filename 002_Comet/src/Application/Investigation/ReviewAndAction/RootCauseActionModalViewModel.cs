@@ -1,7 +1,6 @@
 using Comet.Common;
 using Comet.Common.Settings;
 using Comet.DialogSystem;
-using Comet.Model.Common;
 using Comet.Model.InvestigationAction;
 using Comet.Model.Models.Action;
 using Comet.Services.Interface;

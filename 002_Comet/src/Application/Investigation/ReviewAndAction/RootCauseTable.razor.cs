@@ -1,6 +1,4 @@
 using Comet.Common.Extensions;
-using Comet.Model.ControlRoomMap;
-using Comet.Resources.ControlRoomMap;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Microsoft.AspNetCore.Components;

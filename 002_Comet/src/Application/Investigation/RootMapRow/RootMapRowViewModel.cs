@@ -1,4 +1,3 @@
-using Comet.Model.ApiModels;
 using Comet.Model.Investigation;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.RootMap;

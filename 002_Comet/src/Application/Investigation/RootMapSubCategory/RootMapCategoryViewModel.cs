@@ -18,6 +18,7 @@ using System.Threading.Tasks;
 
 namespace Comet.Application.Investigation.RootMapSubCategory
 {
+    using Actions = Comet.Resources.InvestigateModule.Investigation.Actions.Actions;
     /// <summary>
     /// Backs one sub-category block of the root-cause screen: the gateway question, the yes/no
     /// answer and whether the list of root maps is shown.

@@ -184,7 +184,7 @@ namespace Comet.Application.Investigation.RootMaps
         /// Each call takes sequence through sequence + 4, so callers space their sequence numbers
         /// five apart (43, 48, 53 and so on) to avoid overlaps.
         /// </summary>
-        private void AddNavigationButton(RenderTreeBuilder builder, int sequence, Action onClick, string cssClass, string text)
+        private void AddNavigationButton(RenderTreeBuilder builder, int sequence, System.Action onClick, string cssClass, string text)
         {
             builder.OpenComponent<SfButton>(sequence);
             // The handler is a plain Action; EventCallback wraps it and drops the mouse event

@@ -16,7 +16,6 @@ using Comet.Model.InvestigationTask;
 using Comet.Model.Models.CometLiteNote;
 using Comet.Model.Models.Setting;
 using Comet.Model.NotepadRootMap;
-using Comet.Model.Pdf;
 using Comet.Resources.Common;
 using Comet.Resources.InvestigateModule.Investigation.DiscoverAndAnalyse;
 using Comet.Resources.InvestigateModule.Investigation.Summary;
@@ -33,6 +32,7 @@ using CommonResources = Comet.Resources.Common.Common;
 using SummaryResource = Comet.Resources.InvestigateModule.Investigation.Summary.Summary;
 namespace Comet.Application.Investigation.Services
 {
+    using SidGrid = Comet.Resources.InvestigateModule.Investigation.SidGrid.SidGrid;
     public class InvestigationStateUiService : IInvestigationStateUiService, IUiService
     {
         private const int MaxEvidenceCount = 7;
@@ -158,7 +158,7 @@ namespace Comet.Application.Investigation.Services
 
             if (investigation.AuditId.HasValue)
             {
-                await auditStateUiService.InitAsync(investigation.AuditId.Value, load: true);
+                await auditStateUiService.InitAsync(investigation.AuditId.Value, ignoreFilters: true);
             }
 
             var x = await cometLiteNotepadUiService.GetCategorisedNotepadRootMaps(InvestigationId);
@@ -191,7 +191,7 @@ namespace Comet.Application.Investigation.Services
             return errorList;
         }
 
-        public async Task ShowSnaggingList(List<string> checklist, string format, bool isApproval)
+        public async Task ShowSnaggingList(List<string> checklist, string format, bool isApproval = false)
         {
             // Only the COM format passes approval or review wording. Other formats show the modal
             // with its default text.
@@ -643,9 +643,9 @@ namespace Comet.Application.Investigation.Services
             // The baseline and the working set are separate copies. Adding or removing evidence
             // changes only the working set, and the baseline is what unsaved changes are compared
             // against.
-            previouslySelectedEvidence = new HashSet<Guid>(investigationEventModel?.EvidenceIds ?? Array.Empty<Guid>());
+            previouslySelectedEvidence = new HashSet<Guid>(investigationEventModel?.EvidenceIds ?? Enumerable.Empty<Guid>());
             selectedEventData = null;
-            Evidence = new HashSet<Guid>(investigationEventModel?.EvidenceIds ?? Array.Empty<Guid>());
+            Evidence = new HashSet<Guid>(investigationEventModel?.EvidenceIds ?? Enumerable.Empty<Guid>());
             // The other selection is published as null first. Subscribers therefore never see an
             // event and an event-data tile selected at the same time.
             selectedEventDataSubject.OnNext(null);
@@ -655,9 +655,9 @@ namespace Comet.Application.Investigation.Services
         public void SetSelectedEventData(InvestigationEventDataModel investigationEventDataModel)
         {
             selectedEventData = investigationEventDataModel;
-            previouslySelectedEvidence = new HashSet<Guid>(investigationEventDataModel?.EvidenceIds ?? Array.Empty<Guid>());
+            previouslySelectedEvidence = new HashSet<Guid>(investigationEventDataModel?.EvidenceIds ?? Enumerable.Empty<Guid>());
             selectedEvent = null;
-            Evidence = new HashSet<Guid>(investigationEventDataModel?.EvidenceIds ?? Array.Empty<Guid>());
+            Evidence = new HashSet<Guid>(investigationEventDataModel?.EvidenceIds ?? Enumerable.Empty<Guid>());
             // This mirrors SetSelectedEvent, so at most one of the two selections is non-null.
             selectedEventSubject.OnNext(null);
             selectedEventDataSubject.OnNext(selectedEventData);

@@ -14,6 +14,7 @@ using Comet.Shared.Abstractions;
 
 namespace Comet.Application.Investigation.Services
 {
+    using Summary = Comet.Resources.InvestigateModule.Investigation.Summary.Summary;
     /// <summary>
     /// Provides UI services for summary-related investigation operations
     /// </summary>

@@ -13,6 +13,8 @@ using Comet.Shared.Abstractions;
 
 namespace Comet.Application.Investigation.Services
 {
+    using Investigation = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
+    using Common = Comet.Resources.Common.Common;
     /// <summary>
     /// Provides UI services for investigation management operations
     /// </summary>

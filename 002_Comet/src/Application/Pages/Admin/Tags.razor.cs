@@ -1,11 +1,9 @@
 using System;
 using System.Threading.Tasks;
-using Comet.Application.Services.Interface.Admin;
 using Comet.Application.ViewModels;
 using Comet.Common;
 using Comet.Model.Tag;
 using Comet.Shared;
-using Comet.Shared.UtilityServices.JSInterop;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

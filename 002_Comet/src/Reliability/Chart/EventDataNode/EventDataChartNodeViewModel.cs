@@ -1,7 +1,6 @@
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Model.InvestigationEventData;
 using Comet.Reliability.Services.Interfaces;
-using Comet.Reliability.Services.Models;
 using Comet.Shared.Abstractions;
 using System;
 using System.Reactive;

@@ -1,6 +1,5 @@
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.ViewModels;
-using Comet.Authentication.Services.Interfaces;
 using Comet.Model;
 using Comet.Model.Investigation;
 using Comet.Model.Models.SidChart;
@@ -82,6 +81,31 @@ namespace Comet.Reliability.Chart.InvestigationChart
         private Connector selectedConstraint;
 
         #endregion Private Fields
+
+        #region Construction
+
+        public InvestigationChartViewModel(
+            ISidChartUiService sidChartUiService,
+            IToastUiService toastUiService,
+            IInvestigationStateUiService investigationStateUiService,
+            IInvestigationEventUiService eventUiService,
+            IInvestigationEventDataUiService eventDataUiService)
+            : base(investigationStateUiService, eventUiService, eventDataUiService)
+        {
+            this.sidChartUiService = sidChartUiService;
+            this.toastUiService = toastUiService;
+            this.investigationStateUiService = investigationStateUiService;
+            this.eventUiService = eventUiService;
+            this.eventDataUiService = eventDataUiService;
+
+            Nodes = new DiagramObjectCollection<Node>();
+            Connectors = new DiagramObjectCollection<Connector>();
+            SelectionSettings = new DiagramSelectionSettings();
+            nodeDecoratorSettingsTemplate = new DecoratorSettings();
+            constraintDecoratorSettingsTemplate = new DecoratorSettings();
+        }
+
+        #endregion Construction
 
         #region Public Properties
 

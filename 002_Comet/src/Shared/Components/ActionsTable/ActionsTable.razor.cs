@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Comet.Blazor.Common.Models.Paging;
 using Comet.Common.Constants;
 using Comet.Model.Action;
 using Comet.Resources.InvestigateModule.Investigation.Investigation;

@@ -7,7 +7,6 @@ using Comet.Model.Action;
 using Comet.Model.Models.Paging;
 using Comet.Blazor.Common;
 using Comet.Services.Interface;
-using Comet.Blazor.Common.Models.Paging;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interfaces;
 using Microsoft.AspNetCore.Components;

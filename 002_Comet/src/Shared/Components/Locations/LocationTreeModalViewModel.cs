@@ -54,7 +54,7 @@ namespace Comet.Shared.Components.Locations
 		{
 			// A null selection is returned as an empty array, so a saved dialog never yields null;
 			// the selector treats only null as cancelled.
-			dialog.Close(new ModalDialogResult(SelectedLocationIds ?? Array.Empty<Guid>(), false, false));
+			dialog.Close(ModalDialogResult.Ok(SelectedLocationIds ?? Array.Empty<Guid>()));
 		}
 	}
 }

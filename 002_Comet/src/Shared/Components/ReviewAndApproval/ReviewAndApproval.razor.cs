@@ -2,7 +2,6 @@ using Comet.Common.Constants;
 using Comet.Common.Permissions;
 using Comet.Model.Models.Review;
 using Comet.Resources.InvestigateModule.Investigation.ReviewAndApproval;
-using Comet.Resources.Investigate;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Authorization.Infrastructure;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -1,4 +1,3 @@
-using Comet.Blazor.Constants;
 using Comet.Common.Helpers;
 using Comet.Common.Permissions;
 using Comet.Model.Models.Review;
@@ -245,11 +244,11 @@ public class ReviewAndApprovalDetailViewModel<TModel>
     {
         if (isCometLite)
         {
-            navigationUiService.NavigateToReviewAndApprovalLite(navigationPrefix, entityId, addressBookView: false);
+            navigationUiService.NavigateToReviewAndApprovalLite(navigationPrefix, entityId);
         }
         else
         {
-            navigationUiService.NavigateToReviewAndApproval(navigationPrefix, entityId, addressBookView: false);
+            navigationUiService.NavigateToReviewAndApproval(navigationPrefix, entityId);
         }
     }
 

@@ -1,5 +1,4 @@
 using System.Reactive.Disposables;
-using Comet.Blazor.Constants;
 using Comet.Common.Helpers;
 using Comet.Common.Permissions;
 using Comet.Model.Models.Review;
@@ -263,7 +262,7 @@ public class ReviewAndApprovalViewModel<TModel>
         }
 
         var result =
-            await cometModalUiService.ShowRequestReviewModal<TModel>(isApproval, entityId, approvalPermission, reviewPermission, inspectionType: inspectionType, incidentType: incidentType);
+            await cometModalUiService.ShowRequestReviewModal<TModel>(isApproval, entityId, approvalPermission, reviewPermission, reviewId: null, inspectionType: inspectionType, incidentType: incidentType);
 
         if (result.Cancelled)
         {

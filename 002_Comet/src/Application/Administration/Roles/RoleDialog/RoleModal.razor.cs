@@ -1,12 +1,8 @@
 using System;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
-using Comet.Application.Utilities;
 using Comet.DialogSystem;
 using Comet.Model.Models.Role;
-using Comet.Services.Application.Client;
-using Comet.Services.Application.Interfaces;
-using Comet.Services.Authorization.Client;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;

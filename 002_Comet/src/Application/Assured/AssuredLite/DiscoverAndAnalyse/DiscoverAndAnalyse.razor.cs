@@ -6,8 +6,6 @@ using Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse.AuditFindingDetai
 using Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse.ReferenceFilesTable;
 using Comet.Application.CometLite.CometLiteBarriersContainer;
 using Comet.Application.CometLite.CometLiteChangesContainer;
-using Comet.Application.CometLite.CometLiteEmergencyAlertBannerViewer;
-using Comet.Application.CometLite.CometLiteExportPopup;
 using Comet.Application.CometLite.CometLiteImageGallery;
 using Comet.Application.CometLite.CometLiteRootMaps;
 using Comet.Common;

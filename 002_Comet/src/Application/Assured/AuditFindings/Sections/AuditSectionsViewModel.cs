@@ -334,7 +334,7 @@ public class AuditSectionsViewModel : ViewModelBase
     {
         // A finding can be raised only when both the sample and the evidence (shown as commentary)
         // have content; null and empty strings both fail.
-        return !question.AuditSample.IsNullOrEmpty() && !question.Evidence.IsNullOrEmpty();
+        return !string.IsNullOrEmpty(question.AuditSample) && !string.IsNullOrEmpty(question.Evidence);
     }
 
     public bool AuditSectionHasQuestions(AuditSectionModel auditSection)

@@ -44,7 +44,7 @@ namespace Comet.Application.Assured.QuestionModal.QuestionDocuments
             get => questionDocumentsLoaded;
             // Raises no change itself; the page re-renders when QuestionDocuments is set just
             // before this, so callers must keep that order.
-            set => SetValue(ref questionDocumentsLoaded, value, raiseChanged: false);
+            set => SetValue(ref questionDocumentsLoaded, value, raisePropertyChanged: false);
         }
 
         public async Task InitAsync(Guid? templateQuestionId)

@@ -1,4 +1,3 @@
-using Comet.Assured.Abstractions;
 using Comet.Model.AuditCriteria;
 using Comet.Model.AuditFindingType;
 using Comet.Model.AuditFunction;

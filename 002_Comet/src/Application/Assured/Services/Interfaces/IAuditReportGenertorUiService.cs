@@ -1,7 +1,4 @@
 using Comet.Model.Audit;
-using Comet.Model.ImpactedParty;
-using Comet.Model.ImpactedPartyDetail;
-using Comet.Model.LicensingBody;
 using Comet.Shared.Abstractions;
 using System.Threading.Tasks;
 

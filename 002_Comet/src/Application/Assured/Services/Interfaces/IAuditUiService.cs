@@ -1,4 +1,3 @@
-using Comet.Assured.Abstractions;
 using Comet.Model.Audit;
 using Comet.Shared.Abstractions;
 using System;

@@ -1,4 +1,3 @@
-using Comet.Model.Notepad;
 using Comet.Model.NotepadRootMap;
 using Comet.Shared.Abstractions;
 using System;

@@ -1,6 +1,5 @@
 using Comet.Application.CometLite.Models;
 using Comet.Application.CometLite.Notepad.RootMapRow;
-using Comet.Model.Constants;
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
 

@@ -1,4 +1,3 @@
-using Comet.Model.Constants;
 using Comet.Model.NotepadRootMap;
 using Comet.Resources;
 using Comet.Shared.Abstractions;

@@ -22,9 +22,6 @@ namespace Comet.Application.CometLite.Notepad.RootMapRow
         [Parameter]
         public bool IsEdit { get; set; }
 
-        [Inject]
-        private NotepadRootMapRowViewModel ViewModel { get; set; }
-
         protected override void OnInitialized()
         {
             // SUBSCRIBE TO PROPERTY STATE CHANGES

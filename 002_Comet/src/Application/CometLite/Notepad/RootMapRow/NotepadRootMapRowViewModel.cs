@@ -4,7 +4,6 @@ using Comet.Application.CometLite.Models;
 using Comet.Application.CometLite.Services.Interfaces;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Common.Constants;
-using Comet.Model.Exceptions;
 using Comet.Model.Models;
 using Comet.Model.Models.CometLiteNote;
 using Comet.Model.NotepadRootMap;
@@ -90,7 +89,7 @@ namespace Comet.Application.CometLite.Notepad.RootMapRow
         /// Checking creates the note; unchecking asks for confirmation first, and declining leaves
         /// the row and stored note unchanged.
         /// </summary>
-        public async Task HandleCheck(ChangeEventArgs<bool> args)
+        public async Task HandleCheck(Syncfusion.Blazor.Buttons.ChangeEventArgs<bool> args)
         {
             if (args.Checked)
             {
@@ -114,7 +113,7 @@ namespace Comet.Application.CometLite.Notepad.RootMapRow
             }
             else
             {
-                if (await cometModalUiService.ConfirmYesNoAsync(DiscoverAndAnalyse.DeleteNotes + " " + Title, DiscoverAndAnalyse.DeleteNotesText))
+                if (await cometModalUiService.ConfirmYesNoAsync(Comet.Resources.InvestigateModule.Investigation.DiscoverAndAnalyse.DiscoverAndAnalyse.DeleteNotes + " " + Title, Comet.Resources.InvestigateModule.Investigation.DiscoverAndAnalyse.DiscoverAndAnalyse.DeleteNotesText))
                 {
                     // Deleted before the local state is cleared so the row still holds the id it
                     // deletes.

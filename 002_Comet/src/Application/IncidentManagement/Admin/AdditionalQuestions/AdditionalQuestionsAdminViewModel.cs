@@ -1,4 +1,3 @@
-using Comet.Blazor.Common.Adapters.Interfaces;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;

@@ -1,4 +1,3 @@
-using Comet.Common.Extension;
 using Comet.Model.Category;
 using Comet.Model.Models.Paging;
 using Comet.Model.Models.QuestionSet;

@@ -1,3 +1,4 @@
+using Comet.Common.Constants;
 using Comet.Common.Helpers;
 using Comet.Model.Category;
 using Comet.Model.Models.QuestionSet;

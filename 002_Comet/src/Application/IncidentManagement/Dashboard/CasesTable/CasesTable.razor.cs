@@ -18,6 +18,7 @@ using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Navigations;
+using FilterType = Syncfusion.Blazor.Grids.FilterType;
 
 namespace Comet.Application.IncidentManagement.Dashboard.CasesTable
 {

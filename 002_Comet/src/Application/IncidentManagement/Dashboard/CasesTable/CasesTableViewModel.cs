@@ -249,7 +249,7 @@ public class CasesTableViewModel : ViewModelBase, IDisposable
         FilterModel filter = new FilterModel
         {
             FieldName = archivedField,
-            Operator = FilterOperator.Equals,
+            Operator = FilterOperator.Equal,
             Value = filterValue
         };
 
@@ -282,7 +282,7 @@ public class CasesTableViewModel : ViewModelBase, IDisposable
         FilterModel filter = new FilterModel
         {
             FieldName = deletedField,
-            Operator = FilterOperator.Equals,
+            Operator = FilterOperator.Equal,
             Value = filterValue
         };
 

@@ -126,7 +126,7 @@ namespace Comet.Application.IncidentManagement.Dashboard.Charts
 
         private void SetContentLabel(string filterValue)
         {
-            this.ContentLabel = filterValue.IsNullOrEmpty() ? "All Cases" : filterValue;
+            this.ContentLabel = string.IsNullOrEmpty(filterValue) ? "All Cases" : filterValue;
         }
     }
 }

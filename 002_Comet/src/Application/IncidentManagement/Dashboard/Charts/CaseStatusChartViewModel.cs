@@ -111,6 +111,6 @@ public class CaseStatusChartViewModel(ICaseDashboardUiService caseDashboardUiSer
     private void SetContentLabel(string filterValue)
     {
         // Null or empty means no filter, so the label returns to "All Cases".
-        ContentLabel = filterValue.IsNullOrEmpty() ? "All Cases" : filterValue;
+        ContentLabel = string.IsNullOrEmpty(filterValue) ? "All Cases" : filterValue;
     }
 }

@@ -61,7 +61,7 @@ public class CaseDetailsViewModel : ViewModelBase
         this.toastUiService = toastUiService;
         // One day past now, taken once at construction, so the limit does not move while the
         // screen stays open.
-        MaxEventDateTimeValue = systemClock.Now.DateTime.AddDays(1);
+        MaxEventDateTimeValue = systemClock.Now.AddDays(1);
         EditContext = new EditContext(CaseModel);
         UserHasWritePermission = claimsUtility.HasPermissions(IncidentManagementPermissions.Write);
         this.incidentManagementModalUiService = incidentManagementModalUiService;

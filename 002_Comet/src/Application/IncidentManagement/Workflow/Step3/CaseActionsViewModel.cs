@@ -24,7 +24,7 @@ namespace Comet.Application.IncidentManagement.Workflow.Step3
         public List<ActionModel>? CaseActions
         {
             get => cases;
-            set => SetValue(ref cases, value, notify: true);
+            set => SetValue(ref cases, value, raisePropertyChanged: true);
         }
 
         public bool IsInitialised
@@ -42,7 +42,7 @@ namespace Comet.Application.IncidentManagement.Workflow.Step3
         public ActionModel? SelectedAction
         {
             get => selectedAction;
-            set => SetValue(ref selectedAction, value, notify: true);
+            set => SetValue(ref selectedAction, value, raisePropertyChanged: true);
         }
 
         public CaseModel? CaseModel

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Reactive.Disposables;
 using Comet.Common;
-using Comet.Common.Auth.Constants;
 using Comet.Common.Enums;
-using Comet.Common.Models;
 using Comet.Model.Models.Case;
 using Comet.Model.RiskMatrix;
 using Comet.Services.Interface;
@@ -21,11 +19,9 @@ using Comet.Common.Settings;
 using Comet.Resources.Common;
 using Microsoft.Extensions.Options;
 using System.Text.RegularExpressions;
-using Comet.Resources.IncidentManagementModule.Workflow.StepperModel;
 using Comet.Resources.IncidentManagementModule.Workflow;
 using Comet.Resources.IncidentManagementModule.Workflow.Toolbar;
 using Comet.Common.Permissions;
-using Comet.Application.IncidentManagement.Admin.RiskMatrix.HeatMap;
 
 namespace Comet.Application.IncidentManagement.Workflow.Toolbar;
 

@@ -99,7 +99,7 @@ namespace Comet.Application.Investigation.Services.Interfaces
         List<string> GetChecklist(InvestigationModel? investigation, List<InvestigationCometFactorModel> cometFactors,
             SettingCollection settings);
 
-        Task ShowSnaggingList(List<string> checklist, string? format, bool isApproval);
+        Task ShowSnaggingList(List<string> checklist, string? format, bool isApproval = false);
 
     }
 }

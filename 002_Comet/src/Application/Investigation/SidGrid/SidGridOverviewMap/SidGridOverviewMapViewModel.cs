@@ -70,7 +70,7 @@ namespace Comet.Application.Investigation.SidGrid.SidGridOverviewMap
         public List<InvestigationEventModel> InvestigationEvents
         {
             get => investigationEvents;
-            set => SetValue(ref investigationEvents, value, raiseAll: true);
+            set => SetValue(ref investigationEvents, value, raisePropertyChanged: true);
         }
 
         public double ViewFrameWidth

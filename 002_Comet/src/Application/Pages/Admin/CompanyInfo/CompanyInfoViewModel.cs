@@ -5,7 +5,6 @@ using Comet.Application.Pages.Admin.CompanyInfo;
 using Comet.Model;
 using Comet.Model.CompanyInfo;
 using Comet.Shared.Abstractions;
-using Comet.Shared.Toaster;
 using Comet.Services.Interface;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

@@ -10,7 +10,6 @@ using Comet.Model.Models.User;
 using Comet.Services.Interface;
 using Comet.Resources.InvestigateModule.Investigation.ReviewAndApproval;
 using Comet.Common.Permissions;
-using Comet.Resources.InvestigateModule.Common;
 
 namespace Comet.Shared.Components.ReviewAndApproval.SendForReviewModal;
 
@@ -73,7 +72,7 @@ public class SendForReviewDialogViewModel<TModel> : ViewModelBase where TModel :
     public List<ModalUserModel> Users
     {
         get => users;
-        set => SetValue(ref users, value, propagateChange: true);
+        set => SetValue(ref users, value, raisePropertyChanged: true);
     }
 
     public EditContext EditContext { get; set; }

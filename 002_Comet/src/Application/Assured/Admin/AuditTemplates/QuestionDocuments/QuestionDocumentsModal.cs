@@ -217,7 +217,7 @@ namespace Comet.Application.Assured.Admin.AuditTemplates.QuestionDocuments
         {
             // The date layout comes from the shared FormatConstants.DateFormat, so this column
             // matches other dates in the app.
-            builder.AddContent(0, document.Created.ToString(Constants.FormatConstants.DateFormat));
+            builder.AddContent(0, document.Created.ToString(Comet.Common.Constants.FormatConstants.DateFormat));
         };
 
         private RenderFragment RenderActions(AuditTemplateSectionQuestionDocumentModel document) => builder =>

@@ -26,7 +26,7 @@ namespace Comet.Application.Assured.Admin.AuditTemplates.QuestionEditModal
         {
             this.auditTemplateUiService = auditTemplateUiService;
         }
-        public EditContext EditContext { get => editContext; set => SetValueAndNotify(ref editContext, value); }
+        public EditContext EditContext { get => editContext; set => SetValue(ref editContext, value); }
         public bool IsQuestionLoaded { get => isQuestionLoaded; set => SetValue(ref isQuestionLoaded, value); }
         public string QuestionName { get => questionName; set => SetValue(ref questionName, value); }
         public async Task InitAsync(ModalDialogReference modalDialogReference, Guid questionId)

@@ -61,7 +61,7 @@ namespace Comet.Application.Assured.Admin.AuditTemplates.Questions
         public AuditTemplateSectionQuestionModel SelectedQuestion
         {
             get => selectedQuestion;
-            set => SetValueAndNotify(ref selectedQuestion, value);
+            set => SetValue(ref selectedQuestion, value);
         }
 
         public async Task AddQuestion()

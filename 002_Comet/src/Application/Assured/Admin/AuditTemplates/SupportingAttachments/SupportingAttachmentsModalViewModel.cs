@@ -58,7 +58,7 @@ namespace Comet.Application.Assured.Admin.AuditTemplates.SupportingAttachments
 		public List<AuditReferenceFileModel> AuditReferenceFiles
 		{
 			get => auditReferenceFiles;
-			set => SetValue(ref auditReferenceFiles, value, notifyCollectionChanged: true);
+			set => SetValue(ref auditReferenceFiles, value, raisePropertyChanged: true);
 		}
 
 		private AuditReferenceFileModel auditReferenceFile;

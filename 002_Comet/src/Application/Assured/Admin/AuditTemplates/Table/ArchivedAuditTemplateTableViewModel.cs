@@ -1,5 +1,4 @@
 using Comet.Model.AuditTemplate;
-using Comet.Model.LocationArea;
 using Comet.Shared.Abstractions;
 using Comet.Application.Assured.Services.Interfaces;
 using Comet.Shared.Services.Interfaces;

@@ -1,4 +1,3 @@
-using Comet.Application.Assured.Helpers;
 using Comet.Application.Assured.Services.Interfaces;
 using Comet.Model;
 using Comet.Model.AuditTemplate;

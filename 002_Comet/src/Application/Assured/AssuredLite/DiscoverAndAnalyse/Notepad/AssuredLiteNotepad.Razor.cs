@@ -16,7 +16,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Syncfusion.Blazor.Cards;
 using Syncfusion.Blazor.Navigations;
-using static Comet.Common.Enums.CometTabIndexEnum;
+using Comet.Common.Enums.CometTabIndexEnum;
 
 namespace Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse.Notepad;
 

@@ -9,7 +9,7 @@ using Comet.Model.NotepadRootMap;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Syncfusion.Blazor.Navigations;
-using static Comet.Common.Enums.CometTabIndexEnum;
+using Comet.Common.Enums.CometTabIndexEnum;
 
 namespace Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse.Notepad;
 

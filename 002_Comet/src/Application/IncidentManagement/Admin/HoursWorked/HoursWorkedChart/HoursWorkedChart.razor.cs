@@ -1,7 +1,6 @@
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Comet.Shared.Components.Syncfusion;
 using Syncfusion.Blazor.Cards;
 using Syncfusion.Blazor.Charts;
 namespace Comet.Application.IncidentManagement.Admin.HoursWorked.HoursWorkedChart;

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Comet.Model.Location;
 using Comet.Model.Models.AffectedParty;
 using System.Linq.Expressions;
-using Comet.Shared.Components.Syncfusion;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Cards;
 using Syncfusion.Blazor.Grids;

@@ -6,7 +6,7 @@ using Syncfusion.Blazor.Popups;
 
 namespace Comet.Application.IncidentManagement.Admin.RiskMatrixCategory.RiskMatrixCateogoryModal;
 
-[Layout(typeof(Shared.MainLayout))]
+[Layout(typeof(Comet.Shared.MainLayout))]
 public partial class RiskMatrixCategoryModal : ComponentBase
 {
 	/// <summary>

@@ -13,6 +13,7 @@ using Comet.Model.NotepadRootMap;
 using DiscoverAndAnalyseResources = Comet.Resources.InvestigateModule.Investigation.DiscoverAndAnalyse.DiscoverAndAnalyse;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
+using Syncfusion.Blazor.Buttons;
 using static Comet.Common.Constants.RootCauseConstant;
 
 namespace Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse.Notepad.RootMapRow;

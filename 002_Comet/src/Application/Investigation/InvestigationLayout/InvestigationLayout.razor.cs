@@ -1,0 +1,42 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Comet.Application.Investigation.EeSidebar;
+using Comet.Application.Investigation.Spinner;
+using Comet.Shared;
+namespace Comet.Application.Investigation.InvestigationLayout
+{
+    /// <summary>
+    /// Shell layout for the investigation pages: a spinner, then the investigation toolbar, the
+    /// stepper header, the sidebar and the page body. It is itself nested in MainLayout.
+    /// </summary>
+    [Layout(typeof(MainLayout))]
+    public class InvestigationLayout : LayoutComponentBase
+    {
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
+        {
+            builder.OpenComponent<InvestigationSpinner>(0);
+            builder.CloseComponent();
+
+            builder.OpenElement(1, "div");
+
+            builder.OpenComponent<InvestigationToolbar>(2);
+            builder.CloseComponent();
+
+            builder.OpenElement(3, "div");
+            builder.AddAttribute(4, "class", "investigation-header");
+            builder.OpenComponent<InvestigationStepper>(5);
+            builder.CloseComponent();
+            builder.CloseElement();
+
+            builder.OpenComponent<EESidebar>(6);
+            builder.CloseComponent();
+
+            builder.OpenElement(7, "div");
+            builder.AddAttribute(8, "class", "main");
+            builder.AddContent(9, Body);
+            builder.CloseElement();
+
+            builder.CloseElement();
+        }
+    }
+}

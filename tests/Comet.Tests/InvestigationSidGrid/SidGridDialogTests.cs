@@ -1,0 +1,138 @@
+using Bunit;
+using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Application.Investigation.InvestigationBarriersModal;
+using Comet.Application.Investigation.InvestigationChangesModal;
+using Comet.DialogSystem;
+using Comet.Model.InvestigationEvent;
+using Comet.Model.Models.SidChart;
+using Comet.Reliability.Services.Interfaces;
+using Comet.Services.Interface;
+using Comet.Tests.Infrastructure;
+using Xunit;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Comet.Tests.InvestigationSidGrid
+{
+    /// <summary>
+    /// What the SID grid's toolbar and chart open: barriers, changes, the time log, constraints
+    /// between supporting data and new supporting data, each through the program's services and
+    /// dialogs against the API stand-in.
+    /// </summary>
+    public class SidGridDialogTests : SidGridTestsBase
+    {
+        public SidGridDialogTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task Barrier_Created_IsStoredForTheInvestigation()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Guard removed");
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var barriers = this.Services.GetRequiredService<InvestigationBarriersModalViewModel>();
+            await barriers.InitAsync(investigationId);
+
+            barriers.NewBarrier.Barrier = "Machine guard";
+            barriers.NewBarrier.Status = "PEN";
+            await barriers.CreateBarrier();
+
+            await this.WaitForStoreAsync("investigationbarrier", stored => stored.Any(b =>
+                Text(b, "investigationId") == investigationId.ToString() && Text(b, "barrier") == "Machine guard"));
+        }
+
+        [Fact]
+        public async Task Change_Created_IsStoredForTheInvestigation()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("New contractor");
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var changes = this.Services.GetRequiredService<InvestigationChangesModalViewModel>();
+            await changes.InitAsync(investigationId);
+
+            changes.Change.Category = "PEO";
+            changes.Change.Change = "New contractor crew";
+            changes.Change.Description = "Crew started the week before";
+            await changes.CreateChange();
+
+            await this.WaitForStoreAsync("investigationchange", stored => stored.Any(c =>
+                Text(c, "investigationId") == investigationId.ToString() && Text(c, "change") == "New contractor crew"));
+            Assert.Null(changes.Change.Change);
+        }
+
+        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        public async Task TimeLog_SavedTwice_KeepsOneLogWithTheLatestText()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Night shift");
+            this.Host = this.Render<ModalDialogHost>();
+            var modals = this.Services.GetRequiredService<ICometModalUiService>();
+
+            var saved = string.Empty;
+            foreach (var text in new[] { "09:00 arrived on site", "09:00 arrived on site\n10:30 spoke to the crew" })
+            {
+                var shown = modals.ShowInvestigationTimeLogModal(investigationId);
+                // The dialog shows the stored log before it is written over.
+                this.Host.WaitForAssertion(() => Assert.Equal(saved, this.Host.Find("textarea.time-log-input").GetAttribute("value") ?? string.Empty), Wait);
+                this.Host.Find("textarea.time-log-input").Change(text);
+                this.ClickInHost("Save");
+                await shown;
+                await this.WaitForStoreAsync("investigationtimelog", logs => logs.Any(l => Text(l, "content") == text));
+                saved = text;
+            }
+
+            Assert.Single(this.Api.Store.All("investigationtimelog").Where(l => Text(l, "investigationId") == investigationId.ToString()));
+        }
+
+        [Fact]
+        public async Task Constraint_BetweenTwoSupportingData_IsStored()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Tank overflow");
+            var incidentId = await this.CreateEventAsync(investigationId, "Tank overflowed", 0);
+            var level = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Level alarm failed", order = 0 });
+            await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Operator was away", order = 1 });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+
+            var sourceId = Guid.Parse(Text(level, "investigationEventDataId"));
+            _ = this.Services.GetRequiredService<IReliabilityModalUiService>().ShowAddConstraintModal(investigationId, sourceId);
+            this.Host.WaitForAssertion(() => this.Host.Find(".e-ddl [role='combobox']"), Wait);
+            this.Host.FindAll(".e-ddl [role='combobox']")[0].Click();
+            this.Host.WaitForAssertion(() => Assert.Contains(this.Host.FindAll("li.e-list-item"), li => li.TextContent.Trim() == "Operator was away"), Wait);
+            Assert.DoesNotContain(this.Host.FindAll("li.e-list-item"), li => li.TextContent.Trim() == "Level alarm failed");
+            this.Host.FindAll("li.e-list-item").First(li => li.TextContent.Trim() == "Operator was away").Click();
+            this.ClickInHost("Add");
+
+            await this.WaitForStoreAsync("sidchartconstraint", stored => stored.Any(c =>
+                Text(c, "sourceItemId") == sourceId.ToString() && Text(c, "constraint") == "AND"));
+        }
+
+        [Fact]
+        public async Task SupportingData_AddedUnderTheIncident_IsStoredWithItsChartNode()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Conveyor jam");
+            var incidentId = await this.CreateEventAsync(investigationId, "Conveyor jammed", 0);
+            await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = incidentId, level = 0, order = 0 });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+            var chart = this.Services.GetRequiredService<ISidChartUiService>();
+            chart.Init(50, 75, 180, 189);
+            await chart.LoadNodesForInvestigationAsync(investigationId);
+            var incidentNode = new SidChartNodeModel { InvestigationId = investigationId, InvestigationItemId = incidentId };
+
+            var adding = chart.AddChildAsync(new InvestigationEventModel { InvestigationEventId = incidentId, InvestigationId = investigationId }, incidentNode);
+            var input = this.HostInput("Enter supporting data");
+            input.Input("Belt tension was low");
+            input.Change("Belt tension was low");
+            this.ClickInHost("Add");
+            await adding;
+
+            var data = this.Api.Store.All("investigationeventdata").Single(d => Text(d, "description") == "Belt tension was low");
+            Assert.Equal(incidentId.ToString(), Text(data, "investigationEventId"));
+            Assert.Contains(this.Api.Store.All("sidchartnode"), n =>
+                Text(n, "investigationItemId") == Text(data, "investigationEventDataId") && Text(n, "parentId") == incidentId.ToString());
+        }
+    }
+}

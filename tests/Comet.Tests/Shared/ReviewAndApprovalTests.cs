@@ -1,0 +1,91 @@
+using System.Text.Json.Nodes;
+using Bunit;
+using Xunit;
+using Comet.Common.Permissions;
+using Comet.DialogSystem;
+using Comet.Model.Investigation;
+using Comet.Shared.Components.ReviewAndApproval;
+using Comet.Tests.Infrastructure;
+
+namespace Comet.Tests.Shared
+{
+    /// <summary>
+    /// Review and approval of an investigation: a request sent to a reviewer, and the reviewer's
+    /// answer on the request's page.
+    /// </summary>
+    public class ReviewAndApprovalTests : SharedTests
+    {
+        private const string AdminId = "5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13";
+
+        public ReviewAndApprovalTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task RequestReview_SendsTheRequestToTheChosenReviewer()
+        {
+            await this.SignInAsync();
+            var reviewer = await this.CreateAsync("user", new { firstname = "Rita", lastname = "Reviewer", emailAddress = "rita@comet.local" });
+            var investigationId = Guid.NewGuid();
+            var dialogs = this.Render<ModalDialogHost>();
+            var panel = this.Render<ReviewAndApproval<InvestigationModel>>(p => p
+                .Add(r => r.EntityId, investigationId)
+                .Add(r => r.ReviewRequired, true)
+                .Add(r => r.ApprovalRequired, true)
+                .Add(r => r.IsEdit, true)
+                .Add(r => r.ReviewPermission, (PermissionSet)InvestigatePermissions.Review)
+                .Add(r => r.ApprovalPermission, (PermissionSet)InvestigatePermissions.Approve));
+
+            await ClickAsync(panel, "Request review");
+            await ActAsync(dialogs, ".e-multiselect .e-input, .e-input[tabindex]", _ => true, i => i.Click());
+            await ActAsync(dialogs, "li.e-list-item", li => li.TextContent.Contains("rita@comet.local"), li => li.Click());
+            await ActAsync(dialogs, ".e-multiselect", _ => true, m => m.FocusOut());
+            await ActAsync(dialogs, "textarea", _ => true, t => t.Change("Please check the timeline"));
+            await ClickAsync(dialogs, "Send");
+
+            await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r =>
+                Text(r, "entityId") == investigationId.ToString() && Text(r, "details") == "Please check the timeline"
+                && r["isApproval"]?.GetValue<bool>() == false && r["reviewUserIds"]?.AsArray().Any(u => u.ToString() == Text(reviewer, "userId")) == true));
+        }
+
+        /// <summary>
+        /// The signed-in reviewer answers a request with a comment: approve or request changes.
+        /// </summary>
+        [Theory]
+        [InlineData("Confirm review", "APP")]
+        [InlineData("Request changes", "REJ")]
+        public async Task Reviewer_ApprovesOrRejectsTheRequest(string button, string status)
+        {
+            await this.SignInAsync();
+            var investigationId = Guid.NewGuid();
+            // What the server keeps of a request: who sent it, to whom, and when.
+            var review = this.Api.Store.Save("investigationreview", new JsonObject
+            {
+                ["entityId"] = investigationId.ToString(),
+                ["details"] = "Timeline review",
+                ["isApproval"] = false,
+                ["dueDate"] = DateTimeOffset.UtcNow.AddDays(3).ToString("o"),
+                ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"),
+                ["createdByUserId"] = Guid.NewGuid().ToString(),
+                ["createdByUser"] = new JsonObject { ["firstname"] = "Ian", ["lastname"] = "Investigator" },
+                ["reviewUserIds"] = new JsonArray(AdminId),
+                ["reviewUsers"] = new JsonArray(new JsonObject { ["userId"] = AdminId, ["firstname"] = "Admin", ["lastname"] = "User" }),
+                ["comments"] = new JsonArray(),
+            });
+            var page = this.Render<ReviewAndApprovalDetail<InvestigationModel>>(p => p
+                .Add(r => r.EntityId, investigationId)
+                .Add(r => r.ReviewId, Guid.Parse(Text(review, "reviewId")))
+                .Add(r => r.CanReview, true)
+                .Add(r => r.IsEdit, true)
+                .Add(r => r.ReviewPermission, (PermissionSet)InvestigatePermissions.Review)
+                .Add(r => r.ApprovalPermission, (PermissionSet)InvestigatePermissions.Approve));
+
+            await ActAsync(page, "textarea:not([readonly])", _ => true, t => t.Input("Timeline checked"));
+            await ClickAsync(page, button);
+
+            await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r =>
+                Text(r, "reviewId") == Text(review, "reviewId")
+                && r["comments"]?.AsArray().Any(c => Text((JsonObject)c, "status") == status && Text((JsonObject)c, "comment") == "Timeline checked") == true));
+        }
+    }
+}

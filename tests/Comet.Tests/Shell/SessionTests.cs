@@ -1,0 +1,89 @@
+using Bunit;
+using Comet.DialogSystem;
+using Comet.Security.Login;
+using Comet.Security.ResetPassword;
+using Comet.Shared;
+using Comet.Shared.Components.NavBar;
+using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Comet.Tests.Shell
+{
+    /// <summary>
+    /// Jobs 3 to 5: signing out from the nav bar, the password reset asked for from the login
+    /// page and set at /reset-password/{id}, and the user's own profile.
+    /// </summary>
+    public class SessionTests : ShellTestContext
+    {
+        public SessionTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task SignOut_FromTheNavBar_GoesBackToLogin_AndDropsTheToken()
+        {
+            await this.SignInAsync();
+            var navBar = this.Render<NavBar>();
+
+            navBar.Find("#userprofiledropdown").Click();
+            Button(navBar, "Logout").Click();
+
+            this.WaitForAddress("login");
+            Assert.Null(await this.StoredTokenAsync());
+            var state = await this.Services.GetRequiredService<AuthenticationStateProvider>().GetAuthenticationStateAsync();
+            Assert.False(state.User.Identity.IsAuthenticated);
+        }
+
+        [Fact]
+        public void ResetPassword_AskedForFromTheLoginPage_SendsTheRequest_AndClosesTheDialog()
+        {
+            var toasts = this.Render<Toast>();
+            var dialogs = this.Render<ModalDialogHost>();
+            var page = this.Render<Login>();
+
+            page.WaitForAssertion(() => page.Find(".forgotten-password"), Wait);
+            page.Find(".forgotten-password").Click();
+            Input(dialogs, "Password reset email placeholder").Change(AdminEmail);
+            Button(dialogs, "Submit").Click();
+
+            toasts.WaitForAssertion(() => Assert.Contains("Password reset request", toasts.Markup), Wait);
+            dialogs.WaitForAssertion(() => Assert.Empty(dialogs.FindAll(".e-dialog")), Wait);
+        }
+
+        [Fact]
+        public async Task ResetPassword_SetAtItsPage_ConfirmsIt_AndSignsOut()
+        {
+            await this.SignInAsync();
+            var toasts = this.Render<Toast>();
+            var page = this.Render<ResetPassword>(parameters => parameters.Add(p => p.ResetPasswordId, Guid.NewGuid()));
+
+            Input(page, "Password").Change("NewPassword1");
+            Input(page, "Confirm Password").Change("NewPassword1");
+            await page.Find("form").SubmitAsync();
+
+            toasts.WaitForAssertion(() => Assert.Contains("Password reset successfully", toasts.Markup), Wait);
+            this.WaitForAddress("login");
+            Assert.Null(await this.StoredTokenAsync());
+        }
+
+        [Fact]
+        public async Task UserProfile_ShowsTheUsersDetails_AndRequestsANewPassword()
+        {
+            await this.SignInAsync();
+            var toasts = this.Render<Toast>();
+            var profile = this.Render<Comet.Security.UserProfile.UserProfile>();
+
+            profile.Find("#userprofiledropdown").Click();
+            profile.WaitForAssertion(() =>
+            {
+                Assert.Contains("Admin User", profile.Markup);
+                Assert.Contains(AdminEmail, profile.Markup);
+            }, Wait);
+            Button(profile, "Reset Password").Click();
+
+            toasts.WaitForAssertion(() => Assert.Contains("Password reset successfully", toasts.Markup), Wait);
+        }
+    }
+}
