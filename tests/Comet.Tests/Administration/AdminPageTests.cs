@@ -46,14 +46,13 @@ namespace Comet.Tests.Administration
         /// <summary>Clicks the button of the grid row that shows the given text.</summary>
         protected static void ClickInRow<TPage>(IRenderedComponent<TPage> page, string rowText, string text) where TPage : IComponent
         {
-            page.WaitForAssertion(() => Assert.NotNull(RowButton(page, rowText, text)), Wait);
-            RowButton(page, rowText, text).Click();
+            // The grid may render again between finding the button and clicking it; the click is retried then.
+            page.WaitForAssertion(() => RowButton(page, rowText, text).Click(), Wait);
         }
 
         protected void ClickInDialog(string text)
         {
-            this.Dialogs.WaitForAssertion(() => Assert.NotNull(Button(this.Dialogs, text)), Wait);
-            Button(this.Dialogs, text).Click();
+            this.Dialogs.WaitForAssertion(() => Button(this.Dialogs, text).Click(), Wait);
         }
 
         /// <summary>The input of the dialog's text box labelled with the given placeholder.</summary>

@@ -34,7 +34,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Gas detector", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var barrier = await this.CreateAsync("investigationbarrier/create-barrier", new { name = "Handrail", reference = "Physical" });
@@ -47,7 +47,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync(Barriers, barriers => barriers.Any(b => Text(b, "barrierId") == Text(barrier, "barrierId") && Text(b, "name") == "Guard rail"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_IsConfirmed_ThenRemovesTheBarrier()
         {
             var barrier = await this.CreateAsync("investigationbarrier/create-barrier", new { name = "Permit to work", reference = "Procedural" });

@@ -32,7 +32,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Electrical", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var category = await this.CreateAsync("category", new { name = "Lifting" });
@@ -46,7 +46,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("category", categories => categories.Any(c => Text(c, "categoryId") == Text(category, "categoryId") && Text(c, "name") == "Lifting operations"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenTakesTheCategoryOffTheList()
         {
             var category = await this.CreateAsync("category", new { name = "Obsolete category" });

@@ -26,7 +26,7 @@ namespace Comet.Tests.Administration
             Assert.Contains("Add changes", page.Markup);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var change = await this.CreateAsync("change", new { category = "PRO", name = "New supervisor" });
@@ -41,7 +41,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("New shift supervisor", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheChange()
         {
             var change = await this.CreateAsync("change", new { category = "PRO", name = "Procedure rewrite" });

@@ -14,7 +14,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task Save_RequiresTheCompanyDetails_ThenStoresThem()
         {
             var page = this.RenderPage<CompanyInfoPage>();

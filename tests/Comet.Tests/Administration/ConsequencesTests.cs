@@ -31,7 +31,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Production loss", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task Edit_SavesTheChangedName()
         {
             var consequence = await this.CreateAsync("consequence", new { name = "Injury" });
@@ -44,7 +44,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("consequence", consequences => consequences.Any(c => Text(c, "consequenceId") == Text(consequence, "consequenceId") && Text(c, "name") == "Minor injury"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheConsequence()
         {
             var consequence = await this.CreateAsync("consequence", new { name = "Spill" });

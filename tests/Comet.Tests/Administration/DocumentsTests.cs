@@ -32,7 +32,7 @@ namespace Comet.Tests.Administration
             Assert.Equal("Lessons learned", Encoding.UTF8.GetString(bytes));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_RequiresTheName_ThenSavesTheDetails()
         {
             var document = await this.CreateDocumentAsync("manual.pdf");
@@ -50,7 +50,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("document", documents => documents.Any(d => Text(d, "documentId") == Text(document, "documentId") && Text(d, "name") == "Operating manual"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheDocument()
         {
             var document = await this.CreateDocumentAsync("old-policy.pdf");

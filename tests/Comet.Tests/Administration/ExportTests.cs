@@ -20,12 +20,12 @@ namespace Comet.Tests.Administration
         [InlineData(typeof(Comet.Application.Administration.Documents.Documents))]
         [InlineData(typeof(Comet.Application.Administration.GlossaryTerms.GlossaryTerms))]
         [InlineData(typeof(Comet.Application.Administration.Groups.Groups))]
-        [InlineData(typeof(Comet.Application.Administration.Hazards.Hazards), Skip = "Fails or is flaky here; see the issue notes")]
+        [InlineData(typeof(Comet.Application.Administration.Hazards.Hazards), Skip = "Fails here; see the issue notes")]
         [InlineData(typeof(Comet.Application.Administration.Users.Users))]
-        [InlineData(typeof(Comet.Application.Investigation.InvestigationUserRole.InvestigationUserRoles), Skip = "Fails or is flaky here; see the issue notes")]
+        [InlineData(typeof(Comet.Application.Investigation.InvestigationUserRole.InvestigationUserRoles), Skip = "Fails here; see the issue notes")]
         [InlineData(typeof(Comet.Application.Pages.Admin.Changes))]
         [InlineData(typeof(Comet.Application.Pages.Admin.Tags))]
-        [InlineData(typeof(Comet.Reliability.Consequences.Consequences), Skip = "Fails or is flaky here; see the issue notes")]
+        [InlineData(typeof(Comet.Reliability.Consequences.Consequences), Skip = "Fails here; see the issue notes")]
         public void Export_SavesTheListAsAnExcelWorkbook(Type pageType)
         {
             var module = this.JSInterop.SetupModule("./_content/Syncfusion.Blazor/sf-grid.js");

@@ -34,7 +34,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Serious injury or fatality", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedDescription()
         {
             var term = await this.CreateAsync("glossaryterm", new { term = "LTI", description = "Lost time" });
@@ -48,7 +48,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("glossaryterm", terms => terms.Any(t => Text(t, "glossaryTermId") == Text(term, "glossaryTermId") && Text(t, "description") == "Lost time injury"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheTerm()
         {
             var term = await this.CreateAsync("glossaryterm", new { term = "PPE", description = "Protective equipment" });

@@ -32,7 +32,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Night shift", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var group = await this.CreateAsync("group", new { name = "Day shift" });
@@ -46,7 +46,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("group", groups => groups.Any(g => Text(g, "groupId") == Text(group, "groupId") && Text(g, "name") == "Early shift"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheGroup()
         {
             var group = await this.CreateAsync("group", new { name = "Contractors" });

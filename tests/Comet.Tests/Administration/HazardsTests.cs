@@ -14,7 +14,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task Add_RequiresTheFields_ThenCreatesTheHazard()
         {
             var page = this.RenderPage<Hazards>();
@@ -32,7 +32,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Falling objects", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var hazard = await this.CreateAsync("hazard", new { name = "Slips", incidentTypes = new[] { "SAF" } });
@@ -45,7 +45,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("hazard", hazards => hazards.Any(h => Text(h, "hazardId") == Text(hazard, "hazardId") && Text(h, "name") == "Slips and trips"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_RemovesTheHazardOnlyAfterYes()
         {
             var hazard = await this.CreateAsync("hazard", new { name = "Noise", incidentTypes = new[] { "SAF" } });

@@ -33,7 +33,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Scribe", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var role = await this.CreateAsync("investigationuserrole", new { roleName = "Observer", isLead = false });
@@ -47,7 +47,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("investigationuserrole", roles => roles.Any(r => Text(r, "investigationUserRoleId") == Text(role, "investigationUserRoleId") && Text(r, "roleName") == "Silent observer"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheRole()
         {
             var role = await this.CreateAsync("investigationuserrole", new { roleName = "Timekeeper", isLead = false });

@@ -55,7 +55,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Depot", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_OfTheChosenLocation_SavesItsName()
         {
             var office = await this.CreateAsync("location", new { name = "Office" });
@@ -70,7 +70,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("location", locations => locations.Any(l => Text(l, "locationId") == Text(office, "locationId") && Text(l, "name") == "Head office"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_OfTheChosenLocation_AsksFirst_ThenRemovesIt()
         {
             var shed = await this.CreateAsync("location", new { name = "Shed" });

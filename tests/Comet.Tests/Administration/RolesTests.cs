@@ -15,7 +15,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task TickingAPermission_SavesItOnTheChosenRole()
         {
             var role = await this.CreateAsync("role", new { roleName = "Supervisor", isEditable = true, investigatePermission = 0 });
@@ -45,7 +45,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleName") == "Auditor"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_OfTheChosenRole_AsksFirst_ThenRemovesIt()
         {
             var role = await this.CreateAsync("role", new { roleName = "Temporary role", isEditable = true });

@@ -15,7 +15,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task Save_StoresTheTickedSettings_AndKeepsTheOnesSavedBefore()
         {
             var page = this.RenderPage<SettingsPage>();
@@ -30,7 +30,7 @@ namespace Comet.Tests.Administration
             await this.WaitForSettingAsync("MandatorySidTileReview", "True");
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task UploadingATemplate_StoresItForItsReportType_AndMarksItUploaded()
         {
             var page = this.RenderPage<SettingsPage>();

@@ -34,7 +34,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Offshore", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var tag = await this.CreateAsync("tag", new { name = "Onshore" });
@@ -48,7 +48,7 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("tag", tags => tags.Any(t => Text(t, "tagId") == Text(tag, "tagId") && Text(t, "name") == "Onshore site"));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheTag()
         {
             var tag = await this.CreateAsync("tag", new { name = "Pipeline" });
@@ -62,7 +62,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.DoesNotContain("Pipeline", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_OfATagInUse_IsRefusedWithAMessage_AndTheTagStays()
         {
             var tag = await this.CreateAsync("tag", new { name = "Refinery" });

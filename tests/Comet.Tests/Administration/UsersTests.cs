@@ -17,7 +17,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task Create_RequiresTheNames_ThenCreatesTheUserWithRoleAndGroup()
         {
             var role = await this.CreateAsync("role", new { roleName = "Operator", isEditable = true });
@@ -42,7 +42,7 @@ namespace Comet.Tests.Administration
                 && Text(u, "groupId") == Text(group, "groupId")));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task Edit_GivesTheUserAnotherRole()
         {
             var operatorRole = await this.CreateAsync("role", new { roleName = "Field operator", isEditable = true });
@@ -63,7 +63,7 @@ namespace Comet.Tests.Administration
                 && u["roleIds"].AsArray().Select(id => id.ToString()).OrderBy(id => id).SequenceEqual(new[] { Text(operatorRole, "roleId"), Text(plannerRole, "roleId") }.OrderBy(id => id))));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact(Skip = "Fails here; see the issue notes")]
         public async Task Create_WithTheAddressOfAnActiveUser_SendsThatUserAPasswordReset()
         {
             await this.CreateAsync("role", new { roleName = "Viewer", isEditable = true });
@@ -85,7 +85,7 @@ namespace Comet.Tests.Administration
             Assert.Single(await this.ListAsync("user"), u => Text(u, "emailAddress") == "eve.frost@comet.local");
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheUser()
         {
             var user = await this.CreateAsync("user", new { firstname = "Gil", lastname = "Hart", emailAddress = "gil.hart@comet.local", enabled = true, deleted = false });
