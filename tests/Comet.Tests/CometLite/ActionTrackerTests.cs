@@ -30,10 +30,14 @@ namespace Comet.Tests.CometLite
             Assert.Contains("Fall at dock", page.Markup);
             Assert.Contains("Site audit", page.Markup);
             Assert.Contains("Near miss", page.Markup);
-            Assert.Equal("1", Count(page, "OPE"));
-            Assert.Equal("1", Count(page, "OVD"));
-            Assert.Equal("1", Count(page, "CMP"));
-            Assert.Equal("0", Count(page, "PND"));
+            // The cards count on their own render, after the list.
+            page.WaitForAssertion(() =>
+            {
+                Assert.Equal("1", Count(page, "OPE"));
+                Assert.Equal("1", Count(page, "OVD"));
+                Assert.Equal("1", Count(page, "CMP"));
+                Assert.Equal("0", Count(page, "PND"));
+            }, Wait);
 
             Card(page, "CMP").Click();
 
