@@ -37,16 +37,20 @@ namespace CometApi
 
                     return Results.Json(listed, Json);
                 case "ListBy":
-                    return Results.Json(Select(store, resource, keys, route, context), Json);
+                    // "with=" as for Compose: each record read with the records that belong to it.
+                    var selected = Select(store, resource, keys, route, context);
+                    foreach (var part in route.Arg("with")?.Split(',') ?? Array.Empty<string>())
+                    {
+                        selected.ForEach(d => Compose(store, d, resource, DocumentStore.IdOf(resource, d) ?? Guid.Empty, part.Split('>').Select(l => l.Split(':')).ToArray()));
+                    }
+
+                    return Results.Json(selected, Json);
                 case "Get":
                     return Found(store.Get(resource, id));
                 case "GetBy":
                     return Found(Select(store, resource, keys, route, context).FirstOrDefault());
                 case "GetOne":
                     return Results.Json(store.All(resource).FirstOrDefault() ?? new JsonObject(), Json);
-                case "Via":
-                    var owner = store.Get(route.Arg("from"), id);
-                    return Found(owner is null || !Guid.TryParse(Path(owner, route.Arg("key"))?.ToString(), out var ownerKey) ? null : store.Get(resource, ownerKey));
                 case "Count":
                     return Results.Json(Select(store, resource, keys, route, context).Count, Json);
                 case "Exists":
@@ -59,7 +63,7 @@ namespace CometApi
                     var flagged = store.Get(resource, id);
                     return flagged is null ? Results.NotFound() : Results.Json(DocumentStore.Find(flagged, route.Arg("key"))?.GetValue<bool>() == true, Json);
                 case "InUse":
-                    return Results.Json(new JsonObject { ["inUse"] = store.IsReferenced(resource, id), ["auditTemplates"] = new JsonArray(store.All(resource).Select(d => (JsonNode)d).ToArray()) }, Json);
+                    return Results.Json(new JsonObject { ["inUse"] = InUse(store, route, resource, id), ["auditTemplates"] = new JsonArray(Where(store.All(resource), Fixed(route, context)).Select(d => (JsonNode)d).ToArray()) }, Json);
                 case "Create":
                     var created = await BodyAsync(context) as JsonObject ?? new JsonObject();
                     foreach (var key in keys.Where(k => !k.Key.Equals("id", StringComparison.OrdinalIgnoreCase)))
@@ -100,7 +104,10 @@ namespace CometApi
                         return Results.NotFound();
                     }
 
-                    if (await BodyAsync(context) is JsonObject changes)
+                    // "then=former" answers the records that still hold the values the record had (the list it left).
+                    var former = route.Values.Select(v => new KeyValuePair<string, string>(v.Key, DocumentStore.Find(current, v.Key)?.ToString() ?? "false")).ToList();
+                    var body = await BodyAsync(context);
+                    if (body is JsonObject changes)
                     {
                         // "only=" names the body's properties that the route takes; the others are filler.
                         foreach (var change in changes.Where(c => route.Arg("only") is not string only || only.Split(',').Contains(c.Key, StringComparer.OrdinalIgnoreCase)))
@@ -109,13 +116,15 @@ namespace CometApi
                         }
                     }
 
+                    // "{body}" takes the body sent (a text or null) as the value.
                     foreach (var value in route.Values)
                     {
-                        DocumentStore.Set(current, value.Key, Value(DocumentStore.Find(current, value.Key), value.Value, context));
+                        DocumentStore.Set(current, value.Key, value.Value == "{body}" ? body?.DeepClone() : Value(DocumentStore.Find(current, value.Key), value.Value, context));
                     }
 
                     var saved = store.Save(resource, current, id);
-                    return route.Arg("then") == "list" ? Results.Json(store.All(resource), Json) : Results.Json(saved, Json);
+                    return route.Arg("then") == "list" ? Results.Json(store.All(resource), Json)
+                        : route.Arg("then") == "former" ? Results.Json(Where(store.All(resource), former), Json) : Results.Json(saved, Json);
                 case "SaveBy":
                     var existing = Select(store, resource, keys, route, context).FirstOrDefault();
                     var replacement = await BodyAsync(context) as JsonObject ?? new JsonObject();
@@ -144,18 +153,69 @@ namespace CometApi
                 case "Comment":
                     var comment = await BodyAsync(context) as JsonObject ?? new JsonObject();
                     var reviewId = Guid.TryParse(DocumentStore.Find(comment, "reviewId")?.ToString(), out var parsed) ? parsed : Guid.Empty;
-                    var review = store.Get(resource, reviewId);
+                    // An edit names the comment (its review is the one holding it); a new comment names its review.
+                    var commentId = DocumentStore.Find(comment, "reviewCommentId")?.ToString();
+                    var review = Guid.TryParse(commentId, out var editedId) && editedId != Guid.Empty
+                        ? store.All(resource).FirstOrDefault(r => (DocumentStore.Find(r, "comments") as JsonArray)?.OfType<JsonObject>().Any(c => DocumentStore.Find(c, "reviewCommentId")?.ToString() == commentId) == true)
+                        : store.Get(resource, reviewId);
                     if (review is null)
                     {
                         return Results.NotFound();
                     }
 
-                    DocumentStore.Set(comment, "reviewCommentId", Guid.NewGuid().ToString());
-                    DocumentStore.Set(comment, "createdAt", DateTimeOffset.UtcNow.ToString("o"));
+                    var now = DateTimeOffset.UtcNow.ToString("o");
                     var comments = DocumentStore.Find(review, "comments") as JsonArray ?? new JsonArray();
-                    comments.Add(comment);
+                    if (comments.OfType<JsonObject>().FirstOrDefault(c => DocumentStore.Find(c, "reviewCommentId")?.ToString() == commentId) is JsonObject edited)
+                    {
+                        DocumentStore.Set(edited, "comment", DocumentStore.Find(comment, "comment")?.DeepClone());
+                        DocumentStore.Set(edited, "updatedAt", now);
+                    }
+                    else
+                    {
+                        // The commenter is the signed-in user.
+                        var commenter = CurrentUser(context, store);
+                        DocumentStore.Set(comment, "reviewCommentId", Guid.NewGuid().ToString());
+                        DocumentStore.Set(comment, "createdAt", now);
+                        DocumentStore.Set(comment, "updatedAt", now);
+                        DocumentStore.Set(comment, "userId", (commenter is null ? Guid.Empty : DocumentStore.IdOf("user", commenter)).ToString());
+                        DocumentStore.Set(comment, "user", commenter);
+                        comments.Add(comment);
+                    }
+
                     DocumentStore.Set(review, "comments", comments.DeepClone());
-                    return Results.Json(store.Save(resource, review, reviewId), Json);
+                    return Results.Json(store.Save(resource, review, DocumentStore.IdOf(resource, review)), Json);
+                case "Review":
+                    // A request for review or approval: the server keeps who sent it and when, and the users it
+                    // went to (from the ids sent); a sent id of a kept request edits that request.
+                    var sentReview = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    var requested = store.Get(resource, DocumentStore.IdOf(resource, sentReview) ?? Guid.Empty);
+                    if (requested is null)
+                    {
+                        var sender = CurrentUser(context, store);
+                        requested = new JsonObject
+                        {
+                            ["createdByUserId"] = (sender is null ? Guid.Empty : DocumentStore.IdOf("user", sender)).ToString(),
+                            ["createdByUser"] = sender,
+                            ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"),
+                            ["closed"] = false,
+                            ["deleted"] = false,
+                            ["comments"] = new JsonArray(),
+                        };
+                    }
+                    else
+                    {
+                        DocumentStore.Set(requested, "updatedAt", DateTimeOffset.UtcNow.ToString("o"));
+                    }
+
+                    foreach (var sentValue in sentReview)
+                    {
+                        DocumentStore.Set(requested, sentValue.Key, sentValue.Value?.DeepClone());
+                    }
+
+                    var reviewUsers = (DocumentStore.Find(sentReview, "reviewUserIds") as JsonArray ?? new JsonArray())
+                        .Select(u => Guid.TryParse(u?.ToString(), out var userId) ? store.Get("user", userId) : null).Where(u => u is not null);
+                    DocumentStore.Set(requested, "reviewUsers", new JsonArray(reviewUsers.ToArray<JsonNode>()));
+                    return Results.Json(store.Save(resource, requested, DocumentStore.IdOf(resource, requested) ?? Guid.NewGuid()), Json);
                 case "Assign":
                 case "Unassign":
                     var assignment = await BodyAsync(context) as JsonObject ?? new JsonObject();
@@ -178,7 +238,7 @@ namespace CometApi
                 case "Compose":
                     // A record read with the records of other resources that belong to it (by "<resource>Id"), each
                     // "store:property" of "with=" put into that property; "store:property>store:property" also fills
-                    // each child with its own children. A list sent inside the record stays while no such record exists.
+                    // each child with its own children, to any depth. A list sent inside the record stays while no such record exists.
                     var composed = store.Get(resource, id);
                     if (composed is null)
                     {
@@ -187,33 +247,26 @@ namespace CometApi
 
                     foreach (var part in route.Arg("with").Split(','))
                     {
-                        var levels = part.Split('>').Select(l => l.Split(':')).ToArray();
-                        var children = Children(store, levels[0][0], resource, id);
-                        if (children.Count == 0 && DocumentStore.Find(composed, levels[0][1]) is JsonArray)
-                        {
-                            continue;
-                        }
-
-                        if (levels.Length > 1)
-                        {
-                            foreach (var child in children)
-                            {
-                                var grandChildren = Children(store, levels[1][0], levels[0][0], DocumentStore.IdOf(levels[0][0], child) ?? Guid.Empty);
-                                if (grandChildren.Count > 0 || DocumentStore.Find(child, levels[1][1]) is not JsonArray)
-                                {
-                                    DocumentStore.Set(child, levels[1][1], new JsonArray(grandChildren.ToArray<JsonNode>()));
-                                }
-                            }
-                        }
-
-                        DocumentStore.Set(composed, levels[0][1], new JsonArray(children.ToArray<JsonNode>()));
+                        Compose(store, composed, resource, id, part.Split('>').Select(l => l.Split(':')).ToArray());
                     }
 
                     return Results.Json(composed, Json);
+                case "ComposeAll":
+                    // Every record, each composed as "Compose" composes one.
+                    var everyRecord = store.All(resource);
+                    foreach (var one in everyRecord)
+                    {
+                        foreach (var part in route.Arg("with").Split(','))
+                        {
+                            Compose(store, one, resource, DocumentStore.IdOf(resource, one) ?? Guid.Empty, part.Split('>').Select(l => l.Split(':')).ToArray());
+                        }
+                    }
+
+                    return Results.Json(everyRecord, Json);
                 case "Delete":
                     return store.Remove(resource, id) ? Results.Json(id, Json) : Results.NotFound();
                 case "DeleteUnused":
-                    if (store.IsReferenced(resource, id))
+                    if (InUse(store, route, resource, id))
                     {
                         return Results.Conflict($"The {resource} is still in use.");
                     }
@@ -223,7 +276,7 @@ namespace CometApi
                         return Results.NotFound();
                     }
 
-                    return route.Arg("then") == "list" ? Results.Json(store.All(resource), Json) : Results.Json(id, Json);
+                    return route.Arg("then") == "list" ? Results.Json(Where(store.All(resource), Fixed(route, context)), Json) : Results.Json(id, Json);
                 case "Remove":
                     var removed = store.Get(resource, id);
                     return removed is not null && store.Remove(resource, id) ? Results.Json(removed, Json) : Results.NotFound();
@@ -288,9 +341,16 @@ namespace CometApi
                         return Results.NotFound();
                     }
 
-                    DocumentStore.Set(moved, "order", int.Parse(context.Request.RouteValues["order"].ToString(), CultureInfo.InvariantCulture));
-                    store.Save(resource, moved, id);
-                    return Results.Json(store.All(resource).OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToList(), Json);
+                    // The moved record takes the new place and the others close up around it, numbered anew.
+                    var ordered = store.All(resource).Where(d => DocumentStore.IdOf(resource, d) != id).OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToList();
+                    ordered.Insert(Math.Clamp(int.Parse(context.Request.RouteValues["order"].ToString(), CultureInfo.InvariantCulture), 0, ordered.Count), moved);
+                    for (var place = 0; place < ordered.Count; place++)
+                    {
+                        DocumentStore.Set(ordered[place], "order", place);
+                        store.Save(resource, ordered[place], DocumentStore.IdOf(resource, ordered[place]));
+                    }
+
+                    return Results.Json(ordered, Json);
                 case "NameTaken":
                     var name = DocumentStore.Find(await BodyAsync(context) as JsonObject ?? new JsonObject(), "name")?.ToString();
                     return Results.Json(store.All(resource).Any(d => string.Equals(DocumentStore.Find(d, "name")?.ToString(), name, StringComparison.OrdinalIgnoreCase)), Json);
@@ -314,6 +374,20 @@ namespace CometApi
                             [JsonNamingPolicy.CamelCase.ConvertName(into)] = new JsonArray(s.Select(d => (JsonNode)d).ToArray()),
                         }).ToList()
                         : g.ToList()).ToList(), Json);
+                case "Daily":
+                    // The records counted per day of their "by=" date, within the From and To the body gives (either may be missing).
+                    var range = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    var from = DateTime.TryParse(DocumentStore.Find(range, "from")?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var fromDate) ? fromDate.Date : DateTime.MinValue;
+                    var to = DateTime.TryParse(DocumentStore.Find(range, "to")?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var toDate) ? toDate.Date : DateTime.MaxValue.Date;
+                    var days = store.All(resource)
+                        .Select(d => DateTime.TryParse(Path(d, route.Arg("by"))?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var at) ? at.Date : (DateTime?)null)
+                        .Where(day => day >= from && day <= to).GroupBy(day => day.Value).OrderBy(g => g.Key);
+                    return Results.Json(days.Select(g => new JsonObject
+                    {
+                        ["category"] = g.Key.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture),
+                        ["date"] = g.Key,
+                        ["count"] = g.Count(),
+                    }).ToList(), Json);
                 case "Page":
                     var paging = await context.Request.ReadFromJsonAsync<PagedRequestModel>(Json) ?? new PagedRequestModel();
                     var rows = Filter(Where(Select(store, resource, keys, route, context), Fixed(route, context)), paging.Filters);
@@ -415,6 +489,22 @@ namespace CometApi
             return string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text);
         }
 
+        /// <summary>
+        /// The signed-in user: the stored user whose id the bearer token's unique_name claim holds.
+        /// </summary>
+        private static JsonObject CurrentUser(HttpContext context, DocumentStore store)
+        {
+            var bearer = context.Request.Headers.Authorization.ToString();
+            var handler = new Microsoft.IdentityModel.JsonWebTokens.JsonWebTokenHandler();
+            if (!bearer.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) || !handler.CanReadToken(bearer[7..].Trim()))
+            {
+                return null;
+            }
+
+            return handler.ReadJsonWebToken(bearer[7..].Trim()).TryGetPayloadValue<string>("unique_name", out var userId) && Guid.TryParse(userId, out var id)
+                ? store.Get("user", id) : null;
+        }
+
         private static IResult Found(JsonObject document) => document is null ? Results.NotFound() : Results.Json(document, Json);
 
         /// <summary>
@@ -444,9 +534,33 @@ namespace CometApi
         /// <summary>
         /// The records of a resource whose "<parent>Id" is the parent's id, in their "order".
         /// </summary>
-        private static List<JsonObject> Children(DocumentStore store, string resource, string parent, Guid parentId) =>
-            store.All(resource).Where(d => DocumentStore.Find(d, DocumentStore.IdName(parent))?.ToString() == parentId.ToString())
+        private static List<JsonObject> Children(DocumentStore store, string resource, string parent, Guid parentId, string key = null) =>
+            store.All(resource).Where(d => DocumentStore.Find(d, key ?? DocumentStore.IdName(parent))?.ToString() == parentId.ToString())
                 .OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToList();
+
+        /// <summary>
+        /// Puts into the owner the records of the first level that belong to it, each filled with the next levels.
+        /// </summary>
+        private static void Compose(DocumentStore store, JsonObject owner, string resource, Guid id, string[][] levels)
+        {
+            var children = Children(store, levels[0][0], resource, id, levels[0].ElementAtOrDefault(2));
+            foreach (var child in levels.Length > 1 ? children : new List<JsonObject>())
+            {
+                Compose(store, child, levels[0][0], DocumentStore.IdOf(levels[0][0], child) ?? Guid.Empty, levels[1..]);
+            }
+
+            // "store:property:key:wrap": children that hold the owner's id in "key" (a review's entityId), each
+            // put into the list as { its id, key, wrap: the child } (an entity's reviews).
+            if (levels[0].Length > 3)
+            {
+                children = children.Select(c => new JsonObject { [DocumentStore.IdName(levels[0][0])] = DocumentStore.IdOf(levels[0][0], c)?.ToString(), [levels[0][2]] = id.ToString(), [levels[0][3]] = c }).ToList();
+            }
+
+            if (children.Count > 0 || DocumentStore.Find(owner, levels[0][1]) is not JsonArray)
+            {
+                DocumentStore.Set(owner, levels[0][1], new JsonArray(children.ToArray<JsonNode>()));
+            }
+        }
 
         private static List<JsonObject> Select(DocumentStore store, string resource, List<KeyValuePair<string, string>> keys, Route route, HttpContext context)
         {
@@ -477,6 +591,12 @@ namespace CometApi
         private static List<JsonObject> Matching(List<JsonObject> documents, JsonObject pattern) =>
             documents.Where(d => pattern.Where(p => p.Value is JsonValue && DocumentStore.Find(d, p.Key) is not null)
                 .All(p => DocumentStore.Holds(DocumentStore.Find(d, p.Key), p.Value.ToString()))).ToList();
+
+        /// <summary>
+        /// Whether a record holds the id: one of the resource that "from=" names, or without it one of any resource.
+        /// </summary>
+        private static bool InUse(DocumentStore store, Route route, string resource, Guid id) =>
+            route.Arg("from") is string user ? store.All(user).Any(d => DocumentStore.Holds(d, id.ToString())) : store.IsReferenced(resource, id);
 
         private static List<KeyValuePair<string, string>> Fixed(Route route, HttpContext context) =>
             route.Values.Select(v => new KeyValuePair<string, string>(v.Key, v.Value)).ToList();
@@ -511,6 +631,10 @@ namespace CometApi
                 FilterOperator.GreaterThan => compared > 0,
                 FilterOperator.GreaterThanOrEqual => compared >= 0,
                 FilterOperator.LessThan => compared < 0,
+                // A field holding any of the values; no values keeps every record.
+                FilterOperator.IsIn => filter.Value is JsonElement { ValueKind: JsonValueKind.Array } values
+                    ? values.GetArrayLength() == 0 || values.EnumerateArray().Any(v => DocumentStore.Holds(node, v.ToString()))
+                    : DocumentStore.Holds(node, expected),
                 _ => compared <= 0,
             };
         }

@@ -35,17 +35,24 @@ namespace Comet.Common.Constants
         };
 
         /// <summary>
-        /// Sub-category to the InvestigationCometFactorNavModel flag it sets. The code base gives
-        /// no sub-category codes, so each is keyed by its flag.
+        /// Sub-category code (PREFIX_XXX, as the checked-category dictionaries key them) to the
+        /// InvestigationCometFactorNavModel flag it sets.
         /// </summary>
-        public static readonly Dictionary<string, string> SubCategories = new[]
+        public static readonly Dictionary<string, string> SubCategories = new Dictionary<string, string>
         {
-            "CommunicationWritten", "CommunicationVerbal",
-            "OperatingEnvironmentIndividual", "OperatingEnvironmentOrganisational",
-            "ManagementSupervision", "ManagementTaskPlanning", "ManagementTaskExecution", "ManagementTaskLearning",
-            "EquipmentInstallation", "EquipmentOperation",
-            "TrainingProvision", "TrainingQuality"
-        }.ToDictionary(x => x, x => x);
+            { "C_WRI", "CommunicationWritten" },
+            { "C_VER", "CommunicationVerbal" },
+            { "OE_IND", "OperatingEnvironmentIndividual" },
+            { "OE_ORG", "OperatingEnvironmentOrganisational" },
+            { "M_SUP", "ManagementSupervision" },
+            { "M_PRE", "ManagementTaskPlanning" },
+            { "M_SAF", "ManagementTaskExecution" },
+            { "M_ASS", "ManagementTaskLearning" },
+            { "E_INS", "EquipmentInstallation" },
+            { "E_OPE", "EquipmentOperation" },
+            { "T_PRO", "TrainingProvision" },
+            { "T_QUA", "TrainingQuality" }
+        };
 
         public static readonly string[] Com_WrittenList = Array.Empty<string>();
         public static readonly string[] Com_VerbalList = Array.Empty<string>();
@@ -72,18 +79,18 @@ namespace Comet.Common.Constants
 
         private static readonly Dictionary<string, string[]> SubCategoryLists = new Dictionary<string, string[]>
         {
-            { "CommunicationWritten", Com_WrittenList },
-            { "CommunicationVerbal", Com_VerbalList },
-            { "OperatingEnvironmentIndividual", Ope_IndividualHumanFactorsList },
-            { "OperatingEnvironmentOrganisational", Ope_OrganisationHumanFactorsList },
-            { "ManagementSupervision", Man_SupervisionList },
-            { "ManagementTaskPlanning", Man_PreTaskPlanningList },
-            { "ManagementTaskExecution", Man_SafeSystemOfWorkList },
-            { "ManagementTaskLearning", Man_AssuranceAndLearningList },
-            { "EquipmentInstallation", Equ_InstallationList },
-            { "EquipmentOperation", Equ_OperationList },
-            { "TrainingProvision", Tra_ProvisionList },
-            { "TrainingQuality", Tra_QualityList }
+            { "C_WRI", Com_WrittenList },
+            { "C_VER", Com_VerbalList },
+            { "OE_IND", Ope_IndividualHumanFactorsList },
+            { "OE_ORG", Ope_OrganisationHumanFactorsList },
+            { "M_SUP", Man_SupervisionList },
+            { "M_PRE", Man_PreTaskPlanningList },
+            { "M_SAF", Man_SafeSystemOfWorkList },
+            { "M_ASS", Man_AssuranceAndLearningList },
+            { "E_INS", Equ_InstallationList },
+            { "E_OPE", Equ_OperationList },
+            { "T_PRO", Tra_ProvisionList },
+            { "T_QUA", Tra_QualityList }
         };
 
         /// <summary>
@@ -102,9 +109,9 @@ namespace Comet.Common.Constants
                 return category;
             }
 
-            if (SubCategories.ContainsKey(code))
+            if (SubCategories.TryGetValue(code, out var subCategory))
             {
-                return code.PadWords();
+                return subCategory.PadWords();
             }
 
             return ValuesAndDescriptions.TryGetValue(code, out var description) ? description : code;

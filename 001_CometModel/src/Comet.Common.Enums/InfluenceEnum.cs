@@ -10,8 +10,9 @@ namespace Comet.Common.Enums
             None,
             Positive,
             Negative,
-            Support,
-            Work,
+            // The audit notepad's buttons send Positive and Negative; its view model reads them as Support and Work.
+            Support = Positive,
+            Work = Negative,
             Likelihood,
             Credibility,
             Barriers

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Comet.DialogSystem.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -33,8 +34,9 @@ namespace Comet.DialogSystem
                 {
                     builder.AddComponentParameter(1, parameter.Key, parameter.Value);
                 }
-                // A dialog that never closes itself may not take the reference.
-                if (dialog.ComponentType.GetProperty(nameof(ModalDialogReference)) != null)
+                // A dialog that never closes itself may not take the reference. Its name is matched
+                // regardless of case, as component parameters are.
+                if (dialog.ComponentType.GetProperty(nameof(ModalDialogReference), BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) != null)
                 {
                     builder.AddComponentParameter(2, nameof(ModalDialogReference), dialog);
                 }

@@ -1,16 +1,12 @@
 using System.Net.Http.Json;
-using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using Bunit;
 using Xunit;
-using CometApi;
 using Comet.DialogSystem;
 using Comet.Tests.Infrastructure;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Components;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.Administration
 {
@@ -73,9 +69,17 @@ namespace Comet.Tests.Administration
         protected static void Pick<T>(IRenderedComponent<T> root, string placeholder, string item) where T : IComponent
         {
             root.WaitForAssertion(() => Assert.NotNull(DropDown(root, placeholder)), Wait);
+            var place = DropDowns(root).IndexOf(DropDown(root, placeholder));
             DropDown(root, placeholder).QuerySelector("div.e-input").Click();
             root.WaitForAssertion(() => Assert.NotNull(DropDownItem(root, placeholder, item)), Wait);
             DropDownItem(root, placeholder, item).Click();
+
+            // A multi-select hands its picks over when focus leaves it, as it does when the user
+            // goes on to the next field or button.
+            if (DropDowns(root)[place].ClassList.Contains("e-multiselect"))
+            {
+                DropDowns(root)[place].TriggerEvent("onfocusout", new Microsoft.AspNetCore.Components.Web.FocusEventArgs());
+            }
         }
 
         protected void WaitForDialogText(string text) =>
@@ -111,8 +115,7 @@ namespace Comet.Tests.Administration
         /// </summary>
         protected void Seed(string resource, object record)
         {
-            var app = (WebApplication)typeof(ApiServer).GetField("app", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.Api);
-            app.Services.GetRequiredService<DocumentStore>().Save(resource, JsonSerializer.SerializeToNode(record, new JsonSerializerOptions(JsonSerializerDefaults.Web)).AsObject());
+            this.Api.Store.Save(resource, JsonSerializer.SerializeToNode(record, new JsonSerializerOptions(JsonSerializerDefaults.Web)).AsObject());
         }
 
         protected static string Text(JsonObject record, string property) => record[property]?.ToString();
@@ -121,8 +124,11 @@ namespace Comet.Tests.Administration
             root.FindAll("tr").Where(r => r.TextContent.Contains(rowText))
                 .SelectMany(r => r.QuerySelectorAll("button")).FirstOrDefault(b => b.TextContent.Trim() == text);
 
+        private static List<IElement> DropDowns<T>(IRenderedComponent<T> root) where T : IComponent =>
+            root.FindAll(".e-multiselect, .e-ddl").ToList();
+
         private static IElement DropDown<T>(IRenderedComponent<T> root, string placeholder) where T : IComponent =>
-            root.FindAll(".e-multiselect, .e-ddl").FirstOrDefault(d => d.QuerySelector(".e-float-text, .e-placeholder")?.TextContent.Trim() == placeholder);
+            DropDowns(root).FirstOrDefault(d => d.QuerySelector(".e-float-text, .e-placeholder")?.TextContent.Trim() == placeholder);
 
         private static IElement DropDownItem<T>(IRenderedComponent<T> root, string placeholder, string item) where T : IComponent =>
             DropDown(root, placeholder)?.QuerySelectorAll("li.e-list-item").FirstOrDefault(li => li.TextContent.Trim() == item);

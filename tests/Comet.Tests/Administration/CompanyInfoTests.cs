@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using Bunit;
 using Xunit;
 using Comet.Tests.Infrastructure;
@@ -14,11 +15,16 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
         public async Task Save_RequiresTheCompanyDetails_ThenStoresThem()
         {
+            // The page edits the one stored record; a name stored first shows once the page has read it.
+            var record = (await this.ListAsync("companyinfo")).Single();
+            (await this.Http.PutAsJsonAsync($"companyinfo/{Text(record, "companyInfoId")}", new { contactCompany = "Old name" })).EnsureSuccessStatusCode();
             var page = this.RenderPage<CompanyInfoPage>();
+            page.WaitForAssertion(() => Assert.Equal("Old name", Field(page, "Company Name*").GetAttribute("value")), Wait);
 
+            Field(page, "Company Name*").Change("");
             ClickInPage(page, "Save");
             page.WaitForAssertion(() => Assert.Contains("Please enter a Company Name", page.Markup), Wait);
 

@@ -31,15 +31,17 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => Assert.Contains("Production loss", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
         public async Task Edit_SavesTheChangedName()
         {
             var consequence = await this.CreateAsync("consequence", new { name = "Injury" });
             var page = this.RenderPage<ConsequencesPage>();
 
             ClickInRow(page, "Injury", "Edit");
+            // The dialog fills its form from the API; typing before that would be overwritten.
+            this.Dialogs.WaitForAssertion(() => Assert.Equal("Injury", this.DialogInput("Name").GetAttribute("value")), Wait);
             this.DialogInput("Name").Change("Minor injury");
-            this.ClickInDialog("Save");
+            this.ClickInDialog("Edit");
 
             await this.WaitForApiAsync("consequence", consequences => consequences.Any(c => Text(c, "consequenceId") == Text(consequence, "consequenceId") && Text(c, "name") == "Minor injury"));
         }

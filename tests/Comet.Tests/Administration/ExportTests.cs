@@ -20,14 +20,19 @@ namespace Comet.Tests.Administration
         [InlineData(typeof(Comet.Application.Administration.Documents.Documents))]
         [InlineData(typeof(Comet.Application.Administration.GlossaryTerms.GlossaryTerms))]
         [InlineData(typeof(Comet.Application.Administration.Groups.Groups))]
-        [InlineData(typeof(Comet.Application.Administration.Hazards.Hazards), Skip = "Fails here; see the issue notes")]
+        [InlineData(typeof(Comet.Application.Administration.Hazards.Hazards), "hazard", "name")]
         [InlineData(typeof(Comet.Application.Administration.Users.Users))]
-        [InlineData(typeof(Comet.Application.Investigation.InvestigationUserRole.InvestigationUserRoles), Skip = "Fails here; see the issue notes")]
+        [InlineData(typeof(Comet.Application.Investigation.InvestigationUserRole.InvestigationUserRoles), "investigationuserrole", "roleName")]
         [InlineData(typeof(Comet.Application.Pages.Admin.Changes))]
         [InlineData(typeof(Comet.Application.Pages.Admin.Tags))]
-        [InlineData(typeof(Comet.Reliability.Consequences.Consequences), Skip = "Fails here; see the issue notes")]
-        public void Export_SavesTheListAsAnExcelWorkbook(Type pageType)
+        [InlineData(typeof(Comet.Reliability.Consequences.Consequences), "consequence", "name")]
+        public async Task Export_SavesTheListAsAnExcelWorkbook(Type pageType, string resource = null, string nameProperty = null)
         {
+            if (resource != null)
+            {
+                await this.CreateAsync(resource, new Dictionary<string, string> { [nameProperty] = "Listed record" });
+            }
+
             var module = this.JSInterop.SetupModule("./_content/Syncfusion.Blazor/sf-grid.js");
             module.SetupVoid("saveFile", _ => true).SetVoidResult();
             var page = this.Render(builder =>
@@ -35,6 +40,13 @@ namespace Comet.Tests.Administration
                 builder.OpenComponent(0, pageType);
                 builder.CloseComponent();
             });
+
+            // Pages given a resource hand their grid to the view model only once the list has loaded
+            // (OnParametersSet runs after the load), so Export is clicked once the record shows.
+            if (resource != null)
+            {
+                page.WaitForAssertion(() => Assert.Contains("Listed record", page.Markup), Wait);
+            }
 
             ClickInPage(page, "Export");
 

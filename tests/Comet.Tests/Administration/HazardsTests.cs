@@ -14,7 +14,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
         public async Task Add_RequiresTheFields_ThenCreatesTheHazard()
         {
             var page = this.RenderPage<Hazards>();
@@ -43,6 +43,23 @@ namespace Comet.Tests.Administration
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync("hazard", hazards => hazards.Any(h => Text(h, "hazardId") == Text(hazard, "hazardId") && Text(h, "name") == "Slips and trips"));
+        }
+
+        [Fact]
+        public async Task Search_ShowsOnlyTheMatchingHazards()
+        {
+            await this.CreateAsync("hazard", new { name = "Working at height", type = "SAF" });
+            await this.CreateAsync("hazard", new { name = "Chemical spill", type = "ENV" });
+            var page = this.RenderPage<Hazards>();
+            page.WaitForAssertion(() => Assert.Contains("Chemical spill", page.Markup), Wait);
+
+            page.Find("input[placeholder='Search']").Change("height");
+
+            page.WaitForAssertion(() =>
+            {
+                Assert.Contains("Working at height", page.Markup);
+                Assert.DoesNotContain("Chemical spill", page.Markup);
+            }, Wait);
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
         public async Task TickingAPermission_SavesItOnTheChosenRole()
         {
             var role = await this.CreateAsync("role", new { roleName = "Supervisor", isEditable = true, investigatePermission = 0 });
@@ -28,6 +28,20 @@ namespace Comet.Tests.Administration
             Permission(Section(page, "Investigate"), "Access").Change(true);
 
             await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleId") == Text(role, "roleId") && Text(r, "investigatePermission") == "1"));
+        }
+
+        [Fact]
+        public async Task ABuiltInRole_CanNeitherBeDeletedNorHaveItsPermissionsChanged()
+        {
+            await this.CreateAsync("role", new { roleName = "Built-in role", isEditable = false, investigatePermission = 1 });
+            var page = this.RenderPage<RolesPage>();
+
+            ChooseRole(page, "Built-in role");
+            page.WaitForAssertion(() => Assert.False(Section(page, "Investigate").ClassList.Contains("e-overlay")), Wait);
+            Section(page, "Investigate").QuerySelector(".e-acrdn-header").Click();
+
+            page.WaitForAssertion(() => Assert.True(Permission(Section(page, "Investigate"), "Access").HasAttribute("disabled")), Wait);
+            Assert.True(page.FindAll("button").First(b => b.TextContent.Trim() == "Delete Role").HasAttribute("disabled"));
         }
 
         [Fact]
@@ -58,6 +72,40 @@ namespace Comet.Tests.Administration
             this.ClickInDialog("Yes");
 
             await this.WaitForApiAsync("role", roles => roles.All(r => Text(r, "roleId") != Text(role, "roleId")));
+        }
+
+        [Fact]
+        public async Task Clone_CreatesANamedRoleWithTheChosenRolesPermissions()
+        {
+            await this.CreateAsync("role", new { roleName = "Inspector", isEditable = true, investigatePermission = 5, assuredPermission = 2 });
+            var page = this.RenderPage<RolesPage>();
+
+            ClickInPage(page, "Clone Role");
+            Pick(this.Dialogs, "Please select a role...", "Inspector");
+            this.DialogInput("Please enter a name for new role...").Change("Inspector copy");
+            this.ClickInDialog("Save");
+
+            await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleName") == "Inspector copy"
+                && Text(r, "investigatePermission") == "5" && Text(r, "assuredPermission") == "2"));
+        }
+
+        [Fact]
+        public async Task Merge_CreatesARoleWithBothRolesPermissions_AndDeletesTheTwoOnYes()
+        {
+            var first = await this.CreateAsync("role", new { roleName = "Reader", isEditable = true, investigatePermission = 1 });
+            var second = await this.CreateAsync("role", new { roleName = "Writer", isEditable = true, investigatePermission = 2 });
+            var page = this.RenderPage<RolesPage>();
+
+            ClickInPage(page, "Merge Roles");
+            Pick(this.Dialogs, "Please select a role...", "Reader");
+            Pick(this.Dialogs, "Please select a role...", "Writer");
+            this.DialogInput("Please enter a name for new role...").Change("Reader and writer");
+            this.ClickInDialog("Save");
+            this.WaitForDialogText("Delete Original Roles");
+            this.ClickInDialog("Yes");
+
+            await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleName") == "Reader and writer" && Text(r, "investigatePermission") == "3")
+                && roles.All(r => Text(r, "roleId") != Text(first, "roleId") && Text(r, "roleId") != Text(second, "roleId")));
         }
 
         private static void ChooseRole(IRenderedComponent<RolesPage> page, string name)

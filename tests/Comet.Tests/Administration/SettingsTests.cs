@@ -1,3 +1,5 @@
+using System.Net.Http.Json;
+using AngleSharp.Html.Dom;
 using Bunit;
 using Xunit;
 using Comet.Tests.Infrastructure;
@@ -7,47 +9,97 @@ using SettingsPage = Comet.Application.Administration.Settings.Settings;
 namespace Comet.Tests.Administration
 {
     /// <summary>
-    /// /admin/settings: saving the settings and uploading the report templates.
+    /// /admin/settings: saving each setting and uploading the report templates.
     /// </summary>
     public class SettingsTests : AdminPageTests
     {
+        private const string LoginMessageBox = "Login notification message checkbox label";
+
         public SettingsTests(ApiServer api) : base(api)
         {
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
-        public async Task Save_StoresTheTickedSettings_AndKeepsTheOnesSavedBefore()
+        [Theory]
+        [InlineData("Investigation approval label", "InvestigationApproval")]
+        [InlineData("Mandatory sid tile review label", "MandatorySidTileReview")]
+        [InlineData("Mandatory comet factor evidence review label", "MandatoryCometFactorEvidenceReview")]
+        [InlineData("Third party comet factor opt out label", "ThirdPartyCometFactorOptOut")]
+        [InlineData("Unique assignment of barriers and changes label", "UniqueAssignmentOfBarriersAndChanges")]
+        [InlineData("Assign group users to investigations on creation label", "AddGroupUsers")]
+        [InlineData("System admin legally privileged access label", "SystemAdminAccessToLp")]
+        [InlineData("Enable case approval workflow label", "CaseApproval")]
+        [InlineData("Mandatory barrier evaluation label", "MandatoryBarrierEvaluation")]
+        public async Task Save_StoresTheTickedSetting(string label, string name)
         {
-            var page = this.RenderPage<SettingsPage>();
+            var page = await this.RenderLoadedAsync((name, "False"));
 
-            Tick(page, "Mandatory sid tile review label");
+            Box(page, label).Change(true);
             ClickInPage(page, "Save");
-            await this.WaitForSettingAsync("MandatorySidTileReview", "True");
 
-            Tick(page, "Mandatory barrier evaluation label");
-            ClickInPage(page, "Save");
-            await this.WaitForSettingAsync("MandatoryBarrierEvaluation", "True");
-            await this.WaitForSettingAsync("MandatorySidTileReview", "True");
+            await this.WaitForSettingAsync(name, "True");
+            await this.WaitForSettingAsync("LoginNotificationMessage", "Welcome");
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
+        public async Task Save_StoresTheActionNotificationDay_AndTheLoginMessage()
+        {
+            var page = await this.RenderLoadedAsync(("ActionNotificationsEnabled", "False"), ("ActionNotificationWeeklyScheduleDay", "1"));
+
+            Box(page, "Action notifications label").Change(true);
+            page.WaitForAssertion(() => page.FindAll(".ddl-container").First(d => d.TextContent.Contains("Weekly notification day label")).QuerySelector("[role=combobox]").Click(), Wait);
+            page.WaitForAssertion(() => page.FindAll("li.e-list-item").First(li => li.TextContent.Trim() == "Friday").Click(), Wait);
+            page.Find(".textbox-container textarea, .textbox-container input").Change("Planned outage on Sunday");
+            ClickInPage(page, "Save");
+
+            await this.WaitForSettingAsync("ActionNotificationsEnabled", "True");
+            await this.WaitForSettingAsync("ActionNotificationWeeklyScheduleDay", "5");
+            await this.WaitForSettingAsync("LoginNotificationMessage", "Planned outage on Sunday");
+        }
+
+        [Fact]
+        public async Task TurningApprovalOff_ClearsAndLocksTheReview()
+        {
+            var page = await this.RenderLoadedAsync(("InvestigationApproval", "True"), ("InvestigationReview", "True"));
+            Assert.True(Box(page, "Investigation review label").IsChecked);
+
+            Box(page, "Investigation approval label").Change(false);
+
+            page.WaitForAssertion(() => Assert.False(Box(page, "Investigation review label").IsChecked), Wait);
+            Assert.True(Box(page, "Investigation review label").IsDisabled);
+            ClickInPage(page, "Save");
+            await this.WaitForSettingAsync("InvestigationReview", "False");
+        }
+
+        [Fact]
         public async Task UploadingATemplate_StoresItForItsReportType_AndMarksItUploaded()
         {
-            var page = this.RenderPage<SettingsPage>();
-            page.WaitForAssertion(() => Assert.Contains("Upload Report Template", page.Markup), Wait);
+            var page = await this.RenderLoadedAsync();
             Assert.Empty(page.FindAll(".is-uploaded"));
 
-            page.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromText("template", "full-report.docx"));
+            page.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromText("template", "full-report.docx",
+                contentType: "application/vnd.openxmlformats-officedocument.wordprocessingml.document"));
 
             await this.WaitForApiAsync("pdfsetting", settings => settings.Any(s => Text(s, "reportType") == "0" && Text(s, "hasValue") == "true"));
             page.WaitForAssertion(() => Assert.Single(page.FindAll(".is-uploaded")), Wait);
         }
 
-        private static void Tick(IRenderedComponent<SettingsPage> page, string label)
+        /// <summary>
+        /// Stores the given settings (and a login message), then renders the page once it shows the
+        /// saved values: the stored message ticks its box only then, and a box ticked before would
+        /// be reset by that load.
+        /// </summary>
+        private async Task<IRenderedComponent<SettingsPage>> RenderLoadedAsync(params (string Name, string Value)[] stored)
         {
-            page.WaitForAssertion(() => Assert.Contains(page.FindAll("label.e-checkbox-wrapper"), l => l.TextContent.Trim() == label), Wait);
-            page.FindAll("label.e-checkbox-wrapper").First(l => l.TextContent.Trim() == label).QuerySelector("input").Change(true);
+            var values = stored.ToDictionary(s => s.Name, s => s.Value);
+            values["LoginNotificationMessage"] = "Welcome";
+            (await this.Http.PutAsJsonAsync("pdfsetting/settings", values)).EnsureSuccessStatusCode();
+            var page = this.RenderPage<SettingsPage>();
+            page.WaitForAssertion(() => Assert.True(Box(page, LoginMessageBox).IsChecked), Wait);
+            return page;
         }
+
+        private static IHtmlInputElement Box(IRenderedComponent<SettingsPage> page, string label) =>
+            (IHtmlInputElement)page.FindAll("label.e-checkbox-wrapper").First(l => l.TextContent.Trim() == label).QuerySelector("input");
 
         private async Task WaitForSettingAsync(string name, string value)
         {

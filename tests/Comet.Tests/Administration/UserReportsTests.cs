@@ -32,4 +32,31 @@ namespace Comet.Tests.Administration
             }, Wait);
         }
     }
+
+    /// <summary>
+    /// /admin/user-reports: the daily login chart (a store of its own, so the history above keeps its two logins).
+    /// </summary>
+    public class UserReportsChartTests : AdminPageTests
+    {
+        public UserReportsChartTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public void TheChart_CountsTheLoginsPerDay_FromTheChosenDate()
+        {
+            this.Seed("userlog", new { userName = "Eve Frost", created = new DateTime(2024, 5, 7, 8, 0, 0), type = "Login" });
+            this.Seed("userlog", new { userName = "Gil Hart", created = new DateTime(2024, 5, 7, 17, 0, 0), type = "Login" });
+            this.Seed("userlog", new { userName = "Eve Frost", created = new DateTime(2024, 5, 8, 8, 0, 0), type = "Login" });
+            var page = this.RenderPage<UserReportsPage>();
+            page.WaitForAssertion(() => Assert.Equal(new[] { "07-May-2024: 2", "08-May-2024: 1" }, Bars(page)), Wait);
+
+            page.FindAll("input[type=date]")[0].Change("2024-05-08");
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { "08-May-2024: 1" }, Bars(page)), Wait);
+        }
+
+        private static string[] Bars(IRenderedComponent<UserReportsPage> page) =>
+            page.FindAll(".e-chart rect title").Select(t => t.TextContent).ToArray();
+    }
 }

@@ -17,7 +17,7 @@ namespace Comet.Tests.Administration
         {
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
         public async Task Create_RequiresTheNames_ThenCreatesTheUserWithRoleAndGroup()
         {
             var role = await this.CreateAsync("role", new { roleName = "Operator", isEditable = true });
@@ -42,7 +42,7 @@ namespace Comet.Tests.Administration
                 && Text(u, "groupId") == Text(group, "groupId")));
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
         public async Task Edit_GivesTheUserAnotherRole()
         {
             var operatorRole = await this.CreateAsync("role", new { roleName = "Field operator", isEditable = true });
@@ -63,7 +63,7 @@ namespace Comet.Tests.Administration
                 && u["roleIds"].AsArray().Select(id => id.ToString()).OrderBy(id => id).SequenceEqual(new[] { Text(operatorRole, "roleId"), Text(plannerRole, "roleId") }.OrderBy(id => id))));
         }
 
-        [Fact(Skip = "Fails here; see the issue notes")]
+        [Fact]
         public async Task Create_WithTheAddressOfAnActiveUser_SendsThatUserAPasswordReset()
         {
             await this.CreateAsync("role", new { roleName = "Viewer", isEditable = true });
@@ -83,6 +83,23 @@ namespace Comet.Tests.Administration
 
             this.Dialogs.WaitForAssertion(() => Assert.Contains(toasts, t => t.Content == "Password reset email"), Wait);
             Assert.Single(await this.ListAsync("user"), u => Text(u, "emailAddress") == "eve.frost@comet.local");
+        }
+
+        [Fact]
+        public async Task Search_ShowsOnlyTheUsersWhoseFullNameMatches()
+        {
+            await this.CreateAsync("user", new { firstname = "Ida", lastname = "Jones", emailAddress = "ida@comet.local", enabled = true, deleted = false });
+            await this.CreateAsync("user", new { firstname = "Kim", lastname = "Lowe", emailAddress = "kim@comet.local", enabled = true, deleted = false });
+            var page = this.RenderPage<UsersPage>();
+            page.WaitForAssertion(() => Assert.Contains("kim@comet.local", page.Markup), Wait);
+
+            page.Find("input[placeholder='Search']").Change("Ida Jones");
+
+            page.WaitForAssertion(() =>
+            {
+                Assert.Contains("ida@comet.local", page.Markup);
+                Assert.DoesNotContain("kim@comet.local", page.Markup);
+            }, Wait);
         }
 
         [Fact]

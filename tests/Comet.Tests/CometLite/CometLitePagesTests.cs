@@ -1,11 +1,10 @@
-using System.Text.Json.Nodes;
 using Bunit;
+using Comet.Application.CometLite;
 using Comet.Application.CometLite.ActionTracker;
 using Comet.Application.CometLite.CometLiteReviewAndApproval;
 using Comet.Application.CometLite.DiscoverAndAnalyse;
 using Comet.Application.CometLite.ReviewAndAction;
 using Comet.Application.CometLite.Summary;
-using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
 using Xunit;
 using Microsoft.AspNetCore.Components;
@@ -18,23 +17,18 @@ namespace Comet.Tests.CometLite
     /// action tracker, the summary (behind the Investigate flag, so rendered directly) and review
     /// and approval (not gated).
     /// </summary>
-    public class CometLitePagesTests : AdminPageTests
+    public class CometLitePagesTests : CometLitePageTests
     {
         public CometLitePagesTests(ApiServer api) : base(api)
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task DiscoverAndAnalyse_TickingANotepadSubCategory_StoresANoteForTheEvent()
         {
             await this.SignInAsync();
-            var (investigationId, eventId) = await this.CreateLiteInvestigationAsync("Forklift collision");
-            var rootMapId = Guid.NewGuid();
-            this.Api.Store.Save("notepadrootmap", new JsonObject
-            {
-                ["code"] = "C_WRI", ["title"] = "Written communication", ["subQuestion"] = "Was the task written down?",
-                ["guidance"] = "<p>Look at the permits.</p>", ["codeNavigationPosition"] = 0,
-            }, rootMapId);
+            var (investigationId, eventId, _) = this.SeedLiteInvestigation("Forklift collision");
+            var rootMapId = Guid.Parse(Text(this.Api.Store.All("notepadrootmap").Single(), "notepadRootMapId"));
 
             var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -49,7 +43,7 @@ namespace Comet.Tests.CometLite
         public async Task ReviewAndActionLite_WithDiscoveryUnfinished_WarnsAndLeadsBackToDiscoverAndAnalyse()
         {
             await this.SignInAsync();
-            var (investigationId, _) = await this.CreateLiteInvestigationAsync("Dropped load");
+            var (investigationId, _, _) = this.SeedLiteInvestigation("Dropped load");
 
             var page = this.RenderPage<ReviewAndAction>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -63,7 +57,7 @@ namespace Comet.Tests.CometLite
         public async Task ActionTrackerLite_ListsTheActionsOfTheInvestigation()
         {
             await this.SignInAsync();
-            var (investigationId, _) = await this.CreateLiteInvestigationAsync("Trip on stairs");
+            var (investigationId, _, _) = this.SeedLiteInvestigation("Trip on stairs");
             await this.CreateAsync("investigationaction", new { name = "Add handrail", investigationId, status = "OPE" });
             await this.CreateAsync("investigationaction", new { name = "Other site action", investigationId = Guid.NewGuid(), status = "OPE" });
 
@@ -73,66 +67,49 @@ namespace Comet.Tests.CometLite
             Assert.DoesNotContain("Other site action", page.Markup);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task SummaryLite_ShowsTheInvestigationInItsForm()
         {
             await this.SignInAsync();
-            var (investigationId, _) = await this.CreateLiteInvestigationAsync("Crane overload");
+            var (investigationId, _, _) = this.SeedLiteInvestigation("Crane overload");
 
             var page = this.RenderPage<Summary>(p => p.Add(c => c.InvestigationId, investigationId));
 
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("input"), i => i.GetAttribute("value") == "Crane overload"), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
+        public async Task SummaryLite_WithApprovalSwitchedOff_ClosesAFinishedInvestigation()
+        {
+            await this.SignInAsync();
+            var investigationId = this.SeedFinishedLiteInvestigation("Pallet collapse");
+
+            var page = this.RenderPage<Summary>(p => p.Add(c => c.InvestigationId, investigationId));
+            ClickInPage(page, "Close investigation");
+
+            await this.WaitForApiAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, "status") == "CLS"));
+        }
+
+        [Fact]
         public async Task ReviewAndApprovalLite_WithApprovalSwitchedOff_SaysSoAndLeadsBackToStepOne()
         {
             await this.SignInAsync();
-            var (investigationId, _) = await this.CreateLiteInvestigationAsync("Vehicle reversing");
+            var (investigationId, _, _) = this.SeedLiteInvestigation("Vehicle reversing");
 
-            var page = this.Render<CometLiteReviewAndApproval>(p => p.Add(c => c.InvestigationId, investigationId));
+            // Not gated, so shown in its layout (toolbar and stepper) as the running program shows it.
+            RenderFragment body = b =>
+            {
+                b.OpenComponent<CometLiteReviewAndApproval>(0);
+                b.AddComponentParameter(1, nameof(CometLiteReviewAndApproval.InvestigationId), investigationId);
+                b.CloseComponent();
+            };
+            var page = this.Render<CometLiteLayout>(p => p.Add(l => l.Body, body));
 
-            page.WaitForAssertion(() => Assert.Contains("Approval workflow is currently disabled.", page.Markup), Wait);
-            ClickInPage(page, "Back to Step 1");
+            page.WaitForAssertion(() => Assert.Contains("Approval workflow disabled", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Equal("Vehicle reversing", page.Find(".title-text").TextContent), Wait);
+            ClickInPage(page, "Back to step 1");
 
             Assert.EndsWith($"discover-and-analyse/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri);
-        }
-
-        private IRenderedComponent<TPage> RenderPage<TPage>(Action<ComponentParameterCollectionBuilder<TPage>> parameters) where TPage : IComponent
-        {
-            this.Render<Comet.DialogSystem.ModalDialogHost>();
-            return this.Render(parameters);
-        }
-
-        /// <summary>
-        /// An open COMET Lite investigation led by the signed-in user, with its one event and comet
-        /// factor.
-        /// </summary>
-        private async Task<(Guid InvestigationId, Guid EventId)> CreateLiteInvestigationAsync(string name)
-        {
-            var eventId = Guid.NewGuid();
-            var cometFactorId = Guid.NewGuid();
-            var investigation = await this.CreateAsync("investigation", new
-            {
-                name,
-                format = "C60",
-                type = "SAF",
-                status = "OPE",
-                isInvestigator = true,
-                investigationEvents = new[] { new { investigationEventId = eventId, investigationCometFactorId = cometFactorId } },
-                investigationCometFactors = new[] { new { investigationCometFactorId = cometFactorId } },
-            });
-            return (Guid.Parse(Text(investigation, "investigationId")), eventId);
-        }
-
-        private static async Task WaitForAsync(Func<bool> condition)
-        {
-            var until = DateTime.UtcNow + Wait;
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < until, "The API stand-in never met the condition.");
-                await Task.Delay(50);
-            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using Bunit;
 using Xunit;
 using System.Text.Json;
 using Comet.Application.IncidentManagement.Workflow.Step1;
@@ -6,13 +7,8 @@ using Comet.Common.Enums;
 using Comet.Model.Models.Case;
 using Comet.Model.QuestionSet;
 using Comet.Model.Models.QuestionSet;
-using Comet.Model.RiskMatrix;
-using Comet.Model.RiskMatrixCategory;
-using Comet.Model.RiskMatrixImpact;
-using Comet.Model.RiskMatrixLikelihood;
 using Comet.Model.RiskMatrixScore;
 using Comet.Model.RiskMatrixScoreLocation;
-using Comet.Model.RiskMatrixSeverity;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 
@@ -24,50 +20,9 @@ namespace Comet.Tests.IncidentManagement
     /// </summary>
     public class CaseRulesTests : IncidentManagementTestContext
     {
-        // One snapshot for the class: the stand-in answers every case's snapshot with its first record.
-        private static readonly Guid CategoryId = Guid.NewGuid();
-        private static readonly Guid Minor = Guid.NewGuid();
-        private static readonly Guid Major = Guid.NewGuid();
-        private static readonly Guid Rare = Guid.NewGuid();
-        private static readonly Guid Likely = Guid.NewGuid();
-        private static readonly Guid LowScore = Guid.NewGuid();
-        private static readonly Guid HighScore = Guid.NewGuid();
-        private static readonly Guid MajorImpact = Guid.NewGuid();
-
         public CaseRulesTests(ApiServer api) : base(api)
         {
-            var location = (Guid likelihood, Guid severity, Guid score) => new RiskMatrixScoreLocationModel
-            {
-                RiskMatrixLikelihoodId = likelihood, RiskMatrixSeverityId = severity, RiskMatrixScoreId = score
-            };
-            this.Seed("riskmatrix", Guid.Empty, new RiskMatrixCaseSnapshotModel
-            {
-                RiskMatrix = new RiskMatrixModel
-                {
-                    RiskMatrixId = Guid.NewGuid(),
-                    // The matrix: likely meets major at the high score; rare meets minor at the low one.
-                    RiskMatrixScoreLocations = new List<RiskMatrixScoreLocationModel> { location(Likely, Major, HighScore), location(Rare, Minor, LowScore) }
-                },
-                RiskMatrixCategories = new List<RiskMatrixCategoryModel> { new() { RiskMatrixCategoryId = CategoryId, Name = "People" } },
-                RiskMatrixImpacts = new List<RiskMatrixImpactModel> { new() { RiskMatrixImpactId = MajorImpact, RiskMatrixCategoryId = CategoryId, RiskMatrixSeverityId = Major, Impact = "Lost time injury", Order = 1 } },
-                RiskMatrixLikelihoods = new List<RiskMatrixLikelihoodModel> { new() { RiskMatrixLikelihoodId = Rare }, new() { RiskMatrixLikelihoodId = Likely } },
-                RiskMatrixSeverities = new List<RiskMatrixSeverityModel> { new() { RiskMatrixSeverityId = Minor }, new() { RiskMatrixSeverityId = Major } },
-                RiskMatrixScores = new List<RiskMatrixScoreModel> { new() { RiskMatrixScoreId = LowScore, Name = "Low" }, new() { RiskMatrixScoreId = HighScore, Name = "High" } },
-            });
-        }
-
-        private Guid SeedCase(Action<CaseModel> change = null)
-        {
-            var caseModel = new CaseModel
-            {
-                CaseId = Guid.NewGuid(), Name = "Slip on stairs", CaseType = "OBS", IncidentType = "SAF", LocationId = Guid.NewGuid(),
-                AffectedPartyIds = new List<Guid> { Guid.NewGuid() }, CategoryIds = new List<Guid> { CategoryId },
-                EventDateTime = new DateTime(2024, 3, 5, 9, 0, 0), ActionTaken = "Area closed", WorkActivity = "Walking", Description = "Slipped",
-                Status = CaseStatusEnum.Status.ManagerReview
-            };
-            change?.Invoke(caseModel);
-            this.Seed("case", caseModel.CaseId, caseModel);
-            return caseModel.CaseId;
+            this.SeedRiskMatrixSnapshot();
         }
 
         [Theory]
@@ -77,16 +32,17 @@ namespace Comet.Tests.IncidentManagement
         {
             await this.SignInAsync();
             var caseId = this.SeedCase();
-            var viewModel = this.Service<CaseClassificationViewModel>();
-            await viewModel.InitAsync(caseId);
+            var page = this.Render<CaseClassification>(p => p.Add(c => c.CaseId, caseId));
 
-            var impact = viewModel.FilteredImpacts.Single();
-            await viewModel.UpdateLikelihood(impact, likely ? Likely : Rare);
+            page.WaitForAssertion(() => page.Find($"input[name='potentialrisk'][value='{MajorImpact}']").Change(true), Wait);
+            Pick(page, "Select Likelihood", likely ? "Likely" : "Rare");
 
+            await this.WaitForStoreAsync("casecategoryclassification", c => c.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "riskMatrixLikelihoodId") != null));
             var classification = this.Records("casecategoryclassification").Single(c => Text(c, "caseId") == caseId.ToString());
             Assert.Equal(MajorImpact.ToString(), Text(classification, "potentialRiskRiskMatrixImpactId"));
             // Rare meets only the minor severity, so the major impact gets no score from it.
             Assert.Equal(scored ? HighScore.ToString() : null, Text(classification, "riskMatrixScoreLocation.riskMatrixScoreId"));
+            page.WaitForAssertion(() => Assert.Contains(scored ? "High" : "No Score", page.Markup), Wait);
         }
 
         [Theory]
@@ -148,22 +104,27 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Theory]
-        [InlineData("Injury details", "[{\"op\":\"replace\",\"path\":\"/QuestionSets/0/Name\",\"value\":\"Injury details\"}]")]
-        [InlineData("Injury", "[]")]
-        public async Task Details_SendTheAdditionalDetailsAsAPatchOfTheStoredSnapshot(string questionSetName, string expectedPatch)
+        [InlineData("Water", "[{\"op\":\"replace\",\"path\":\"/QuestionSets/0/Questions/0/Answer\",\"value\":\"Water\"}]")]
+        [InlineData(null, "[]")]
+        public async Task Details_SaveTheAdditionalDetailsAsAPatchOfTheStoredSnapshot(string answer, string expectedPatch)
         {
             await this.SignInAsync();
-            var stored = new AdditionalDetailsSnapshotModel { QuestionSets = new List<QuestionSetModel> { new() { QuestionSetId = Guid.NewGuid(), Name = "Injury" } } };
+            var question = new TextQuestionModel { QuestionId = Guid.NewGuid(), Name = "What was on the stairs?", Type = "TXT" };
+            var stored = new AdditionalDetailsSnapshotModel { QuestionSets = new List<QuestionSetModel> { new() { QuestionSetId = Guid.NewGuid(), Name = "Injury", Questions = new List<QuestionModel> { question } } } };
             var caseId = this.SeedCase();
             this.Seed("additionaldetails", caseId, new AdditionalDetailsCaseSnapshotModel { CaseId = caseId, SnapshotJson = JsonSerializer.Serialize(stored) });
-            var viewModel = this.Service<CaseDetailsViewModel>();
-            await viewModel.InitAsync(caseId);
+            var page = this.Render<CaseDetails>(p => p.Add(d => d.CaseId, caseId));
 
-            viewModel.SnapshotModel.QuestionSets[0].Name = questionSetName;
-            await viewModel.SaveCaseAsync();
+            page.WaitForAssertion(() => Assert.Contains("What was on the stairs?", page.Markup), Wait);
+            if (answer != null)
+            {
+                page.Find("input[placeholder='Answer']").Change(answer);
+            }
 
-            var patch = this.Api.Store.Get("case", caseId)["additionalDetailsPatch"];
-            Assert.Equal(expectedPatch, patch.ToJsonString());
+            ClickInPage(page, "Save");
+
+            await this.WaitForStoreAsync("case", c => c.Single(r => Text(r, "caseId") == caseId.ToString()).ContainsKey("additionalDetailsPatch"));
+            Assert.Equal(expectedPatch, this.Api.Store.Get("case", caseId)["additionalDetailsPatch"].ToJsonString());
         }
     }
 }

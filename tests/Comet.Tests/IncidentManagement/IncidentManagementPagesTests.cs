@@ -1,17 +1,15 @@
+using Bunit;
 using Xunit;
-using Comet.Application.IncidentManagement.Admin.HoursWorked.HoursWorkedTable;
+using Comet.Application.IncidentManagement.Admin.DataSets;
+using Comet.Application.IncidentManagement.Admin.HoursWorked;
 using Comet.Application.IncidentManagement.Admin.QuestionSet;
-using Comet.Application.IncidentManagement.Admin.RiskMatrixCategory.RiskMatrixCategoryDialog;
-using Comet.Application.IncidentManagement.Admin.RiskMatrixCategory.RiskMatrixCateogoryModal;
-using Comet.Application.IncidentManagement.CreateCaseActionModal;
 using Comet.Application.IncidentManagement.Dashboard.CasesTable;
 using Comet.Application.IncidentManagement.Workflow.Step3;
-using Comet.DialogSystem.Services;
+using Comet.Model.AuditLog;
 using Comet.Model.Location;
 using Comet.Model.Models.Case;
 using Comet.Model.Models.Paging;
 using Comet.Tests.Infrastructure;
-using Microsoft.AspNetCore.Components;
 
 namespace Comet.Tests.IncidentManagement
 {
@@ -25,56 +23,95 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Fact]
-        public async Task RiskMatrixCategory_AddedThroughItsDialog()
+        public async Task HoursWorked_EnteredForALocationsMonthAreSaved()
         {
             await this.SignInAsync();
-            var dialog = this.Service<IModalDialogService>().Show<RiskMatrixCategoryModal>();
-            var viewModel = this.Service<RiskMatrixCategoryModalViewModel>();
-            viewModel.Init(dialog, null);
-
-            viewModel.RiskMatrixCategory.Name = "Environment";
-            viewModel.RiskMatrixCategory.Abbreviation = "ENV";
-            await viewModel.SaveAsync();
-
-            Assert.True(dialog.DialogResult.IsCompleted);
-            Assert.Contains(this.Records("riskmatrixcategory"), c => Text(c, "name") == "Environment" && Text(c, "abbreviation") == "ENV");
-        }
-
-        [Fact]
-        public async Task HoursWorked_EnteredForTheMonthAreSaved()
-        {
-            await this.SignInAsync();
-            var location = new LocationTreeModel { LocationId = Guid.NewGuid(), Name = "North site" };
-            var month = new DateOnly(2024, 3, 1);
+            var locationId = Guid.NewGuid();
             var affectedPartyId = Guid.NewGuid();
-            var viewModel = this.Service<HoursWorkedTableViewModel>();
-            viewModel.OnParametersSet(location, month);
-            await viewModel.InitAsync(EventCallback<bool>.Empty);
-            await this.Service<Comet.UiServices.Interface.IHoursWorkedUiService>().LoadHoursWorked(location.LocationId, month);
+            this.Seed("location", locationId, new LocationModel { LocationId = locationId, Name = "North site" });
+            this.Seed("affectedparty", affectedPartyId, new { affectedPartyId, name = "Employees", fteReportable = true });
+            var page = this.RenderPage<HoursWorkedAdmin>();
 
-            var hours = viewModel.GetHoursWorkedUpdateModel(affectedPartyId);
-            hours.Hours = 1200;
-            await viewModel.OnHoursEntered(hours);
-            await viewModel.Save();
+            page.WaitForAssertion(() => page.FindAll(".e-list-text").First(n => n.TextContent.Contains("North site")).Click(), Wait);
+            // The browser bubbles the box's change up to its wrapper, where the table takes the row in;
+            // both handlers hold the same row, so the wrapper's goes first here, before a new render.
+            page.WaitForAssertion(() => page.Find(".e-numeric").Change("1200"), Wait);
+            page.Find("input[placeholder='Input hours']").Change("1200");
+            ClickInPage(page, "Save");
 
-            Assert.Contains(this.Records("hoursworked"), h => Text(h, "locationId") == location.LocationId.ToString() && Text(h, "affectedPartyId") == affectedPartyId.ToString() && Text(h, "hours") == "1200");
-            Assert.Contains(viewModel.HoursWorked, h => h.AffectedPartyId == affectedPartyId && h.Hours == 1200);
+            await this.WaitForStoreAsync("hoursworked", h => h.Any(r => Text(r, "locationId") == locationId.ToString() && Text(r, "affectedPartyId") == affectedPartyId.ToString() && Text(r, "hours") == "1200"));
         }
 
         [Fact]
-        public async Task QuestionSet_CreatedAndReopenedForEditing()
+        public async Task HoursWorked_AuditLogListsTheChanges()
         {
             await this.SignInAsync();
-            var viewModel = this.Service<QuestionSetViewModel>();
-            await viewModel.Init(Guid.Empty);
+            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = Guid.NewGuid(), Description = "Hours for North site changed", CreatedBy = "Admin User", Created = DateTime.Today });
+            var page = this.RenderPage<HoursWorkedAdmin>();
 
-            viewModel.QuestionSet.Name = "Vehicle incidents";
-            viewModel.AddQuestion();
-            await viewModel.Save();
+            ClickInPage(page, "Audit Log");
 
-            var stored = Assert.Single(this.Records("questionset"), q => Text(q, "name") == "Vehicle incidents");
-            Assert.False(viewModel.IsNewQuestionSet);
-            Assert.Equal(Text(stored, "questionSetId"), viewModel.QuestionSet.QuestionSetId.ToString());
+            this.WaitForDialogText("Hours for North site changed");
+        }
+
+        [Fact]
+        public async Task QuestionSet_CreatedWithItsQuestionsReordered_ThenSavedAgainUnderItsId()
+        {
+            await this.SignInAsync();
+            var page = this.RenderPage<QuestionSet>();
+
+            page.WaitForAssertion(() => page.Find("input[placeholder='Name']").Change("Vehicle incidents"), Wait);
+            ClickInPage(page, "Add Question");
+            ClickInPage(page, "Add Question");
+            page.FindAll("[placeholder='Question']")[0].Change("Was a vehicle involved?");
+            page.FindAll("[placeholder='Question']")[1].Change("Who was driving?");
+            page.FindAll(".dragdrop-item")[1].DragStart();
+            page.FindAll(".dragdrop-item")[0].Drop();
+            ClickInPage(page, "Save");
+
+            // Saved and reloaded: the set is edited now, with nothing left to save.
+            page.WaitForAssertion(() => Assert.True(page.FindAll("button").Single(b => b.TextContent == "Save").HasAttribute("disabled")), Wait);
+            Assert.Contains("Edit Question Set", page.Markup);
+            page.Find("input[placeholder='Name']").Change("Vehicle and plant incidents");
+            ClickInPage(page, "Save");
+
+            await this.WaitForStoreAsync("questionset", q => q.Any(r => Text(r, "name") == "Vehicle and plant incidents"));
+            var stored = Assert.Single(this.Records("questionset"), q => Text(q, "name").EndsWith("incidents"));
+            Assert.Equal(new[] { "Who was driving?", "Was a vehicle involved?" }, stored["questions"].AsArray().OrderBy(q => (int)q["order"]).Select(q => Text(q, "name")));
+        }
+
+        [Fact]
+        public async Task QuestionSets_ListedAndFilteredByEventType()
+        {
+            await this.SignInAsync();
+            foreach (var (name, incidentType) in new[] { ("Vehicle checks", "SAF"), ("Spill response", "ENV") })
+            {
+                var id = Guid.NewGuid();
+                this.Seed("questionset", id, new { questionSetId = id, name, isActive = true, questionSetReportTypes = new[] { "OBS" }, questionSetIncidentTypes = new[] { incidentType }, categories = Array.Empty<string>() });
+            }
+
+            var page = this.RenderPage<QuestionSetAdmin>();
+            page.WaitForAssertion(() => Assert.Contains("Vehicle checks", page.Find(".e-grid").TextContent), Wait);
+
+            Pick(page, "Event Type", "ENV");
+
+            page.WaitForAssertion(() => Assert.DoesNotContain("Vehicle checks", page.Find(".e-grid").TextContent), Wait);
+            Assert.Contains("Spill response", page.Find(".e-grid").TextContent);
+        }
+
+        [Fact]
+        public async Task DataSet_AddedUnderItsEventType()
+        {
+            await this.SignInAsync();
+            var page = this.RenderPage<DataSets>();
+
+            page.WaitForAssertion(() => page.FindAll(".e-acrdn-header").First(h => h.TextContent.Trim() == "SAF").Click(), Wait);
+            var panel = page.FindAll(".e-acrdn-item").First(i => i.QuerySelector(".e-acrdn-header").TextContent.Trim() == "SAF");
+            panel.QuerySelector(".new-data-set-row-button").Click();
+            page.WaitForAssertion(() => page.Find(".edit-name-input input").Change("Vehicle types"), Wait);
+            page.Find(".data-set-row-action-buttons i.fa-check").Click();
+
+            await this.WaitForStoreAsync("dataset", d => d.Any(r => Text(r, "name") == "Vehicle types" && Text(r, "incidentType") == "SAF"));
         }
 
         [Fact]
@@ -93,26 +130,20 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Fact]
-        public async Task CaseAction_CreatedThroughItsDialogAndTracked()
+        public async Task CaseAction_AddedFromTheCaseToolbarAndTracked()
         {
             await this.SignInAsync();
-            var caseId = Guid.NewGuid();
-            this.Seed("case", caseId, new CaseModel { CaseId = caseId, Name = "Forklift near miss" });
-            var actions = this.Service<CaseActionsViewModel>();
-            await actions.InitAsync(caseId);
-            var dialog = this.Service<IModalDialogService>().Show<CreateCaseActionDialog>();
-            var create = this.Service<CreateCaseActionViewModel>();
-            await create.InitAsync(dialog, caseId);
+            var caseId = this.SeedCase();
+            var page = this.RenderCase<CaseActions>(caseId);
 
-            create.CreateCaseAction.Name = "Mark the walkway";
-            // The seed administrator as the assignee.
-            create.CreateCaseAction.AssigneeId = Guid.Parse("5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13");
-            create.CreateCaseAction.DueDate = DateTime.Today.AddDays(7);
-            await create.AddCaseAction();
+            ClickInPage(page, "Add actions");
+            this.DialogInput("Action*").Change("Mark the walkway");
+            Pick(this.Dialogs, "Assignee", "Admin User");
+            this.DialogInput("Due Date").Change(DateTime.Today.AddDays(7).ToString("yyyy-MM-dd"));
+            this.ClickInDialog("Save");
 
-            Assert.True(dialog.DialogResult.IsCompleted);
-            Assert.Contains(this.Records("caseaction"), a => Text(a, "caseId") == caseId.ToString() && Text(a, "name") == "Mark the walkway");
-            Assert.Contains(actions.CaseActions, a => a.Name == "Mark the walkway");
+            await this.WaitForStoreAsync("caseaction", a => a.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "name") == "Mark the walkway"));
+            page.WaitForAssertion(() => Assert.Contains("Mark the walkway", page.Markup), Wait);
         }
     }
 }

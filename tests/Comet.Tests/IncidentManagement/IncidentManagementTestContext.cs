@@ -1,17 +1,42 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Bunit;
+using Comet.Application.IncidentManagement.Workflow;
+using Comet.Common.Enums;
+using Comet.Model.Category;
+using Comet.Model.Models.Case;
+using Comet.Model.RiskMatrix;
+using Comet.Model.RiskMatrixCategory;
+using Comet.Model.RiskMatrixImpact;
+using Comet.Model.RiskMatrixLikelihood;
+using Comet.Model.RiskMatrixScore;
+using Comet.Model.RiskMatrixScoreLocation;
+using Comet.Model.RiskMatrixSeverity;
+using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Xunit;
 
 namespace Comet.Tests.IncidentManagement
 {
     /// <summary>
-    /// The program's services over the API stand-in, signed in as the seed administrator, with the
-    /// stand-in's records written and read the way the client's JSON carries them.
+    /// The program's services over the API stand-in, with the dialog host for pages rendered as a user
+    /// meets them, and the stand-in's records written and read the way the client's JSON carries them.
     /// </summary>
-    public abstract class IncidentManagementTestContext : CometTestContext
+    public abstract class IncidentManagementTestContext : AdminPageTests
     {
         protected static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web);
+
+        // The risk matrix of the cases' snapshot: likely meets major at the high score, rare meets minor at the low one.
+        protected static readonly Guid CategoryId = Guid.NewGuid();
+        protected static readonly Guid Minor = Guid.NewGuid();
+        protected static readonly Guid Major = Guid.NewGuid();
+        protected static readonly Guid Rare = Guid.NewGuid();
+        protected static readonly Guid Likely = Guid.NewGuid();
+        protected static readonly Guid LowScore = Guid.NewGuid();
+        protected static readonly Guid HighScore = Guid.NewGuid();
+        protected static readonly Guid MajorImpact = Guid.NewGuid();
 
         protected IncidentManagementTestContext(ApiServer api) : base(api)
         {
@@ -26,6 +51,73 @@ namespace Comet.Tests.IncidentManagement
             this.Api.Store.Save(resource, (JsonObject)JsonSerializer.SerializeToNode(model, Json), id);
 
         protected List<JsonObject> Records(string resource) => this.Api.Store.All(resource);
+
+        /// <summary>
+        /// The risk matrix snapshot; the stand-in answers every case's snapshot with its first record.
+        /// </summary>
+        protected void SeedRiskMatrixSnapshot()
+        {
+            var location = (Guid likelihood, Guid severity, Guid score) => new RiskMatrixScoreLocationModel
+            {
+                RiskMatrixLikelihoodId = likelihood, RiskMatrixSeverityId = severity, RiskMatrixScoreId = score
+            };
+            this.Seed("riskmatrix", Guid.Empty, new RiskMatrixCaseSnapshotModel
+            {
+                RiskMatrix = new RiskMatrixModel
+                {
+                    RiskMatrixId = Guid.NewGuid(),
+                    RiskMatrixScoreLocations = new List<RiskMatrixScoreLocationModel> { location(Likely, Major, HighScore), location(Rare, Minor, LowScore) }
+                },
+                RiskMatrixCategories = new List<RiskMatrixCategoryModel> { new() { RiskMatrixCategoryId = CategoryId, Name = "People" } },
+                RiskMatrixImpacts = new List<RiskMatrixImpactModel> { new() { RiskMatrixImpactId = MajorImpact, RiskMatrixCategoryId = CategoryId, RiskMatrixSeverityId = Major, Impact = "Lost time injury", Order = 1 } },
+                RiskMatrixLikelihoods = new List<RiskMatrixLikelihoodModel> { new() { RiskMatrixLikelihoodId = Rare, Name = "Rare" }, new() { RiskMatrixLikelihoodId = Likely, Name = "Likely" } },
+                RiskMatrixSeverities = new List<RiskMatrixSeverityModel> { new() { RiskMatrixSeverityId = Minor }, new() { RiskMatrixSeverityId = Major } },
+                RiskMatrixScores = new List<RiskMatrixScoreModel> { new() { RiskMatrixScoreId = LowScore, Name = "Low" }, new() { RiskMatrixScoreId = HighScore, Name = "High" } },
+            });
+        }
+
+        /// <summary>A case reported in full (its event category among the categories), waiting for the manager's review.</summary>
+        protected Guid SeedCase(Action<CaseModel> change = null)
+        {
+            var eventCategoryId = Guid.NewGuid();
+            this.Seed("category", eventCategoryId, new CategoryModel { CategoryId = eventCategoryId, Name = "Slips and trips", IncidentTypes = new List<string> { "SAF" } });
+            var caseModel = new CaseModel
+            {
+                CaseId = Guid.NewGuid(), Name = "Slip on stairs", CaseType = "OBS", IncidentType = "SAF", LocationId = Guid.NewGuid(),
+                AffectedPartyIds = new List<Guid> { Guid.NewGuid() }, CategoryIds = new List<Guid> { eventCategoryId },
+                EventDateTime = new DateTime(2024, 3, 5, 9, 0, 0), ActionTaken = "Area closed", WorkActivity = "Walking", Description = "Slipped",
+                Status = CaseStatusEnum.Status.ManagerReview, CaseReviews = new()
+            };
+            change?.Invoke(caseModel);
+            this.Seed("case", caseModel.CaseId, caseModel);
+            return caseModel.CaseId;
+        }
+
+        /// <summary>A case page inside the case layout (its toolbar above it), with the dialog host beside it.</summary>
+        protected IRenderedComponent<CaseLayout> RenderCase<TPage>(Guid caseId) where TPage : IComponent
+        {
+            // The browser measures the stepper's steps; a width of 0 would have it measure again after every render.
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            var layout = this.RenderPage<CaseLayout>();
+            layout.Render(p => p.Add(l => l.Body, b =>
+            {
+                b.OpenComponent<TPage>(0);
+                b.AddAttribute(1, "CaseId", caseId);
+                b.CloseComponent();
+            }));
+            return layout;
+        }
+
+        /// <summary>Waits until the stand-in's records of the resource meet the condition.</summary>
+        protected async Task WaitForStoreAsync(string resource, Func<List<JsonObject>, bool> condition)
+        {
+            var until = DateTime.UtcNow + Wait;
+            while (!condition(this.Records(resource)))
+            {
+                Assert.True(DateTime.UtcNow < until, $"The API stand-in's {resource} never met the condition.");
+                await Task.Delay(50);
+            }
+        }
 
         protected static string Text(JsonNode node, string path)
         {

@@ -13,7 +13,7 @@ namespace Comet.Tests.Infrastructure
     /// the settings with every module flag off, and AddCometApplication. Pages are rendered
     /// directly, so those of an unlicensed module are tried behind the licence check.
     /// </summary>
-    public abstract class CometTestContext : BunitContext, IClassFixture<ApiServer>
+    public abstract class CometTestContext : BunitContext, IClassFixture<ApiServer>, IAsyncLifetime
     {
         public const string AdminEmail = "admin@comet.local";
         public const string AdminPassword = "Comet-Admin-1";
@@ -29,6 +29,14 @@ namespace Comet.Tests.Infrastructure
         }
 
         protected ApiServer Api { get; }
+
+        Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
+
+        /// <summary>
+        /// Disposes the rendered components and services asynchronously, as some of the program's
+        /// view models are only IAsyncDisposable.
+        /// </summary>
+        async Task IAsyncLifetime.DisposeAsync() => await this.DisposeAsync();
 
         /// <summary>
         /// Signs the seed administrator in through the program's own authentication service.

@@ -22,7 +22,7 @@ namespace Comet.Tests.Investigation
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task Dashboard_ListsTheInvestigations()
         {
             await this.SignInAsync();
@@ -33,7 +33,31 @@ namespace Comet.Tests.Investigation
             page.WaitForAssertion(() => Assert.Contains("Scaffold collapse", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
+        public async Task Dashboard_ListsTheUpcomingTasks()
+        {
+            await this.SignInAsync();
+            var (investigationId, _) = await this.CreateInvestigationAsync("Pallet collapse");
+            await this.CreateAsync("investigationtask", new { investigationId, task = "Collect the CCTV footage", completed = false });
+
+            var page = this.RenderWithHost<Dashboard>();
+
+            page.WaitForAssertion(() => Assert.Contains("Collect the CCTV footage", page.Markup), Wait);
+        }
+
+        [Fact]
+        public async Task Reporting_EmbedsTheInvestigateReport()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("powerbireport", new JsonObject { ["reportName"] = "InvestigateReport", ["workspaceId"] = Guid.NewGuid().ToString(), ["reportId"] = Guid.NewGuid().ToString() }, Guid.NewGuid());
+            this.Api.Store.Save("powerbitoken", new JsonObject { ["report"] = new JsonObject { ["embedUrl"] = "https://reports.example/investigations" } }, Guid.NewGuid());
+
+            var page = this.RenderWithHost<Comet.Application.Investigation.Reporting.Investigation>();
+
+            page.WaitForAssertion(() => Assert.Equal("https://reports.example/investigations", page.Find("iframe[title='InvestigateReport']").GetAttribute("src")), Wait);
+        }
+
+        [Fact]
         public async Task NewInvestigation_IsRefusedWhileTheNameIsEmpty_ThenCreatedAndOpenedInTheSidGrid()
         {
             await this.SignInAsync();
@@ -44,6 +68,7 @@ namespace Comet.Tests.Investigation
             var before = (await this.ListAsync("investigation")).Count;
 
             await this.Host.InvokeAsync(() => { _ = this.Services.GetRequiredService<ICometModalUiService>().ShowNewInvestigationModal(); });
+            this.Field(InvestigationResources.InvestigationNameReq);
             this.ClickInHost(InvestigationResources.Create);
 
             this.WaitForHostText(string.Format(ValidationMessages.RequiredError, ValidationMessages.Name));
@@ -58,10 +83,11 @@ namespace Comet.Tests.Investigation
             var created = (await this.ListAsync("investigation")).First(i => Text(i, "name") == "Crane toppled");
             Assert.Equal(locationId.ToString(), Text(created, "locationId"));
             Assert.Equal("SAF", Text(created, "type"));
-            Assert.EndsWith($"sid-grid/{Text(created, "investigationId")}", this.Services.GetRequiredService<NavigationManager>().Uri);
+            // The dialog goes on to the SID grid once the answer of the create is read.
+            this.Host.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{Text(created, "investigationId")}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task UnassignedInvestigation_IsAssignedToTheChosenUser()
         {
             await this.SignInAsync();
@@ -74,14 +100,15 @@ namespace Comet.Tests.Investigation
 
             var page = this.RenderWithHost<Dashboard>();
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("[role='tab']"), t => t.TextContent.Contains(DashboardResources.UnassignedInvestigations)), Wait);
-            page.FindAll("[role='tab']").First(t => t.TextContent.Contains(DashboardResources.UnassignedInvestigations)).Click();
+            // Found and clicked in one go on the renderer, as the page renders again while it loads.
+            await page.InvokeAsync(() => page.FindAll("[role='tab']").First(t => t.TextContent.Contains(DashboardResources.UnassignedInvestigations)).Click());
             page.WaitForAssertion(() => Assert.NotNull(AssignButton(page)), Wait);
-            AssignButton(page).Click();
+            await page.InvokeAsync(() => AssignButton(page).Click());
 
             this.Host.WaitForAssertion(() => this.Host.Find("[role='combobox']"), Wait);
-            this.Host.Find("[role='combobox']").Click();
+            await this.Host.InvokeAsync(() => this.Host.Find("[role='combobox']").Click());
             this.Host.WaitForAssertion(() => Assert.Contains(this.Host.FindAll("li.e-list-item"), li => li.TextContent.Contains("Ann Lee")), Wait);
-            this.Host.FindAll("li.e-list-item").First(li => li.TextContent.Contains("Ann Lee")).Click();
+            await this.Host.InvokeAsync(() => this.Host.FindAll("li.e-list-item").First(li => li.TextContent.Contains("Ann Lee")).Click());
             this.ClickInHost(DashboardResources.Assign);
 
             await this.WaitForApiAsync("investigation", all => all.Any(i =>

@@ -48,7 +48,7 @@ namespace Comet.Tests.Investigation
         protected void ClickInHost(string text)
         {
             this.Host.WaitForAssertion(() => Assert.NotNull(HostButton(this.Host, text)), Wait);
-            HostButton(this.Host, text).Click();
+            this.Host.InvokeAsync(() => HostButton(this.Host, text).Click()).GetAwaiter().GetResult();
         }
 
         protected void WaitForHostText(string text) =>
@@ -58,11 +58,10 @@ namespace Comet.Tests.Investigation
             host.FindAll("button").FirstOrDefault(b => b.TextContent.Trim() == text);
 
         /// <summary>
-        /// An open COMET investigation led by the signed-in user, with one event and its comet factor.
+        /// An open COMET investigation led by the signed-in user, with one event assessed as a comet factor.
         /// </summary>
         protected async Task<(Guid InvestigationId, Guid CometFactorId)> CreateInvestigationAsync(string name, Guid? userId = null)
         {
-            var eventId = Guid.NewGuid();
             var cometFactorId = Guid.NewGuid();
             var investigation = await this.CreateAsync("investigation", new
             {
@@ -75,10 +74,14 @@ namespace Comet.Tests.Investigation
                 isInvestigator = true,
                 investigationDate = DateTime.Today,
                 incidentDate = DateTime.Today,
+                archived = false,
+                isDeleted = false,
                 investigationReviews = Array.Empty<object>(),
-                investigationEvents = new[] { new { investigationEventId = eventId, description = "Load slipped", investigationCometFactorId = cometFactorId } },
             });
             var investigationId = Guid.Parse(Text(investigation, "investigationId"));
+            // The server keeps the events apart from the investigation, each with its own lists.
+            var investigationEvent = await this.CreateAsync("investigationevent", new { investigationId, description = "Load slipped", isCometFactor = true, investigationCometFactorId = cometFactorId });
+            var eventId = Guid.Parse(Text(investigationEvent, "investigationEventId"));
             this.Api.Store.Save("investigationcometfactor", new JsonObject
             {
                 ["investigationId"] = investigationId.ToString(),

@@ -5,10 +5,13 @@ using Comet.Services.Interface;
 using Comet.Application.Investigation.CometFactors;
 using Comet.Application.Investigation.InvestigationActionTracker;
 using Comet.Application.Investigation.InvestigationReviewAndApproval;
+using Comet.Application.Investigation.PifRow;
+using Comet.Application.Investigation.RootCauseReview;
 using Comet.Application.Investigation.RootMapRow;
 using Comet.Application.Investigation.Summary;
 using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
+using Comet.Model.PerformanceFactor;
 using Comet.Model.RootMap;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
@@ -28,7 +31,7 @@ namespace Comet.Tests.Investigation
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task CometFactor_OptedOutOnlyWithAJustification_IsStoredAsOptedOut()
         {
             await this.SignInAsync();
@@ -47,14 +50,14 @@ namespace Comet.Tests.Investigation
             }));
             this.ClickInHost("Save");
             this.WaitForHostText("The Justification field is required.");
-            Assert.DoesNotContain(await this.ListAsync("investigationcometfactor"), c => Text(c, "thirdPartyOptOut") == "true");
+            Assert.DoesNotContain(await this.ListAsync("investigationcometfactor"), c => Text(c, "thirdPartyOptOutJustification") != null);
 
             this.Host.Find("textarea").Change("A contractor's crane, outside our control.");
             this.ClickInHost("Save");
             await optingOut;
 
             await this.WaitForApiAsync("investigationcometfactor", all => all.Any(c =>
-                Text(c, "investigationCometFactorId") == cometFactorId.ToString() && Text(c, "thirdPartyOptOut") == "true"));
+                Text(c, "investigationCometFactorId") == cometFactorId.ToString() && Text(c, "thirdPartyOptOutJustification") == "A contractor's crane, outside our control."));
         }
 
         [Fact]
@@ -78,6 +81,50 @@ namespace Comet.Tests.Investigation
 
             Assert.False(row.IsChecked);
             Assert.DoesNotContain(this.Api.Store.All("investigationrootcause"), r => Text(r, "rootMapId") == rootMapId.ToString());
+        }
+
+        [Fact]
+        public async Task RootCauseReview_DetailsGivenToARootCause_AreStored()
+        {
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Valve left open");
+            var rootCauseId = Guid.NewGuid();
+            this.Api.Store.Save("investigationrootcause", new JsonObject
+            {
+                ["investigationCometFactorId"] = cometFactorId.ToString(),
+                ["rootMap"] = new JsonObject { ["code"] = "C1" },
+                ["description"] = "Procedure not communicated",
+            }, rootCauseId);
+
+            var page = this.RenderPage<RootCauseReview>(investigationId);
+            page.WaitForAssertion(() => page.Find(".rc-tile").Click(), Wait);
+            page.WaitForAssertion(() => page.Find(".e-dialog textarea"), Wait);
+            page.Find(".e-dialog textarea").Change("The permit was never briefed.");
+            ClickInPage(page, "Save");
+
+            await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r =>
+                Text(r, "investigationRootCauseId") == rootCauseId.ToString() && Text(r, "details") == "The permit was never briefed."));
+        }
+
+        [Theory]
+        [InlineData(PifRowViewModel.PifLevel.LOW, false)]
+        [InlineData(PifRowViewModel.PifLevel.HIGH, true)]
+        public async Task HumanFactorsAnalysis_APerformanceFactorChosenForTheFactor_IsStoredAtItsLevel(PifRowViewModel.PifLevel level, bool isMajor)
+        {
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Wrong valve isolated");
+            var performanceFactorId = Guid.NewGuid();
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var row = this.Services.GetRequiredService<PifRowViewModel>();
+            row.CometFactorId = cometFactorId;
+            row.PerformanceFactor = new PerformanceFactorModel { PerformanceFactorId = performanceFactorId };
+            await row.InitAsync();
+
+            await row.OnPifSelected(level);
+
+            Assert.Equal(level, row.SelectedPifLevel);
+            Assert.Contains(this.Api.Store.All("cometfactorperformancefactor"), p => Text(p, "investigationCometFactorId") == cometFactorId.ToString()
+                && Text(p, "performanceFactorId") == performanceFactorId.ToString() && Text(p, "isMajor") == isMajor.ToString().ToLowerInvariant());
         }
 
         [Fact]
@@ -121,7 +168,25 @@ namespace Comet.Tests.Investigation
             Assert.DoesNotContain("Another site's action", page.Markup);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
+        public async Task TrackedAction_ClosedWithAnUpdate_IsComplete()
+        {
+            await this.SignInAsync();
+            var action = await this.CreateAsync("actionentity", new { action = "Fit a handrail", status = "OPE", approvalRequired = false, dueDate = DateTime.Today.AddDays(7) });
+            var actionEntityId = Guid.Parse(Text(action, "actionEntityId"));
+            this.RenderHost();
+
+            _ = this.Host.InvokeAsync(() => this.Services.GetRequiredService<ICometModalUiService>().ShowActionModal(actionEntityId));
+            this.ClickInHost("Close action");
+            // The update dialog opens over the action's, each with an update box and a Save.
+            this.Host.WaitForAssertion(() => Assert.Equal(2, this.Host.FindAll("[placeholder='Update req']").Count), Wait);
+            this.Host.FindAll("[placeholder='Update req']").Last().Change("Handrail fitted and inspected.");
+            await this.Host.InvokeAsync(() => this.Host.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click());
+
+            await this.WaitForStoreAsync("actionentity", all => all.Any(a => Text(a, "actionEntityId") == actionEntityId.ToString() && Text(a, "status") == "CMP"));
+        }
+
+        [Fact]
         public async Task Summary_ShowsWhatWasEntered()
         {
             await this.SignInAsync();
@@ -132,7 +197,7 @@ namespace Comet.Tests.Investigation
             page.WaitForAssertion(() => Assert.Contains("Crane overload", page.Markup), Wait);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task ReviewAndApproval_WithApprovalSwitchedOff_SaysSoAndLeadsBackToTheSidGrid()
         {
             await this.SignInAsync();
@@ -143,7 +208,7 @@ namespace Comet.Tests.Investigation
             page.WaitForAssertion(() => Assert.Contains("Approval workflow disabled", page.Markup), Wait);
             page.FindAll("button").First(b => b.TextContent.Trim() == "Back to step 1").Click();
 
-            Assert.EndsWith($"sid-grid/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri);
+            page.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
         }
     }
 }

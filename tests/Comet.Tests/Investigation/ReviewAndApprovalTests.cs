@@ -8,15 +8,18 @@ namespace Comet.Tests.Investigation
 {
     /// <summary>
     /// /review-and-approval (not gated) with the approval workflow switched on: approval is asked
-    /// for only once the investigation meets its requirements.
+    /// for only once the investigation meets its requirements, and the approver answers it with a
+    /// comment.
     /// </summary>
     public class ReviewAndApprovalTests : InvestigationPageTests
     {
+        private static readonly Guid AdminId = Guid.Parse("5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13");
+
         public ReviewAndApprovalTests(ApiServer api) : base(api)
         {
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task RequestingApproval_OfAnUnfinishedInvestigation_ListsWhatIsMissingAndSendsNothing()
         {
             await this.SignInAsync();
@@ -28,7 +31,98 @@ namespace Comet.Tests.Investigation
             page.FindAll("button").First(b => b.TextContent.Trim() == "Request approval").Click();
 
             this.WaitForHostText("Snagging list approval text");
-            Assert.Empty(this.Api.Store.All("investigationreview"));
+            Assert.DoesNotContain(this.Api.Store.All("investigationreview"), r => Text(r, "entityId") == investigationId.ToString());
+        }
+
+        [Fact]
+        public async Task RequestingApproval_OfAFinishedInvestigation_SendsItToTheChosenApprover()
+        {
+            await this.SignInAsync();
+            var approverId = Guid.NewGuid();
+            this.Api.Store.Save("user", new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee", ["emailAddress"] = "ann.lee@comet.local" }, approverId);
+            var investigationId = await this.CreateFinishedInvestigationAsync("Forklift collision");
+
+            var page = this.RenderPage<InvestigationReviewAndApproval>(investigationId);
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request approval" && !b.HasAttribute("disabled")), Wait);
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Trim() == "Request approval").Click());
+            Pick(this.Host, "Approvers*", "Ann Lee (ann.lee@comet.local)");
+            // The pick is taken on leaving the list.
+            await this.Host.InvokeAsync(() => this.Host.Find(".e-multiselect").FocusOut());
+            this.Host.Find($"textarea[placeholder='Details*']").Change("Ready for sign-off.");
+            this.ClickInHost("Send");
+
+            await this.WaitForStoreAsync("investigationreview", all => all.Any(r => Text(r, "entityId") == investigationId.ToString()
+                && Text(r, "isApproval") == "true" && r["reviewUserIds"]?.ToJsonString().Contains(approverId.ToString()) == true));
+        }
+
+        [Theory]
+        [InlineData(true, "APP")]
+        [InlineData(false, "REJ")]
+        public async Task Approver_AnswersTheRequestWithAComment(bool approve, string status)
+        {
+            await this.SignInAsync();
+            var page = await this.RenderApprovalRequestAsync("Ladder fall", AdminId);
+            page.WaitForAssertion(() => page.Find("textarea"), Wait);
+            page.Find("textarea").Input(approve ? "All in order." : "Add the witness statements.");
+            ClickInPage(page, approve ? "Approve" : "Request changes");
+
+            await this.WaitForStoreAsync("investigationreview", all => all.Any(r =>
+                r["comments"] is JsonArray comments && comments.OfType<JsonObject>().Any(c => Text(c, "status") == status)));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task OnlyTheApproverAskedFor_IsOfferedApproval(bool signedInUserAsked)
+        {
+            await this.SignInAsync();
+
+            var page = await this.RenderApprovalRequestAsync("Scaffold fall", signedInUserAsked ? AdminId : Guid.NewGuid());
+
+            page.WaitForAssertion(() => Assert.Contains("Please approve.", page.Markup), Wait);
+            Assert.Equal(signedInUserAsked, page.FindAll("button").Any(b => b.TextContent.Trim() == "Approve"));
+        }
+
+        /// <summary>
+        /// The detail page of an approval asked of the given user for a finished investigation.
+        /// </summary>
+        private async Task<IRenderedComponent<InvestigationReviewAndApprovalDetail>> RenderApprovalRequestAsync(string name, Guid approverId)
+        {
+            var investigationId = await this.CreateFinishedInvestigationAsync(name);
+            var reviewId = Guid.NewGuid();
+            this.Api.Store.Save("investigationreview", new JsonObject
+            {
+                ["entityId"] = investigationId.ToString(), ["isApproval"] = true, ["closed"] = false, ["details"] = "Please approve.",
+                ["dueDate"] = DateTimeOffset.UtcNow.AddDays(7).ToString("o"), ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"),
+                ["createdByUserId"] = Guid.NewGuid().ToString(), ["reviewUserIds"] = new JsonArray(approverId.ToString()), ["comments"] = new JsonArray(),
+                // The server reads the review with its users.
+                ["createdByUser"] = new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee" },
+                ["reviewUsers"] = new JsonArray(new JsonObject { ["userId"] = approverId.ToString(), ["firstname"] = "Joe", ["lastname"] = "Bloggs" }),
+            }, reviewId);
+
+            this.RenderHost();
+            return this.Render<InvestigationReviewAndApprovalDetail>(p => { p.TryAdd("InvestigationId", investigationId); p.TryAdd("ReviewId", reviewId); });
+        }
+
+        /// <summary>
+        /// An investigation that meets every requirement for approval: its incident, its one event's comet
+        /// factor (opted out, so it needs no root causes), background, summary and completion
+        /// date filled in, with the approval workflow on.
+        /// </summary>
+        private async Task<Guid> CreateFinishedInvestigationAsync(string name)
+        {
+            this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync(name);
+            var investigation = this.Api.Store.Get("investigation", investigationId);
+            investigation["backgroundInfo"] = "Night shift, yard 2.";
+            investigation["summary"] = "A contractor's vehicle.";
+            investigation["completionDate"] = DateTime.Today.ToString("o");
+            this.Api.Store.Save("investigation", investigation, investigationId);
+            await this.CreateAsync("investigationevent", new { investigationId, description = "Collision", isIncident = true });
+            var cometFactor = this.Api.Store.Get("investigationcometfactor", cometFactorId);
+            cometFactor["thirdPartyOptOutJustification"] = "Outside our control.";
+            this.Api.Store.Save("investigationcometfactor", cometFactor, cometFactorId);
+            return investigationId;
         }
     }
 }

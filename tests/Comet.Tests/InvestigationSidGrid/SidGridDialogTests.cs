@@ -1,5 +1,6 @@
 using Bunit;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Application.Investigation.InvestigationBarriers;
 using Comet.Application.Investigation.InvestigationBarriersModal;
 using Comet.Application.Investigation.InvestigationChangesModal;
 using Comet.DialogSystem;
@@ -42,6 +43,29 @@ namespace Comet.Tests.InvestigationSidGrid
         }
 
         [Fact]
+        public async Task Barrier_AssignedToAnEvent_IsStoredOnTheEvent()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Gas release");
+            var eventId = await this.CreateEventAsync(investigationId, "Gas released", 0);
+            var barrier = await this.CreateAsync("investigationbarrier", new { investigationId, barrier = "Gas detector", status = "FAI" });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var panel = this.Render<InvestigationBarriers>(p => p.Add(c => c.Event, new InvestigationEventModel
+            {
+                InvestigationEventId = eventId,
+                InvestigationId = investigationId,
+                InvestigationBarriers = new(),
+            }));
+
+            panel.WaitForAssertion(() => panel.Find(".e-ddl div.e-input").Click(), Wait);
+            panel.WaitForAssertion(() => panel.FindAll("li.e-list-item").First(li => li.TextContent.Contains("Gas detector")).Click(), Wait);
+            ClickInPage(panel, "Assign Barrier");
+
+            await this.WaitForStoreAsync("investigationevent", events => events.Any(e => Text(e, "investigationEventId") == eventId.ToString()
+                && e["investigationBarriers"]?.ToJsonString().Contains(Text(barrier, "investigationBarrierId")) == true));
+        }
+
+        [Fact]
         public async Task Change_Created_IsStoredForTheInvestigation()
         {
             await this.SignInAsync();
@@ -60,18 +84,23 @@ namespace Comet.Tests.InvestigationSidGrid
             Assert.Null(changes.Change.Change);
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task TimeLog_SavedTwice_KeepsOneLogWithTheLatestText()
         {
             await this.SignInAsync();
             var investigationId = await this.CreateInvestigationAsync("Night shift");
             this.Host = this.Render<ModalDialogHost>();
             var modals = this.Services.GetRequiredService<ICometModalUiService>();
+            // The dialog loads the stored log as it opens and puts it over what was typed by then, so typing waits for that load.
+            var loads = 0;
+            using var loaded = this.Services.GetRequiredService<IInvestigationTimeLogUiService>().TimeLog.Subscribe(_ => loads++);
 
             var saved = string.Empty;
             foreach (var text in new[] { "09:00 arrived on site", "09:00 arrived on site\n10:30 spoke to the crew" })
             {
+                var loadsBefore = loads;
                 var shown = modals.ShowInvestigationTimeLogModal(investigationId);
+                this.Host.WaitForAssertion(() => Assert.True(loads > loadsBefore), Wait);
                 // The dialog shows the stored log before it is written over.
                 this.Host.WaitForAssertion(() => Assert.Equal(saved, this.Host.Find("textarea.time-log-input").GetAttribute("value") ?? string.Empty), Wait);
                 this.Host.Find("textarea.time-log-input").Change(text);
@@ -81,7 +110,7 @@ namespace Comet.Tests.InvestigationSidGrid
                 saved = text;
             }
 
-            Assert.Single(this.Api.Store.All("investigationtimelog").Where(l => Text(l, "investigationId") == investigationId.ToString()));
+            Assert.Single(this.Api.Store.All("investigationtimelog"), l => Text(l, "investigationId") == investigationId.ToString());
         }
 
         [Fact]
@@ -106,6 +135,39 @@ namespace Comet.Tests.InvestigationSidGrid
 
             await this.WaitForStoreAsync("sidchartconstraint", stored => stored.Any(c =>
                 Text(c, "sourceItemId") == sourceId.ToString() && Text(c, "constraint") == "AND"));
+        }
+
+        [Fact]
+        public async Task ChangeParent_MovesTheSupportingDataUnderTheChosenNode()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Boiler trip");
+            var incidentId = await this.CreateEventAsync(investigationId, "Boiler tripped", 0);
+            var feed = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Feed pump stopped", order = 0 });
+            var valve = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Valve stuck shut", order = 1 });
+            await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = incidentId, level = 0, order = 0 });
+            await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = Guid.Parse(Text(feed, "investigationEventDataId")), parentId = incidentId, level = 1, order = 0 });
+            var valveNode = await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = Guid.Parse(Text(valve, "investigationEventDataId")), parentId = incidentId, level = 1, order = 1 });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var chart = this.Services.GetRequiredService<ISidChartUiService>();
+            chart.Init(50, 75, 180, 189);
+            await chart.LoadNodesForInvestigationAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+
+            _ = this.Services.GetRequiredService<IReliabilityModalUiService>().ShowChangeParentModal(new SidChartNodeModel
+            {
+                SidChartNodeId = Guid.Parse(Text(valveNode, "sidChartNodeId")),
+                InvestigationId = investigationId,
+                InvestigationItemId = Guid.Parse(Text(valve, "investigationEventDataId")),
+                ParentId = incidentId,
+                Level = 1,
+                Order = 1,
+            });
+            Pick(this.Host, "Select parent", "Feed pump stopped");
+            this.ClickInHost("Change");
+
+            await this.WaitForStoreAsync("sidchartnode", nodes => nodes.Any(n =>
+                Text(n, "sidChartNodeId") == Text(valveNode, "sidChartNodeId") && Text(n, "parentId") == Text(feed, "investigationEventDataId") && Text(n, "level") == "2"));
         }
 
         [Fact]

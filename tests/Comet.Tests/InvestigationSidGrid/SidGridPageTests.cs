@@ -75,6 +75,25 @@ namespace Comet.Tests.InvestigationSidGrid
         }
 
         [Fact]
+        public async Task EditSupportingDataFromItsTileMenu_SavesTheNewDescription()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Lift fault");
+            var eventId = await this.CreateEventAsync(investigationId, "Lift stopped", 0);
+            var data = await this.CreateAsync("investigationeventdata", new { investigationEventId = eventId, description = "Door sensor dirty", order = 0 });
+            var dataId = Text(data, "investigationEventDataId");
+            var page = this.RenderSidGrid(investigationId);
+
+            this.ChooseFromTileMenu(page, "edit", ".event-data-column ");
+            page.WaitForAssertion(() => page.Find($"#input-{dataId}"), Wait);
+            page.Find($"#input-{dataId}").Change("Door sensor dirty and loose");
+            page.Find(".event-data-column .e-input-group").FocusOut();
+
+            await this.WaitForApiAsync("investigationeventdata", datas => datas.Any(d =>
+                Text(d, "investigationEventDataId") == dataId && Text(d, "description") == "Door sensor dirty and loose"));
+        }
+
+        [Fact]
         public async Task InsertAfterFromTheTileMenu_StoresTheNewEventThroughTheDialog()
         {
             await this.SignInAsync();
@@ -111,7 +130,7 @@ namespace Comet.Tests.InvestigationSidGrid
             Assert.Single((await this.ListAsync("investigationevent")).Where(e => Text(e, "investigationId") == investigationId.ToString()));
         }
 
-        [Fact(Skip = "Fails or is flaky here; see the issue notes")]
+        [Fact]
         public async Task DraggingAnEventOntoAnother_StoresTheNewOrder()
         {
             await this.SignInAsync();
@@ -122,11 +141,62 @@ namespace Comet.Tests.InvestigationSidGrid
 
             page.WaitForAssertion(() => Assert.Equal(2, page.FindAll(".investigation-event-data-tile-create button").Count), Wait);
             page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.event-columns > div[draggable]").Count), Wait);
-            page.FindAll("div.event-columns > div[draggable]")[1].DragStart();
-            page.FindAll("div.event-columns > div[draggable]")[0].Drop();
+            // Awaited: the group renders again on the drag start, so the drop must find the tiles of that render.
+            await page.FindAll("div.event-columns > div[draggable]")[1].DragStartAsync();
+            await page.FindAll("div.event-columns > div[draggable]")[0].DropAsync();
 
             await this.WaitForApiAsync("investigationevent", events =>
                 Order(events, second) == 0 && Order(events, first) == 1);
+        }
+
+        [Fact]
+        public async Task ChartInvestigation_ShowsTheIncidentAndItsSupportingDataAsChartNodes()
+        {
+            await this.SignInAsync();
+            var investigation = await this.CreateAsync("investigation", new { name = "Furnace", format = "COM", status = "OPE", sidType = "CRT", isInvestigator = true });
+            var investigationId = Guid.Parse(Text(investigation, "investigationId"));
+            var incidentId = await this.CreateEventAsync(investigationId, "Furnace overheated", 0);
+            var data = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Thermocouple failed", order = 0 });
+            await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = incidentId, level = 0, order = 0 });
+            await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = Guid.Parse(Text(data, "investigationEventDataId")), parentId = incidentId, level = 1, order = 0 });
+
+            var page = this.RenderSidGrid(investigationId);
+
+            page.WaitForAssertion(() => Assert.Contains("Thermocouple failed", page.Markup), Wait);
+            Assert.Contains("Furnace overheated", page.Markup);
+            Assert.Empty(page.FindAll("div[draggable]"));
+        }
+
+        [Fact]
+        public async Task ClosedInvestigation_ShowsItsEventsWithNoAddingOrDragging()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Ladder fall", "CLS");
+            await this.CreateEventAsync(investigationId, "Ladder slipped", 0);
+            var page = this.RenderSidGrid(investigationId);
+
+            page.WaitForAssertion(() => Assert.Contains("Ladder slipped", page.Markup), Wait);
+            Assert.Empty(page.FindAll("div[draggable]"));
+            Assert.DoesNotContain(page.FindAll("button"), b => b.TextContent.Trim() == "Add new");
+        }
+
+        [Fact]
+        public async Task DraggingSupportingDataOntoAnotherEvent_MovesItUnderThatEvent()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Trench collapse");
+            var first = await this.CreateEventAsync(investigationId, "Digging started", 0);
+            var second = await this.CreateEventAsync(investigationId, "Wall collapsed", 1);
+            var data = await this.CreateAsync("investigationeventdata", new { investigationEventId = first, description = "No shoring used", order = 0 });
+            var page = this.RenderSidGrid(investigationId);
+
+            page.WaitForAssertion(() => page.Find(".event-data-column > div[draggable]"), Wait);
+            await page.Find(".event-data-column > div[draggable]").DragStartAsync();
+            await page.Find($"[id='&{second}']").DropAsync();
+
+            await this.WaitForApiAsync("investigationeventdata", datas => datas.Any(d =>
+                Text(d, "investigationEventDataId") == Text(data, "investigationEventDataId") && Text(d, "investigationEventId") == second.ToString()));
+            page.WaitForAssertion(() => Assert.Contains("No shoring used", page.Find($"[id='&{second}']").TextContent), Wait);
         }
 
         private static int? Order(List<JsonObject> events, Guid eventId) =>
@@ -139,10 +209,10 @@ namespace Comet.Tests.InvestigationSidGrid
         }
 
         /// <summary>Opens the event tile's menu and picks the item of the given id.</summary>
-        private void ChooseFromTileMenu(IRenderedComponent<SidGrid> page, string itemId)
+        private void ChooseFromTileMenu(IRenderedComponent<SidGrid> page, string itemId, string within = "")
         {
-            page.WaitForAssertion(() => page.Find("button.e-contextmenu-toggle"), Wait);
-            page.Find("button.e-contextmenu-toggle").Click();
+            page.WaitForAssertion(() => page.Find($"{within}button.e-contextmenu-toggle"), Wait);
+            page.Find($"{within}button.e-contextmenu-toggle").Click();
             page.WaitForAssertion(() => page.Find($"li#{itemId}"), Wait);
             page.Find($"li#{itemId}").Click();
         }

@@ -46,13 +46,14 @@ namespace Comet.Tests.InvestigationSidGrid
             }
         }
 
-        protected async Task<Guid> CreateInvestigationAsync(string name)
+        protected async Task<Guid> CreateInvestigationAsync(string name, string status = "OPE", Guid? locationId = null)
         {
             var investigation = await this.CreateAsync("investigation", new
             {
                 name,
                 format = "COM",
-                status = "OPE",
+                status,
+                locationId,
                 isInvestigator = true,
                 investigationEvents = Array.Empty<object>(),
                 investigationBarriers = Array.Empty<object>(),

@@ -3,6 +3,7 @@ using Xunit;
 using Comet.DialogSystem;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.Shared
@@ -37,6 +38,20 @@ namespace Comet.Tests.Shared
 
             await this.WaitForApiAsync("investigationdocument", documents => documents.All(d => Text(d, "investigationId") != investigationId.ToString()));
             modal.WaitForAssertion(() => Assert.DoesNotContain("Site photos", modal.Find(".e-grid").TextContent), Wait);
+        }
+
+        [Fact]
+        public async Task Attachments_UploadsAFile_AndListsIt()
+        {
+            var investigationId = Guid.NewGuid();
+            var modal = await this.OpenAttachmentsAsync(investigationId);
+
+            modal.WaitForAssertion(() => modal.FindComponent<InputFile>(), Wait);
+            modal.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Gas readings", "readings.txt", contentType: "text/plain"));
+
+            await this.WaitForApiAsync("investigationdocument", documents => documents.Any(d =>
+                Text(d, "investigationId") == investigationId.ToString() && Text(d, "name") == "readings.txt"));
+            modal.WaitForAssertion(() => Assert.Contains("readings.txt", modal.Find(".e-grid").TextContent), Wait);
         }
 
         [Fact]

@@ -27,6 +27,37 @@ namespace Comet.Tests.Shared
             await this.SignInAsync();
             var reviewer = await this.CreateAsync("user", new { firstname = "Rita", lastname = "Reviewer", emailAddress = "rita@comet.local" });
             var investigationId = Guid.NewGuid();
+
+            await this.RequestReviewAsync(investigationId);
+
+            await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r =>
+                Text(r, "entityId") == investigationId.ToString() && Text(r, "details") == "Please check the timeline"
+                && r["isApproval"]?.GetValue<bool>() == false && r["reviewUserIds"]?.AsArray().Any(u => u.ToString() == Text(reviewer, "userId")) == true));
+        }
+
+        /// <summary>
+        /// A request sent through the panel opens on its own page with its sender and reviewer, as the server keeps them.
+        /// </summary>
+        [Fact]
+        public async Task SentRequest_OpensOnItsDetailPage()
+        {
+            await this.SignInAsync();
+            await this.CreateAsync("user", new { firstname = "Rita", lastname = "Reviewer", emailAddress = "rita@comet.local" });
+            var investigationId = Guid.NewGuid();
+            await this.RequestReviewAsync(investigationId);
+            await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r => Text(r, "entityId") == investigationId.ToString()));
+            var review = (await this.ListAsync("investigationreview")).First(r => Text(r, "entityId") == investigationId.ToString());
+
+            var page = this.Render<ReviewAndApprovalDetail<InvestigationModel>>(p => p
+                .Add(r => r.EntityId, investigationId)
+                .Add(r => r.ReviewId, Guid.Parse(Text(review, "reviewId"))));
+
+            page.WaitForAssertion(() => Assert.Contains("Rita Reviewer", page.Markup), Wait);
+            Assert.Contains("Admin User", page.Markup);
+        }
+
+        private async Task RequestReviewAsync(Guid investigationId)
+        {
             var dialogs = this.Render<ModalDialogHost>();
             var panel = this.Render<ReviewAndApproval<InvestigationModel>>(p => p
                 .Add(r => r.EntityId, investigationId)
@@ -42,10 +73,6 @@ namespace Comet.Tests.Shared
             await ActAsync(dialogs, ".e-multiselect", _ => true, m => m.FocusOut());
             await ActAsync(dialogs, "textarea", _ => true, t => t.Change("Please check the timeline"));
             await ClickAsync(dialogs, "Send");
-
-            await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r =>
-                Text(r, "entityId") == investigationId.ToString() && Text(r, "details") == "Please check the timeline"
-                && r["isApproval"]?.GetValue<bool>() == false && r["reviewUserIds"]?.AsArray().Any(u => u.ToString() == Text(reviewer, "userId")) == true));
         }
 
         /// <summary>

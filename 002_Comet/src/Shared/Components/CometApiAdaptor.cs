@@ -123,6 +123,7 @@ public class CometApiAdaptor<TModel> : DataAdaptor
         { "greaterthanorequal", FilterOperator.GreaterThanOrEqual },
         { "lessthan", FilterOperator.LessThan },
         { "lessthanorequal", FilterOperator.LessThanOrEqual },
+        { "isin", FilterOperator.IsIn },
     };
     
     private static Dictionary<string, OrderByDirection> directionMapping = new()

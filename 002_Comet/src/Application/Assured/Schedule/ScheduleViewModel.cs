@@ -62,7 +62,7 @@ namespace Comet.Application.Assured.Schedule
         public bool IsUpdating
         {
             get => isUpdating;
-            set => SetValue(ref isUpdating, value, false);
+            set => SetValue(ref isUpdating, value);
         }
 
         public DateTime? StartValue

@@ -36,6 +36,7 @@ public class SfGridWrapper<T> : IGridComponent
             FilterOperator.StartsWith => "startswith",
             FilterOperator.EndsWith => "endswith",
             FilterOperator.Contains => "contains",
+            FilterOperator.IsIn => "isin",
             _ => throw new ArgumentOutOfRangeException(nameof(@operator), @operator, $"{@operator} is not supported")
         };
 

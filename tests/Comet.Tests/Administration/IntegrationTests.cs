@@ -1,0 +1,74 @@
+using Bunit;
+using Xunit;
+using Comet.Common.Settings;
+using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
+using IntegrationPage = Comet.Application.Administration.Integration.Integration;
+
+namespace Comet.Tests.Administration
+{
+    /// <summary>
+    /// /admin/integration: the integration runs, read page by page through the grid's data adaptor.
+    /// </summary>
+    public class IntegrationTests : AdminPageTests
+    {
+        public IntegrationTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public void TheRuns_AreListed_WithARepeatOnlyForAFinishedRunThatAllowsIt()
+        {
+            this.SwitchIntegration(true);
+            this.Seed("integrationrun", new { integrationRunId = 11, provider = "Payroll", pipeline = "Import staff", status = "OK", allowRepeatRun = true, created = new DateTime(2024, 4, 2, 6, 0, 0) });
+            this.Seed("integrationrun", new { integrationRunId = 12, provider = "Payroll", pipeline = "Import sites", status = "RUN", allowRepeatRun = true, created = new DateTime(2024, 4, 2, 7, 0, 0) });
+
+            var page = this.RenderPage<IntegrationPage>();
+
+            page.WaitForAssertion(() =>
+            {
+                var staff = page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Import staff"));
+                var sites = page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Import sites"));
+                Assert.NotNull(staff.QuerySelector("[title=RepeatRun]"));
+                Assert.Null(sites.QuerySelector("[title=RepeatRun]"));
+            }, Wait);
+        }
+
+        [Fact]
+        public void FilteringTheProvider_ShowsOnlyThatProvidersRuns()
+        {
+            this.SwitchIntegration(true);
+            this.Seed("integrationrun", new { integrationRunId = 21, provider = "Finance", pipeline = "Cost centres", status = "OK" });
+            this.Seed("integrationrun", new { integrationRunId = 22, provider = "Training", pipeline = "Course records", status = "OK" });
+            var page = this.RenderPage<IntegrationPage>();
+            page.WaitForAssertion(() => Assert.Contains("Course records", page.Markup), Wait);
+
+            page.FindAll("th").First(th => th.TextContent.Contains("Provider")).QuerySelector("button.e-filtermenudiv").Click();
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll(".e-checkboxlist label"), l => l.TextContent.Trim() == "Finance"), Wait);
+            page.FindAll(".e-checkboxlist label").First().QuerySelector("input").Change(false);
+            page.FindAll(".e-checkboxlist label").First(l => l.TextContent.Trim() == "Finance").QuerySelector("input").Change(true);
+            page.Find(".e-flmenu-okbtn").Click();
+
+            page.WaitForAssertion(() =>
+            {
+                Assert.Contains("Cost centres", page.Markup);
+                Assert.DoesNotContain("Course records", page.Markup);
+            }, Wait);
+        }
+
+        [Fact]
+        public void WithIntegrationSwitchedOff_NoRunIsListed()
+        {
+            this.SwitchIntegration(false);
+            this.Seed("integrationrun", new { integrationRunId = 31, provider = "Quality", pipeline = "Audit import", status = "OK" });
+
+            var page = this.RenderPage<IntegrationPage>();
+
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("tr.e-emptyrow")), Wait);
+            Assert.DoesNotContain("Audit import", page.Markup);
+        }
+
+        /// <summary>Integration is a configuration switch (no licence flag), off unless configured on.</summary>
+        private void SwitchIntegration(bool on) => this.Services.Configure<CometSettings>(settings => settings.Integration = on);
+    }
+}

@@ -1,0 +1,159 @@
+using System.Reflection;
+using Bunit;
+using Comet.Application.Assured.Admin.AuditTemplates.Template;
+using Comet.Common.Constants;
+using Comet.DialogSystem;
+using Comet.Tests.Administration;
+using Comet.Tests.Infrastructure;
+
+namespace Comet.Tests.Assured.Admin
+{
+    /// <summary>
+    /// /assured/admin/audittemplate[/{id}] (behind the licence check, so rendered directly): the
+    /// template form, its sections and questions added and reordered, and documents attached.
+    /// </summary>
+    public class AuditTemplateTests : AdminPageTests
+    {
+        public AuditTemplateTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task NewTemplate_IsNotSavedWithoutAType_AndNoTypeIsOffered()
+        {
+            var page = this.RenderTemplate(null);
+            page.WaitForAssertion(() => page.Find("input[placeholder='Name*']").Change("Jetty audit"), Wait);
+
+            ClickInPage(page, "Save");
+
+            page.WaitForAssertion(() => Assert.Contains("Type is a required field.", page.Markup), Wait);
+            Assert.Contains("A finding scoring set is required.", page.Markup);
+            // The model names no inspection type code, so the type list is empty and the form can't pass.
+            Assert.Empty(InspectionTypeConstant.GetValuesAndDescriptionsToList);
+            Assert.DoesNotContain(await this.ListAsync("audittemplate/unarchived"), t => Text(t, "name") == "Jetty audit");
+        }
+
+        [Fact]
+        public async Task ApprovalTurnedOff_TurnsReviewOffAndLocksIt()
+        {
+            var templateId = Id(await this.CreateAsync("audittemplate", new { name = "Pier audit", approvalRequired = true, reviewRequired = true }), "auditTemplateId");
+            var page = this.RenderTemplate(templateId);
+            page.WaitForAssertion(() => Assert.True(CheckBox(page, "Require review prior to approval?").IsChecked), Wait);
+
+            page.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Require approval prior to closure?")).Click();
+
+            page.WaitForAssertion(() =>
+            {
+                Assert.False(CheckBox(page, "Require approval prior to closure?").IsChecked);
+                Assert.False(CheckBox(page, "Require review prior to approval?").IsChecked);
+                Assert.True(CheckBox(page, "Require review prior to approval?").HasAttribute("disabled"));
+            }, Wait);
+        }
+
+        [Fact]
+        public async Task AddSection_ThenQuestion_StoresThemUnderTheTemplate()
+        {
+            var templateId = Id(await this.CreateAsync("audittemplate", new { name = "Rig audit" }), "auditTemplateId");
+            var page = this.RenderTemplate(templateId);
+
+            page.WaitForAssertion(() => Assert.Contains("The template has no sections", page.Markup), Wait);
+            ClickInPage(page, "Add New");
+            this.DialogInputs(1)[0].Change("Drilling");
+            this.ClickInDialog("Save");
+            await this.WaitForApiAsync("audittemplatesection", sections => sections.Any(s => Text(s, "name") == "Drilling" && Text(s, "auditTemplateId") == templateId.ToString()));
+            var sectionId = Text((await this.ListAsync("audittemplatesection")).Single(s => Text(s, "name") == "Drilling"), "auditTemplateSectionId");
+            this.WaitForDialogsClosed();
+
+            page.WaitForAssertion(() => page.FindAll("button").Last(b => b.TextContent.Trim() == "Add New" && !b.HasAttribute("disabled")).Click(), Wait);
+            this.DialogInputs(1)[0].Change("Well control");
+            this.ClickInDialog("Save");
+            await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "name") == "Well control" && Text(q, "auditTemplateSectionId") == sectionId));
+            page.WaitForAssertion(() => page.FindAll("textarea")[0].Change("Is the blowout preventer tested weekly?"), Wait);
+            page.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click();
+            await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "name") == "Well control" && Text(q, "question") == "Is the blowout preventer tested weekly?"));
+        }
+
+        [Fact]
+        public async Task DroppingSectionsAndQuestions_SavesTheirNewOrder()
+        {
+            var templateId = Id(await this.CreateAsync("audittemplate", new { name = "Quay audit" }), "auditTemplateId");
+            var sectionIds = new List<Guid>();
+            foreach (var (name, order) in new[] { ("Mooring", 0), ("Lifting", 1), ("Access", 2) })
+            {
+                sectionIds.Add(Id(await this.CreateAsync("audittemplatesection", new { auditTemplateId = templateId, name, order }), "auditTemplateSectionId"));
+            }
+
+            foreach (var (name, order) in new[] { ("Lines", 0), ("Bollards", 1) })
+            {
+                await this.CreateAsync("audittemplatesectionquestion", new { auditTemplateSectionId = sectionIds[0], name, order });
+            }
+
+            var page = this.RenderTemplate(templateId);
+            page.WaitForAssertion(() => Assert.Equal(3, Items(page, 0).Count), Wait);
+
+            await Drag(page, 0, 2, 0);
+            await this.WaitForApiAsync("audittemplatesection", sections => Ordered(sections, "auditTemplateId", templateId) == "Access,Mooring,Lifting");
+
+            page.WaitForAssertion(() => Assert.Equal(2, Items(page, 1).Count), Wait);
+            await Drag(page, 1, 1, 0);
+            await this.WaitForApiAsync("audittemplatesectionquestion", questions => Ordered(questions, "auditTemplateSectionId", sectionIds[0]) == "Bollards,Lines");
+            page.WaitForAssertion(() => Assert.Equal("Bollards", Items(page, 1)[0].TextContent.Trim()), Wait);
+        }
+
+        [Theory]
+        [InlineData("Question Reference Files", "audittemplatesectionquestiondocument", "auditTemplateSectionQuestionId")]
+        [InlineData("Reference Files", "auditreferencefile", "auditTemplateId")]
+        public async Task AddLink_AttachesItToTheQuestionOrTemplate(string button, string resource, string owner)
+        {
+            var templateId = Id(await this.CreateAsync("audittemplate", new { name = "Crane audit" }), "auditTemplateId");
+            var sectionId = Id(await this.CreateAsync("audittemplatesection", new { auditTemplateId = templateId, name = "Cranes", order = 0 }), "auditTemplateSectionId");
+            var questionId = Id(await this.CreateAsync("audittemplatesectionquestion", new { auditTemplateSectionId = sectionId, name = "Load test", order = 0 }), "auditTemplateSectionQuestionId");
+            var ownerId = owner == "auditTemplateId" ? templateId : questionId;
+            var page = this.RenderTemplate(templateId);
+
+            page.WaitForAssertion(() => page.FindAll("button").First(b => b.TextContent.Trim().StartsWith(button)).Click(), Wait);
+            this.DialogInput("Display Name").Change("Procedure");
+            this.DialogInput("Paste link here").Change("not a link");
+            this.ClickInDialog("Add");
+            this.WaitForDialogText("Hyper link is not a valid url");
+
+            this.DialogInput("Paste link here").Change("https://example.com/procedure");
+            this.ClickInDialog("Add");
+            await this.WaitForApiAsync(resource, documents => documents.Count == 1 && Text(documents[0], owner) == ownerId.ToString() && Text(documents[0], "hyperlink") == "https://example.com/procedure");
+            this.WaitForDialogText("Procedure");
+            this.ClickInDialog("Close");
+            page.WaitForAssertion(() => Assert.Equal("1", page.FindAll("button").First(b => b.TextContent.Trim().StartsWith(button)).QuerySelector(".count-badge").TextContent.Trim()), Wait);
+        }
+
+        /// <summary>The template page with its dialog host beside it, for a stored template or (null) a new one.</summary>
+        private IRenderedComponent<AuditTemplate> RenderTemplate(Guid? templateId)
+        {
+            typeof(AdminPageTests).GetProperty(nameof(this.Dialogs), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, this.Render<ModalDialogHost>());
+            return this.Render<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, templateId));
+        }
+
+        private static AngleSharp.Html.Dom.IHtmlInputElement CheckBox(IRenderedComponent<AuditTemplate> page, string label) =>
+            (AngleSharp.Html.Dom.IHtmlInputElement)page.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains(label)).QuerySelector("input");
+
+        /// <summary>
+        /// Drags the item onto the target in one turn of the renderer, so that no render between the two
+        /// events takes the handlers away.
+        /// </summary>
+        private static Task Drag(IRenderedComponent<AuditTemplate> page, int card, int item, int target) =>
+            page.InvokeAsync(() =>
+            {
+                Items(page, card)[item].DragStart();
+                Items(page, card)[target].Drop();
+            });
+
+        /// <summary>The drag and drop items of the sections (0) or questions (1) card.</summary>
+        private static IReadOnlyList<AngleSharp.Dom.IElement> Items(IRenderedComponent<AuditTemplate> page, int card) =>
+            page.FindAll(".section-card")[card].QuerySelectorAll(".dragdrop-item").ToList();
+
+        /// <summary>The names of the owner's records in their stored order.</summary>
+        private static string Ordered(List<System.Text.Json.Nodes.JsonObject> records, string owner, Guid ownerId) =>
+            string.Join(",", records.Where(r => Text(r, owner) == ownerId.ToString()).OrderBy(r => (int)r["order"]).Select(r => Text(r, "name")));
+
+        private static Guid Id(System.Text.Json.Nodes.JsonObject record, string property) => Guid.Parse(Text(record, property));
+    }
+}

@@ -1,0 +1,104 @@
+using System.Net.Http.Json;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Bunit;
+using Comet.Application.Assured.AssuredLite.ActionTracker;
+using Comet.Application.Assured.AssuredLite.AssuredLiteReviewAndApproval;
+using Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse;
+using Comet.Application.Assured.AssuredLite.ReviewAndAction;
+using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Comet.Tests.Assured
+{
+    /// <summary>
+    /// Assured lite (not gated): the lite investigation of an audit's findings, step by step.
+    /// </summary>
+    public class AssuredLitePagesTests : AuditPageTests
+    {
+        public AssuredLitePagesTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task DiscoverAndAnalyse_ShowsTheFindingUnderInvestigation()
+        {
+            var investigationId = await this.SeedLiteInvestigationAsync();
+
+            var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
+
+            page.WaitForAssertion(() => Assert.Contains("Gangway wet and slippery", page.Markup), Wait);
+        }
+
+        [Fact]
+        public async Task ReviewAndAction_WithDiscoveryUnfinished_LeadsBackToDiscoverAndAnalyse()
+        {
+            var investigationId = await this.SeedLiteInvestigationAsync();
+            var page = this.RenderPage<ReviewAndAction>(p => p.Add(c => c.InvestigationId, investigationId));
+
+            page.WaitForAssertion(() => Assert.Contains("Please complete Discovery and Analysis", page.Markup), Wait);
+
+            // The page may render again while loading; the click is retried until it has led away.
+            page.WaitForAssertion(() =>
+            {
+                page.FindAll("button").First(b => b.TextContent.Trim() == "Back to Discover and Analyse").Click();
+                Assert.EndsWith($"assured-lite-discover-and-analyse/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri);
+            }, Wait);
+        }
+
+        [Fact]
+        public async Task ActionTracker_ListsTheActionsOfTheInvestigation()
+        {
+            var investigationId = await this.SeedLiteInvestigationAsync();
+            await this.CreateAsync("investigationaction", new { name = "Fit anti-slip strips", investigationId, status = "OPE" });
+            await this.CreateAsync("investigationaction", new { name = "Other investigation action", investigationId = Guid.NewGuid(), status = "OPE" });
+
+            var page = this.RenderPage<ActionTracker>(p => p.Add(c => c.InvestigationId, investigationId));
+
+            page.WaitForAssertion(() => Assert.Contains("Fit anti-slip strips", page.Markup), Wait);
+            Assert.DoesNotContain("Other investigation action", page.Markup);
+        }
+
+        [Fact]
+        public async Task ReviewAndApproval_ListsTheRequests_AndTheDetailShowsOne()
+        {
+            var investigationId = await this.SeedLiteInvestigationAsync();
+            this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
+            var review = Id(await this.CreateAsync("investigationreview", new
+            {
+                entityId = investigationId, isApproval = true, details = "Approve the gangway findings", dueDate = DateTimeOffset.Now.AddDays(3), reviewUserIds = new[] { Guid.NewGuid() },
+                createdAt = DateTimeOffset.Now, createdByUser = new { fullname = "Audit Lead" }, reviewUsers = Array.Empty<object>(), comments = Array.Empty<object>(),
+            }), "reviewId");
+
+            var list = this.RenderPage<AssuredLiteReviewAndApproval>(p => p.Add(c => c.InvestigationId, investigationId));
+            list.WaitForAssertion(() => Assert.Contains("Approve the gangway findings", list.Markup), Wait);
+
+            var detail = this.RenderPage<AssuredLiteReviewAndApprovalDetail>(p => p.Add(c => c.InvestigationId, investigationId).Add(c => c.ReviewId, review));
+            detail.WaitForAssertion(() => Assert.Contains("Approve the gangway findings", detail.Markup), Wait);
+        }
+
+        /// <summary>An open lite investigation of the audit, with its event, comet factor and one finding.</summary>
+        private async Task<Guid> SeedLiteInvestigationAsync()
+        {
+            await this.SeedAuditAsync("Gangway audit", completed: true);
+            var cometFactorId = Id(await this.CreateAsync("investigationcometfactor", new { description = "Gangway", number = 1 }), "investigationCometFactorId");
+            var investigation = await this.CreateAsync("investigation", new
+            {
+                name = "Gangway findings", format = "C60", type = "SAF", status = "OPE", isInvestigator = true, auditId = this.AuditId,
+                investigationEvents = new[] { new { investigationEventId = Guid.NewGuid(), investigationCometFactorId = cometFactorId, cometLiteNotes = Array.Empty<object>() } }, investigationReviews = Array.Empty<object>(),
+            });
+            var investigationId = Id(investigation, "investigationId");
+            var cometFactor = new { investigationCometFactorId = cometFactorId, investigationId, description = "Gangway", number = 1, investigationRootCauses = Array.Empty<object>() };
+            await this.Http.PutAsJsonAsync($"investigationcometfactor/{cometFactorId}", cometFactor);
+            investigation["investigationCometFactors"] = JsonSerializer.SerializeToNode(new[] { cometFactor });
+            await this.Http.PutAsJsonAsync($"investigation/{investigationId}", investigation);
+            // The server answers "findingdetails" with the finding and its question; the stand-in keeps them in the finding.
+            await this.CreateAsync("auditsectionquestionfinding", new
+            {
+                auditSectionQuestionId = this.QuestionId, investigationId, name = "Slippery gangway", description = "Gangway wet and slippery", issueIdentified = "Gangway wet and slippery",
+            });
+            return investigationId;
+        }
+    }
+}

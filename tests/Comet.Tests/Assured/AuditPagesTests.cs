@@ -1,0 +1,183 @@
+using System.Text.Json.Nodes;
+using AngleSharp.Dom;
+using Bunit;
+using Comet.Application.Assured.AuditFindings;
+using Comet.Application.Assured.Reporting;
+using Comet.Application.Assured.ReviewAndSelect;
+using Comet.Application.Assured.Schedule;
+using Comet.Application.Assured.Summary;
+using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components.Forms;
+using AnalysisPage = Comet.Application.Assured.Analysis.Analysis;
+using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
+
+namespace Comet.Tests.Assured
+{
+    /// <summary>
+    /// The audit's own pages (behind the licence check, rendered directly): the dashboard with the
+    /// audit dialog and the terms of reference, the schedule, the questions and findings, review and
+    /// select, summary, analysis and reporting.
+    /// </summary>
+    public class AuditPagesTests : AuditPageTests
+    {
+        public AuditPagesTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task Dashboard_CreatingAnAudit_StoresItWithItsTeam()
+        {
+            await this.SignInAsync();
+            var location = await this.CreateAsync("location", new { name = "North Quay" });
+            await this.CreateAsync("audittemplate", new { name = "Quay template" });
+            await this.CreateAsync("audittype", new { name = "Internal" });
+            await this.CreateAsync("auditfunction", new { name = "Operations" });
+            var page = this.RenderPage<AssuredDashboard>();
+
+            ClickInPage(page, "Create Audit");
+            this.DialogInputs(2)[1].Change("Quay side audit");
+            foreach (var (dropDown, item) in new[] { (0, "North Quay"), (1, "Quay template"), (2, "Internal"), (3, "Operations"), (4, null), (5, null) })
+            {
+                this.PickInDialog(dropDown, item);
+            }
+
+            this.Dialogs.Find("#TeamSelect div.e-input").Click();
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find("#TeamSelect li.e-list-item").Click(), Wait);
+            this.Dialogs.Find("#TeamSelect").FocusOut();
+            this.ClickInDialog("Save");
+
+            await this.WaitForApiAsync("audit", audits => audits.Any(a => Text(a, "title") == "Quay side audit" && Text(a, "locationId") == Text(location, "locationId")));
+            var auditId = Text(this.Api.Store.All("audit").Single(a => Text(a, "title") == "Quay side audit"), "auditId");
+            await this.WaitForStoreAsync("auditteammember", members => members.Any(m => Text(m, "auditId") == auditId));
+        }
+
+        [Fact]
+        public async Task Dashboard_ShowsAnAuditsTermsOfReference()
+        {
+            await this.SeedAuditAsync("Engine room audit");
+            var page = this.RenderPage<AssuredDashboard>();
+
+            page.WaitForAssertion(() => page.FindAll("tr").First(r => r.TextContent.Contains("Engine room audit")).QuerySelector("button[title='Open Terms Of Reference']").Click(), Wait);
+
+            this.WaitForDialogText("Download Terms Of Reference");
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Engine room audit"), Wait);
+        }
+
+        [Fact]
+        public async Task Schedule_ShowsThePlannedAudits()
+        {
+            await this.SeedAuditAsync("Hull survey");
+
+            var page = this.RenderPage<Schedule>();
+
+            page.WaitForAssertion(() => Assert.Contains("Hull survey", page.Markup), Wait);
+        }
+
+        [Fact]
+        public async Task Audit_AnsweringAQuestion_StoresTheAnswer()
+        {
+            await this.SeedAuditAsync("Deck audit");
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            page.WaitForAssertion(() => page.Find($"[class*='{this.QuestionId}'] .e-card").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => Assert.Equal(2, this.Dialogs.FindAll(".e-dialog textarea").Count), Wait);
+            this.Dialogs.FindAll(".e-dialog textarea")[0].Change("Every rail from bow to stern");
+            this.Dialogs.FindAll(".e-dialog textarea")[1].Change("Two rails need new bolts");
+            this.ClickInDialog("Save");
+
+            await this.WaitForApiAsync("auditsectionquestion", questions => questions.Any(q =>
+                Text(q, "auditSample") == "Every rail from bow to stern" && Text(q, "evidence") == "Two rails need new bolts"));
+        }
+
+        [Fact]
+        public async Task Audit_AddingAFinding_StoresItForTheQuestion()
+        {
+            await this.SeedAuditAsync("Bridge audit");
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            page.WaitForAssertion(() => page.Find(".outlined").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".e-dialog input.e-input").Change("Chart out of date"), Wait);
+            this.Dialogs.Find(".e-dialog textarea").Change("The chart of the harbour is from 2010");
+            this.ClickInDialog("Save");
+
+            await this.WaitForApiAsync("auditsectionquestionfinding", findings => findings.Any(f =>
+                Text(f, "name") == "Chart out of date" && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()));
+        }
+
+        [Fact]
+        public async Task Audit_AFindingsAttachmentAndNote_AreStored()
+        {
+            this.Api.Store.Save("notepadrootmap", new JsonObject { ["code"] = "C_PLN", ["title"] = "Planning", ["codeNavigationPosition"] = 0 }, Guid.NewGuid());
+            await this.SeedAuditAsync("Crane audit");
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            page.WaitForAssertion(() => page.Find(".finding-card").Click(), Wait);
+            this.ClickInDialog("Attachments");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Photo of the hook", "hook.txt", contentType: "text/plain"));
+            await this.WaitForApiAsync("auditsectionquestionfindingdocument", documents => documents.Any(d => Text(d, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
+
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("[role='tab']").First(t => t.TextContent.Contains("COMET Notepad")).Click(), Wait);
+            this.ClickInDialog("Negatively");
+            await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString() && Text(n, "code") == "C_PLN"));
+        }
+
+        [Fact]
+        public async Task Review_SelectingAFinding_SendsItForInvestigation()
+        {
+            await this.SeedAuditAsync("Galley audit", completed: true);
+            var page = this.RenderPage<Review>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            page.WaitForAssertion(() => page.Find(".finding-card .question-complete").Click(), Wait);
+            page.WaitForAssertion(() => page.Find(".send-button").Click(), Wait);
+
+            await this.WaitForApiAsync("investigation", investigations => investigations.Any(i => Text(i, "auditId") == this.AuditId.ToString()));
+        }
+
+        [Fact]
+        public async Task Summary_ShowsTheAuditInItsForm()
+        {
+            await this.SeedAuditAsync("Cargo hold audit", completed: true);
+
+            var page = this.RenderPage<Summary>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("input"), i => i.GetAttribute("value") == "Cargo hold audit"), Wait);
+        }
+
+        [Fact]
+        public async Task Analysis_ListsTheInvestigationsWithTheirFindings()
+        {
+            await this.SeedAuditAsync("Mooring audit", completed: true);
+            await this.CreateAsync("investigation", new
+            {
+                name = "Mooring lines", auditId = this.AuditId, status = "DRA",
+                findings = new[] { new { auditSectionQuestionFindingId = this.FindingId, name = "Frayed line", description = "Stern line frayed" } },
+            });
+
+            var page = this.RenderPage<AnalysisPage>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            page.WaitForAssertion(() => Assert.Contains("Frayed line", page.Markup), Wait);
+        }
+
+        [Fact]
+        public async Task Reporting_EmbedsTheAssuredReport()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("powerbireport", new JsonObject { ["reportName"] = "AssuredReport", ["workspaceId"] = Guid.NewGuid().ToString(), ["reportId"] = Guid.NewGuid().ToString() }, Guid.NewGuid());
+            this.Api.Store.Save("powerbitoken", new JsonObject { ["report"] = new JsonObject { ["embedUrl"] = "https://reports.example/audits" } }, Guid.NewGuid());
+
+            var page = this.RenderPage<AssuredReport>();
+
+            page.WaitForAssertion(() => Assert.Equal("https://reports.example/audits", page.Find("iframe[title='AssuredReport']").GetAttribute("src")), Wait);
+        }
+
+        /// <summary>Picks the item (or the first) of the dialog's drop-down at that place; the audit dialog's have no placeholders.</summary>
+        private void PickInDialog(int dropDown, string item)
+        {
+            IElement Control() => this.Dialogs.FindAll(".e-dialog div.e-ddl.e-input-group")[dropDown];
+            this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", Control().ClassName), Wait);
+            Control().QuerySelector("div.e-input").Click();
+            this.Dialogs.WaitForAssertion(() => Control().QuerySelectorAll("li.e-list-item").First(li => item == null || li.TextContent.Trim() == item).Click(), Wait);
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System.Text.Json.Nodes;
+using Bunit;
+using Comet.Tests.Administration;
+using Comet.Tests.Infrastructure;
+using Xunit;
+using Microsoft.AspNetCore.Components;
+
+namespace Comet.Tests.CometLite
+{
+    /// <summary>
+    /// A COMET Lite page rendered with the dialog host beside it, over an investigation held by
+    /// the API stand-in as the server holds one.
+    /// </summary>
+    public abstract class CometLitePageTests : AdminPageTests
+    {
+        protected CometLitePageTests(ApiServer api) : base(api)
+        {
+        }
+
+        protected IRenderedComponent<TPage> RenderPage<TPage>(Action<ComponentParameterCollectionBuilder<TPage>> parameters) where TPage : IComponent
+        {
+            // The base renders the dialog host that Dialogs names (and returns a second one, unused).
+            this.RenderPage<Comet.DialogSystem.ModalDialogHost>();
+            return this.Render(parameters);
+        }
+
+        /// <summary>
+        /// An open COMET Lite investigation led by the signed-in user, with its one event and comet
+        /// factor. Seeded with its id, as the server's comet factor names its investigation, number
+        /// and description (the model requires them) and its lists come empty rather than missing.
+        /// </summary>
+        protected (Guid InvestigationId, Guid EventId, Guid CometFactorId) SeedLiteInvestigation(string name)
+        {
+            var investigationId = Guid.NewGuid();
+            var eventId = Guid.NewGuid();
+            var cometFactor = new { investigationCometFactorId = Guid.NewGuid(), investigationId, investigationEventId = eventId, number = 1, description = name, investigationRootCauses = Array.Empty<object>() };
+            this.Seed("investigationcometfactor", cometFactor);
+            // The server keeps the event apart from the investigation.
+            this.Seed("investigationevent", new { investigationEventId = eventId, investigationId, cometFactor.investigationCometFactorId, cometLiteNotes = Array.Empty<object>() });
+            this.Seed("investigation", new
+            {
+                investigationId,
+                name,
+                format = "C60",
+                sidType = "GRD",
+                type = "SAF",
+                locationId = Guid.NewGuid(),
+                status = "OPE",
+                isInvestigator = true,
+                investigationReviews = Array.Empty<object>(),
+                investigationUsers = Array.Empty<object>(),
+                investigationCometFactors = new[] { cometFactor },
+            });
+            // The server answers with its notepad and root-map libraries, here one entry of the first tab each.
+            if (!this.Api.Store.All("notepadrootmap").Any())
+            {
+                this.Seed("notepadrootmap", new
+                {
+                    notepadRootMapId = Guid.NewGuid(), code = "C_WRI", title = "Written communication", subQuestion = "Was the task written down?",
+                    guidance = "<p>Look at the permits.</p>", codeNavigationPosition = 0,
+                });
+            }
+
+            this.Seed("rootmap", new { rootMapId = Guid.NewGuid(), investigationId, code = "C_WRI_1", rootCause = "C_WRI_1", description = "Procedure not written", category = "C", subCategory = "C_WRI" });
+            return (investigationId, eventId, cometFactor.investigationCometFactorId);
+        }
+
+        /// <summary>
+        /// A COMET Lite investigation meeting every requirement for approval: a note with evidence,
+        /// a root cause with evidence and an action, its team, background, findings and completion
+        /// date.
+        /// </summary>
+        protected Guid SeedFinishedLiteInvestigation(string name)
+        {
+            var (investigationId, eventId, cometFactorId) = this.SeedLiteInvestigation(name);
+            var investigationEvent = this.Api.Store.Get("investigationevent", eventId);
+            investigationEvent["cometLiteNotes"] = new JsonArray(new JsonObject { ["cometLiteNoteId"] = Guid.NewGuid().ToString(), ["evidence"] = "Permit unsigned" });
+            this.Api.Store.Save("investigationevent", investigationEvent, eventId);
+            var investigation = this.Api.Store.Get("investigation", investigationId);
+            investigation["investigationCometFactors"][0]["investigationRootCauses"] = new JsonArray(new JsonObject
+            {
+                ["rootCause"] = "C_WRI_1", ["details"] = "No written method", ["investigationActions"] = new JsonArray(new JsonObject { ["action"] = "Write the method" }),
+            });
+            investigation["investigationUsers"] = new JsonArray(new JsonObject { ["userId"] = Guid.NewGuid().ToString() });
+            investigation["backgroundInfo"] = "Night shift, yard 2.";
+            investigation["summary"] = "The forklift reversed into a pedestrian route.";
+            investigation["completionDate"] = DateTime.Today.ToString("o");
+            this.Api.Store.Save("investigation", investigation, investigationId);
+            // The server also answers with the comet factor's root causes and their actions apart.
+            var rootCauseId = Guid.NewGuid();
+            this.Seed("investigationrootcause", new { investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootCause = "C_WRI_1", details = "No written method" });
+            this.Seed("investigationaction", new { investigationActionId = Guid.NewGuid(), investigationRootCauseId = rootCauseId, investigationId, action = "Write the method" });
+            return investigationId;
+        }
+
+        protected static async Task WaitForAsync(Func<bool> condition)
+        {
+            var until = DateTime.UtcNow + Wait;
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < until, "The API stand-in never met the condition.");
+                await Task.Delay(50);
+            }
+        }
+    }
+}

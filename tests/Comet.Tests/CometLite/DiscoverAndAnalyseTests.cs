@@ -1,0 +1,60 @@
+using Bunit;
+using Comet.Application.CometLite.CometLiteBarriersContainer;
+using Comet.Application.CometLite.CometLiteImageGallery;
+using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Tests.Infrastructure;
+using Xunit;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Comet.Tests.CometLite
+{
+    /// <summary>
+    /// COMET Lite discover and analyse (behind the Investigate flag): a barrier of the catalogue
+    /// assigned to the investigation's event, and its images paged through. The page's barrier and
+    /// image parts are rendered on the investigation loaded as the page loads it: its notepad part
+    /// throws on every row here (see the issue notes).
+    /// </summary>
+    public class DiscoverAndAnalyseTests : CometLitePageTests
+    {
+        public DiscoverAndAnalyseTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task Barrier_PickedFromTheCatalogue_IsAddedToTheInvestigationAndItsEvent()
+        {
+            await this.SignInAsync();
+            var (investigationId, eventId, _) = this.SeedLiteInvestigation("Dock fall");
+            var barrierId = Guid.NewGuid();
+            this.Seed("barrier", new { barrierId, name = "Edge protection", barrier = "Edge protection", reference = "B-7" });
+
+            this.Seed("investigationbarrier", new { investigationBarrierId = Guid.NewGuid(), investigationId, barrierId = Guid.NewGuid(), barrier = "Guard rail", status = "EFF" });
+
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var page = this.Render<CometLiteBarriersContainer>(p => p.Add(c => c.InvestigationId, investigationId).Add(c => c.EventId, eventId).Add(c => c.IsEdit, true));
+            // A pick is taken once the page has loaded the barriers the investigation has.
+            page.WaitForAssertion(() => Assert.Contains("Guard rail", page.Find(".comet-lite-barrier-rows-containter").TextContent), Wait);
+            Pick(page, "Assign Barrier (If applicable)", "Edge protection");
+
+            await WaitForAsync(() => this.Api.Store.All("investigationbarrier").Any(b => Text(b, "barrierId") == barrierId.ToString() && Text(b, "investigationId") == investigationId.ToString()));
+            await WaitForAsync(() => this.Api.Store.Get("investigationevent", eventId)?["investigationBarriers"]?.AsArray().Count == 1);
+            page.WaitForAssertion(() => Assert.Contains("Edge protection", page.Find(".comet-lite-barrier-rows-containter").TextContent), Wait);
+        }
+
+        [Fact]
+        public async Task ImageGallery_ShowsTheInvestigationsImages_AndPagesThroughThem()
+        {
+            await this.SignInAsync();
+            var (investigationId, _, _) = this.SeedLiteInvestigation("Scaffold collapse");
+            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "north.jpg", image = "data:image/jpeg;base64,AA==" });
+            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "south.jpg", image = "data:image/jpeg;base64,AQ==" });
+
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var page = this.Render<CometLiteImageGallery>(p => p.Add(c => c.IsEdit, true));
+            page.WaitForAssertion(() => Assert.Equal("(1/2)", page.Find(".count").TextContent), Wait);
+            page.Find(".right-arrow").Click();
+
+            page.WaitForAssertion(() => Assert.Equal("(2/2)", page.Find(".count").TextContent), Wait);
+        }
+    }
+}

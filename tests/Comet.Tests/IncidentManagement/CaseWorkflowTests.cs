@@ -1,0 +1,184 @@
+using System.Text.Json.Nodes;
+using Bunit;
+using Xunit;
+using Comet.Application.IncidentManagement.Dashboard;
+using Comet.Application.IncidentManagement.Reporting;
+using Comet.Application.IncidentManagement.Workflow.Step3;
+using Comet.Application.IncidentManagement.Workflow.Step4;
+using Comet.Application.IncidentManagement.Workflow.Step5;
+using Comet.Common.Enums;
+using Comet.DialogSystem;
+using Comet.Model.AuditLog;
+using Comet.Model.RiskMatrixScore;
+using Comet.Model.RiskMatrixScoreLocation;
+using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Comet.Tests.IncidentManagement
+{
+    /// <summary>
+    /// The case pages behind the IncidentManagement flag, rendered directly (inside the case layout
+    /// with its toolbar) and used as a user uses them, over cases written into the API stand-in.
+    /// </summary>
+    public class CaseWorkflowTests : IncidentManagementTestContext
+    {
+        private static readonly string AdminId = "5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13";
+
+        public CaseWorkflowTests(ApiServer api) : base(api)
+        {
+            this.SeedRiskMatrixSnapshot();
+        }
+
+        [Fact]
+        public async Task Dashboard_ListsTheCasesCountsThemInItsChart_AndANewCaseNeedsItsName()
+        {
+            await this.SignInAsync();
+            this.SeedCase(c => c.Name = "Forklift near miss");
+            var page = this.RenderPage<CaseDashboard>();
+
+            page.WaitForAssertion(() => Assert.Contains("Forklift near miss", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Contains(CaseStatusEnum.GetDescription(CaseStatusEnum.Status.ManagerReview), page.Find(".e-accumulationchart").TextContent), Wait);
+
+            var cases = this.Records("case").Count;
+            ClickInPage(page, "Create Case");
+            this.WaitForDialogText("Work activity being undertaken*");
+            this.ClickInDialog("Save");
+            this.WaitForDialogText("The Name field is required.");
+            Assert.Equal(cases, this.Records("case").Count);
+        }
+
+        [Theory]
+        [InlineData("CloseCase")]
+        [InlineData("CreateCometLite")]
+        public async Task Summary_ClosesTheCase_OrSendsItForInvestigation(string minimumRequiredAction)
+        {
+            await this.SignInAsync();
+            var caseId = this.SeedCase(c =>
+            {
+                c.ClosingRemarks = "No further action";
+                c.RiskMatrixScoreLocation = new RiskMatrixScoreLocationModel
+                {
+                    RiskMatrixLikelihoodId = Likely, RiskMatrixSeverityId = Major, RiskMatrixScoreId = HighScore,
+                    RiskMatrixScore = new RiskMatrixScoreModel { RiskMatrixScoreId = HighScore, Name = "High", MinimumRequiredAction = minimumRequiredAction }
+                };
+            });
+            var page = this.RenderCase<CaseReviewAndClose>(caseId);
+
+            if (minimumRequiredAction == "CloseCase")
+            {
+                ClickInPage(page, "Close Case");
+                await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "status") == ((int)CaseStatusEnum.Status.Closed).ToString());
+            }
+            else
+            {
+                ClickInPage(page, "Send for Investigation");
+                this.WaitForDialogText("Select the Investigation type");
+                // Only the COMET Lite investigation may be made: the full one needs the Investigate licence.
+                Assert.True(this.Dialogs.FindAll("button").Single(b => b.TextContent.Contains("Full COMET Investigation")).HasAttribute("disabled"));
+                this.ClickInDialog("COMET Lite Investigation");
+                this.Dialogs.WaitForAssertion(() => Assert.Equal(2, this.Dialogs.FindAll(".e-dialog").Count), Wait);
+            }
+        }
+
+        [Fact]
+        public async Task ReviewAndApproval_OfAnUnclassifiedCase_ListsWhatIsMissingAndRequestsNothing()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("systemsetting", new JsonObject { ["CaseApproval"] = "True" }, Guid.NewGuid());
+            var caseId = this.SeedCase();
+            var page = this.RenderCase<CaseReviewAndApproval>(caseId);
+
+            ClickInPage(page, "Request approval");
+
+            this.WaitForDialogText("You need to classify the Case before sending it for approval.");
+            Assert.Empty(this.Records("casereview"));
+        }
+
+        [Fact]
+        public async Task ReviewAndApprovalDetail_ShowsTheRequestAndLetsTheAskedUserApprove()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("systemsetting", new JsonObject { ["CaseApproval"] = "True" }, Guid.NewGuid());
+            var caseId = this.SeedCase(c => c.ClosingRemarks = "Handrail fitted");
+            var reviewId = Guid.NewGuid();
+            this.Api.Store.Save("casereview", new JsonObject
+            {
+                ["entityId"] = caseId.ToString(), ["isApproval"] = true, ["closed"] = false, ["details"] = "Please approve the closure.",
+                ["dueDate"] = DateTimeOffset.UtcNow.AddDays(7).ToString("o"), ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"),
+                ["createdByUserId"] = Guid.NewGuid().ToString(), ["reviewUserIds"] = new JsonArray(AdminId), ["comments"] = new JsonArray(),
+                // The server reads the review with its users.
+                ["createdByUser"] = new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee" },
+                ["reviewUsers"] = new JsonArray(new JsonObject { ["userId"] = AdminId, ["firstname"] = "Admin", ["lastname"] = "User" }),
+            }, reviewId);
+
+            this.RenderPage<ModalDialogHost>();
+            var page = this.Render<CaseReviewAndApprovalDetail>(p => { p.Add(d => d.CaseId, caseId); p.Add(d => d.ReviewId, reviewId); });
+
+            page.WaitForAssertion(() => Assert.Contains("Please approve the closure.", page.Markup), Wait);
+            Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Approve");
+        }
+
+        [Fact]
+        public async Task CaseTeam_OfAPrivateCase_GetsTheChosenUser()
+        {
+            await this.SignInAsync();
+            var caseId = this.SeedCase(c => c.Private = true);
+            var page = this.RenderCase<CaseActions>(caseId);
+
+            this.OpenCaseMenu(page, "Case team");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".e-ddl div.e-input").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("li.e-list-item").First(li => li.TextContent.Contains(AdminEmail)).Click(), Wait);
+            this.ClickInDialog("Add");
+
+            await this.WaitForStoreAsync("caseuser", u => u.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "userId") == AdminId));
+        }
+
+        [Fact]
+        public async Task AuditLog_ShowsTheChangesOfThisCaseOnly()
+        {
+            await this.SignInAsync();
+            var caseId = this.SeedCase();
+            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = caseId, Description = "Case name changed", CreatedBy = "Admin User", Created = DateTime.Today });
+            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = Guid.NewGuid(), Description = "Other case closed", CreatedBy = "Admin User", Created = DateTime.Today });
+            var page = this.RenderCase<CaseActions>(caseId);
+
+            this.OpenCaseMenu(page, "Case audit log");
+
+            this.WaitForDialogText("Case name changed");
+            Assert.DoesNotContain("Other case closed", this.Dialogs.Markup);
+        }
+
+        [Fact]
+        public async Task Attachments_UploadedToTheCase()
+        {
+            await this.SignInAsync();
+            var caseId = this.SeedCase();
+            var page = this.RenderCase<CaseActions>(caseId);
+
+            ClickInPage(page, "Attachments");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Photo of the stairs", "stairs.txt", contentType: "text/plain"));
+
+            await this.WaitForStoreAsync("caseattachment", a => a.Any(r => Text(r, "caseId") == caseId.ToString()));
+            this.WaitForDialogText("stairs.txt");
+        }
+
+        [Fact]
+        public async Task Reporting_EmbedsTheIncidentManagementReport()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("powerbireport", new JsonObject { ["reportName"] = "IncidentManagementReport", ["workspaceId"] = Guid.NewGuid().ToString(), ["reportId"] = Guid.NewGuid().ToString() }, Guid.NewGuid());
+            this.Api.Store.Save("powerbitoken", new JsonObject { ["report"] = new JsonObject { ["embedUrl"] = "https://reports.example/incidents" } }, Guid.NewGuid());
+
+            var page = this.RenderPage<IncidentManagementReport>();
+
+            page.WaitForAssertion(() => Assert.Equal("https://reports.example/incidents", page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")), Wait);
+        }
+
+        private void OpenCaseMenu(IRenderedComponent<Comet.Application.IncidentManagement.Workflow.CaseLayout> page, string item)
+        {
+            page.WaitForAssertion(() => page.Find(".e-dropdown-btn").Click(), Wait);
+            page.WaitForAssertion(() => page.FindAll("li.e-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
+        }
+    }
+}

@@ -1,0 +1,137 @@
+using Bunit;
+using Xunit;
+using Comet.Application.IncidentManagement.Admin.RiskMatrix;
+using Comet.Application.IncidentManagement.Admin.RiskMatrixCategory;
+using Comet.Application.IncidentManagement.Admin.RiskMatrixImpact;
+using Comet.Application.IncidentManagement.Admin.RiskMatrixLikelihood;
+using Comet.Application.IncidentManagement.Admin.RiskMatrixSeverity;
+using Comet.Model.RiskMatrix;
+using Comet.Model.RiskMatrixCategory;
+using Comet.Model.RiskMatrixLikelihood;
+using Comet.Model.RiskMatrixScoreLocation;
+using Comet.Model.RiskMatrixSeverity;
+using Comet.Tests.Infrastructure;
+
+namespace Comet.Tests.IncidentManagement
+{
+    /// <summary>
+    /// The risk matrix admin pages (/admin/...): its category, impact, likelihood and severity
+    /// definitions and the scores set on the matrix's tiles.
+    /// </summary>
+    public class RiskMatrixAdminTests : IncidentManagementTestContext
+    {
+        public RiskMatrixAdminTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task Category_AddedAndEditedThroughItsDialog()
+        {
+            await this.SignInAsync();
+            var page = this.RenderPage<RiskMatrixCategory>();
+
+            ClickInPage(page, "Create Category");
+            this.DialogInput("Name*").Change("Environment");
+            this.DialogInput("Abbreviation* (3 char. max)").Change("ENV");
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("riskmatrixcategory", c => c.Any(r => Text(r, "name") == "Environment"));
+
+            ClickInRow(page, "Environment", "Edit");
+            this.DialogInput("Name*").Change("Environmental");
+            this.ClickInDialog("Save");
+
+            await this.WaitForStoreAsync("riskmatrixcategory", c => c.Any(r => Text(r, "name") == "Environmental") && c.All(r => Text(r, "name") != "Environment"));
+            page.WaitForAssertion(() => Assert.Contains("Environmental", page.Markup), Wait);
+        }
+
+        [Fact]
+        public async Task Impact_AddedForACategoryAndSeverity()
+        {
+            await this.SignInAsync();
+            this.Seed("riskmatrixcategory", Guid.NewGuid(), new RiskMatrixCategoryModel { RiskMatrixCategoryId = Guid.NewGuid(), Name = "People", Abbreviation = "PEO" });
+            var severityId = Guid.NewGuid();
+            this.Seed("riskmatrixseverity", severityId, new RiskMatrixSeverityModel { RiskMatrixSeverityId = severityId, Name = "Critical" });
+            var page = this.RenderPage<RiskMatrixImpact>();
+
+            ClickInPage(page, "Create Impact");
+            Pick(this.Dialogs, "Category*", "People");
+            Pick(this.Dialogs, "Severity*", "Critical");
+            this.DialogInput("Impact*").Change("Lost time injury");
+            this.ClickInDialog("Save");
+
+            await this.WaitForStoreAsync("riskmatriximpact", i => i.Any(r => Text(r, "impact") == "Lost time injury" && Text(r, "riskMatrixSeverityId") == severityId.ToString()));
+        }
+
+        [Fact]
+        public async Task Likelihood_DraggedToTheTopIsOrderedFirst()
+        {
+            await this.SignInAsync();
+            foreach (var name in new[] { "Remote", "Unlikely", "Almost certain" })
+            {
+                var id = Guid.NewGuid();
+                this.Seed("riskmatrixlikelihood", id, new RiskMatrixLikelihoodModel { RiskMatrixLikelihoodId = id, Name = name, Order = this.Records("riskmatrixlikelihood").Count });
+            }
+
+            var page = this.RenderPage<RiskMatrixLikelihood>();
+            page.WaitForAssertion(() => Assert.Contains("Almost certain", page.Markup), Wait);
+            page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Almost certain")).DragStart();
+            page.FindAll("tr.e-row")[0].Drop();
+
+            page.WaitForAssertion(() => Assert.Contains("Almost certain", page.FindAll("tr.e-row")[0].TextContent), Wait);
+            var orders = this.Records("riskmatrixlikelihood").OrderBy(l => (int)l["order"]).ToList();
+            Assert.Equal(new[] { "Almost certain", "Remote", "Unlikely" }, orders.Select(l => Text(l, "name")).Where(n => n is "Almost certain" or "Remote" or "Unlikely"));
+            Assert.Equal(Enumerable.Range(0, orders.Count), orders.Select(l => (int)l["order"]));
+        }
+
+        [Fact]
+        public async Task Severity_DeletedOnlyAfterOk()
+        {
+            await this.SignInAsync();
+            var severityId = Guid.NewGuid();
+            this.Seed("riskmatrixseverity", severityId, new RiskMatrixSeverityModel { RiskMatrixSeverityId = severityId, Name = "Catastrophic" });
+            var page = this.RenderPage<RiskMatrixSeverity>();
+
+            ClickInRow(page, "Catastrophic", "Delete");
+            this.ClickInDialog("Cancel");
+            this.WaitForDialogsClosed();
+            Assert.NotNull(this.Api.Store.Get("riskmatrixseverity", severityId));
+
+            ClickInRow(page, "Catastrophic", "Delete");
+            this.ClickInDialog("OK");
+
+            await this.WaitForStoreAsync("riskmatrixseverity", s => s.Count == 0);
+            page.WaitForAssertion(() => Assert.DoesNotContain("Catastrophic", page.Markup), Wait);
+        }
+
+        [Fact]
+        public async Task Matrix_ANewScoreSetOnEveryTileIsSaved()
+        {
+            await this.SignInAsync();
+            var likelihoodId = Guid.NewGuid();
+            var severityId = Guid.NewGuid();
+            var riskMatrixId = Guid.NewGuid();
+            this.Seed("riskmatrixlikelihood", likelihoodId, new RiskMatrixLikelihoodModel { RiskMatrixLikelihoodId = likelihoodId, Name = "Possible" });
+            this.Seed("riskmatrixseverity", severityId, new RiskMatrixSeverityModel { RiskMatrixSeverityId = severityId, Name = "Moderate" });
+            this.Seed("riskmatrix", riskMatrixId, new RiskMatrixModel { RiskMatrixId = riskMatrixId, RiskMatrixScoreLocations = new List<RiskMatrixScoreLocationModel>() });
+            var page = this.RenderPage<RiskMatrixAdmin>();
+
+            page.WaitForAssertion(() => page.FindAll(".score-tile").First(t => t.TextContent.Contains("New Score")).Click(), Wait);
+            this.DialogInputs(1)[0].Change("Medium");
+            this.Dialogs.Find(".e-minimum-required-action-dropdown div.e-input").Click();
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("li.e-list-item").First(li => li.TextContent.Contains("CloseCase")).Click(), Wait);
+            this.Dialogs.Find("input[type='color']").Change("#ffa500");
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("riskmatrixscore", s => s.Any(r => Text(r, "name") == "Medium" && Text(r, "minimumRequiredAction") == "CloseCase"));
+
+            Assert.Contains("This RAM is incomplete", page.Markup);
+            page.FindAll("button").First(b => b.QuerySelector(".fa-check-circle") != null).Click();
+            page.WaitForAssertion(() => page.FindAll(".score-tile").First(t => t.TextContent.Contains("Medium")).Click(), Wait);
+            ClickInPage(page, "Save");
+
+            var scoreId = Text(this.Records("riskmatrixscore").Single(r => Text(r, "name") == "Medium"), "riskMatrixScoreId");
+            var tiles = this.Records("riskmatrixlikelihood").Count * this.Records("riskmatrixseverity").Count;
+            await this.WaitForStoreAsync("riskmatrix", m => m.Single()["riskMatrixScoreLocations"].AsArray().Count(l => Text(l, "riskMatrixScoreId") == scoreId) == tiles);
+            page.WaitForAssertion(() => Assert.Contains("The RAM is complete", page.Markup), Wait);
+        }
+    }
+}

@@ -1,0 +1,140 @@
+using Bunit;
+using Comet.Application.Investigation.CometNotePad;
+using Comet.Application.Investigation.InvestigationTasks;
+using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Common.Enums;
+using Comet.DialogSystem;
+using Comet.Model.AuditFindingNote;
+using Comet.Model.InvestigationEvent;
+using Comet.Services.Interface;
+using Comet.Tests.Infrastructure;
+using Xunit;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Comet.Tests.InvestigationSidGrid
+{
+    /// <summary>
+    /// The team, tasks, audit log and notepad that the investigation pages open, each through the
+    /// program's services against the API stand-in. (Documents and comments: Shared/AttachmentsModalTests
+    /// and Shared/ChatboxTests drive those dialogs with the investigation's own services.)
+    /// </summary>
+    public class InvestigationDialogTests : SidGridTestsBase
+    {
+        public InvestigationDialogTests(ApiServer api) : base(api)
+        {
+        }
+
+        private ICometModalUiService Modals => this.Services.GetRequiredService<ICometModalUiService>();
+
+        [Fact]
+        public async Task Team_MemberAddedWithARole_IsStoredForTheInvestigation()
+        {
+            await this.SignInAsync();
+            var location = await this.CreateAsync("location", new { name = "North plant" });
+            var investigationId = await this.CreateInvestigationAsync("Gas leak", locationId: Guid.Parse(Text(location, "locationId")));
+            var user = await this.CreateAsync("user", new { firstname = "Rita", lastname = "Shaw", emailAddress = "rita@site.local", userLocations = Array.Empty<object>(), userRoles = Array.Empty<object>() });
+            var role = await this.CreateAsync("investigationuserrole", new { roleName = "Scribe", isLead = false });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+
+            _ = this.Modals.ShowInvestigationTeamsConfirmationModal(investigationId);
+            Pick(this.Host, "User", "Rita Shaw (rita@site.local)");
+            Pick(this.Host, "Investigation team role", "Scribe");
+            this.ClickInHost("Add");
+            this.WaitForHostText("Rita Shaw");
+            this.ClickInHost("Save");
+
+            await this.WaitForStoreAsync("investigationuser", members => members.Any(m =>
+                Text(m, "investigationId") == investigationId.ToString() && Text(m, "userId") == Text(user, "userId")
+                && Text(m, "investigationUserRoleId") == Text(role, "investigationUserRoleId")));
+        }
+
+        [Theory]
+        [InlineData("OPE", true)]
+        [InlineData("CLS", false)]
+        public async Task Task_IsCompletedFromTheDialog_OnlyWhileTheInvestigationIsOpen(string status, bool open)
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Bund spill", status);
+            await this.CreateAsync("investigationtask", new { investigationId, task = "Photograph the bund", assignedTo = "Admin User", date = DateTime.UtcNow, completed = false });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+
+            _ = this.Modals.ShowInvestigationTasksModal(investigationId);
+            this.Host.WaitForAssertion(() => Assert.Contains("Photograph the bund", this.Host.Find("table").TextContent), Wait);
+            if (!open)
+            {
+                Assert.DoesNotContain(this.Host.FindAll("tr button"), b => b.TextContent.Trim() == "Complete");
+                return;
+            }
+
+            ClickInRow(this.Host, "Photograph the bund", "Complete");
+            await this.WaitForStoreAsync("investigationtask", tasks => tasks.Any(t =>
+                Text(t, "investigationId") == investigationId.ToString() && Text(t, "completed") == "true"));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task Task_AddedToAnEvent_IsStoredOnlyWithAnAssignee(bool assigned)
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Racking strike");
+            var eventId = await this.CreateEventAsync(investigationId, "Forklift struck the racking", 0);
+            var userId = Guid.NewGuid();
+            await this.CreateAsync("investigationuser", new { investigationId, userId, user = new { userId, firstname = "Omar", lastname = "Khan" } });
+            var panel = this.Render<InvestigationTasks>(p => p
+                .Add(c => c.InvestigationId, investigationId)
+                .Add(c => c.Event, new InvestigationEventModel { InvestigationEventId = eventId, InvestigationId = investigationId, InvestigationTasks = new() }));
+
+            if (assigned)
+            {
+                Pick(panel, "Assigned to req", "Omar Khan");
+            }
+
+            panel.Find("textarea").Change("Inspect the racking");
+            ClickInPage(panel, "Add task");
+
+            if (assigned)
+            {
+                await this.WaitForStoreAsync("investigationtask", tasks => tasks.Any(t => Text(t, "task") == "Inspect the racking"
+                    && Text(t, "investigationEventId") == eventId.ToString() && Text(t, "userId") == userId.ToString()));
+                return;
+            }
+
+            panel.WaitForAssertion(() => Assert.Contains("Required error", panel.Markup), Wait);
+            Assert.DoesNotContain(this.Api.Store.All("investigationtask"), t => Text(t, "investigationId") == investigationId.ToString());
+        }
+
+        [Fact]
+        public async Task AuditLog_ListsWhatWasLoggedForTheInvestigation()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Roof leak");
+            this.Seed("auditlog", new { entityId = investigationId, changeTypeDescription = "Event added", description = "Water came in", createdBy = "Admin User", created = DateTime.UtcNow });
+            this.Seed("auditlog", new { entityId = Guid.NewGuid(), changeTypeDescription = "Event added", description = "Another investigation", createdBy = "Admin User", created = DateTime.UtcNow });
+            this.Host = this.Render<ModalDialogHost>();
+
+            _ = this.Modals.ShowAuditLogModal(investigationId);
+
+            this.Host.WaitForAssertion(() => Assert.Contains("Water came in", this.Host.Find("table").TextContent), Wait);
+            Assert.DoesNotContain("Another investigation", this.Host.Find("table").TextContent);
+        }
+
+        [Fact]
+        public async Task Notepad_ShowsEachNoteUnderItsRootMap()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Valve left open");
+            this.Seed("notepadrootmap", new { notepadRootMapId = Guid.NewGuid(), code = "PR1", title = "Procedures", subQuestion = "Was a procedure in place?" });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var notes = new List<AuditFindingNoteModel> { new AuditFindingNoteModel { Code = "PR1", Influence = InfluenceEnum.Influence.Negative, Evidence = "No lock-out step" } };
+
+            var notepad = this.Render<CometNotepad>(p => p.Add(c => c.Notes, notes));
+
+            notepad.WaitForAssertion(() => Assert.Contains("Procedures", notepad.Markup), Wait);
+            Assert.Contains("No lock-out step", notepad.Markup);
+            Assert.Contains("Negatively", notepad.Markup);
+        }
+    }
+}
