@@ -77,6 +77,22 @@ namespace CometApi
                         DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
                     }
 
+                    // "derive=property:store>store": the property as held by the record reached through the stores'
+                    // ids, each held by the record before it (an action's auditId from its finding's question's section).
+                    if (route.Arg("derive")?.Split(':') is [var derived, var chain])
+                    {
+                        var link = created;
+                        foreach (var step in chain.Split('>'))
+                        {
+                            link = link is not null && Guid.TryParse(DocumentStore.Find(link, DocumentStore.IdName(step))?.ToString(), out var linkId) ? store.Get(step, linkId) : null;
+                        }
+
+                        if (link is not null && DocumentStore.Find(link, derived) is JsonNode held)
+                        {
+                            DocumentStore.Set(created, derived, held.DeepClone());
+                        }
+                    }
+
                     return Results.Json(store.Save(resource, created, Guid.NewGuid()), Json);
                 case "Update":
                     if (store.Get(resource, id) is null)
@@ -543,6 +559,24 @@ namespace CometApi
         /// </summary>
         private static void Compose(DocumentStore store, JsonObject owner, string resource, Guid id, string[][] levels)
         {
+            // "@store:property": the one record whose id the owner holds in "<store>Id" (a root cause's root map), put
+            // into that property; the next levels go on filling the owner. One sent stays while no such record exists.
+            if (levels[0][0].StartsWith('@'))
+            {
+                var named = levels[0][0][1..];
+                if (Guid.TryParse(DocumentStore.Find(owner, DocumentStore.IdName(named))?.ToString(), out var namedId) && store.Get(named, namedId) is JsonObject one)
+                {
+                    DocumentStore.Set(owner, levels[0][1], one);
+                }
+
+                if (levels.Length > 1)
+                {
+                    Compose(store, owner, resource, id, levels[1..]);
+                }
+
+                return;
+            }
+
             var children = Children(store, levels[0][0], resource, id, levels[0].ElementAtOrDefault(2));
             foreach (var child in levels.Length > 1 ? children : new List<JsonObject>())
             {

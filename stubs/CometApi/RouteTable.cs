@@ -47,7 +47,7 @@ namespace CometApi
         public static readonly string[] Routes =
         {
             "POST actionauditlog Create",
-            "POST assuredaction Create",
+            "POST assuredaction Create derive=auditId:auditsectionquestionfinding>auditsectionquestion>auditsection",
             "DELETE assuredaction/{id} Delete",
             "GET assuredaction/audit/{auditId}/tracker ListBy",
             "GET assuredaction/dashboard List",
@@ -220,8 +220,8 @@ namespace CometApi
             "GET investigationchange/getbyinvestigation/{investigationId} ListBy",
             "GET investigationchange/isinvestigationchangeassigned/{id} Referenced",
             "PUT investigationchange/update-description/{id} Set",
-            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>investigationaction:investigationActions",
-            "GET investigationcometfactor/nav-model-by-id/{id} Get",
+            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions",
+            "GET investigationcometfactor/nav-model-by-id/{id} Compose with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions",
             "POST investigationcometfactor/togglethirdpartyoptout/{id} Set ThirdPartyOptOutJustification={body}",
             "POST investigationcometfactor/updateorder/{id}/{increment} Set Number=+{increment}",
             "GET investigationcomment/get-by-investigation/{investigationId} ListBy",
@@ -250,10 +250,10 @@ namespace CometApi
             "GET investigationhazard/getbyinvestigation/{investigationId} ListBy",
             "POST investigationhazard/updateinvestigationhazards/{investigationId} Replace item=HazardId",
             "GET investigationrootcause/categorised/{investigationCometFactorId} Grouped by=RootMap.Category sub=RootMap.SubCategory into=RootCauses",
-            "GET investigationrootcause/cometfactor/{investigationCometFactorId} ListBy",
+            "GET investigationrootcause/cometfactor/{investigationCometFactorId} ListBy with=@rootmap:rootMap",
             "DELETE investigationrootcause/deletebycategory/{category}/{investigationCometFactorId} DeleteBy match=RootMap.Category",
             "DELETE investigationrootcause/deletebysubcategory/{subCategory}/{investigationCometFactorId} DeleteBy match=RootMap.SubCategory",
-            "GET investigationrootcause/rootcause/{id} Get",
+            "GET investigationrootcause/rootcause/{id} Compose with=@rootmap:rootMap",
             "GET investigationrootcause/rootcause/{investigationCometFactorId}/{rootMapId} GetBy",
             "DELETE investigationrootcause/{investigationCometFactorId}/{rootMapId} DeleteBy",
             "GET investigationtarget/getbyinvestigation/{investigationId} ListBy",
@@ -367,7 +367,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

@@ -35,7 +35,7 @@ namespace Comet.Tests.Administration
         }
 
         [Fact]
-        public void FilteringTheProvider_ShowsOnlyThatProvidersRuns()
+        public async Task FilteringTheProvider_ShowsOnlyThatProvidersRuns()
         {
             this.SwitchIntegration(true);
             this.Seed("integrationrun", new { integrationRunId = 21, provider = "Finance", pipeline = "Cost centres", status = "OK" });
@@ -43,11 +43,16 @@ namespace Comet.Tests.Administration
             var page = this.RenderPage<IntegrationPage>();
             page.WaitForAssertion(() => Assert.Contains("Course records", page.Markup), Wait);
 
-            page.FindAll("th").First(th => th.TextContent.Contains("Provider")).QuerySelector("button.e-filtermenudiv").Click();
+            // Each tick renders the list again with new handlers, so the filter is opened, ticked and applied on the
+            // renderer's dispatcher: a tick sent from the test thread may land after that render and be lost.
+            await page.InvokeAsync(() => page.FindAll("th").First(th => th.TextContent.Contains("Provider")).QuerySelector("button.e-filtermenudiv").Click());
             page.WaitForAssertion(() => Assert.Contains(page.FindAll(".e-checkboxlist label"), l => l.TextContent.Trim() == "Finance"), Wait);
-            page.FindAll(".e-checkboxlist label").First().QuerySelector("input").Change(false);
-            page.FindAll(".e-checkboxlist label").First(l => l.TextContent.Trim() == "Finance").QuerySelector("input").Change(true);
-            page.Find(".e-flmenu-okbtn").Click();
+            await page.InvokeAsync(() =>
+            {
+                page.FindAll(".e-checkboxlist label").First().QuerySelector("input").Change(false);
+                page.FindAll(".e-checkboxlist label").First(l => l.TextContent.Trim() == "Finance").QuerySelector("input").Change(true);
+                page.Find(".e-flmenu-okbtn").Click();
+            });
 
             page.WaitForAssertion(() =>
             {

@@ -19,31 +19,22 @@ namespace Comet.Tests.Assured
         }
 
         [Fact]
-        public async Task AuditActions_AddingARemedialAction_StoresItForTheFinding()
+        public async Task AuditActions_AddingARemedialAction_ListsItInTheAuditTracker()
         {
             await this.SeedAuditAsync("Lifeboat audit", completed: true);
+            await this.CreateAsync("assuredaction", new { name = "Other audit action", auditId = Guid.NewGuid(), status = "OPE" });
             this.RenderPage<AuditActions>(p => p.Add(c => c.AuditId, this.AuditId));
             var modals = this.Services.GetRequiredService<IAssuredModalUiService>();
 
             _ = this.Dialogs.InvokeAsync(() => modals.ShowRemedialActionModal(this.FindingId));
             this.DialogInput("Action*").Change("Replace the davit wire");
             this.ClickInDialog("Save");
-
             await this.WaitForStoreAsync("assuredaction", actions => actions.Any(a =>
                 Text(a, "name") == "Replace the davit wire" && Text(a, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
-        }
 
-        [Fact]
-        public async Task AuditActionTracker_ListsTheActionsOfTheAudit()
-        {
-            await this.SeedAuditAsync("Fire drill audit", completed: true);
-            await this.CreateAsync("assuredaction", new { name = "Service the extinguishers", auditId = this.AuditId, auditSectionQuestionFindingId = this.FindingId, status = "OPE" });
-            await this.CreateAsync("assuredaction", new { name = "Other audit action", auditId = Guid.NewGuid(), status = "OPE" });
-
-            var page = this.RenderPage<AuditActionTracker>(p => p.Add(c => c.AuditId, this.AuditId));
-
-            page.WaitForAssertion(() => Assert.Contains("Service the extinguishers", page.Markup), Wait);
-            Assert.DoesNotContain("Other audit action", page.Markup);
+            var tracker = this.RenderPage<AuditActionTracker>(p => p.Add(c => c.AuditId, this.AuditId));
+            tracker.WaitForAssertion(() => Assert.Contains("Replace the davit wire", tracker.Markup), Wait);
+            Assert.DoesNotContain("Other audit action", tracker.Markup);
         }
 
         [Fact]

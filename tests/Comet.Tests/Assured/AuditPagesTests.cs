@@ -95,10 +95,19 @@ namespace Comet.Tests.Assured
             await this.SeedAuditAsync("Bridge audit");
             var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
 
-            page.WaitForAssertion(() => page.Find(".outlined").Click(), Wait);
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".e-dialog input.e-input").Change("Chart out of date"), Wait);
-            this.Dialogs.Find(".e-dialog textarea").Change("The chart of the harbour is from 2010");
-            this.ClickInDialog("Save");
+            page.WaitForAssertion(() => page.Find(".outlined"), Wait);
+            await page.InvokeAsync(() => page.Find(".outlined").Click());
+
+            // The dialog shows its form before it has loaded the finding's actions, and only after those does it know
+            // the finding is new (then it disables Attachments); a Save before that updates a finding that isn't
+            // stored. The form is filled and saved on the renderer's dispatcher, so no render falls between.
+            this.Dialogs.WaitForAssertion(() => Assert.True(this.Dialogs.FindAll("button").First(b => b.TextContent.Trim() == "Attachments").HasAttribute("disabled")), Wait);
+            await this.Dialogs.InvokeAsync(() =>
+            {
+                this.Dialogs.Find(".e-dialog input.e-input").Change("Chart out of date");
+                this.Dialogs.Find(".e-dialog textarea").Change("The chart of the harbour is from 2010");
+                this.Dialogs.FindAll("button").First(b => b.TextContent.Trim() == "Save").Click();
+            });
 
             await this.WaitForApiAsync("auditsectionquestionfinding", findings => findings.Any(f =>
                 Text(f, "name") == "Chart out of date" && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()));

@@ -89,15 +89,19 @@ namespace Comet.Tests.Investigation
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Valve left open");
             var rootCauseId = Guid.NewGuid();
+            var rootMapId = Guid.NewGuid();
+            this.Api.Store.Save("rootmap", new JsonObject { ["code"] = "C1", ["rootCause"] = "Procedure not communicated" }, rootMapId);
+            // As the client creates a root cause: naming its root map, which the server reads with it.
             this.Api.Store.Save("investigationrootcause", new JsonObject
             {
                 ["investigationCometFactorId"] = cometFactorId.ToString(),
-                ["rootMap"] = new JsonObject { ["code"] = "C1" },
+                ["rootMapId"] = rootMapId.ToString(),
                 ["description"] = "Procedure not communicated",
             }, rootCauseId);
 
             var page = this.RenderPage<RootCauseReview>(investigationId);
-            page.WaitForAssertion(() => page.Find(".rc-tile").Click(), Wait);
+            page.WaitForAssertion(() => Assert.Equal("C1", page.Find(".rc-tile p").TextContent.Trim()), Wait);
+            page.Find(".rc-tile").Click();
             page.WaitForAssertion(() => page.Find(".e-dialog textarea"), Wait);
             page.Find(".e-dialog textarea").Change("The permit was never briefed.");
             ClickInPage(page, "Save");

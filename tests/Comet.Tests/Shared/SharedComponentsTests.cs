@@ -92,6 +92,8 @@ namespace Comet.Tests.Shared
             Assert.Equal(new[] { "Falls", "Slips" }, select.FindAll("li.e-list-item").Select(li => li.TextContent.Trim()).Order());
 
             await ActAsync(select, "li.e-list-item", li => li.TextContent.Trim() == "Slips", li => li.Click());
+            // The multi-select hands its picks over on blur, so focus may leave only once the pick has shown.
+            select.WaitForAssertion(() => Assert.Contains(select.FindAll("li.e-list-item.e-active"), li => li.TextContent.Trim() == "Slips"), Wait);
             await ActAsync(select, ".e-multiselect", _ => true, m => m.FocusOut());
             select.WaitForAssertion(() => Assert.Equal(new[] { Id(falls, "categoryId"), Id(slips, "categoryId") }.Order(), value.Order()), Wait);
         }

@@ -1,3 +1,4 @@
+using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.Admin.AuditTemplates;
 using Comet.Services.Interface;
@@ -25,16 +26,16 @@ namespace Comet.Tests.Assured.Admin
             await this.CreateAsync("audittemplate", new { name = "Yard audit", archived = false });
             var page = this.RenderPage<AllAuditTemplates>();
 
-            ClickInPage(page, "Create Template");
+            await ActAsync(page, "button", b => b.TextContent.Trim() == "Create Template");
             Assert.EndsWith("/assured/admin/audittemplate", this.Services.GetRequiredService<NavigationManager>().Uri);
 
-            ClickTitled(page, "Dock audit", "Archive");
+            await ClickTitledAsync(page, "Dock audit", "Archive");
             await this.WaitForApiAsync("audittemplate/archived", archived => archived.Any(t => Text(t, "auditTemplateId") == Text(template, "auditTemplateId")));
             page.WaitForAssertion(() => Assert.DoesNotContain("Dock audit", page.Markup), Wait);
             Assert.Contains("Yard audit", page.Markup);
 
-            page.FindAll("div[role=tab]").Single(t => t.TextContent.Contains("Archived Audit Templates")).Click();
-            ClickInRow(page, "Dock audit", "Unarchive");
+            await ActAsync(page, "div[role=tab]", t => t.TextContent.Contains("Archived Audit Templates"));
+            await ActAsync(page, "tr button", b => b.TextContent.Trim() == "Unarchive" && b.Closest("tr").TextContent.Contains("Dock audit"));
             await this.WaitForApiAsync("audittemplate/unarchived", active => active.Any(t => Text(t, "name") == "Dock audit"));
             page.WaitForAssertion(() => Assert.DoesNotContain("Dock audit", page.Markup), Wait);
         }
@@ -45,7 +46,7 @@ namespace Comet.Tests.Assured.Admin
             await this.CreateAsync("audittemplate", new { name = "Berth audit", archived = false });
             var page = this.RenderPage<AllAuditTemplates>();
 
-            ClickTitled(page, "Berth audit", "Copy");
+            await ClickTitledAsync(page, "Berth audit", "Copy");
             this.DialogInputs(1)[0].Change("Berth audit");
             this.ClickInDialog("Save");
             this.WaitForDialogText("Unable to clone Audit Template. This name already exists");
@@ -73,7 +74,7 @@ namespace Comet.Tests.Assured.Admin
             using var toasts = this.Services.GetRequiredService<IToastUiService>().Toasts.Subscribe(t => warnings.Add(t.Content));
             var page = this.RenderPage<AllAuditTemplates>();
 
-            ClickTitled(page, name, "Delete");
+            await ClickTitledAsync(page, name, "Delete");
             this.ClickInDialog("Yes");
 
             if (usedByAnAudit)
@@ -89,7 +90,19 @@ namespace Comet.Tests.Assured.Admin
         }
 
         /// <summary>Clicks the icon button with the given title in the row that shows the text.</summary>
-        private static void ClickTitled(IRenderedComponent<AllAuditTemplates> page, string rowText, string title) =>
-            page.WaitForAssertion(() => page.FindAll("tr").First(r => r.TextContent.Contains(rowText)).QuerySelector($"button[title='{title}']").Click(), Wait);
+        private static Task ClickTitledAsync(IRenderedComponent<AllAuditTemplates> page, string rowText, string title) =>
+            ActAsync(page, $"tr button[title='{title}']", b => b.Closest("tr").TextContent.Contains(rowText));
+
+        /// <summary>
+        /// Clicks the first element the selector finds that passes the filter, once the page shows it. It is found and
+        /// clicked on the renderer's dispatcher: a click sent from the test thread waits there behind the page's
+        /// loading, then lands on a handler that a render in between has replaced and does nothing, or lands only
+        /// after the test has gone on to check its effect.
+        /// </summary>
+        private static async Task ActAsync(IRenderedComponent<AllAuditTemplates> page, string selector, Func<IElement, bool> filter)
+        {
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll(selector), e => filter(e)), Wait);
+            await page.InvokeAsync(() => page.FindAll(selector).First(filter).Click());
+        }
     }
 }

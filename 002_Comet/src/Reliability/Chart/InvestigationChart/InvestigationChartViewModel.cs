@@ -214,8 +214,6 @@ namespace Comet.Reliability.Chart.InvestigationChart
 
         public void Init(Guid investigationId, SfDiagramComponent sfDiagramComponent)
         {
-            base.Init(investigationId);
-
             Diagram = sfDiagramComponent;
 
             VerticalSpacing = 50;
@@ -232,6 +230,9 @@ namespace Comet.Reliability.Chart.InvestigationChart
             SubscriptionSink.Add(InvestigationStateUiService.IsEvidenceMode.Subscribe(OnNextEvidenceMode));
             SubscriptionSink.Add(InvestigationStateUiService.SelectedEvent.Subscribe(OnNextSelectedEvent));
             SubscriptionSink.Add(InvestigationStateUiService.SelectedEventData.Subscribe(OnNextSelectedEventData));
+            // Subscribed last: the investigation it replays starts the node load, and the chart
+            // subjects do not replay, so a load that answers at once must find OnNextNodes listening.
+            base.Init(investigationId);
             CheckEvidence();
         }
 
