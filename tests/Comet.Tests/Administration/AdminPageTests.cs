@@ -26,10 +26,12 @@ namespace Comet.Tests.Administration
 
         protected HttpClient Http => new HttpClient { BaseAddress = this.Api.BaseAddress };
 
-        protected IRenderedComponent<TPage> RenderPage<TPage>() where TPage : IComponent
+        protected IRenderedComponent<TPage> RenderPage<TPage>() where TPage : IComponent => this.RenderPage<TPage>(_ => { });
+
+        protected IRenderedComponent<TPage> RenderPage<TPage>(Action<ComponentParameterCollectionBuilder<TPage>> parameters) where TPage : IComponent
         {
             this.Dialogs = this.Render<ModalDialogHost>();
-            return this.Render<TPage>();
+            return this.Render(parameters);
         }
 
         /// <summary>Clicks the page's button whose text is the given one, once it is shown.</summary>

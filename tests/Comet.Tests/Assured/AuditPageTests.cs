@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Common.Enums;
@@ -41,16 +40,6 @@ namespace Comet.Tests.Assured
                 auditSample = "Rails of the main deck", evidence = "One rail is loose",
             }), "auditSectionQuestionId");
             this.FindingId = Id(await this.CreateAsync("auditsectionquestionfinding", new { auditSectionQuestionId = this.QuestionId, name = "Loose rail", description = "Rail by the gangway is loose" }), "auditSectionQuestionFindingId");
-        }
-
-        /// <summary>
-        /// RenderPage with the page's parameters: the dialog host goes where the base class keeps it
-        /// (its setter is private; the lead's base class has no such overload).
-        /// </summary>
-        protected IRenderedComponent<TPage> RenderPage<TPage>(Action<ComponentParameterCollectionBuilder<TPage>> parameters) where TPage : IComponent
-        {
-            typeof(AdminPageTests).GetProperty(nameof(this.Dialogs), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, this.Render<Comet.DialogSystem.ModalDialogHost>());
-            return this.Render(parameters);
         }
 
         /// <summary>Waits until the stand-in's store holds what the condition asks of a resource the client cannot list.</summary>

@@ -17,13 +17,6 @@ namespace Comet.Tests.CometLite
         {
         }
 
-        protected IRenderedComponent<TPage> RenderPage<TPage>(Action<ComponentParameterCollectionBuilder<TPage>> parameters) where TPage : IComponent
-        {
-            // The base renders the dialog host that Dialogs names (and returns a second one, unused).
-            this.RenderPage<Comet.DialogSystem.ModalDialogHost>();
-            return this.Render(parameters);
-        }
-
         /// <summary>
         /// An open COMET Lite investigation led by the signed-in user, with its one event and comet
         /// factor. Seeded with its id, as the server's comet factor names its investigation, number

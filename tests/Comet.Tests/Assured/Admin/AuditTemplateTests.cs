@@ -1,4 +1,3 @@
-using System.Reflection;
 using Bunit;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
@@ -126,11 +125,8 @@ namespace Comet.Tests.Assured.Admin
         }
 
         /// <summary>The template page with its dialog host beside it, for a stored template or (null) a new one.</summary>
-        private IRenderedComponent<AuditTemplate> RenderTemplate(Guid? templateId)
-        {
-            typeof(AdminPageTests).GetProperty(nameof(this.Dialogs), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, this.Render<ModalDialogHost>());
-            return this.Render<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, templateId));
-        }
+        private IRenderedComponent<AuditTemplate> RenderTemplate(Guid? templateId) =>
+            this.RenderPage<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, templateId));
 
         private static AngleSharp.Html.Dom.IHtmlInputElement CheckBox(IRenderedComponent<AuditTemplate> page, string label) =>
             (AngleSharp.Html.Dom.IHtmlInputElement)page.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains(label)).QuerySelector("input");
