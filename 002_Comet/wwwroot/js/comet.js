@@ -5,16 +5,23 @@ window.blazorCulture = {
     set: (value) => window.localStorage['BlazorCulture'] = value
 };
 
-// Saves bytes as a file. Callers hand one object ({ byteArray, fileName, contentType | fileType });
-// byte[] arrives as a base64 string.
-window.downloadFromByteArray = (options) => {
-    const type = options.contentType || options.fileType || 'application/octet-stream';
+// Saves bytes as a file. Callers hand one object ({ byteArray | contentBytes, fileName, contentType | fileType | type })
+// or the three values in that order. byte[] arrives as a Uint8Array; a string is taken as base64.
+window.downloadFromByteArray = (options, fileName, contentType) => {
+    if (options instanceof Uint8Array || typeof options === 'string') {
+        options = { byteArray: options, fileName: fileName, contentType: contentType };
+    }
+    const data = options.byteArray ?? options.contentBytes;
+    const bytes = typeof data === 'string' ? Uint8Array.from(atob(data), c => c.charCodeAt(0)) : data;
+    const type = options.contentType || options.fileType || options.type || 'application/octet-stream';
+    const url = URL.createObjectURL(new Blob([bytes], { type: type }));
     const link = document.createElement('a');
-    link.href = 'data:' + type + ';base64,' + options.byteArray;
+    link.href = url;
     link.download = options.fileName;
     document.body.appendChild(link);
     link.click();
     link.remove();
+    setTimeout(() => URL.revokeObjectURL(url), 10000);
 };
 
 window.focus = (id) => document.getElementById(id)?.focus();
