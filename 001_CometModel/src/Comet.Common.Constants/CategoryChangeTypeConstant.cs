@@ -1,8 +1,9 @@
 namespace Comet.Common.Constants
 {
     /// <summary>
-    /// The category codes of an investigation change. The code base names none of them and
-    /// gives no text for them, so a code's description is the code itself.
+    /// The category codes of an investigation change. The code base names none of them, so this
+    /// is the plainest working list: the five COMET categories, keyed and named as
+    /// RootCauseConstant.SuperCategories. An unknown code's description is the code itself.
     /// </summary>
     public static class CategoryChangeTypeConstant
     {
@@ -12,7 +13,7 @@ namespace Comet.Common.Constants
             public string Value { get; set; }
         }
 
-        private static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>();
+        private static readonly Dictionary<string, string> ValuesAndDescriptions = RootCauseConstant.SuperCategories;
 
         public static IEnumerable<CategoryChangeType> GetValuesAndDescriptionsToList =>
             ValuesAndDescriptions.Select(x => new CategoryChangeType { Key = x.Key, Value = x.Value });

@@ -1,8 +1,10 @@
 namespace Comet.Common.Constants
 {
     /// <summary>
-    /// Inspection type codes of audit templates. The code base names none of them and gives no
-    /// text for them, so the list is empty and a code's description is the code itself.
+    /// Inspection type codes of audit templates. The code base names the two kinds, audit and
+    /// inspection, only together in a column heading (resource AuditInspection) and gives no
+    /// codes, so this is the plainest working list: a three-letter code (the models allow three
+    /// characters) for each kind. An unknown code's description is the code itself.
     /// </summary>
     public static class InspectionTypeConstant
     {
@@ -12,7 +14,11 @@ namespace Comet.Common.Constants
             public string Value { get; set; }
         }
 
-        private static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>();
+        private static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>
+        {
+            { "AUD", "Audit" },
+            { "INS", "Inspection" }
+        };
 
         public static IEnumerable<InspectionType> GetValuesAndDescriptionsToList =>
             ValuesAndDescriptions.Select(x => new InspectionType { Key = x.Key, Value = x.Value });

@@ -15,21 +15,27 @@ namespace Comet.Tests.Administration
         }
 
         [Fact]
-        public void Add_WithNothingFilledIn_ShowsTheRequiredMessages_AndStaysOpen()
+        public async Task Add_NeedsACategory_ThenStoresTheChangeUnderIt()
         {
             var page = this.RenderPage<ChangesPage>();
 
             ClickInPage(page, "Create change");
+            page.Find("input[placeholder='Name']").Change("New crane");
+            ClickInPage(page, "Add");
+            page.WaitForAssertion(() => Assert.Single(page.FindAll(".validation-message"), m => m.TextContent == "Required error"), Wait);
+            Assert.Contains("Add changes", page.Markup);
+
+            Pick(page, "Category", "Equipment");
             ClickInPage(page, "Add");
 
-            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll(".validation-message").Count(m => m.TextContent == "Required error")), Wait);
-            Assert.Contains("Add changes", page.Markup);
+            await this.WaitForApiAsync("change", changes => changes.Any(c => Text(c, "name") == "New crane" && Text(c, "category") == "E"));
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("tr"), r => r.TextContent.Contains("New crane") && r.TextContent.Contains("Equipment")), Wait);
         }
 
         [Fact]
         public async Task Edit_SavesTheChangedName()
         {
-            var change = await this.CreateAsync("change", new { category = "PRO", name = "New supervisor" });
+            var change = await this.CreateAsync("change", new { category = "M", name = "New supervisor" });
             var page = this.RenderPage<ChangesPage>();
 
             ClickInRow(page, "New supervisor", "Edit");
@@ -44,7 +50,7 @@ namespace Comet.Tests.Administration
         [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheChange()
         {
-            var change = await this.CreateAsync("change", new { category = "PRO", name = "Procedure rewrite" });
+            var change = await this.CreateAsync("change", new { category = "M", name = "Procedure rewrite" });
             var page = this.RenderPage<ChangesPage>();
 
             ClickInRow(page, "Procedure rewrite", "Delete");

@@ -2,7 +2,7 @@ using Bunit;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Investigation.InvestigationBarriers;
 using Comet.Application.Investigation.InvestigationBarriersModal;
-using Comet.Application.Investigation.InvestigationChangesModal;
+using Comet.Application.Investigation.InvestigationChanges;
 using Comet.DialogSystem;
 using Comet.Model.InvestigationEvent;
 using Comet.Model.Models.SidChart;
@@ -66,22 +66,45 @@ namespace Comet.Tests.InvestigationSidGrid
         }
 
         [Fact]
-        public async Task Change_Created_IsStoredForTheInvestigation()
+        public async Task Change_PickedByCategoryInTheDialog_IsStoredForTheInvestigation()
         {
             await this.SignInAsync();
             var investigationId = await this.CreateInvestigationAsync("New contractor");
+            await this.CreateAsync("change", new { category = "T", name = "New contractor crew" });
+            await this.CreateAsync("change", new { category = "E", name = "New crane" });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
-            var changes = this.Services.GetRequiredService<InvestigationChangesModalViewModel>();
-            await changes.InitAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
 
-            changes.Change.Category = "PEO";
-            changes.Change.Change = "New contractor crew";
-            changes.Change.Description = "Crew started the week before";
-            await changes.CreateChange();
+            _ = this.Services.GetRequiredService<ICometModalUiService>().ShowInvestigationChangesModal(investigationId);
+            Pick(this.Host, "Category req", "Training");
+            this.Host.WaitForAssertion(() => Assert.DoesNotContain(this.Host.FindAll("li.e-list-item"), li => li.TextContent.Trim() == "New crane"), Wait);
+            Pick(this.Host, "Change req", "New contractor crew");
+            this.HostInput("Description req").Change("Crew started the week before");
+            this.ClickInHost("Save");
 
-            await this.WaitForStoreAsync("investigationchange", stored => stored.Any(c =>
-                Text(c, "investigationId") == investigationId.ToString() && Text(c, "change") == "New contractor crew"));
-            Assert.Null(changes.Change.Change);
+            await this.WaitForStoreAsync("investigationchange", stored => stored.Any(c => Text(c, "investigationId") == investigationId.ToString()
+                && Text(c, "category") == "T" && Text(c, "change") == "New contractor crew"));
+            this.Host.WaitForAssertion(() => Assert.Contains(this.Host.FindAll("tr"), r => r.TextContent.Contains("New contractor crew") && r.TextContent.Contains("Training")), Wait);
+        }
+
+        [Fact]
+        public async Task Change_AssignedToAnEvent_IsStoredOnTheEvent()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationAsync("Crane swap");
+            var eventId = await this.CreateEventAsync(investigationId, "Load dropped", 0);
+            var change = await this.CreateAsync("investigationchange", new { investigationId, category = "E", change = "New crane", description = "Crane replaced a month before" });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var panel = this.Render<InvestigationChanges>(p => p
+                .Add(c => c.Event, new InvestigationEventModel { InvestigationEventId = eventId, InvestigationId = investigationId, InvestigationChanges = new() })
+                .Add(c => c.InvestigationId, investigationId));
+
+            panel.WaitForAssertion(() => panel.Find(".e-ddl div.e-input").Click(), Wait);
+            panel.WaitForAssertion(() => panel.FindAll("li.e-list-item").First(li => li.TextContent.Contains("Crane replaced a month before")).Click(), Wait);
+            ClickInPage(panel, "Assign change");
+
+            await this.WaitForStoreAsync("investigationevent", events => events.Any(e => Text(e, "investigationEventId") == eventId.ToString()
+                && e["investigationChanges"]?.ToJsonString().Contains(Text(change, "investigationChangeId")) == true));
         }
 
         [Fact]

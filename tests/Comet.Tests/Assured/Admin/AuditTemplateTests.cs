@@ -1,6 +1,6 @@
 using Bunit;
+using Comet.Application.Assured.Admin.AuditTemplates;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
-using Comet.Common.Constants;
 using Comet.DialogSystem;
 using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
@@ -18,18 +18,23 @@ namespace Comet.Tests.Assured.Admin
         }
 
         [Fact]
-        public async Task NewTemplate_IsNotSavedWithoutAType_AndNoTypeIsOffered()
+        public async Task NewTemplate_IsNotSavedWithoutAType_ThenSavedWithOne_AndListedWithTheTypesText()
         {
+            await this.CreateAsync("scoringset", new { name = "Pass or fail" });
             var page = this.RenderTemplate(null);
             page.WaitForAssertion(() => page.Find("input[placeholder='Name*']").Change("Jetty audit"), Wait);
 
             ClickInPage(page, "Save");
-
             page.WaitForAssertion(() => Assert.Contains("Type is a required field.", page.Markup), Wait);
-            Assert.Contains("A finding scoring set is required.", page.Markup);
-            // The model names no inspection type code, so the type list is empty and the form can't pass.
-            Assert.Empty(InspectionTypeConstant.GetValuesAndDescriptionsToList);
             Assert.DoesNotContain(await this.ListAsync("audittemplate/unarchived"), t => Text(t, "name") == "Jetty audit");
+
+            Pick(page, "Select Type*", "Inspection");
+            Pick(page, "Finding*", "Pass or fail");
+            ClickInPage(page, "Save");
+            await this.WaitForApiAsync("audittemplate/unarchived", active => active.Any(t => Text(t, "name") == "Jetty audit" && Text(t, "inspectionType") == "INS"));
+
+            var list = this.Render<AllAuditTemplates>();
+            list.WaitForAssertion(() => Assert.Contains(list.FindAll("tr span"), s => s.TextContent.Trim() == "Inspection" && s.Closest("tr").TextContent.Contains("Jetty audit")), Wait);
         }
 
         [Fact]

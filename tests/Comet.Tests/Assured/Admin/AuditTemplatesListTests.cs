@@ -22,7 +22,7 @@ namespace Comet.Tests.Assured.Admin
         [Fact]
         public async Task Archive_ThenUnarchive_MoveTheTemplateBetweenTheLists()
         {
-            var template = await this.CreateAsync("audittemplate", new { name = "Dock audit", archived = false });
+            var template = await this.CreateAsync("audittemplate", new { name = "Dock audit", inspectionType = "AUD", archived = false });
             await this.CreateAsync("audittemplate", new { name = "Yard audit", archived = false });
             var page = this.RenderPage<AllAuditTemplates>();
 
@@ -35,6 +35,8 @@ namespace Comet.Tests.Assured.Admin
             Assert.Contains("Yard audit", page.Markup);
 
             await ActAsync(page, "div[role=tab]", t => t.TextContent.Contains("Archived Audit Templates"));
+            // The archived list shows the template's type by its text.
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("tr span"), s => s.TextContent.Trim() == "Audit" && s.Closest("tr").TextContent.Contains("Dock audit")), Wait);
             await ActAsync(page, "tr button", b => b.TextContent.Trim() == "Unarchive" && b.Closest("tr").TextContent.Contains("Dock audit"));
             await this.WaitForApiAsync("audittemplate/unarchived", active => active.Any(t => Text(t, "name") == "Dock audit"));
             page.WaitForAssertion(() => Assert.DoesNotContain("Dock audit", page.Markup), Wait);
