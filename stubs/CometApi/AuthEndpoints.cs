@@ -14,7 +14,8 @@ namespace CometApi
     /// auth/token checks the e-mail address and password against seed.json and answers the client's
     /// TokenModel with a signed JWT. Its claims are the ones the client reads: unique_name (the user
     /// id), name, email, and one claim a module named after the module's permission property of
-    /// UserRoleModel (InvestigatePermission, AssuredPermission, ...) holding the numeric flags.
+    /// UserRoleModel (InvestigatePermission, AssuredPermission, ...) holding the numeric flags. A sign-in
+    /// that works is written to the user log.
     /// </summary>
     public static class AuthEndpoints
     {
@@ -23,15 +24,15 @@ namespace CometApi
             var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
             var jwt = app.Configuration.GetSection("Jwt");
 
-            app.MapPost("auth/token", (AuthModel login) =>
+            app.MapPost("auth/token", (AuthModel login, DocumentStore store) =>
             {
                 var user = seed["users"].AsArray().OfType<JsonObject>().FirstOrDefault(u =>
                     string.Equals(u["emailAddress"]?.ToString(), login?.EmailAddress, StringComparison.OrdinalIgnoreCase)
                     && u["password"]?.ToString() == login?.Password);
-                // A refused sign-in answers 401: the client's rest layer raises it and nothing is stored.
+                // A refused sign-in answers a token without an access token, as the client reads it: nothing is stored.
                 if (user is null)
                 {
-                    return Results.Unauthorized();
+                    return Results.Json(new TokenModel(), Handlers.Json);
                 }
 
                 var expires = DateTimeOffset.UtcNow.AddMinutes(jwt.GetValue("Minutes", 60));
@@ -66,6 +67,9 @@ namespace CometApi
                     Expires = expires.UtcDateTime,
                     SigningCredentials = new SigningCredentials(new SymmetricSecurityKey(Encoding.UTF8.GetBytes(jwt["SigningKey"])), SecurityAlgorithms.HmacSha256),
                 });
+
+                // Every sign-in is logged for the login history (userlog).
+                store.Save("userlog", new JsonObject { ["userId"] = token.UserId.ToString(), ["userName"] = token.Fullname, ["created"] = DateTime.UtcNow });
 
                 return Results.Json(token, Handlers.Json);
             });

@@ -49,6 +49,9 @@ namespace CometApi
                     return Found(store.Get(resource, id));
                 case "GetBy":
                     return Found(Select(store, resource, keys, route, context).FirstOrDefault());
+                case "Current":
+                    // The signed-in user (the bearer token's), as the release-note check reads it.
+                    return Found(CurrentUser(context, store));
                 case "GetOne":
                     return Results.Json(store.All(resource).FirstOrDefault() ?? new JsonObject(), Json);
                 case "Count":
@@ -66,6 +69,12 @@ namespace CometApi
                     return Results.Json(new JsonObject { ["inUse"] = InUse(store, route, resource, id), ["auditTemplates"] = new JsonArray(Where(store.All(resource), Fixed(route, context)).Select(d => (JsonNode)d).ToArray()) }, Json);
                 case "Create":
                     var created = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    // "only=" names the body's properties that the route takes, as for Set; the others are the server's.
+                    foreach (var other in created.Select(p => p.Key).Where(k => route.Arg("only") is string only && !only.Split(',').Contains(k, StringComparer.OrdinalIgnoreCase)).ToList())
+                    {
+                        created.Remove(other);
+                    }
+
                     foreach (var key in keys.Where(k => !k.Key.Equals("id", StringComparison.OrdinalIgnoreCase)))
                     {
                         DocumentStore.Set(created, key.Key, key.Value);

@@ -1,13 +1,19 @@
 using AngleSharp.Dom;
 using Bunit;
 using Xunit;
+using Comet.Common.Permissions;
+using Comet.Model.Models.Role;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
+using System.Reactive.Linq;
 using RolesPage = Comet.Application.Administration.Roles.Roles;
 
 namespace Comet.Tests.Administration
 {
     /// <summary>
-    /// /admin/roles: choosing a role, giving it permissions, creating and deleting roles.
+    /// /admin/roles: choosing a role, giving it permissions, creating, renaming and deleting roles; the
+    /// built-in System Admin role is locked.
     /// </summary>
     public class RolesTests : AdminPageTests
     {
@@ -31,23 +37,22 @@ namespace Comet.Tests.Administration
         }
 
         [Fact]
-        public async Task ABuiltInRole_CanNeitherBeDeletedNorHaveItsPermissionsChanged()
+        public void TheBuiltInSystemAdminRole_CanNeitherBeDeletedNorHaveItsPermissionsChanged()
         {
-            await this.CreateAsync("role", new { roleName = "Built-in role", isEditable = false, investigatePermission = 1 });
             var page = this.RenderPage<RolesPage>();
 
-            ChooseRole(page, "Built-in role");
+            ChooseRole(page, "System Admin");
             page.WaitForAssertion(() => Assert.False(Section(page, "Investigate").ClassList.Contains("e-overlay")), Wait);
             Section(page, "Investigate").QuerySelector(".e-acrdn-header").Click();
 
             page.WaitForAssertion(() => Assert.True(Permission(Section(page, "Investigate"), "Access").HasAttribute("disabled")), Wait);
+            Assert.True(Permission(Section(page, "Investigate"), "Access").HasAttribute("checked"));
             Assert.True(page.FindAll("button").First(b => b.TextContent.Trim() == "Delete Role").HasAttribute("disabled"));
         }
 
         [Fact]
-        public async Task Create_AddsTheNamedRole()
+        public async Task Create_AddsTheNamedRole_AsAnEditableOne()
         {
-            await this.CreateAsync("role", new { roleName = "Base role", isEditable = false });
             var page = this.RenderPage<RolesPage>();
 
             ClickInPage(page, "Create Role");
@@ -56,7 +61,23 @@ namespace Comet.Tests.Administration
             this.ClickInDialog("Save");
 
             this.WaitForDialogsClosed();
-            await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleName") == "Auditor"));
+            await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleName") == "Auditor" && Text(r, "isEditable") == "true"));
+        }
+
+        [Fact]
+        public async Task ARoleCreated_TakesPermissions_IsRenamed_AndDeleted_ThroughTheRoleService()
+        {
+            var roles = this.Services.GetRequiredService<IRoleUiService>();
+            await roles.LoadUserRolesAsync();
+
+            await roles.CreateRoleAsync(new RoleModel { RoleName = "Planner" });
+            var created = (await roles.UserRoles.FirstAsync()).Single(r => r.RoleName == "Planner");
+            await roles.UpdateGranularPermissionAsync(created.RoleId, new RoleModel { RoleName = "Lead planner", InvestigatePermission = InvestigatePermissions.Access });
+            Assert.Contains(await roles.GetUserRolesAsync(), r => r.RoleId == created.RoleId && r.RoleName == "Lead planner"
+                && r.InvestigatePermission == InvestigatePermissions.Access && r.IsEditable);
+            await roles.DeleteRoleAsync(created.RoleId);
+
+            Assert.DoesNotContain(await roles.GetUserRolesAsync(), r => r.RoleId == created.RoleId);
         }
 
         [Fact]

@@ -1,12 +1,15 @@
 using Bunit;
 using Xunit;
+using Comet.Model.Auth;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 using UserReportsPage = Comet.Application.Pages.UserReports;
 
 namespace Comet.Tests.Administration
 {
     /// <summary>
-    /// /admin/user-reports: the login history and the daily login chart.
+    /// /admin/user-reports: the login history, written by each sign-in.
     /// </summary>
     public class UserReportsTests : AdminPageTests
     {
@@ -15,10 +18,10 @@ namespace Comet.Tests.Administration
         }
 
         [Fact]
-        public void TheLoginHistory_ListsTheLogins_NewestFirst()
+        public async Task TheLoginHistory_ListsEachSignIn_NewestFirst()
         {
-            this.Seed("userlog", new { userName = "Ann Baker", created = new DateTime(2024, 3, 5, 9, 30, 0), type = "Login" });
-            this.Seed("userlog", new { userName = "Carl Diaz", created = new DateTime(2024, 3, 6, 8, 15, 0), type = "Login" });
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<IAuthenticationService>().Login(new AuthModel { EmailAddress = "actions@comet.local", Password = "Comet-Actions-1" }, null);
 
             var page = this.RenderPage<UserReportsPage>();
 
@@ -26,9 +29,8 @@ namespace Comet.Tests.Administration
             {
                 var rows = page.FindAll("tbody tr").Select(r => r.TextContent).ToList();
                 Assert.Equal(2, rows.Count);
-                Assert.Contains("Carl Diaz", rows[0]);
-                Assert.Contains("06-Mar-2024 08:15", rows[0]);
-                Assert.Contains("Ann Baker", rows[1]);
+                Assert.Contains("Action Tracker", rows[0]);
+                Assert.Contains("Admin User", rows[1]);
             }, Wait);
         }
     }

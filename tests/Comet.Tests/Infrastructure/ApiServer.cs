@@ -18,7 +18,7 @@ namespace Comet.Tests.Infrastructure
         public Uri BaseAddress { get; private set; }
 
         /// <summary>
-        /// The stand-in's records, for what only the server writes (release notes): the client never sends them.
+        /// The stand-in's records, for what only the server writes: the client never sends them.
         /// </summary>
         public CometApi.DocumentStore Store => this.app.Services.GetRequiredService<CometApi.DocumentStore>();
 

@@ -5,6 +5,7 @@ using Comet.Security.ResetPassword;
 using Comet.Shared;
 using Comet.Shared.Components.NavBar;
 using Comet.Tests.Infrastructure;
+using Comet.Utility;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -13,7 +14,8 @@ namespace Comet.Tests.Shell
 {
     /// <summary>
     /// Jobs 3 to 5: signing out from the nav bar, the password reset asked for from the login
-    /// page and set at /reset-password/{id}, and the user's own profile.
+    /// page and set at /reset-password/{id}, and the user's own profile; and the release note of
+    /// the client's version, badged on the nav bar.
     /// </summary>
     public class SessionTests : ShellTestContext
     {
@@ -34,6 +36,23 @@ namespace Comet.Tests.Shell
             Assert.Null(await this.StoredTokenAsync());
             var state = await this.Services.GetRequiredService<AuthenticationStateProvider>().GetAuthenticationStateAsync();
             Assert.False(state.User.Identity.IsAuthenticated);
+        }
+
+        [Fact]
+        public async Task ReleaseNote_OfTheClientsVersion_BadgesTheBell_OpensItsSummary_AndIsMarkedRead()
+        {
+            var token = await this.SignInAsync();
+            var dialogs = this.Render<ModalDialogHost>();
+            var navBar = this.Render<NavBar>();
+
+            navBar.WaitForAssertion(() => navBar.Find(".notification-icon .icon-badge"), Wait);
+            navBar.Find(".notification-icon button").Click();
+            Button(navBar, "View").Click();
+            dialogs.WaitForAssertion(() => Assert.Contains($"Release notes version {VersionUtility.GetVersion()}", dialogs.Markup), Wait);
+            Button(dialogs, "Close").Click();
+
+            navBar.WaitForAssertion(() => Assert.Empty(navBar.FindAll(".icon-badge")), Wait);
+            Assert.Equal(VersionUtility.GetVersion(), this.Api.Store.Get("user", token.UserId)["version"]?.ToString());
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Net;
 using Bunit;
 using Comet.Security.Login;
 using Comet.Tests.Infrastructure;
@@ -9,7 +8,7 @@ namespace Comet.Tests.Shell
 {
     /// <summary>
     /// Jobs 1 and 2: the start lands a signed-out user on /login, and /login signs in, refuses a
-    /// wrong password and asks for an empty field.
+    /// wrong password (the page stays usable) and asks for an empty field.
     /// </summary>
     public class StartAndSignInTests : ShellTestContext
     {
@@ -44,27 +43,22 @@ namespace Comet.Tests.Shell
         }
 
         [Fact]
-        public async Task SignIn_WrongPassword_RaisesTheRefusal_AndStoresNothing()
+        public async Task SignIn_WrongPassword_StoresNothing_AndLeavesThePageUsable()
         {
             var page = this.Render<Login>();
 
             Input(page, "Email Address").Change(AdminEmail);
             Input(page, "Password").Change("not-the-password");
-            // The refusal reaches the renderer unhandled (the browser shows Blazor's error bar).
-            Exception refusal;
-            try
-            {
-                await page.Find("form").SubmitAsync();
-                refusal = await this.Renderer.UnhandledException.WaitAsync(Wait);
-            }
-            catch (HttpRequestException exception)
-            {
-                refusal = exception;
-            }
+            await page.Find("form").SubmitAsync();
 
-            Assert.Equal(HttpStatusCode.Unauthorized, Assert.IsType<HttpRequestException>(refusal).StatusCode);
+            Assert.False(this.Renderer.UnhandledException.IsCompleted);
             Assert.Null(await this.StoredTokenAsync());
             Assert.Equal(string.Empty, this.Address);
+
+            Input(page, "Password").Change(AdminPassword);
+            await page.Find("form").SubmitAsync();
+
+            Assert.False(string.IsNullOrEmpty(await this.StoredTokenAsync()));
         }
 
         [Fact]
