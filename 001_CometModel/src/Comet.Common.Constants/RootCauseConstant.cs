@@ -4,8 +4,11 @@ namespace Comet.Common.Constants
 {
     /// <summary>
     /// The COMET root cause categories and sub-categories. A root cause code is its category's
-    /// prefix and a number, e.g. "C12" or "OE3". The code base names no root cause codes and
-    /// does not say which codes fall in which sub-category, so the code lists are empty.
+    /// prefix and a number, e.g. "C12" or "OE3". The code names no root cause codes, so in their
+    /// plainest form each sub-category holds one code, numbered within its category in the order
+    /// the lists stand: C1 written, C2 verbal, OE1 individual, OE2 organisational, M1 supervision,
+    /// M2 pre-task planning, M3 safe system of work, M4 assurance and learning, E1 installation,
+    /// E2 operation, T1 provision, T2 quality.
     /// </summary>
     public static class RootCauseConstant
     {
@@ -54,28 +57,29 @@ namespace Comet.Common.Constants
             { "T_QUA", "TrainingQuality" }
         };
 
-        public static readonly string[] Com_WrittenList = Array.Empty<string>();
-        public static readonly string[] Com_VerbalList = Array.Empty<string>();
-        public static readonly string[] Ope_IndividualHumanFactorsList = Array.Empty<string>();
-        public static readonly string[] Ope_OrganisationHumanFactorsList = Array.Empty<string>();
-        public static readonly string[] Man_SupervisionList = Array.Empty<string>();
-        public static readonly string[] Man_PreTaskPlanningList = Array.Empty<string>();
-        public static readonly string[] Man_SafeSystemOfWorkList = Array.Empty<string>();
-        public static readonly string[] Man_AssuranceAndLearningList = Array.Empty<string>();
-        public static readonly string[] Equ_InstallationList = Array.Empty<string>();
-        public static readonly string[] Equ_OperationList = Array.Empty<string>();
-        public static readonly string[] Tra_ProvisionList = Array.Empty<string>();
-        public static readonly string[] Tra_QualityList = Array.Empty<string>();
+        public static readonly string[] Com_WrittenList = { "C1" };
+        public static readonly string[] Com_VerbalList = { "C2" };
+        public static readonly string[] Ope_IndividualHumanFactorsList = { "OE1" };
+        public static readonly string[] Ope_OrganisationHumanFactorsList = { "OE2" };
+        public static readonly string[] Man_SupervisionList = { "M1" };
+        public static readonly string[] Man_PreTaskPlanningList = { "M2" };
+        public static readonly string[] Man_SafeSystemOfWorkList = { "M3" };
+        public static readonly string[] Man_AssuranceAndLearningList = { "M4" };
+        public static readonly string[] Equ_InstallationList = { "E1" };
+        public static readonly string[] Equ_OperationList = { "E2" };
+        public static readonly string[] Tra_ProvisionList = { "T1" };
+        public static readonly string[] Tra_QualityList = { "T2" };
 
         /// <summary>
-        /// Root cause code to its text. The code base gives none.
+        /// Category prefix to its name, in COMET tab order: the actions page shows a card of a
+        /// comet factor's root causes for each category (by InvestigationRootCauseModel.RootCauseLetter).
         /// </summary>
-        public static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>();
+        public static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>(SuperCategories);
 
         /// <summary>
-        /// Every root cause code in COMET order.
+        /// Every root cause code in COMET order: the codes of the sub-category lists above, in their order.
         /// </summary>
-        public static readonly string[] GetRootCauseList = ValuesAndDescriptions.Keys.ToArray();
+        public static readonly string[] GetRootCauseList = { "C1", "C2", "OE1", "OE2", "M1", "M2", "M3", "M4", "E1", "E2", "T1", "T2" };
 
         private static readonly Dictionary<string, string[]> SubCategoryLists = new Dictionary<string, string[]>
         {

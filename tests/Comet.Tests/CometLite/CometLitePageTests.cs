@@ -49,7 +49,7 @@ namespace Comet.Tests.CometLite
             {
                 this.Seed("notepadrootmap", new
                 {
-                    notepadRootMapId = Guid.NewGuid(), code = "C_WRI", title = "Written communication", subQuestion = "Was the task written down?",
+                    notepadRootMapId = Guid.NewGuid(), code = "C1", title = "Written communication", subQuestion = "Was the task written down?",
                     guidance = "<p>Look at the permits.</p>", codeNavigationPosition = 0,
                 });
             }

@@ -24,7 +24,7 @@ namespace Comet.Tests.CometLite
         }
 
         [Fact]
-        public async Task DiscoverAndAnalyse_TickingANotepadSubCategory_StoresANoteForTheEvent()
+        public async Task DiscoverAndAnalyse_TickingANotepadRow_StoresANoteForTheEvent_AndOpensItsRootMapSubCategory()
         {
             await this.SignInAsync();
             var (investigationId, eventId, _) = this.SeedLiteInvestigation("Forklift collision");
@@ -33,10 +33,13 @@ namespace Comet.Tests.CometLite
             var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
 
             page.WaitForAssertion(() => Assert.Contains("Written communication", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Contains("sub-category-disabled", page.Find(".sub-category-container").ClassName), Wait);
             page.Find("input[role='switch']").Change(true);
 
             await WaitForAsync(() => this.Api.Store.All("cometlitenote").Any(n =>
                 Text(n, "investigationEventId") == eventId.ToString() && Text(n, "notepadRootMapId") == rootMapId.ToString()));
+            // The row's code C1 falls in written communication, whose root maps open for picking.
+            page.WaitForAssertion(() => Assert.DoesNotContain("sub-category-disabled", page.Find(".sub-category-container").ClassName), Wait);
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace Comet.Tests.CometLite
 
             await this.Services.GetRequiredService<ICometLiteNotepadUiService>().CreateUpdateOrDeleteCometLiteNote(new CometLiteNoteEditModel
             {
-                CometLiteNoteId = noteId, NotepadRootMapId = rootMapId, InvestigationEventId = eventId, Code = "C_WRI", Evidence = "Permit was not signed",
+                CometLiteNoteId = noteId, NotepadRootMapId = rootMapId, InvestigationEventId = eventId, Code = "C1", Evidence = "Permit was not signed",
             });
 
             var notes = this.Api.Store.All("cometlitenote").Where(n => Text(n, "investigationEventId") == eventId.ToString()).ToList();

@@ -11,8 +11,7 @@ namespace Comet.Tests.CometLite
     /// <summary>
     /// COMET Lite discover and analyse (behind the Investigate flag): a barrier of the catalogue
     /// assigned to the investigation's event, and its images paged through. The page's barrier and
-    /// image parts are rendered on the investigation loaded as the page loads it: its notepad part
-    /// throws on every row here (see the issue notes).
+    /// image parts are rendered on the investigation loaded as the page loads it.
     /// </summary>
     public class DiscoverAndAnalyseTests : CometLitePageTests
     {

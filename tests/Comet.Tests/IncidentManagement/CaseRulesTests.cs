@@ -11,6 +11,7 @@ using Comet.Model.RiskMatrixScore;
 using Comet.Model.RiskMatrixScoreLocation;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components;
 
 namespace Comet.Tests.IncidentManagement
 {
@@ -34,7 +35,9 @@ namespace Comet.Tests.IncidentManagement
             var caseId = this.SeedCase();
             var page = this.Render<CaseClassification>(p => p.Add(c => c.CaseId, caseId));
 
-            page.WaitForAssertion(() => page.Find($"input[name='potentialrisk'][value='{MajorImpact}']").Change(true), Wait);
+            page.WaitForAssertion(() => page.Find($"input[name='potentialrisk'][value='{MajorImpact}']"), Wait);
+            // The pick saves the potential risk and reloads the classification before the likelihood is chosen.
+            await page.Find($"input[name='potentialrisk'][value='{MajorImpact}']").ChangeAsync(new ChangeEventArgs { Value = true });
             Pick(page, "Select Likelihood", likely ? "Likely" : "Rare");
 
             await this.WaitForStoreAsync("casecategoryclassification", c => c.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "riskMatrixLikelihoodId") != null));

@@ -1,6 +1,12 @@
+using Comet.Application.Investigation.Actions;
+using Comet.Application.Investigation.RootCauseReview;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Investigation.Summary;
 using Comet.Application.ViewModels;
+using Comet.Common.Constants;
+using Comet.Model.InvestigationCometFactor;
+using Comet.Model.InvestigationRootCause;
+using Comet.Model.RootMap;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
@@ -10,7 +16,8 @@ namespace Comet.Tests.Investigation
 {
     /// <summary>
     /// The rules the investigation steps rest on: the order the stepper offers them in (approval
-    /// only once a review asks for it) and who may edit an investigation.
+    /// only once a review asks for it), who may edit an investigation, how a failure stage reads,
+    /// and how root causes group on the actions page's cards and sort for review.
     /// </summary>
     public class InvestigationRulesTests : InvestigationPageTests
     {
@@ -71,6 +78,33 @@ namespace Comet.Tests.Investigation
 
             Assert.True(viewModel.IsInvestigationLoaded);
             Assert.Equal(isInvestigator, viewModel.IsEdit);
+        }
+
+        [Theory]
+        [InlineData("INFORMATION", "NOT", "INFORMATION - Perceive notice anything")]
+        [InlineData("DECISION", "SIV", "DECISION - Situational deviation")]
+        [InlineData("ACTION", "SLP", "ACTION - Slip")]
+        [InlineData("XYZ", "ABC", "XYZ - ABC")]
+        [InlineData(null, null, "N/A - N/A")]
+        public void FailureIdentification_ReadsTheTextsOfItsStageAndSubStage(string stage, string subStage, string expected)
+        {
+            var factor = new InvestigationCometFactorModel { InvestigationId = Guid.NewGuid(), Number = 1, Description = "Wrong valve isolated", FailureStageIdentification = stage, FailureSubStageIdentification = subStage };
+
+            Assert.Equal(expected, factor.FailureIdentificationDesc);
+        }
+
+        [Fact]
+        public void RootCauses_GroupOnTheActionsCardOfTheirCategoryInCometOrder_AndSortSoForReview()
+        {
+            var rootCauses = new[] { "T1", "C2", "M3", "OE1", "C1" }.Select(code => new InvestigationRootCauseModel { RootMap = new RootMapModel { Code = code } }).ToList();
+            var actions = this.Services.GetRequiredService<ActionsViewModel>();
+            actions.OnNextCurrentCometFactor(new InvestigationCometFactorNavModel { InvestigationId = Guid.NewGuid(), Number = 1, Description = "Pump started", InvestigationRootCauses = rootCauses });
+
+            var cards = RootCauseConstant.ValuesAndDescriptions.Select(card => $"{card.Value}: {string.Join(" ", actions.GetRootCausesByKey(card).Select(r => r.RootCause))}");
+
+            Assert.Equal(new[] { "Communication: C1 C2", "Operating environment: OE1", "Management: M3", "Equipment: ", "Training: T1" }, cards);
+            Assert.Equal(new[] { "C1", "C2", "OE1", "M3", "T1" },
+                this.Services.GetRequiredService<RootCauseReviewViewModel>().SortCometFactorRootCauses(rootCauses).Select(r => r.RootCause));
         }
     }
 }

@@ -2,13 +2,16 @@ using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Services.Interface;
+using Comet.Application.Investigation.Actions;
 using Comet.Application.Investigation.CometFactors;
+using Comet.Application.Investigation.HumanFactorsAnalysis;
 using Comet.Application.Investigation.InvestigationActionTracker;
 using Comet.Application.Investigation.InvestigationReviewAndApproval;
 using Comet.Application.Investigation.PifRow;
 using Comet.Application.Investigation.RootCauseReview;
 using Comet.Application.Investigation.RootMapRow;
 using Comet.Application.Investigation.Summary;
+using Comet.Common.Settings;
 using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.PerformanceFactor;
@@ -21,9 +24,10 @@ using Xunit;
 namespace Comet.Tests.Investigation
 {
     /// <summary>
-    /// The steps of one COMET investigation: a comet factor opted out with its justification, the
-    /// action tracker, the summary of what was entered, and review and approval (not gated) while
-    /// the approval workflow is off.
+    /// The steps of one COMET investigation: a comet factor opted out with its justification, its
+    /// root causes and their categories, a human factor's failure stage, preventive actions on the
+    /// actions page, the action tracker, the summary of what was entered, and review and approval
+    /// (not gated) while the approval workflow is off.
     /// </summary>
     public class InvestigationStepsTests : InvestigationPageTests
     {
@@ -110,6 +114,53 @@ namespace Comet.Tests.Investigation
                 Text(r, "investigationRootCauseId") == rootCauseId.ToString() && Text(r, "details") == "The permit was never briefed."));
         }
 
+        [Fact]
+        public async Task RootCauseAnalysis_ACometFactorWithRootCauseM3_IsTickedUnderManagement()
+        {
+            await this.SignInAsync();
+            var (_, cometFactorId) = await this.CreateInvestigationAsync("Permit skipped");
+            this.SaveRootCause(cometFactorId, "M3", "No safe system of work");
+            var rootCauseAnalysis = this.Services.GetRequiredService<IRootCauseAnalysisUiService>();
+            Dictionary<string, bool> ticked = null;
+            rootCauseAnalysis.CheckedCategories.Subscribe(categories => ticked = categories);
+
+            rootCauseAnalysis.LoadSelectedCometFactorNav(await this.Services.GetRequiredService<IInvestigationCometFactorUiService>().GetSingleCometFactor(cometFactorId));
+            rootCauseAnalysis.CheckCategoriesAndSubCategories();
+
+            Assert.Equal(new[] { "M", "M_SAF" }, ticked.Where(c => c.Value).Select(c => c.Key));
+        }
+
+        [Fact]
+        public async Task HumanFactorsAnalysis_ASubStagePickedWithItsEvidence_GivesTheFactorItsFailureStage()
+        {
+            this.Services.Configure<CometSettings>(settings => settings.HumanFactors = true);
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Wrong valve isolated");
+            var cometFactor = this.Api.Store.Get("investigationcometfactor", cometFactorId);
+            cometFactor["isHumanFactor"] = true;
+            this.Api.Store.Save("investigationcometfactor", cometFactor, cometFactorId);
+
+            var selections = 0;
+            this.Services.GetRequiredService<IHumanFactorAnalysisUiService>().CurrentHumanFactor.Subscribe(_ => selections++);
+
+            var page = this.RenderPage<HumanFactorsAnalysis>(investigationId);
+            // The page selects the factor anew for each of the two comet factor lists it loads; a
+            // pick made before the second would be reset.
+            page.WaitForAssertion(() => Assert.Equal(2, selections), Wait);
+            // On from the information stage to the decision stage, where a mistake is picked.
+            ClickInPage(page, "No");
+            page.WaitForAssertion(() => page.Find("input[value='MIS']").Change("MIS"), Wait);
+            this.Host.WaitForAssertion(() => this.Host.Find("textarea").Change("Chose the valve from an old drawing."), Wait);
+            this.ClickInHost("Save");
+
+            await this.WaitForStoreAsync("investigationcometfactor", all => all.Any(c => Text(c, "investigationCometFactorId") == cometFactorId.ToString()
+                && Text(c, "failureStageIdentification") == "DECISION" && Text(c, "failureSubStageIdentification") == "MIS"));
+            page.WaitForAssertion(() => Assert.Contains("DECISION - Mistake", page.Markup), Wait);
+            Assert.Contains("Performance influencing factors", page.Markup);
+            var saved = await this.Services.GetRequiredService<IInvestigationCometFactorUiService>().GetSingleCometFactor(cometFactorId);
+            Assert.Equal("DECISION - Mistake", saved.FailureIdentificationDesc);
+        }
+
         [Theory]
         [InlineData(PifRowViewModel.PifLevel.LOW, false)]
         [InlineData(PifRowViewModel.PifLevel.HIGH, true)]
@@ -156,6 +207,25 @@ namespace Comet.Tests.Investigation
                 Text(a, "action") == "Brief every permit at the gate"
                 && Text(a, "investigationRootCauseId") == rootCauseId.ToString()
                 && Text(a, "investigationId") == investigationId.ToString()));
+        }
+
+        [Fact]
+        public async Task Actions_ARootCauseShownOnItsCategorysCard_TakesAPreventiveAction()
+        {
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Pump started under repair");
+            var rootCauseId = this.SaveRootCause(cometFactorId, "M3", "No safe system of work");
+
+            var page = this.RenderPage<Actions>(investigationId);
+            page.WaitForAssertion(() => Assert.Contains("M3", page.Find(".actions-card").TextContent), Wait);
+            Assert.Contains("Management", page.Find(".actions-card").TextContent);
+            // The card may render again between finding its button and clicking it; the click is retried then.
+            page.WaitForAssertion(() => page.Find(".actions-card .root-cause-row button").Click(), Wait);
+            this.Host.WaitForAssertion(() => this.Host.Find(".e-combobox input").Change("Lock out the pump before work"), Wait);
+            this.ClickInHost("Add action");
+
+            await this.WaitForStoreAsync("investigationaction", all => all.Any(a =>
+                Text(a, "action") == "Lock out the pump before work" && Text(a, "investigationRootCauseId") == rootCauseId.ToString()));
         }
 
         [Fact]
@@ -213,6 +283,22 @@ namespace Comet.Tests.Investigation
             page.FindAll("button").First(b => b.TextContent.Trim() == "Back to step 1").Click();
 
             page.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
+        }
+
+        /// <summary>A root cause of the comet factor on a root map of the given code, with its details given.</summary>
+        private Guid SaveRootCause(Guid cometFactorId, string code, string description)
+        {
+            var rootCauseId = Guid.NewGuid();
+            var rootMapId = Guid.NewGuid();
+            this.Api.Store.Save("rootmap", new JsonObject { ["code"] = code, ["rootCause"] = description }, rootMapId);
+            this.Api.Store.Save("investigationrootcause", new JsonObject
+            {
+                ["investigationCometFactorId"] = cometFactorId.ToString(),
+                ["rootMapId"] = rootMapId.ToString(),
+                ["description"] = description,
+                ["details"] = "Seen on the permit board.",
+            }, rootCauseId);
+            return rootCauseId;
         }
     }
 }

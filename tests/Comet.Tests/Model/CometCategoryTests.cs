@@ -1,4 +1,6 @@
+using Comet.Common.Constants;
 using Comet.Common.Enums.CometTabIndexEnum;
+using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.NotepadRootMap;
 using Comet.Model.Report;
@@ -9,7 +11,7 @@ namespace Comet.Tests.Model;
 
 /// <summary>
 /// Where a root cause code lands among the five COMET categories: the notepad tab, the sort order
-/// of root causes and the category list of a latent factor.
+/// of root causes, the sub-category a code falls in and the category list of a latent factor.
 /// </summary>
 public class CometCategoryTests
 {
@@ -42,6 +44,28 @@ public class CometCategoryTests
         Assert.Equal(number, rootCause.RootCauseNumber);
         Assert.Equal(order, rootCause.CometOrder);
         Assert.Equal(category, rootCause.Category);
+    }
+
+    [Theory]
+    [InlineData("C1", "C_WRI")]
+    [InlineData("C2", "C_VER")]
+    [InlineData("OE1", "OE_IND")]
+    [InlineData("M3", "M_SAF")]
+    [InlineData("E2", "E_OPE")]
+    [InlineData("T2", "T_QUA")]
+    [InlineData("C3", null)]
+    public void RootCauseCode_FallsInItsSubCategory_AndSetsThatFlagOfItsCometFactor(string code, string subCategory)
+    {
+        var factor = new InvestigationCometFactorNavModel
+        {
+            InvestigationId = Guid.NewGuid(), Number = 1, Description = "Valve left open",
+            InvestigationRootCauses = new() { new() { RootMap = new RootMapModel { Code = code } } },
+        };
+
+        Assert.Equal(subCategory, RootCauseConstant.SetSubCategoryFromNotepadCode(code));
+        // The flags read as the root cause analysis reads them, by the sub-category's property name.
+        Assert.Equal(subCategory is null ? Array.Empty<string>() : new[] { subCategory },
+            RootCauseConstant.SubCategories.Where(s => (bool)typeof(InvestigationCometFactorNavModel).GetProperty(s.Value).GetValue(factor)).Select(s => s.Key));
     }
 
     [Theory]
