@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Comet.Model.Auth;
 using Comet.Model.Models.Paging;
 
 namespace CometApi
@@ -93,14 +94,24 @@ namespace CometApi
                         }
                     }
 
-                    return Results.Json(store.Save(resource, created, Guid.NewGuid()), Json);
+                    var saved1 = store.Save(resource, Joined(route, created), Guid.NewGuid());
+                    // "copy=owner>from:to>from:to...": the records of "from" that belong to the owner the new record names
+                    // (an audit's template) become records of "to" belonging to the new record, and so on down (the
+                    // template's sections the audit's sections, each section's questions that section's questions).
+                    if (route.Arg("copy")?.Split('>') is [var copyOwner, .. var copies]
+                        && Guid.TryParse(DocumentStore.Find(saved1, DocumentStore.IdName(copyOwner))?.ToString(), out var copyOwnerId))
+                    {
+                        Copy(store, copyOwner, copyOwnerId, resource, DocumentStore.IdOf(resource, saved1).Value, copies);
+                    }
+
+                    return Results.Json(saved1, Json);
                 case "Update":
                     if (store.Get(resource, id) is null)
                     {
                         return Results.NotFound();
                     }
 
-                    return Results.Json(store.Save(resource, await BodyAsync(context) as JsonObject ?? new JsonObject(), id), Json);
+                    return Results.Json(store.Save(resource, Joined(route, await BodyAsync(context) as JsonObject ?? new JsonObject()), id), Json);
                 case "UpdateBody":
                     var sent = await BodyAsync(context) as JsonObject ?? new JsonObject();
                     return Results.Json(store.Save(resource, sent, DocumentStore.IdOf(resource, sent) ?? Guid.NewGuid()), Json);
@@ -315,6 +326,19 @@ namespace CometApi
                 case "RemoveMany":
                     var ids = (await BodyAsync(context) as JsonArray ?? new JsonArray()).Select(n => Guid.Parse(n.ToString())).ToList();
                     return Results.Json($"{ids.Count(i => store.Remove(resource, i))} removed", Json);
+                case "Permitted":
+                    // The users holding, through the records of "from=" (roles) that their "key=" ids name, every right the
+                    // body's Permissions asks of each module, and at its LocationId (one of their "at=" ids) when one is given.
+                    var asked = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    var rights = DocumentStore.Find(asked, "permissions") as JsonObject ?? new JsonObject();
+                    var at = DocumentStore.Find(asked, "locationId")?.ToString();
+                    return Results.Json(store.All(resource).Where(user =>
+                    {
+                        var roles = (DocumentStore.Find(user, route.Arg("key")) as JsonArray ?? new JsonArray())
+                            .Select(r => Guid.TryParse(r?.ToString(), out var roleId) ? store.Get(route.Arg("from"), roleId) : null).Where(r => r is not null).ToList();
+                        return rights.All(right => (roles.Aggregate(0L, (held, role) => held | Flags(DocumentStore.Find(role, right.Key))) & Flags(right.Value)) == Flags(right.Value))
+                            && (at is null || DocumentStore.Holds(DocumentStore.Find(user, route.Arg("at")), at));
+                    }).ToList(), Json);
                 case "ListMatch":
                     var found = Matching(store.All(resource), await BodyAsync(context) as JsonObject ?? new JsonObject());
                     return route.Arg("value") is string valueName
@@ -577,24 +601,84 @@ namespace CometApi
                 return;
             }
 
-            var children = Children(store, levels[0][0], resource, id, levels[0].ElementAtOrDefault(2));
-            foreach (var child in levels.Length > 1 ? children : new List<JsonObject>())
+            // "+store:property": the records that belong to the owner, put into that property; the next levels go on filling
+            // the owner (an event's notes beside its data tiles).
+            var beside = levels[0][0].StartsWith('+');
+            var childStore = levels[0][0].TrimStart('+');
+            var children = Children(store, childStore, resource, id, levels[0].ElementAtOrDefault(2));
+            foreach (var child in levels.Length > 1 && !beside ? children : new List<JsonObject>())
             {
-                Compose(store, child, levels[0][0], DocumentStore.IdOf(levels[0][0], child) ?? Guid.Empty, levels[1..]);
+                Compose(store, child, childStore, DocumentStore.IdOf(childStore, child) ?? Guid.Empty, levels[1..]);
             }
 
             // "store:property:key:wrap": children that hold the owner's id in "key" (a review's entityId), each
             // put into the list as { its id, key, wrap: the child } (an entity's reviews).
             if (levels[0].Length > 3)
             {
-                children = children.Select(c => new JsonObject { [DocumentStore.IdName(levels[0][0])] = DocumentStore.IdOf(levels[0][0], c)?.ToString(), [levels[0][2]] = id.ToString(), [levels[0][3]] = c }).ToList();
+                children = children.Select(c => new JsonObject { [DocumentStore.IdName(childStore)] = DocumentStore.IdOf(childStore, c)?.ToString(), [levels[0][2]] = id.ToString(), [levels[0][3]] = c }).ToList();
             }
 
             if (children.Count > 0 || DocumentStore.Find(owner, levels[0][1]) is not JsonArray)
             {
                 DocumentStore.Set(owner, levels[0][1], new JsonArray(children.ToArray<JsonNode>()));
             }
+
+            if (beside && levels.Length > 1)
+            {
+                Compose(store, owner, resource, id, levels[1..]);
+            }
         }
+
+        /// <summary>
+        /// Copies the records of the first level's "from" store that belong to the owner as records of its "to" store
+        /// belonging to the copy's owner, each with the fields that the two stores' models share, and their own records
+        /// by the next levels.
+        /// </summary>
+        private static void Copy(DocumentStore store, string from, Guid fromId, string to, Guid toId, string[] levels)
+        {
+            if (levels.Length == 0 || levels[0].Split(':') is not [var source, var target])
+            {
+                return;
+            }
+
+            var shared = Fields(source).Intersect(Fields(target), StringComparer.OrdinalIgnoreCase).ToList();
+            foreach (var record in Children(store, source, from, fromId))
+            {
+                var copy = new JsonObject();
+                foreach (var field in record.Where(p => shared.Contains(p.Key, StringComparer.OrdinalIgnoreCase)))
+                {
+                    copy[field.Key] = field.Value?.DeepClone();
+                }
+
+                DocumentStore.Set(copy, DocumentStore.IdName(to), toId.ToString());
+                var copied = store.Save(target, copy, Guid.NewGuid());
+                Copy(store, source, DocumentStore.IdOf(source, record).Value, target, DocumentStore.IdOf(target, copied).Value, levels[1..]);
+            }
+        }
+
+        /// <summary>
+        /// The properties of the model library's model of a store ("auditsection" -> AuditSectionModel).
+        /// </summary>
+        private static IEnumerable<string> Fields(string resource) => typeof(TokenModel).Assembly.GetTypes()
+            .Where(t => string.Equals(t.Name, resource + "Model", StringComparison.OrdinalIgnoreCase)).SelectMany(t => t.GetProperties()).Select(p => p.Name);
+
+        /// <summary>
+        /// "join=Property:List": the list sent is kept joined by commas in the property too (a hazard's incident type codes in its Type).
+        /// </summary>
+        private static JsonObject Joined(Route route, JsonObject record)
+        {
+            if (route.Arg("join")?.Split(':') is [var joined, var list] && DocumentStore.Find(record, list) is JsonArray items)
+            {
+                DocumentStore.Set(record, joined, string.Join(",", items.Select(i => i?.ToString())));
+            }
+
+            return record;
+        }
+
+        /// <summary>
+        /// A module's rights as a number (a role's or a request's flags).
+        /// </summary>
+        private static long Flags(JsonNode node) => long.TryParse(node?.ToString(), out var flags) ? flags : 0;
 
         private static List<JsonObject> Select(DocumentStore store, string resource, List<KeyValuePair<string, string>> keys, Route route, HttpContext context)
         {

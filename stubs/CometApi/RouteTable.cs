@@ -12,7 +12,7 @@ namespace CometApi
     {
         public static readonly string[] Crud =
         {
-            "audit LCUD", "auditfunction LGCUD", "auditreferencefile LGCUD", "auditsection LGCU",
+            "audit LUD", "auditfunction LGCUD", "auditreferencefile LGCUD", "auditsection LGCU",
             "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGCUD",
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate CU",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
@@ -28,7 +28,7 @@ namespace CometApi
             "riskmatrixscore LGCUD", "riskmatrixseverity LGCUD", "role LCUD", "score LGUD", "scoringset CUD",
             "sidchartconstraint CD", "sidchartnode GCUD", "tag LGCUX", "userlog LG",
             "auditreview GD", "investigationreview GD", "casereview GD", "consequence LGCUD", "document LGUD", "extension L",
-            "glossaryterm LGCUD", "group LGCUD", "hazard LGCUD", "user LGCUD",
+            "glossaryterm LGCUD", "group LGCUD", "hazard LGD", "user LGCUD",
             "actionentity LGCU", "actionattachment D",
             "dataset LGCUD", "datasetvalue CUD",
             "auditcriteria LGCUD", "auditfindingtype LGCUD",
@@ -57,6 +57,7 @@ namespace CometApi
             "POST actionattachment/uploadfile/{actionEntityId} Upload",
             "PUT actionentity/{id}/reopen Set Status=OPE",
             "GET actionauditlog/action/{entityId} ListBy",
+            "POST audit Create copy=audittemplate>audittemplatesection:auditsection>audittemplatesectionquestion:auditsectionquestion",
             "GET audit/archive/{id} Set Archived=!",
             "GET audit/{id:guid} Compose with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions>auditsectionquestionfinding:auditSectionQuestionFindings,auditreview:reviewAndApprovals:entityId:review",
             "GET audit/archived List Archived=true",
@@ -166,6 +167,8 @@ namespace CometApi
             "POST document/uploadfile Upload",
             "POST document/uploadthumbnail/{id} UploadOnto key=Thumbnail",
             "GET extensioninvestigation/available/{investigationId} List",
+            "POST hazard Create join=Type:IncidentTypes",
+            "PUT hazard/{id:guid} Update join=Type:IncidentTypes",
             "POST hoursworked/deleteWorkedHours RemoveMatch",
             "POST hoursworked/getHoursWorkedByLocationAndMonth ListMatch",
             "POST hoursworked/getLocationsWithCompleteHoursWorked ListMatch value=LocationId",
@@ -174,7 +177,7 @@ namespace CometApi
             "POST integration/runs Page store=integrationrun",
             "POST integration/runs/fields Fields store=integrationrun",
             "POST integration/runs/{integrationRunId}/repeat GetBy store=integrationrun",
-            "GET investigation/{id:guid} Compose with=investigationevent:investigationEvents>investigationeventdata:investigationEventDatas,investigationbarrier:investigationBarriers,investigationchange:investigationChanges,investigationdocument:investigationDocuments,investigationtask:investigationTasks,auditsectionquestionfinding:findings,investigationreview:investigationReviews:entityId:review",
+            "GET investigation/{id:guid} Compose with=investigationevent:investigationEvents>+cometlitenote:cometLiteNotes>investigationeventdata:investigationEventDatas,investigationuser:investigationUsers,investigationcometfactor:investigationCometFactors>investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions,investigationbarrier:investigationBarriers,investigationchange:investigationChanges,investigationdocument:investigationDocuments,investigationtask:investigationTasks,auditsectionquestionfinding:findings,investigationreview:investigationReviews:entityId:review",
             "GET investigation/archive/{id} Set Archived=true",
             "GET investigation/archived List Archived=true",
             "GET investigation/assign/{id}/{userId} Set UserId={userId}",
@@ -313,7 +316,7 @@ namespace CometApi
             "GET userlog/user/{userId} ListBy",
             "GET user/notdeleted List Deleted=false",
             "GET user/case/{caseId} List Deleted=false",
-            "POST user/filtered List",
+            "POST user/filtered Permitted from=role key=RoleIds at=LocationIds",
             "GET user/investigationmodal/{locationId} List",
             "GET user/auditmodal/{locationId} List",
             "GET user/investigationteammodal/{locationId} List",
@@ -367,7 +370,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

@@ -14,8 +14,11 @@ namespace Comet.Tests.Administration
         {
         }
 
+        /// <summary>
+        /// The hazard is listed with the incident types picked, in the Incident type column.
+        /// </summary>
         [Fact]
-        public async Task Add_RequiresTheFields_ThenCreatesTheHazard()
+        public async Task Add_RequiresTheFields_ThenCreatesTheHazardWithItsIncidentTypes()
         {
             var page = this.RenderPage<Hazards>();
 
@@ -24,12 +27,15 @@ namespace Comet.Tests.Administration
             this.WaitForDialogText("Required error");
 
             Pick(this.Dialogs, "Incident types*", "SAF");
+            // The list stays open after a pick: the second is picked in it, and taken on leaving the list.
+            this.Dialogs.FindAll(".e-multiselect li.e-list-item").First(li => li.TextContent.Trim() == "ENV").Click();
+            this.Dialogs.Find(".e-multiselect").FocusOut();
             this.DialogInput("Hazard name*").Change("Falling objects");
             this.ClickInDialog("Save");
 
             this.WaitForDialogsClosed();
-            await this.WaitForApiAsync("hazard", hazards => hazards.Any(h => Text(h, "name") == "Falling objects"));
-            page.WaitForAssertion(() => Assert.Contains("Falling objects", page.Markup), Wait);
+            await this.WaitForApiAsync("hazard", hazards => hazards.Any(h => Text(h, "name") == "Falling objects" && Text(h, "type") == "SAF,ENV"));
+            page.WaitForAssertion(() => Assert.Equal("SAF, ENV", page.FindAll("tr").First(r => r.TextContent.Contains("Falling objects")).QuerySelector("td").TextContent.Trim()), Wait);
         }
 
         [Fact]
@@ -48,8 +54,8 @@ namespace Comet.Tests.Administration
         [Fact]
         public async Task Search_ShowsOnlyTheMatchingHazards()
         {
-            await this.CreateAsync("hazard", new { name = "Working at height", type = "SAF" });
-            await this.CreateAsync("hazard", new { name = "Chemical spill", type = "ENV" });
+            await this.CreateAsync("hazard", new { name = "Working at height", incidentTypes = new[] { "SAF" } });
+            await this.CreateAsync("hazard", new { name = "Chemical spill", incidentTypes = new[] { "ENV" } });
             var page = this.RenderPage<Hazards>();
             page.WaitForAssertion(() => Assert.Contains("Chemical spill", page.Markup), Wait);
 

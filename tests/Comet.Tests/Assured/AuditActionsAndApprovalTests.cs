@@ -1,4 +1,5 @@
 using Bunit;
+using Comet.Common.Permissions;
 using Comet.Application.Assured.AuditActionTracker;
 using Comet.Application.Assured.AuditActions;
 using Comet.Application.Assured.ReviewAndApproval;
@@ -41,11 +42,12 @@ namespace Comet.Tests.Assured
         public async Task ReviewAndApproval_RequestingApproval_SendsTheRequest()
         {
             await this.SeedAuditAsync("Pump room audit", completed: true, template: new { approvalRequired = true });
+            await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)AssuredPermissions.AssuredApprove);
             var page = this.RenderPage<AuditReviewAndApproval>(p => p.Add(c => c.AuditId, this.AuditId));
 
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request approval" && !b.HasAttribute("disabled")), Wait);
             ClickInPage(page, "Request approval");
-            Pick(this.Dialogs, "Approvers*", "Action Tracker (actions@comet.local)");
+            Pick(this.Dialogs, "Approvers*", "Ann Lee (ann.lee@comet.local)");
             this.Dialogs.Find("textarea[placeholder='Details*']").Change("Please approve the pump room audit");
             this.ClickInDialog("Send");
 

@@ -24,12 +24,21 @@ namespace Comet.Tests.Assured
         {
         }
 
+        /// <summary>
+        /// The audit is stored with its team and the template's sections and questions as its own, which are then answered.
+        /// </summary>
         [Fact]
-        public async Task Dashboard_CreatingAnAudit_StoresItWithItsTeam()
+        public async Task Dashboard_CreatingAnAudit_StoresItWithItsTeamAndTheTemplatesSectionsToAnswer()
         {
             await this.SignInAsync();
             var location = await this.CreateAsync("location", new { name = "North Quay" });
-            await this.CreateAsync("audittemplate", new { name = "Quay template" });
+            var templateId = Text(await this.CreateAsync("audittemplate", new { name = "Quay template" }), "auditTemplateId");
+            foreach (var (order, section, question) in new[] { (1, "Berths", "Are the fenders sound?"), (2, "Cranes", "Is the load chart posted?") })
+            {
+                var sectionId = Text(await this.CreateAsync("audittemplatesection", new { auditTemplateId = templateId, name = section, order }), "auditTemplateSectionId");
+                await this.CreateAsync("audittemplatesectionquestion", new { auditTemplateSectionId = sectionId, name = section + " check", question, order = 1 });
+            }
+
             await this.CreateAsync("audittype", new { name = "Internal" });
             await this.CreateAsync("auditfunction", new { name = "Operations" });
             var page = this.RenderPage<AssuredDashboard>();
@@ -49,6 +58,15 @@ namespace Comet.Tests.Assured
             await this.WaitForApiAsync("audit", audits => audits.Any(a => Text(a, "title") == "Quay side audit" && Text(a, "locationId") == Text(location, "locationId")));
             var auditId = Text(this.Api.Store.All("audit").Single(a => Text(a, "title") == "Quay side audit"), "auditId");
             await this.WaitForStoreAsync("auditteammember", members => members.Any(m => Text(m, "auditId") == auditId));
+
+            var audit = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, Guid.Parse(auditId)));
+            audit.WaitForAssertion(() => Assert.Equal(new[] { "Berths (0%)", "Cranes (0%)" }, audit.FindAll("[role='tab']").Select(t => t.TextContent.Trim())), Wait);
+            audit.WaitForAssertion(() => audit.Find(".ac .e-card").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll(".e-dialog textarea")[0].Change("Fenders of berths 1 to 4"), Wait);
+            this.ClickInDialog("Save");
+
+            await this.WaitForApiAsync("auditsectionquestion", questions => questions.Any(q => Text(q, "auditSample") == "Fenders of berths 1 to 4"
+                && Text(q, "question") == "Are the fenders sound?" && Text(this.Api.Store.Get("auditsection", Id(q, "auditSectionId")), "auditId") == auditId));
         }
 
         [Fact]

@@ -19,8 +19,8 @@ namespace Comet.Tests.CometLite
 
         /// <summary>
         /// An open COMET Lite investigation led by the signed-in user, with its one event and comet
-        /// factor. Seeded with its id, as the server's comet factor names its investigation, number
-        /// and description (the model requires them) and its lists come empty rather than missing.
+        /// factor, as the server makes one. Seeded with its id, as the server's comet factor names its
+        /// investigation, number and description (the model requires them).
         /// </summary>
         protected (Guid InvestigationId, Guid EventId, Guid CometFactorId) SeedLiteInvestigation(string name)
         {
@@ -29,7 +29,7 @@ namespace Comet.Tests.CometLite
             var cometFactor = new { investigationCometFactorId = Guid.NewGuid(), investigationId, investigationEventId = eventId, number = 1, description = name, investigationRootCauses = Array.Empty<object>() };
             this.Seed("investigationcometfactor", cometFactor);
             // The server keeps the event apart from the investigation.
-            this.Seed("investigationevent", new { investigationEventId = eventId, investigationId, cometFactor.investigationCometFactorId, cometLiteNotes = Array.Empty<object>() });
+            this.Seed("investigationevent", new { investigationEventId = eventId, investigationId, cometFactor.investigationCometFactorId });
             this.Seed("investigation", new
             {
                 investigationId,
@@ -41,8 +41,6 @@ namespace Comet.Tests.CometLite
                 status = "OPE",
                 isInvestigator = true,
                 investigationReviews = Array.Empty<object>(),
-                investigationUsers = Array.Empty<object>(),
-                investigationCometFactors = new[] { cometFactor },
             });
             // The server answers with its notepad and root-map libraries, here one entry of the first tab each.
             if (!this.Api.Store.All("notepadrootmap").Any())
@@ -66,20 +64,13 @@ namespace Comet.Tests.CometLite
         protected Guid SeedFinishedLiteInvestigation(string name)
         {
             var (investigationId, eventId, cometFactorId) = this.SeedLiteInvestigation(name);
-            var investigationEvent = this.Api.Store.Get("investigationevent", eventId);
-            investigationEvent["cometLiteNotes"] = new JsonArray(new JsonObject { ["cometLiteNoteId"] = Guid.NewGuid().ToString(), ["evidence"] = "Permit unsigned" });
-            this.Api.Store.Save("investigationevent", investigationEvent, eventId);
+            this.Seed("cometlitenote", new { cometLiteNoteId = Guid.NewGuid(), investigationEventId = eventId, evidence = "Permit unsigned" });
+            this.Seed("investigationuser", new { investigationUserId = Guid.NewGuid(), investigationId, userId = Guid.NewGuid() });
             var investigation = this.Api.Store.Get("investigation", investigationId);
-            investigation["investigationCometFactors"][0]["investigationRootCauses"] = new JsonArray(new JsonObject
-            {
-                ["rootCause"] = "C_WRI_1", ["details"] = "No written method", ["investigationActions"] = new JsonArray(new JsonObject { ["action"] = "Write the method" }),
-            });
-            investigation["investigationUsers"] = new JsonArray(new JsonObject { ["userId"] = Guid.NewGuid().ToString() });
             investigation["backgroundInfo"] = "Night shift, yard 2.";
             investigation["summary"] = "The forklift reversed into a pedestrian route.";
             investigation["completionDate"] = DateTime.Today.ToString("o");
             this.Api.Store.Save("investigation", investigation, investigationId);
-            // The server also answers with the comet factor's root causes and their actions apart.
             var rootCauseId = Guid.NewGuid();
             this.Seed("investigationrootcause", new { investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootCause = "C_WRI_1", details = "No written method" });
             this.Seed("investigationaction", new { investigationActionId = Guid.NewGuid(), investigationRootCauseId = rootCauseId, investigationId, action = "Write the method" });

@@ -1,20 +1,74 @@
 using System.Text.Json.Nodes;
 using Bunit;
+using Comet.Common.Permissions;
+using Comet.Application.Assured.AssuredLite;
+using Comet.Application.Assured.AssuredLite.AssuredLiteReviewAndApproval;
+using Comet.Application.CometLite;
 using Comet.Application.CometLite.CometLiteReviewAndApproval;
+using Comet.Application.CometLite.Models;
+using Comet.Application.CometLite.Services.Interfaces;
+using Comet.Model.InvestigationRootCause;
+using Comet.Model.InvestigationUser;
+using Comet.Services.Interface;
+using Comet.UiServices.Interface;
 using Comet.Tests.Infrastructure;
 using Xunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using AssuredLiteReviewAndAction = Comet.Application.Assured.AssuredLite.ReviewAndAction.ReviewAndAction;
 
 namespace Comet.Tests.CometLite
 {
     /// <summary>
-    /// /review-and-approval-lite (not gated) with the approval workflow switched on: approval is
-    /// asked for only once the investigation meets the COMET Lite requirements, and then goes to
-    /// the approver chosen, who answers it.
+    /// /review-and-approval-lite (not gated) with the approval workflow switched on: the review pages
+    /// open on an investigation saved through its screens; approval is asked for only once the
+    /// investigation meets the COMET Lite requirements, and then goes to the approver chosen, who
+    /// answers it.
     /// </summary>
     public class ReviewAndApprovalLiteTests : CometLitePageTests
     {
         public ReviewAndApprovalLiteTests(ApiServer api) : base(api)
         {
+        }
+
+        /// <summary>
+        /// The team, a note and a root cause saved through the program's services, as the screens save them, are read
+        /// with the investigation: the review pages of COMET Lite and Assured lite, each in its layout, show the team in
+        /// the toolbar, and the review and approval pages ask for the root cause's action by its code.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(CometLiteLayout), typeof(CometLiteReviewAndApproval), "C_WRI_1")]
+        [InlineData(typeof(AssuredLiteLayout), typeof(AssuredLiteReviewAndApproval), "C_WRI_1")]
+        [InlineData(typeof(AssuredLiteLayout), typeof(AssuredLiteReviewAndAction), "Back to Discover and Analyse")]
+        public async Task AnInvestigationSavedThroughItsScreens_OpensOnTheReviewPages(Type layout, Type page, string shown)
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
+            var (investigationId, eventId, cometFactorId) = this.SeedLiteInvestigation("Dropped load");
+            await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
+                new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = Guid.Parse(Text(this.Api.Store.All("user").First(), "userId")) } }, investigationId);
+            await this.Services.GetRequiredService<ICometLiteNotepadUiService>().AddCometLiteNote(new CometLiteNoteEditModel
+            {
+                InvestigationEventId = eventId, NotepadRootMapId = Guid.Parse(Text(this.Api.Store.All("notepadrootmap").First(), "notepadRootMapId")), Evidence = "Sling worn",
+            });
+            var rootMapId = Guid.Parse(Text(this.Api.Store.All("rootmap").First(r => Text(r, "investigationId") == investigationId.ToString()), "rootMapId"));
+            await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel { InvestigationCometFactorId = cometFactorId, RootMapId = rootMapId });
+
+            // Each in its own layout (toolbar and stepper), as the running program shows it.
+            var rendered = this.Render(b =>
+            {
+                b.OpenComponent(0, layout);
+                b.AddComponentParameter(1, nameof(LayoutComponentBase.Body), (RenderFragment)(c =>
+                {
+                    c.OpenComponent(0, page);
+                    c.AddComponentParameter(1, "InvestigationId", investigationId);
+                    c.CloseComponent();
+                }));
+                b.CloseComponent();
+            });
+
+            rendered.WaitForAssertion(() => Assert.Contains(shown, rendered.Markup), Wait);
+            Assert.Contains("1 Investigators", rendered.Markup);
         }
 
         [Fact]
@@ -35,8 +89,7 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
-            var approverId = Guid.NewGuid();
-            this.Api.Store.Save("user", new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee", ["emailAddress"] = "ann.lee@comet.local" }, approverId);
+            var approverId = (await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve)).UserId;
             var investigationId = this.SeedFinishedLiteInvestigation("Forklift collision");
 
             this.RequestApproval(investigationId);

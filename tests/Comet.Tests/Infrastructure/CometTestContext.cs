@@ -1,7 +1,11 @@
 using Blazored.LocalStorage;
 using Bunit;
+using Comet.Common.Permissions;
 using Comet.Common.Settings;
 using Comet.Model.Auth;
+using Comet.Model.Models.Role;
+using Comet.Model.User;
+using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -43,5 +47,23 @@ namespace Comet.Tests.Infrastructure
         /// </summary>
         protected Task<TokenModel> SignInAsync() =>
             this.Services.GetRequiredService<IAuthenticationService>().Login(new AuthModel { EmailAddress = AdminEmail, Password = AdminPassword }, null);
+
+        /// <summary>
+        /// A user holding the rights through a role of their own, stored through the program's role and user services
+        /// as the Roles and Users pages store them.
+        /// </summary>
+        protected async Task<UserModel> CreateUserAsync(string firstname, string lastname, string emailAddress, PermissionSet rights)
+        {
+            var role = await this.Services.GetRequiredService<IRoleRestService>().CreateRoleAsync(new RoleModel
+            {
+                RoleName = $"{firstname} {lastname}", InvestigatePermission = rights.InvestigatePermission, AssuredPermission = rights.AssuredPermission,
+                ActionTrackerPermission = rights.ActionTrackerPermission, IncidentManagementPermission = rights.IncidentManagementPermission,
+                ExpertExtensionPermission = rights.ExpertExtensionPermission,
+            });
+            return await this.Services.GetRequiredService<IUserRestService>().PostAsync(new UserUpdateModel
+            {
+                Firstname = firstname, Lastname = lastname, EmailAddress = emailAddress, Enabled = true, RoleIds = new List<Guid> { role.RoleId },
+            });
+        }
     }
 }

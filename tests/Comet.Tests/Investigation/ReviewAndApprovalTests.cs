@@ -1,5 +1,6 @@
 using System.Text.Json.Nodes;
 using Bunit;
+using Comet.Common.Permissions;
 using Comet.Application.Investigation.InvestigationReviewAndApproval;
 using Comet.Tests.Infrastructure;
 using Xunit;
@@ -38,8 +39,7 @@ namespace Comet.Tests.Investigation
         public async Task RequestingApproval_OfAFinishedInvestigation_SendsItToTheChosenApprover()
         {
             await this.SignInAsync();
-            var approverId = Guid.NewGuid();
-            this.Api.Store.Save("user", new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee", ["emailAddress"] = "ann.lee@comet.local" }, approverId);
+            var approverId = (await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve)).UserId;
             var investigationId = await this.CreateFinishedInvestigationAsync("Forklift collision");
 
             var page = this.RenderPage<InvestigationReviewAndApproval>(investigationId);
@@ -106,7 +106,7 @@ namespace Comet.Tests.Investigation
 
         /// <summary>
         /// An investigation that meets every requirement for approval: its incident, its one event's comet
-        /// factor (opted out, so it needs no root causes), background, summary and completion
+        /// factor (opted out, so it needs no root causes), its team, background, summary and completion
         /// date filled in, with the approval workflow on.
         /// </summary>
         private async Task<Guid> CreateFinishedInvestigationAsync(string name)
@@ -119,6 +119,7 @@ namespace Comet.Tests.Investigation
             investigation["completionDate"] = DateTime.Today.ToString("o");
             this.Api.Store.Save("investigation", investigation, investigationId);
             await this.CreateAsync("investigationevent", new { investigationId, description = "Collision", isIncident = true });
+            await this.CreateAsync("investigationuser", new { investigationId, userId = AdminId });
             var cometFactor = this.Api.Store.Get("investigationcometfactor", cometFactorId);
             cometFactor["thirdPartyOptOutJustification"] = "Outside our control.";
             this.Api.Store.Save("investigationcometfactor", cometFactor, cometFactorId);

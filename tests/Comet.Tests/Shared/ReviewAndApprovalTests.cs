@@ -25,14 +25,34 @@ namespace Comet.Tests.Shared
         public async Task RequestReview_SendsTheRequestToTheChosenReviewer()
         {
             await this.SignInAsync();
-            var reviewer = await this.CreateAsync("user", new { firstname = "Rita", lastname = "Reviewer", emailAddress = "rita@comet.local" });
+            var reviewer = await this.CreateUserAsync("Rita", "Reviewer", "rita@comet.local", (PermissionSet)InvestigatePermissions.Review);
             var investigationId = Guid.NewGuid();
 
             await this.RequestReviewAsync(investigationId);
 
             await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r =>
                 Text(r, "entityId") == investigationId.ToString() && Text(r, "details") == "Please check the timeline"
-                && r["isApproval"]?.GetValue<bool>() == false && r["reviewUserIds"]?.AsArray().Any(u => u.ToString() == Text(reviewer, "userId")) == true));
+                && r["isApproval"]?.GetValue<bool>() == false && r["reviewUserIds"]?.AsArray().Any(u => u.ToString() == reviewer.UserId.ToString()) == true));
+        }
+
+        /// <summary>
+        /// The review dialog offers only the users whose roles hold the review right, not those holding other rights only
+        /// (the seeded Action Tracker user among them).
+        /// </summary>
+        [Fact]
+        public async Task RequestReview_OffersOnlyTheUsersWithTheRight()
+        {
+            await this.SignInAsync();
+            await this.CreateUserAsync("Rita", "Reviewer", "rita@comet.local", (PermissionSet)InvestigatePermissions.Review);
+            await this.CreateUserAsync("Tom", "Tracker", "tom@comet.local", (PermissionSet)ActionTrackerPermissions.All);
+            var dialogs = this.Render<ModalDialogHost>();
+            var panel = this.RenderPanel(Guid.NewGuid());
+
+            await ClickAsync(panel, "Request review");
+            await ActAsync(dialogs, ".e-multiselect .e-input, .e-input[tabindex]", _ => true, i => i.Click());
+
+            dialogs.WaitForAssertion(() => Assert.Contains(dialogs.FindAll("li.e-list-item"), li => li.TextContent.Contains("rita@comet.local")), Wait);
+            Assert.DoesNotContain(dialogs.FindAll("li.e-list-item"), li => li.TextContent.Contains("tom@comet.local") || li.TextContent.Contains("actions@comet.local"));
         }
 
         /// <summary>
@@ -42,7 +62,7 @@ namespace Comet.Tests.Shared
         public async Task SentRequest_OpensOnItsDetailPage()
         {
             await this.SignInAsync();
-            await this.CreateAsync("user", new { firstname = "Rita", lastname = "Reviewer", emailAddress = "rita@comet.local" });
+            await this.CreateUserAsync("Rita", "Reviewer", "rita@comet.local", (PermissionSet)InvestigatePermissions.Review);
             var investigationId = Guid.NewGuid();
             await this.RequestReviewAsync(investigationId);
             await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r => Text(r, "entityId") == investigationId.ToString()));
@@ -59,13 +79,7 @@ namespace Comet.Tests.Shared
         private async Task RequestReviewAsync(Guid investigationId)
         {
             var dialogs = this.Render<ModalDialogHost>();
-            var panel = this.Render<ReviewAndApproval<InvestigationModel>>(p => p
-                .Add(r => r.EntityId, investigationId)
-                .Add(r => r.ReviewRequired, true)
-                .Add(r => r.ApprovalRequired, true)
-                .Add(r => r.IsEdit, true)
-                .Add(r => r.ReviewPermission, (PermissionSet)InvestigatePermissions.Review)
-                .Add(r => r.ApprovalPermission, (PermissionSet)InvestigatePermissions.Approve));
+            var panel = this.RenderPanel(investigationId);
 
             await ClickAsync(panel, "Request review");
             await ActAsync(dialogs, ".e-multiselect .e-input, .e-input[tabindex]", _ => true, i => i.Click());
@@ -74,6 +88,15 @@ namespace Comet.Tests.Shared
             await ActAsync(dialogs, "textarea", _ => true, t => t.Change("Please check the timeline"));
             await ClickAsync(dialogs, "Send");
         }
+
+        private IRenderedComponent<ReviewAndApproval<InvestigationModel>> RenderPanel(Guid investigationId) =>
+            this.Render<ReviewAndApproval<InvestigationModel>>(p => p
+                .Add(r => r.EntityId, investigationId)
+                .Add(r => r.ReviewRequired, true)
+                .Add(r => r.ApprovalRequired, true)
+                .Add(r => r.IsEdit, true)
+                .Add(r => r.ReviewPermission, (PermissionSet)InvestigatePermissions.Review)
+                .Add(r => r.ApprovalPermission, (PermissionSet)InvestigatePermissions.Approve));
 
         /// <summary>
         /// The signed-in reviewer answers a request with a comment: approve or request changes.
