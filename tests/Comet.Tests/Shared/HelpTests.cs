@@ -84,8 +84,7 @@ namespace Comet.Tests.Shared
         }
 
         /// <summary>
-        /// What the browser's downloadFromByteArray receives: the call's argument as the JS runtime
-        /// serializes it.
+        /// The argument of the last downloadFromByteArray call, as JSON (its bytes as base64 text).
         /// </summary>
         internal static async Task<JsonObject> WaitForDownloadAsync(BunitJSInterop jsInterop)
         {

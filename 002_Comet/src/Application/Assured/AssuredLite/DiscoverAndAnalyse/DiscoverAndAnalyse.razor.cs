@@ -315,8 +315,7 @@ namespace Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse.ReferenceFile
             byte[] byteFile = await GetFileByteAsync(id);
 
             // Calls a JS function named "downloadFromByteArray" with the file bytes, name and MIME
-            // type. System.Text.Json serializes byte[] as a Base64 string, so the script receives
-            // Base64 text.
+            // type. Blazor hands byte[] to the script as a Uint8Array.
             await jsRuntime.InvokeVoidAsync("downloadFromByteArray", new
             {
                 ByteArray = byteFile,
