@@ -1,10 +1,12 @@
-// Stand-in for the COMET REST API server: sign-in against the seed file, and the login page settings.
+// Stand-in for the COMET REST API server: sign-in against the seed file, password reset, and the login page settings.
 using System.Security.Claims;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Comet.Model.Auth;
+using Comet.Model.ResetPassword;
 using Comet.Model.User;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.IdentityModel.Tokens;
 
@@ -74,7 +76,37 @@ namespace CometApi
                 return Results.Json(token, Handlers.Json);
             });
 
-            app.MapGet("auth/settings", () => Results.Json(new AuthSettingsModel { LoginNotificationMessage = seed["loginNotificationMessage"]?.ToString() }, Handlers.Json));
+            // A reset request for a seed user's address keeps a reset record; the e-mail the server would send, with the link
+            // to the client's /reset-password/{id}, is written to the log. Any address is answered alike.
+            app.MapPost("user/passwordrequest", ([FromBody] string emailAddress, DocumentStore store) =>
+            {
+                if (seed["users"].AsArray().OfType<JsonObject>().Any(u => string.Equals(u["emailAddress"]?.ToString(), emailAddress, StringComparison.OrdinalIgnoreCase)))
+                {
+                    var reset = store.Save("userpasswordreset", new JsonObject { ["emailAddress"] = emailAddress });
+                    app.Logger.LogInformation("Password reset e-mail to {EmailAddress}: {Link}", emailAddress,
+                        $"{app.Configuration["ClientOrigins:0"]?.TrimEnd('/')}/reset-password/{DocumentStore.IdOf("userpasswordreset", reset)}");
+                }
+
+                return Results.Ok();
+            });
+
+            // The reset sets the new password of the request's user, once; an unknown or used reset id is refused.
+            app.MapPost("user/passwordreset", (ResetPasswordModel reset, DocumentStore store) =>
+            {
+                var request = store.Get("userpasswordreset", reset.UserPasswordResetId);
+                var user = seed["users"].AsArray().OfType<JsonObject>().FirstOrDefault(u => string.Equals(u["emailAddress"]?.ToString(), request?["emailAddress"]?.ToString(), StringComparison.OrdinalIgnoreCase));
+                if (user is null)
+                {
+                    return Results.BadRequest();
+                }
+
+                user["password"] = reset.Password;
+                store.Remove("userpasswordreset", reset.UserPasswordResetId);
+                return Results.Ok();
+            });
+
+            // The login notice is the one the administrator saves in the system settings (pdfsetting/settings).
+            app.MapGet("auth/settings", (DocumentStore store) => Results.Json(new AuthSettingsModel { LoginNotificationMessage = DocumentStore.Find(store.All("systemsetting").FirstOrDefault() ?? new JsonObject(), "LoginNotificationMessage")?.ToString() }, Handlers.Json));
         }
 
         /// <summary>

@@ -325,8 +325,6 @@ namespace CometApi
             "GET user/investigationteammodal/{locationId} List",
             "GET user/email/{emailAddress} GetBy match=emailAddress",
             "GET user/releasenotevalidation Current",
-            "POST user/passwordrequest Ok",
-            "POST user/passwordreset Ok",
             "PUT auditreview/approval-comment Comment", "PUT investigationreview/approval-comment Comment", "PUT casereview/approval-comment Comment",
             "PUT auditreview/review-comment Comment", "PUT investigationreview/review-comment Comment", "PUT casereview/review-comment Comment",
             "PUT auditreview/comment Comment", "PUT investigationreview/comment Comment", "PUT casereview/comment Comment",

@@ -1,11 +1,14 @@
 using Bunit;
 using Comet.DialogSystem;
+using Comet.Model.Models.ResetPassword;
 using Comet.Security.Login;
 using Comet.Security.ResetPassword;
+using Comet.Services.Interface;
 using Comet.Shared;
 using Comet.Shared.Components.NavBar;
 using Comet.Tests.Infrastructure;
 using Comet.Utility;
+using CometApi;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -46,7 +49,7 @@ namespace Comet.Tests.Shell
             var navBar = this.Render<NavBar>();
 
             navBar.WaitForAssertion(() => navBar.Find(".notification-icon .icon-badge"), Wait);
-            navBar.Find(".notification-icon button").Click();
+            navBar.Find(".notification-icon .fa-bell").Click();
             Button(navBar, "View").Click();
             dialogs.WaitForAssertion(() => Assert.Contains($"Release notes version {VersionUtility.GetVersion()}", dialogs.Markup), Wait);
             Button(dialogs, "Close").Click();
@@ -72,7 +75,27 @@ namespace Comet.Tests.Shell
         }
 
         [Fact]
-        public async Task ResetPassword_SetAtItsPage_ConfirmsIt_AndSignsOut()
+        public async Task ResetPassword_SetAtItsPage_ConfirmsIt_SignsOut_AndTheNewPasswordSignsIn()
+        {
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<ISecurityUiService>().RequestPasswordResetAsync(new PasswordRequestModel { EmailAddress = ActionTrackerEmail });
+            // The id the server e-mails with the link to /reset-password/{id}.
+            var resetId = DocumentStore.IdOf("userpasswordreset", this.Api.Store.All("userpasswordreset").Single(r => r["emailAddress"]?.ToString() == ActionTrackerEmail)).Value;
+            var toasts = this.Render<Toast>();
+            var page = this.Render<ResetPassword>(parameters => parameters.Add(p => p.ResetPasswordId, resetId));
+
+            Input(page, "Password").Change("NewPassword1");
+            Input(page, "Confirm Password").Change("NewPassword1");
+            await page.Find("form").SubmitAsync();
+
+            toasts.WaitForAssertion(() => Assert.Contains("Password reset successfully", toasts.Markup), Wait);
+            this.WaitForAddress("login");
+            Assert.Null(await this.StoredTokenAsync());
+            Assert.NotNull((await this.SignInAsync(ActionTrackerEmail, "NewPassword1")).AccessToken);
+        }
+
+        [Fact]
+        public async Task ResetPassword_WithAnIdNoRequestGave_IsRefused_AndTheUserStaysSignedIn()
         {
             await this.SignInAsync();
             var toasts = this.Render<Toast>();
@@ -82,9 +105,9 @@ namespace Comet.Tests.Shell
             Input(page, "Confirm Password").Change("NewPassword1");
             await page.Find("form").SubmitAsync();
 
-            toasts.WaitForAssertion(() => Assert.Contains("Password reset successfully", toasts.Markup), Wait);
-            this.WaitForAddress("login");
-            Assert.Null(await this.StoredTokenAsync());
+            Assert.DoesNotContain("Password reset successfully", toasts.Markup);
+            Assert.NotNull(await this.StoredTokenAsync());
+            Assert.Null((await this.SignInAsync(AdminEmail, "NewPassword1")).AccessToken);
         }
 
         [Fact]

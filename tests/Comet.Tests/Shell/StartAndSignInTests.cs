@@ -1,7 +1,9 @@
 using System.Globalization;
 using Bunit;
 using Comet.Security.Login;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Comet.Tests.Shell
@@ -59,6 +61,17 @@ namespace Comet.Tests.Shell
             await page.Find("form").SubmitAsync();
 
             Assert.False(string.IsNullOrEmpty(await this.StoredTokenAsync()));
+        }
+
+        [Fact]
+        public async Task LoginPage_ShowsTheNoticeTheAdministratorSaved()
+        {
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["LoginNotificationMessage"] = "Planned outage on Sunday" });
+
+            var page = this.Render<Login>();
+
+            page.WaitForAssertion(() => Assert.Contains("Planned outage on Sunday", page.Find(".login-message-box").TextContent), Wait);
         }
 
         [Fact]
