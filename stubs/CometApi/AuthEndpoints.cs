@@ -69,7 +69,7 @@ namespace CometApi
                 });
 
                 // Every sign-in is logged for the login history (userlog).
-                store.Save("userlog", new JsonObject { ["userId"] = token.UserId.ToString(), ["userName"] = token.Fullname, ["created"] = DateTime.UtcNow });
+                store.Save("userlog", new JsonObject { ["userId"] = token.UserId.ToString(), ["userName"] = token.Fullname, ["created"] = DateTime.UtcNow.ToString("O") });
 
                 return Results.Json(token, Handlers.Json);
             });

@@ -31,7 +31,7 @@ namespace CometApi
             {
                 case "List":
                     var listed = Where(store.All(resource), Fixed(route, context));
-                    if (route.Arg("hide")?.Split(':') is [var hidden, var include] && context.Request.Query[include] != "true")
+                    if (route.Arg("hide")?.Split(':') is [var hidden, var include] && !string.Equals(context.Request.Query[include], "true", StringComparison.OrdinalIgnoreCase))
                     {
                         listed = listed.Where(d => DocumentStore.Find(d, hidden)?.ToString() != "true").ToList();
                     }
@@ -103,7 +103,7 @@ namespace CometApi
                         }
                     }
 
-                    var saved1 = store.Save(resource, Joined(route, created), Guid.NewGuid());
+                    var saved1 = store.Save(resource, Joined(store, route, created), Guid.NewGuid());
                     // "copy=owner>from:to>from:to...": the records of "from" that belong to the owner the new record names
                     // (an audit's template) become records of "to" belonging to the new record, and so on down (the
                     // template's sections the audit's sections, each section's questions that section's questions).
@@ -120,7 +120,7 @@ namespace CometApi
                         return Results.NotFound();
                     }
 
-                    return Results.Json(store.Save(resource, Joined(route, await BodyAsync(context) as JsonObject ?? new JsonObject()), id), Json);
+                    return Results.Json(store.Save(resource, Joined(store, route, await BodyAsync(context) as JsonObject ?? new JsonObject()), id), Json);
                 case "UpdateBody":
                     var sent = await BodyAsync(context) as JsonObject ?? new JsonObject();
                     return Results.Json(store.Save(resource, sent, DocumentStore.IdOf(resource, sent) ?? Guid.NewGuid()), Json);
@@ -159,6 +159,21 @@ namespace CometApi
                     }
 
                     var saved = store.Save(resource, current, id);
+                    // "tree=property": the records under the record (each naming its parent in that property) take the same values.
+                    if (route.Arg("tree") is string treeKey)
+                    {
+                        foreach (var belowId in Subtree(store, resource, id, treeKey).Skip(1))
+                        {
+                            var below = store.Get(resource, belowId);
+                            foreach (var value in route.Values)
+                            {
+                                DocumentStore.Set(below, value.Key, DocumentStore.Find(saved, value.Key)?.DeepClone());
+                            }
+
+                            store.Save(resource, below, belowId);
+                        }
+                    }
+
                     return route.Arg("then") == "list" ? Results.Json(store.All(resource), Json)
                         : route.Arg("then") == "former" ? Results.Json(Where(store.All(resource), former), Json) : Results.Json(saved, Json);
                 case "SaveBy":
@@ -315,6 +330,11 @@ namespace CometApi
                     return route.Arg("then") == "list" ? Results.Json(Where(store.All(resource), Fixed(route, context)), Json) : Results.Json(id, Json);
                 case "Remove":
                     var removed = store.Get(resource, id);
+                    foreach (var belowId in removed is not null && route.Arg("tree") is string removedKey ? Subtree(store, resource, id, removedKey).Skip(1) : Enumerable.Empty<Guid>())
+                    {
+                        store.Remove(resource, belowId);
+                    }
+
                     return removed is not null && store.Remove(resource, id) ? Results.Json(removed, Json) : Results.NotFound();
                 case "DeleteBy":
                     foreach (var match in Select(store, resource, keys, route, context))
@@ -673,12 +693,26 @@ namespace CometApi
 
         /// <summary>
         /// "join=Property:List": the list sent is kept joined by commas in the property too (a hazard's incident type codes in its Type).
+        /// "held=Ids:store:Records[:Names=Field],...": the records of the store whose ids the list sent holds are put in Records, and
+        /// their Field joined by ", " in Names (a user's roles and role names from the RoleIds sent, its locations from the LocationIds).
         /// </summary>
-        private static JsonObject Joined(Route route, JsonObject record)
+        private static JsonObject Joined(DocumentStore store, Route route, JsonObject record)
         {
             if (route.Arg("join")?.Split(':') is [var joined, var list] && DocumentStore.Find(record, list) is JsonArray items)
             {
                 DocumentStore.Set(record, joined, string.Join(",", items.Select(i => i?.ToString())));
+            }
+
+            foreach (var held in route.Arg("held")?.Split(',') ?? Array.Empty<string>())
+            {
+                var parts = held.Split(':');
+                var records = (DocumentStore.Find(record, parts[0]) as JsonArray ?? new JsonArray())
+                    .Select(i => Guid.TryParse(i?.ToString(), out var heldId) ? store.Get(parts[1], heldId) : null).Where(r => r is not null).ToList();
+                DocumentStore.Set(record, parts[2], new JsonArray(records.Select(r => (JsonNode)r).ToArray()));
+                if (parts.Length > 3 && parts[3].Split('=') is [var names, var field])
+                {
+                    DocumentStore.Set(record, names, string.Join(", ", records.Select(r => DocumentStore.Find(r, field)?.ToString())));
+                }
             }
 
             return record;
@@ -688,6 +722,21 @@ namespace CometApi
         /// A module's rights as a number (a role's or a request's flags).
         /// </summary>
         private static long Flags(JsonNode node) => long.TryParse(node?.ToString(), out var flags) ? flags : 0;
+
+        /// <summary>
+        /// The id followed by the ids of the records under it, each record naming its parent in the given property.
+        /// </summary>
+        private static List<Guid> Subtree(DocumentStore store, string resource, Guid id, string parentKey)
+        {
+            var ids = new List<Guid> { id };
+            for (var i = 0; i < ids.Count; i++)
+            {
+                ids.AddRange(store.All(resource).Where(d => DocumentStore.Find(d, parentKey)?.ToString() == ids[i].ToString())
+                    .Select(d => DocumentStore.IdOf(resource, d).Value));
+            }
+
+            return ids;
+        }
 
         private static List<JsonObject> Select(DocumentStore store, string resource, List<KeyValuePair<string, string>> keys, Route route, HttpContext context)
         {

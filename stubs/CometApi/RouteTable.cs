@@ -28,7 +28,7 @@ namespace CometApi
             "riskmatrixscore LGCUD", "riskmatrixseverity LGCUD", "role LD", "score LGUD", "scoringset CUD",
             "sidchartconstraint CD", "sidchartnode GCUD", "tag LGCUX", "userlog LG",
             "auditreview GD", "investigationreview GD", "casereview GD", "consequence LGCUD", "document LGUD", "extension L",
-            "glossaryterm LGCUD", "group LGCUD", "hazard LGD", "user LGCUD",
+            "glossaryterm LGCUD", "group LGCUD", "hazard LGD", "user LGD",
             "actionentity LGCU", "actionattachment D",
             "dataset LGCUD", "datasetvalue CUD",
             "auditcriteria LGCUD", "auditfindingtype LGCUD",
@@ -270,9 +270,9 @@ namespace CometApi
             "GET investigationuser/byinvestigation/{investigationId} ListBy",
             "POST investigationuser/overwriteInvestigationUsers ReplaceDocs",
             "GET location List hide=IsArchived:includeArchived",
-            "POST location/archivelocationtree/{id} Set IsArchived=true",
+            "POST location/archivelocationtree/{id} Set IsArchived=! tree=parentLocationId",
             "PUT location/changeparent/{id} Set only=parentLocationId",
-            "POST location/deletelocationtree/{id} Remove",
+            "POST location/deletelocationtree/{id} Remove tree=parentLocationId",
             "GET affectedparty List",
             "GET affectedparty/ftereportable List FteReportable=true",
             "GET location/locationsformodal/{assignedLocationId} List",
@@ -317,6 +317,8 @@ namespace CometApi
             "GET SuggestedAction/GetByRootCause/{investigationId}/{rootCause} List",
             "POST userlog Daily by=Created",
             "GET userlog/user/{userId} ListBy",
+            "POST user Create held=RoleIds:role:UserRoles:RoleDescription=RoleName,LocationIds:location:UserLocations",
+            "PUT user/{id:guid} Update held=RoleIds:role:UserRoles:RoleDescription=RoleName,LocationIds:location:UserLocations",
             "GET user/notdeleted List Deleted=false",
             "GET user/case/{caseId} List Deleted=false",
             "POST user/filtered Permitted from=role key=RoleIds at=LocationIds",
@@ -374,7 +376,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

@@ -6,7 +6,7 @@ using LocationsPage = Comet.Application.Administration.Locations.Locations;
 namespace Comet.Tests.Administration
 {
     /// <summary>
-    /// /admin/locations: the location tree, adding, editing, moving and deleting a location.
+    /// /admin/locations: the location tree, adding, editing, moving, archiving and deleting a location.
     /// </summary>
     public class LocationsTests : AdminPageTests
     {
@@ -71,9 +71,30 @@ namespace Comet.Tests.Administration
         }
 
         [Fact]
-        public async Task Delete_OfTheChosenLocation_AsksFirst_ThenRemovesIt()
+        public async Task Archive_OfTheChosenLocation_ArchivesItsSubLocationsToo_AndUnarchiveUndoesIt()
+        {
+            var mine = await this.CreateAsync("location", new { name = "Mine" });
+            await this.CreateAsync("location", new { name = "Pit", parentLocationId = Text(mine, "locationId") });
+            var page = this.RenderPage<LocationsPage>();
+
+            page.WaitForAssertion(() => page.Find($"li[data-uid='{Text(mine, "locationId")}'] input[type=checkbox]").Change(true), Wait);
+            ClickInPage(page, "Archive Location");
+            this.WaitForDialogText("Are you sure you want to Archive location \"Mine\"?");
+            this.ClickInDialog("Yes");
+
+            await this.WaitForApiAsync("location?includeArchived=true", locations => locations.Where(l => Text(l, "name") is "Mine" or "Pit").All(l => Text(l, "isArchived") == "true"));
+            page.WaitForAssertion(() => Assert.Contains("Mine (Archived)", page.Markup), Wait);
+            ClickInPage(page, "Unarchive Location");
+            this.ClickInDialog("Yes");
+
+            await this.WaitForApiAsync("location", locations => locations.Count(l => Text(l, "name") is "Mine" or "Pit") == 2);
+        }
+
+        [Fact]
+        public async Task Delete_OfTheChosenLocation_AsksFirst_ThenRemovesItWithItsSubLocations()
         {
             var shed = await this.CreateAsync("location", new { name = "Shed" });
+            await this.CreateAsync("location", new { name = "Bench", parentLocationId = Text(shed, "locationId") });
             var page = this.RenderPage<LocationsPage>();
 
             page.WaitForAssertion(() => page.Find($"li[data-uid='{Text(shed, "locationId")}'] input[type=checkbox]").Change(true), Wait);
@@ -81,7 +102,7 @@ namespace Comet.Tests.Administration
             this.WaitForDialogText("Are you sure you want to delete the location \"Shed\"?");
             this.ClickInDialog("Yes");
 
-            await this.WaitForApiAsync("location", locations => locations.All(l => Text(l, "locationId") != Text(shed, "locationId")));
+            await this.WaitForApiAsync("location", locations => locations.All(l => Text(l, "name") is not ("Shed" or "Bench")));
             page.WaitForAssertion(() => Assert.DoesNotContain("Shed", page.Markup), Wait);
         }
     }

@@ -108,6 +108,9 @@ namespace Comet.Tests.Administration
 
             await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleName") == "Inspector copy"
                 && Text(r, "investigatePermission") == "5" && Text(r, "assuredPermission") == "2"));
+            // The page shows the new role chosen, open to edit and delete.
+            page.WaitForAssertion(() => Assert.False(Section(page, "Investigate").ClassList.Contains("e-overlay")), Wait);
+            Assert.False(page.FindAll("button").First(b => b.TextContent.Trim() == "Delete Role").HasAttribute("disabled"));
         }
 
         [Fact]
@@ -127,6 +130,8 @@ namespace Comet.Tests.Administration
 
             await this.WaitForApiAsync("role", roles => roles.Any(r => Text(r, "roleName") == "Reader and writer" && Text(r, "investigatePermission") == "3")
                 && roles.All(r => Text(r, "roleId") != Text(first, "roleId") && Text(r, "roleId") != Text(second, "roleId")));
+            // Deleting the two clears the choice, so no role is left to delete.
+            page.WaitForAssertion(() => Assert.True(page.FindAll("button").First(b => b.TextContent.Trim() == "Delete Role").HasAttribute("disabled")), Wait);
         }
 
         private static void ChooseRole(IRenderedComponent<RolesPage> page, string name)

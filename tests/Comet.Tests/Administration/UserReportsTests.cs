@@ -31,6 +31,8 @@ namespace Comet.Tests.Administration
                 Assert.Equal(2, rows.Count);
                 Assert.Contains("Action Tracker", rows[0]);
                 Assert.Contains("Admin User", rows[1]);
+                // Both sign-ins count on the chart, on today's bar.
+                Assert.EndsWith(": 2", Assert.Single(page.FindAll(".e-chart rect title")).TextContent);
             }, Wait);
         }
     }

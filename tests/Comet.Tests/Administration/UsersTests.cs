@@ -40,17 +40,19 @@ namespace Comet.Tests.Administration
             await this.WaitForApiAsync("user", users => users.Any(u => Text(u, "emailAddress") == "ann.baker@comet.local"
                 && u["roleIds"].AsArray().Any(id => id.ToString() == Text(role, "roleId"))
                 && Text(u, "groupId") == Text(group, "groupId")));
+            page.WaitForAssertion(() => Assert.Contains("Operator", page.FindAll("tr").First(r => r.TextContent.Contains("ann.baker@comet.local")).TextContent), Wait);
         }
 
         [Fact]
-        public async Task Edit_GivesTheUserAnotherRole()
+        public async Task Edit_GivesTheUserAnotherRole_AndKeepsItsLocation()
         {
             var operatorRole = await this.CreateAsync("role", new { roleName = "Field operator", isEditable = true });
             var plannerRole = await this.CreateAsync("role", new { roleName = "Planner", isEditable = true });
+            var site = await this.CreateAsync("location", new { name = "River site" });
             var user = await this.CreateAsync("user", new
             {
                 firstname = "Carl", lastname = "Diaz", emailAddress = "carl.diaz@comet.local", enabled = true, deleted = false,
-                roleIds = new[] { Text(operatorRole, "roleId") },
+                roleIds = new[] { Text(operatorRole, "roleId") }, locationIds = new[] { Text(site, "locationId") },
             });
             var page = this.RenderPage<UsersPage>();
 
@@ -60,7 +62,8 @@ namespace Comet.Tests.Administration
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync("user", users => users.Any(u => Text(u, "userId") == Text(user, "userId")
-                && u["roleIds"].AsArray().Select(id => id.ToString()).OrderBy(id => id).SequenceEqual(new[] { Text(operatorRole, "roleId"), Text(plannerRole, "roleId") }.OrderBy(id => id))));
+                && u["roleIds"].AsArray().Select(id => id.ToString()).OrderBy(id => id).SequenceEqual(new[] { Text(operatorRole, "roleId"), Text(plannerRole, "roleId") }.OrderBy(id => id))
+                && u["locationIds"].AsArray().Select(id => id.ToString()).SequenceEqual(new[] { Text(site, "locationId") })));
         }
 
         [Fact]

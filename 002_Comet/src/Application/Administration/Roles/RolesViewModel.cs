@@ -259,17 +259,17 @@ public class RolesViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Unlike ShowCreateModal, the returned task is discarded, so callers cannot wait for the
-    /// dialog to finish.
+    /// As with ShowCreateModal, the page waits for the dialog to finish, so it renders the role
+    /// selection the dialog left.
     /// </summary>
-    public void ShowCloneModal()
+    public Task ShowCloneModal()
     {
-        cometModalUiService.ShowRoleModal(RoleModalMode.Clone);
+        return cometModalUiService.ShowRoleModal(RoleModalMode.Clone);
     }
 
-    public void ShowMergeModal()
+    public Task ShowMergeModal()
     {
-        cometModalUiService.ShowRoleModal(RoleModalMode.Merge);
+        return cometModalUiService.ShowRoleModal(RoleModalMode.Merge);
     }
 
     public string GetRoleDescription(RoleModel role)
