@@ -22,7 +22,7 @@ namespace Comet.Tests.Administration
             ClickInPage(page, "Create change");
             page.Find("input[placeholder='Name']").Change("New crane");
             ClickInPage(page, "Add");
-            page.WaitForAssertion(() => Assert.Single(page.FindAll(".validation-message"), m => m.TextContent == "Required error"), Wait);
+            page.WaitForAssertion(() => Assert.Single(page.FindAll(".validation-message"), m => m.TextContent == "This field is required"), Wait);
             Assert.Contains("Add changes", page.Markup);
 
             Pick(page, "Category", "Equipment");

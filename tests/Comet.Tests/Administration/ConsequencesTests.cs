@@ -21,7 +21,7 @@ namespace Comet.Tests.Administration
 
             ClickInPage(page, "Create consequence");
             this.ClickInDialog("Add");
-            this.WaitForDialogText("Required error");
+            this.WaitForDialogText("This field is required");
 
             this.DialogInput("Name").Change("Production loss");
             this.ClickInDialog("Add");

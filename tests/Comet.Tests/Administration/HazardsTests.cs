@@ -24,7 +24,7 @@ namespace Comet.Tests.Administration
 
             ClickInPage(page, "Create hazard");
             this.ClickInDialog("Save");
-            this.WaitForDialogText("Required error");
+            this.WaitForDialogText("This field is required");
 
             Pick(this.Dialogs, "Incident types*", "SAF");
             // The list stays open after a pick: the second is picked in it, and taken on leaving the list.

@@ -22,7 +22,7 @@ namespace Comet.Tests.Administration
 
             ClickInPage(page, "Create investigation role");
             this.ClickInDialog("Add");
-            this.WaitForDialogText("Required error");
+            this.WaitForDialogText("This field is required");
 
             this.DialogInput("Role name").Change("Scribe");
             this.Dialogs.Find("input[type=checkbox]").Change(true);

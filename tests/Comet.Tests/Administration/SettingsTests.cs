@@ -13,22 +13,22 @@ namespace Comet.Tests.Administration
     /// </summary>
     public class SettingsTests : AdminPageTests
     {
-        private const string LoginMessageBox = "Login notification message checkbox label";
+        private const string LoginMessageBox = "Login Notification";
 
         public SettingsTests(ApiServer api) : base(api)
         {
         }
 
         [Theory]
-        [InlineData("Investigation approval label", "InvestigationApproval")]
-        [InlineData("Mandatory sid tile review label", "MandatorySidTileReview")]
-        [InlineData("Mandatory comet factor evidence review label", "MandatoryCometFactorEvidenceReview")]
-        [InlineData("Third party comet factor opt out label", "ThirdPartyCometFactorOptOut")]
-        [InlineData("Unique assignment of barriers and changes label", "UniqueAssignmentOfBarriersAndChanges")]
-        [InlineData("Assign group users to investigations on creation label", "AddGroupUsers")]
-        [InlineData("System admin legally privileged access label", "SystemAdminAccessToLp")]
-        [InlineData("Enable case approval workflow label", "CaseApproval")]
-        [InlineData("Mandatory barrier evaluation label", "MandatoryBarrierEvaluation")]
+        [InlineData("Investigation Approval", "InvestigationApproval")]
+        [InlineData("Mandatory SID Tile Review", "MandatorySidTileReview")]
+        [InlineData("Mandatory COMET Factor Evidence Review", "MandatoryCometFactorEvidenceReview")]
+        [InlineData("Third Party COMET Factor Opt Out", "ThirdPartyCometFactorOptOut")]
+        [InlineData("Unique Assignment of Barriers and Changes", "UniqueAssignmentOfBarriersAndChanges")]
+        [InlineData("Assign Group Users To Investigations On Creation", "AddGroupUsers")]
+        [InlineData("System Admin Legally Privileged Access", "SystemAdminAccessToLp")]
+        [InlineData("Enable Case Approval Workflow", "CaseApproval")]
+        [InlineData("Mandatory Barrier Evaluation", "MandatoryBarrierEvaluation")]
         public async Task Save_StoresTheTickedSetting(string label, string name)
         {
             var page = await this.RenderLoadedAsync((name, "False"));
@@ -45,8 +45,8 @@ namespace Comet.Tests.Administration
         {
             var page = await this.RenderLoadedAsync(("ActionNotificationsEnabled", "False"), ("ActionNotificationWeeklyScheduleDay", "1"));
 
-            Box(page, "Action notifications label").Change(true);
-            page.WaitForAssertion(() => page.FindAll(".ddl-container").First(d => d.TextContent.Contains("Weekly notification day label")).QuerySelector("[role=combobox]").Click(), Wait);
+            Box(page, "Action Notifications").Change(true);
+            page.WaitForAssertion(() => page.FindAll(".ddl-container").First(d => d.TextContent.Contains("Day")).QuerySelector("[role=combobox]").Click(), Wait);
             page.WaitForAssertion(() => page.FindAll("li.e-list-item").First(li => li.TextContent.Trim() == "Friday").Click(), Wait);
             page.Find(".textbox-container textarea, .textbox-container input").Change("Planned outage on Sunday");
             ClickInPage(page, "Save");
@@ -60,12 +60,12 @@ namespace Comet.Tests.Administration
         public async Task TurningApprovalOff_ClearsAndLocksTheReview()
         {
             var page = await this.RenderLoadedAsync(("InvestigationApproval", "True"), ("InvestigationReview", "True"));
-            Assert.True(Box(page, "Investigation review label").IsChecked);
+            Assert.True(Box(page, "Investigation Review").IsChecked);
 
-            Box(page, "Investigation approval label").Change(false);
+            Box(page, "Investigation Approval").Change(false);
 
-            page.WaitForAssertion(() => Assert.False(Box(page, "Investigation review label").IsChecked), Wait);
-            Assert.True(Box(page, "Investigation review label").IsDisabled);
+            page.WaitForAssertion(() => Assert.False(Box(page, "Investigation Review").IsChecked), Wait);
+            Assert.True(Box(page, "Investigation Review").IsDisabled);
             ClickInPage(page, "Save");
             await this.WaitForSettingAsync("InvestigationReview", "False");
         }

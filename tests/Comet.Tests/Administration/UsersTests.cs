@@ -57,7 +57,7 @@ namespace Comet.Tests.Administration
             var page = this.RenderPage<UsersPage>();
 
             ClickInRow(page, "carl.diaz@comet.local", "Edit");
-            this.WaitForDialogText("Edit user");
+            this.WaitForDialogText("Edit User");
             Pick(this.Dialogs, "Roles*", "Planner");
             this.ClickInDialog("Save");
 
@@ -81,10 +81,10 @@ namespace Comet.Tests.Administration
             this.DialogInput("Email*").Change("eve.frost@comet.local");
             Pick(this.Dialogs, "Roles*", "Viewer");
             this.ClickInDialog("Save");
-            this.WaitForDialogText("Existing user");
+            this.WaitForDialogText("Duplicate User");
             this.ClickInDialog("Yes");
 
-            this.Dialogs.WaitForAssertion(() => Assert.Contains(toasts, t => t.Content == "Password reset email"), Wait);
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(toasts, t => t.Content == "Email the Reset Password"), Wait);
             Assert.Single(await this.ListAsync("user"), u => Text(u, "emailAddress") == "eve.frost@comet.local");
         }
 

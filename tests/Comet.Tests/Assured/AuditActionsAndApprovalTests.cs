@@ -45,8 +45,8 @@ namespace Comet.Tests.Assured
             await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)AssuredPermissions.AssuredApprove);
             var page = this.RenderPage<AuditReviewAndApproval>(p => p.Add(c => c.AuditId, this.AuditId));
 
-            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request approval" && !b.HasAttribute("disabled")), Wait);
-            ClickInPage(page, "Request approval");
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request Approval" && !b.HasAttribute("disabled")), Wait);
+            ClickInPage(page, "Request Approval");
             Pick(this.Dialogs, "Approvers*", "Ann Lee (ann.lee@comet.local)");
             this.Dialogs.Find("textarea[placeholder='Details*']").Change("Please approve the pump room audit");
             this.ClickInDialog("Send");

@@ -133,8 +133,8 @@ namespace Comet.Tests.CometLite
         private void RequestApproval(Guid investigationId)
         {
             var page = this.RenderPage<CometLiteReviewAndApproval>(p => p.Add(c => c.InvestigationId, investigationId));
-            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request approval" && !b.HasAttribute("disabled")), Wait);
-            page.FindAll("button").First(b => b.TextContent.Trim() == "Request approval").Click();
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request Approval" && !b.HasAttribute("disabled")), Wait);
+            page.FindAll("button").First(b => b.TextContent.Trim() == "Request Approval").Click();
         }
     }
 }

@@ -88,7 +88,7 @@ namespace Comet.Tests.IncidentManagement
             var caseId = this.SeedCase();
             var page = this.RenderCase<CaseReviewAndApproval>(caseId);
 
-            ClickInPage(page, "Request approval");
+            ClickInPage(page, "Request Approval");
 
             this.WaitForDialogText("You need to classify the Case before sending it for approval.");
             Assert.Empty(this.Records("casereview"));
@@ -125,7 +125,7 @@ namespace Comet.Tests.IncidentManagement
             var caseId = this.SeedCase(c => c.Private = true);
             var page = this.RenderCase<CaseActions>(caseId);
 
-            this.OpenCaseMenu(page, "Case team");
+            this.OpenCaseMenu(page, "Case Team");
             this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".e-ddl div.e-input").Click(), Wait);
             this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("li.e-list-item").First(li => li.TextContent.Contains(AdminEmail)).Click(), Wait);
             this.ClickInDialog("Add");
@@ -142,7 +142,7 @@ namespace Comet.Tests.IncidentManagement
             this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = Guid.NewGuid(), Description = "Other case closed", CreatedBy = "Admin User", Created = DateTime.Today });
             var page = this.RenderCase<CaseActions>(caseId);
 
-            this.OpenCaseMenu(page, "Case audit log");
+            this.OpenCaseMenu(page, "Case Audit Log");
 
             this.WaitForDialogText("Case name changed");
             Assert.DoesNotContain("Other case closed", this.Dialogs.Markup);

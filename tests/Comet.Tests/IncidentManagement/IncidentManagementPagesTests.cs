@@ -136,7 +136,7 @@ namespace Comet.Tests.IncidentManagement
             var caseId = this.SeedCase();
             var page = this.RenderCase<CaseActions>(caseId);
 
-            ClickInPage(page, "Add actions");
+            ClickInPage(page, "Add Actions");
             this.DialogInput("Action*").Change("Mark the walkway");
             Pick(this.Dialogs, "Assignee", "Admin User");
             this.DialogInput("Due Date").Change(DateTime.Today.AddDays(7).ToString("yyyy-MM-dd"));

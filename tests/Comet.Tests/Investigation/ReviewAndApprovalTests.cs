@@ -28,8 +28,8 @@ namespace Comet.Tests.Investigation
             var (investigationId, _) = await this.CreateInvestigationAsync("Hot work fire");
 
             var page = this.RenderPage<InvestigationReviewAndApproval>(investigationId);
-            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request approval" && !b.HasAttribute("disabled")), Wait);
-            page.FindAll("button").First(b => b.TextContent.Trim() == "Request approval").Click();
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request Approval" && !b.HasAttribute("disabled")), Wait);
+            page.FindAll("button").First(b => b.TextContent.Trim() == "Request Approval").Click();
 
             this.WaitForHostText("Snagging list approval text");
             Assert.DoesNotContain(this.Api.Store.All("investigationreview"), r => Text(r, "entityId") == investigationId.ToString());
@@ -43,8 +43,8 @@ namespace Comet.Tests.Investigation
             var investigationId = await this.CreateFinishedInvestigationAsync("Forklift collision");
 
             var page = this.RenderPage<InvestigationReviewAndApproval>(investigationId);
-            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request approval" && !b.HasAttribute("disabled")), Wait);
-            await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Trim() == "Request approval").Click());
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request Approval" && !b.HasAttribute("disabled")), Wait);
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Trim() == "Request Approval").Click());
             Pick(this.Host, "Approvers*", "Ann Lee (ann.lee@comet.local)");
             // The pick is taken on leaving the list.
             await this.Host.InvokeAsync(() => this.Host.Find(".e-multiselect").FocusOut());

@@ -102,7 +102,7 @@ namespace Comet.Tests.InvestigationSidGrid
                 return;
             }
 
-            panel.WaitForAssertion(() => Assert.Contains("Required error", panel.Markup), Wait);
+            panel.WaitForAssertion(() => Assert.Contains("This field is required", panel.Markup), Wait);
             Assert.DoesNotContain(this.Api.Store.All("investigationtask"), t => Text(t, "investigationId") == investigationId.ToString());
         }
 

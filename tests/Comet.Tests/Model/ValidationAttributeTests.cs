@@ -26,8 +26,8 @@ public class ValidationAttributeTests
 
     public static TheoryData<string, string> NonEmptyGuidCases => new()
     {
-        { null, "Required error" },
-        { Guid.Empty.ToString(), "Required error" },
+        { null, "This field is required" },
+        { Guid.Empty.ToString(), "This field is required" },
         { "6f1c2d8e-0000-4000-8000-000000000001", null },
     };
 
@@ -53,7 +53,7 @@ public class ValidationAttributeTests
     }
 
     [Theory]
-    [InlineData(-1, "Incident date error")]
+    [InlineData(-1, "Incident Date should not be greater than Investigation Date and Investigation Event Date")]
     [InlineData(0, null)]
     public void DateLessThan_RejectsADateBeforeTheOtherDate(int daysAfterIncident, string expectedError)
     {
@@ -91,7 +91,7 @@ public class ValidationAttributeTests
     }
 
     [Theory]
-    [InlineData("CRT", false, "Consequence required error")]
+    [InlineData("CRT", false, "Please add a Consequence")]
     [InlineData("CRT", true, null)]
     [InlineData("GRD", false, null)]
     public void ConsequenceRequired_OnlyForAChart(string sidType, bool hasConsequence, string expectedError)

@@ -64,7 +64,7 @@ namespace Comet.Tests.Shared
             await ActAsync(modal, "input[placeholder='Paste link']", _ => true, i => i.Change("/plans/site"));
             await ActAsync(modal, "form", _ => true, f => f.Submit());
 
-            modal.WaitForAssertion(() => Assert.Contains("Link is not valid URL", modal.Markup), Wait);
+            modal.WaitForAssertion(() => Assert.Contains("Link is not a valid URL (https://www.example.com)", modal.Markup), Wait);
             Assert.DoesNotContain(await this.ListAsync("investigationdocument"), d => Text(d, "investigationId") == investigationId.ToString());
         }
 

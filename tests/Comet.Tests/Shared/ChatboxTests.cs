@@ -29,7 +29,7 @@ namespace Comet.Tests.Shared
             chatbox.WaitForAssertion(() => Assert.Contains("Permit issued", chatbox.Find("table").TextContent), Wait);
 
             await ClickAsync(chatbox, "Add");
-            chatbox.WaitForAssertion(() => Assert.Contains("Required error", chatbox.Markup), Wait);
+            chatbox.WaitForAssertion(() => Assert.Contains("This field is required", chatbox.Markup), Wait);
 
             await ActAsync(chatbox, "textarea", _ => true, t => t.Change("Scaffold checked twice"));
             await ClickAsync(chatbox, "Add");

@@ -48,7 +48,7 @@ namespace Comet.Tests.Shared
             var dialogs = this.Render<ModalDialogHost>();
             var panel = this.RenderPanel(Guid.NewGuid());
 
-            await ClickAsync(panel, "Request review");
+            await ClickAsync(panel, "Request Review");
             await ActAsync(dialogs, ".e-multiselect .e-input, .e-input[tabindex]", _ => true, i => i.Click());
 
             dialogs.WaitForAssertion(() => Assert.Contains(dialogs.FindAll("li.e-list-item"), li => li.TextContent.Contains("rita@comet.local")), Wait);
@@ -81,7 +81,7 @@ namespace Comet.Tests.Shared
             var dialogs = this.Render<ModalDialogHost>();
             var panel = this.RenderPanel(investigationId);
 
-            await ClickAsync(panel, "Request review");
+            await ClickAsync(panel, "Request Review");
             await ActAsync(dialogs, ".e-multiselect .e-input, .e-input[tabindex]", _ => true, i => i.Click());
             await ActAsync(dialogs, "li.e-list-item", li => li.TextContent.Contains("rita@comet.local"), li => li.Click());
             await ActAsync(dialogs, ".e-multiselect", _ => true, m => m.FocusOut());
