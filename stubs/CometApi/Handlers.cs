@@ -36,16 +36,9 @@ namespace CometApi
                         listed = listed.Where(d => DocumentStore.Find(d, hidden)?.ToString() != "true").ToList();
                     }
 
-                    return Results.Json(listed, Json);
+                    return Results.Json(Filled(store, route, resource, listed), Json);
                 case "ListBy":
-                    // "with=" as for Compose: each record read with the records that belong to it.
-                    var selected = Select(store, resource, keys, route, context);
-                    foreach (var part in route.Arg("with")?.Split(',') ?? Array.Empty<string>())
-                    {
-                        selected.ForEach(d => Compose(store, d, resource, DocumentStore.IdOf(resource, d) ?? Guid.Empty, part.Split('>').Select(l => l.Split(':')).ToArray()));
-                    }
-
-                    return Results.Json(selected, Json);
+                    return Results.Json(Filled(store, route, resource, Select(store, resource, keys, route, context)), Json);
                 case "Get":
                     return Found(store.Get(resource, id));
                 case "GetBy":
@@ -55,6 +48,32 @@ namespace CometApi
                     return Found(CurrentUser(context, store));
                 case "GetOne":
                     return Results.Json(store.All(resource).FirstOrDefault() ?? new JsonObject(), Json);
+                case "Covers":
+                    // Whether the one record's "list=" holds an entry for each pairing of the records of the stores "of=" names,
+                    // naming a record of the "key=" store (a risk matrix scored on every likelihood and severity); false while a store is empty.
+                    var entries = (DocumentStore.Find(store.All(resource).FirstOrDefault() ?? new JsonObject(), route.Arg("list")) as JsonArray ?? new JsonArray()).OfType<JsonObject>()
+                        .Where(e => Guid.TryParse(DocumentStore.Find(e, DocumentStore.IdName(route.Arg("key")))?.ToString(), out var keyId) && store.Get(route.Arg("key"), keyId) is not null).ToList();
+                    var pairings = route.Arg("of").Split(',').Aggregate(new[] { new List<(string Name, string Id)>() }.AsEnumerable(),
+                        (sofar, axis) => sofar.SelectMany(p => store.All(axis).Select(d => p.Append((DocumentStore.IdName(axis), DocumentStore.IdOf(axis, d).ToString())).ToList()))).ToList();
+                    return Results.Json(pairings.Count > 0 && pairings.All(p => entries.Any(e => p.All(axis => DocumentStore.Find(e, axis.Name)?.ToString() == axis.Id))), Json);
+                case "Snapshot":
+                    // The records of each "store:property" of "with=" ("@store" its one record) as they stand now, and when; a record of
+                    // the route's resource that holds them (a case whose snapshot a RAM update kept) answers its own.
+                    var taken = route.Arg("with").Split(',').Select(p => p.Split(':')).ToList();
+                    var holder = store.Get(resource, id);
+                    if (holder is not null && taken.All(p => DocumentStore.Find(holder, p[1]) is not null))
+                    {
+                        return Results.Json(new JsonObject(taken.Select(p => p[1]).Append("created").Select(p => KeyValuePair.Create(p, DocumentStore.Find(holder, p)?.DeepClone()))), Json);
+                    }
+
+                    var snapshot = new JsonObject { ["created"] = DateTimeOffset.UtcNow };
+                    foreach (var part in taken)
+                    {
+                        snapshot[part[1]] = part[0].StartsWith('@') ? store.All(part[0][1..]).FirstOrDefault()
+                            : new JsonArray(store.All(part[0]).OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToArray<JsonNode>());
+                    }
+
+                    return Results.Json(snapshot, Json);
                 case "Count":
                     return Results.Json(Select(store, resource, keys, route, context).Count, Json);
                 case "Exists":
@@ -86,6 +105,14 @@ namespace CometApi
                     {
                         DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
                     }
+
+                    // "last=Order": the new record goes after the others (of its parent), numbered from 1.
+                    if (route.Arg("last") is string last)
+                    {
+                        DocumentStore.Set(created, last, Select(store, resource, keys, route, context).Select(d => (int?)DocumentStore.Find(d, last) ?? 0).DefaultIfEmpty(0).Max() + 1);
+                    }
+
+                    Stamp(route, context, store, created);
 
                     // "derive=property:store>store": the property as held by the record reached through the stores'
                     // ids, each held by the record before it (an action's auditId from its finding's question's section).
@@ -324,7 +351,7 @@ namespace CometApi
 
                     return Results.Ok();
                 case "RemoveMatch":
-                    var pattern = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    var pattern = Renamed(route, await BodyAsync(context) as JsonObject ?? new JsonObject());
                     var matched = Matching(store.All(resource), pattern);
                     foreach (var match in matched)
                     {
@@ -348,6 +375,24 @@ namespace CometApi
                         return rights.All(right => (roles.Aggregate(0L, (held, role) => held | Flags(DocumentStore.Find(role, right.Key))) & Flags(right.Value)) == Flags(right.Value))
                             && (at is null || DocumentStore.Holds(DocumentStore.Find(user, route.Arg("at")), at));
                     }).ToList(), Json);
+                case "Totals":
+                    // The records matching the body but for its "as=sent:held" date, up to which they count: their "sum=held:sent"
+                    // added up per month of that date (a location's hours worked per month, up to the month asked).
+                    var totalled = Renamed(route, await BodyAsync(context) as JsonObject ?? new JsonObject());
+                    var (month, dated) = (route.Arg("as").Split(':')[0], route.Arg("as").Split(':')[1]);
+                    var upTo = Month(totalled[dated]);
+                    totalled.Remove(dated);
+                    var (summed, total) = (route.Arg("sum").Split(':')[0], route.Arg("sum").Split(':')[1]);
+                    return Results.Json(Matching(store.All(resource), totalled).GroupBy(d => Month(DocumentStore.Find(d, dated))).Where(g => g.Key <= upTo).OrderBy(g => g.Key)
+                        .Select(g => new JsonObject { [month] = g.Key, [total] = g.Sum(d => (int?)DocumentStore.Find(d, summed) ?? 0) }).ToList(), Json);
+                case "Complete":
+                    // The "value=" of the records of the body's "as=sent:held" date that, between them, hold one for each record of the
+                    // "of=" store flagged "flag=" (the locations with the month's hours worked of each reported affected party).
+                    var completed = Renamed(route, await BodyAsync(context) as JsonObject ?? new JsonObject());
+                    var monthHeld = route.Arg("as").Split(':')[1];
+                    var wanted = store.All(route.Arg("of")).Where(d => DocumentStore.Find(d, route.Arg("flag"))?.ToString() == "true").Select(d => DocumentStore.IdOf(route.Arg("of"), d).ToString()).ToList();
+                    return Results.Json(store.All(resource).Where(d => Month(DocumentStore.Find(d, monthHeld)) == Month(completed[monthHeld])).GroupBy(d => DocumentStore.Find(d, route.Arg("value"))?.ToString())
+                        .Where(g => wanted.All(w => g.Any(d => DocumentStore.Find(d, DocumentStore.IdName(route.Arg("of")))?.ToString() == w))).Select(g => g.Key).ToList(), Json);
                 case "ListMatch":
                     var found = Matching(store.All(resource), await BodyAsync(context) as JsonObject ?? new JsonObject());
                     return route.Arg("value") is string valueName
@@ -381,8 +426,9 @@ namespace CometApi
                     var stored = documents.OfType<JsonObject>().Select(d => store.Save(resource, d, Guid.NewGuid())).ToList();
                     return Results.Json(stored.FirstOrDefault(), Json);
                 case "Bulk":
-                    var batch = await BodyAsync(context) as JsonArray ?? new JsonArray();
-                    return Results.Json(batch.OfType<JsonObject>().Select(d => store.Save(resource, d, DocumentStore.IdOf(resource, d) ?? Guid.NewGuid())).ToList(), Json);
+                    var batch = (await BodyAsync(context) as JsonArray ?? new JsonArray()).OfType<JsonObject>().Select(d => store.Save(resource, d, DocumentStore.IdOf(resource, d) ?? Guid.NewGuid())).ToList();
+                    // "then=ok" answers no records (the client reads none back).
+                    return route.Arg("then") == "ok" ? Results.Ok() : Results.Json(batch, Json);
                 case "Reorder":
                     var moved = store.Get(resource, id);
                     if (moved is null)
@@ -390,16 +436,16 @@ namespace CometApi
                         return Results.NotFound();
                     }
 
-                    // The moved record takes the new place and the others close up around it, numbered anew.
+                    // The moved record takes the new place and the others close up around it, numbered anew from 1.
                     var ordered = store.All(resource).Where(d => DocumentStore.IdOf(resource, d) != id).OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToList();
                     ordered.Insert(Math.Clamp(int.Parse(context.Request.RouteValues["order"].ToString(), CultureInfo.InvariantCulture), 0, ordered.Count), moved);
                     for (var place = 0; place < ordered.Count; place++)
                     {
-                        DocumentStore.Set(ordered[place], "order", place);
+                        DocumentStore.Set(ordered[place], "order", place + 1);
                         store.Save(resource, ordered[place], DocumentStore.IdOf(resource, ordered[place]));
                     }
 
-                    return Results.Json(ordered, Json);
+                    return Results.Json(Filled(store, route, resource, ordered), Json);
                 case "NameTaken":
                     var name = DocumentStore.Find(await BodyAsync(context) as JsonObject ?? new JsonObject(), "name")?.ToString();
                     return Results.Json(store.All(resource).Any(d => string.Equals(DocumentStore.Find(d, "name")?.ToString(), name, StringComparison.OrdinalIgnoreCase)), Json);
@@ -412,7 +458,13 @@ namespace CometApi
                     }
 
                     DocumentStore.Set(source, "name", DocumentStore.Find(request, "name")?.DeepClone());
-                    store.Save(resource, source, Guid.NewGuid());
+                    var clone = store.Save(resource, Stamp(route, context, store, source), Guid.NewGuid());
+                    // "copy=" as for Create: the records that belong to the source are copied to belong to the clone.
+                    if (route.Arg("copy")?.Split('>') is [_, .. var cloned])
+                    {
+                        Copy(store, resource, sourceId, resource, DocumentStore.IdOf(resource, clone).Value, cloned);
+                    }
+
                     return Results.Json(store.All(resource), Json);
                 case "Grouped":
                     var groups = Select(store, resource, keys, route, context).GroupBy(d => Path(d, route.Arg("by"))?.ToString() ?? "");
@@ -439,7 +491,7 @@ namespace CometApi
                     }).ToList(), Json);
                 case "Page":
                     var paging = await context.Request.ReadFromJsonAsync<PagedRequestModel>(Json) ?? new PagedRequestModel();
-                    var rows = Filter(Where(Select(store, resource, keys, route, context), Fixed(route, context)), paging.Filters);
+                    var rows = Filter(Where(Filled(store, route, resource, Select(store, resource, keys, route, context)), Fixed(route, context)), paging.Filters);
                     if (paging.Search?.Count > 0)
                     {
                         rows = rows.Where(d => paging.Search.Any(f => Test(d, f))).ToList();
@@ -460,7 +512,7 @@ namespace CometApi
                     }, Json);
                 case "Fields":
                     var fieldRequest = await context.Request.ReadFromJsonAsync<FieldRequestModel>(Json) ?? new FieldRequestModel();
-                    var values = Filter(Where(Select(store, resource, keys, route, context), Fixed(route, context)), fieldRequest.Filters)
+                    var values = Filter(Where(Filled(store, route, resource, Select(store, resource, keys, route, context)), Fixed(route, context)), fieldRequest.Filters)
                         .DistinctBy(d => Path(d, fieldRequest.FieldName)?.ToJsonString());
                     return Results.Json((fieldRequest.Take > 0 ? values.Take(fieldRequest.Take) : values).ToList(), Json);
                 case "Upload":
@@ -593,13 +645,14 @@ namespace CometApi
         private static void Compose(DocumentStore store, JsonObject owner, string resource, Guid id, string[][] levels)
         {
             // "@store:property": the one record whose id the owner holds in "<store>Id" (a root cause's root map), put
-            // into that property; the next levels go on filling the owner. One sent stays while no such record exists.
+            // into that property ("@store:property:field" that record's field, an impact's category name); the next levels go on
+            // filling the owner. One sent stays while no such record exists.
             if (levels[0][0].StartsWith('@'))
             {
                 var named = levels[0][0][1..];
                 if (Guid.TryParse(DocumentStore.Find(owner, DocumentStore.IdName(named))?.ToString(), out var namedId) && store.Get(named, namedId) is JsonObject one)
                 {
-                    DocumentStore.Set(owner, levels[0][1], one);
+                    DocumentStore.Set(owner, levels[0][1], levels[0].Length > 2 ? DocumentStore.Find(one, levels[0][2])?.DeepClone() : one);
                 }
 
                 if (levels.Length > 1)
@@ -670,6 +723,73 @@ namespace CometApi
         /// </summary>
         private static IEnumerable<string> Fields(string resource) => typeof(TokenModel).Assembly.GetTypes()
             .Where(t => string.Equals(t.Name, resource + "Model", StringComparison.OrdinalIgnoreCase)).SelectMany(t => t.GetProperties()).Select(p => p.Name);
+
+        /// <summary>
+        /// The records as a read answers them: each with the records of "with=" as Compose puts them in, "names=Ids:store:field:Property"
+        /// the named records' field for the ids held (a question set's category names), "count=List:Property" the entries of
+        /// the list, in their "sort=" order.
+        /// </summary>
+        private static List<JsonObject> Filled(DocumentStore store, Route route, string resource, List<JsonObject> records)
+        {
+            foreach (var part in route.Arg("with")?.Split(',') ?? Array.Empty<string>())
+            {
+                records.ForEach(d => Compose(store, d, resource, DocumentStore.IdOf(resource, d) ?? Guid.Empty, part.Split('>').Select(l => l.Split(':')).ToArray()));
+            }
+
+            if (route.Arg("names")?.Split(':') is [var ids, var named, var field, var into])
+            {
+                records.ForEach(d => DocumentStore.Set(d, into, new JsonArray((DocumentStore.Find(d, ids) as JsonArray ?? new JsonArray())
+                    .Select(i => Guid.TryParse(i?.ToString(), out var namedId) ? store.Get(named, namedId) : null).Where(r => r is not null)
+                    .Select(r => DocumentStore.Find(r, field)?.DeepClone()).ToArray())));
+            }
+
+            if (route.Arg("count")?.Split(':') is [var list, var counted])
+            {
+                records.ForEach(d => DocumentStore.Set(d, counted, (DocumentStore.Find(d, list) as JsonArray)?.Count ?? 0));
+            }
+
+            return route.Arg("sort") is string sort ? records.OrderBy(d => (int?)DocumentStore.Find(d, sort) ?? 0).ToList() : records;
+        }
+
+        /// <summary>
+        /// A new record as the server makes it: "stamp=" names the properties it sets to the time of the request, and
+        /// "author=Id:Name" those of the signed-in user's id and name.
+        /// </summary>
+        private static JsonObject Stamp(Route route, HttpContext context, DocumentStore store, JsonObject record)
+        {
+            foreach (var stamp in route.Arg("stamp")?.Split(',') ?? Array.Empty<string>())
+            {
+                DocumentStore.Set(record, stamp, DateTime.UtcNow);
+            }
+
+            if (route.Arg("author")?.Split(':') is [var authorId, var authorName] && CurrentUser(context, store) is JsonObject author)
+            {
+                DocumentStore.Set(record, authorId, DocumentStore.IdOf("user", author)?.ToString());
+                DocumentStore.Set(record, authorName, $"{DocumentStore.Find(author, "firstname")} {DocumentStore.Find(author, "lastname")}");
+            }
+
+            return record;
+        }
+
+        /// <summary>
+        /// The body sent with its "as=sent:held" property named as the records hold it (the month of hours worked sent, their date held).
+        /// </summary>
+        private static JsonObject Renamed(Route route, JsonObject body)
+        {
+            if (route.Arg("as")?.Split(':') is [var sent, var held] && body.FirstOrDefault(p => string.Equals(p.Key, sent, StringComparison.OrdinalIgnoreCase)) is { Key: not null } named)
+            {
+                body.Remove(named.Key);
+                body[held] = named.Value;
+            }
+
+            return body;
+        }
+
+        /// <summary>
+        /// The first day of the month of a date held as text.
+        /// </summary>
+        private static DateTime Month(JsonNode date) =>
+            DateTime.TryParse(date?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var day) ? new DateTime(day.Year, day.Month, 1) : DateTime.MinValue;
 
         /// <summary>
         /// "join=Property:List": the list sent is kept joined by commas in the property too (a hazard's incident type codes in its Type).
@@ -798,7 +918,7 @@ namespace CometApi
         }
 
         /// <summary>
-        /// The value a Set line gives: "!" flips a flag, "{name}" takes a route value, "+{name}" adds a
+        /// The value a Set line gives: "!" flips a flag, "{name}" takes a route value (True or False as a flag), "+{name}" adds a
         /// route value to a number, anything else is read as JSON (true, false, null, numbers) or text.
         /// </summary>
         private static JsonNode Value(JsonNode current, string text, HttpContext context)
@@ -818,7 +938,7 @@ namespace CometApi
                     return (int.TryParse(current?.ToString(), out var number) ? number : 0) + int.Parse(routeValue, CultureInfo.InvariantCulture);
                 }
 
-                return routeValue;
+                return bool.TryParse(routeValue, out var flag) ? flag : routeValue;
             }
 
             try

@@ -29,14 +29,11 @@ namespace Comet.Tests.IncidentManagement
             var locationId = Guid.NewGuid();
             var affectedPartyId = Guid.NewGuid();
             this.Seed("location", locationId, new LocationModel { LocationId = locationId, Name = "North site" });
-            this.Seed("affectedparty", affectedPartyId, new { affectedPartyId, name = "Employees", fteReportable = true });
+            this.Seed("affectedparty", affectedPartyId, new { affectedPartyId, name = "Operators", fteReportable = true });
             var page = this.RenderPage<HoursWorkedAdmin>();
 
             page.WaitForAssertion(() => page.FindAll(".e-list-text").First(n => n.TextContent.Contains("North site")).Click(), Wait);
-            // The browser bubbles the box's change up to its wrapper, where the table takes the row in;
-            // both handlers hold the same row, so the wrapper's goes first here, before a new render.
-            page.WaitForAssertion(() => page.Find(".e-numeric").Change("1200"), Wait);
-            page.Find("input[placeholder='Input hours']").Change("1200");
+            page.WaitForAssertion(() => page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Operators")).QuerySelector("input[placeholder='Input hours']").Change("1200"), Wait);
             ClickInPage(page, "Save");
 
             await this.WaitForStoreAsync("hoursworked", h => h.Any(r => Text(r, "locationId") == locationId.ToString() && Text(r, "affectedPartyId") == affectedPartyId.ToString() && Text(r, "hours") == "1200"));
@@ -84,19 +81,36 @@ namespace Comet.Tests.IncidentManagement
         public async Task QuestionSets_ListedAndFilteredByEventType()
         {
             await this.SignInAsync();
+            var categoryId = Guid.NewGuid();
+            this.Seed("category", categoryId, new { categoryId, name = "Road traffic" });
             foreach (var (name, incidentType) in new[] { ("Vehicle checks", "SAF"), ("Spill response", "ENV") })
             {
                 var id = Guid.NewGuid();
-                this.Seed("questionset", id, new { questionSetId = id, name, isActive = true, questionSetReportTypes = new[] { "OBS" }, questionSetIncidentTypes = new[] { incidentType }, categories = Array.Empty<string>() });
+                this.Seed("questionset", id, new { questionSetId = id, name, isActive = true, questionSetReportTypes = new[] { "OBS" }, questionSetIncidentTypes = new[] { incidentType }, categoryIds = new[] { categoryId }, questions = new[] { new { name = "Where?" } } });
             }
 
             var page = this.RenderPage<QuestionSetAdmin>();
-            page.WaitForAssertion(() => Assert.Contains("Vehicle checks", page.Find(".e-grid").TextContent), Wait);
+            // A row names the set's categories and counts its questions.
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Vehicle checks", "1", "Road traffic" }, page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Vehicle checks")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).Where((_, i) => i is 0 or 1 or 4)), Wait);
 
             Pick(page, "Event Type", "ENV");
 
             page.WaitForAssertion(() => Assert.DoesNotContain("Vehicle checks", page.Find(".e-grid").TextContent), Wait);
             Assert.Contains("Spill response", page.Find(".e-grid").TextContent);
+        }
+
+        [Fact]
+        public async Task QuestionSet_SwitchedOffInTheList_IsStoredInactive()
+        {
+            await this.SignInAsync();
+            var id = Guid.NewGuid();
+            this.Seed("questionset", id, new { questionSetId = id, name = "Lifting operations", isActive = true, questionSetReportTypes = new[] { "OBS" }, questionSetIncidentTypes = new[] { "SAF" } });
+            var page = this.RenderPage<QuestionSetAdmin>();
+
+            page.WaitForAssertion(() => page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Lifting operations")).QuerySelector("input[role=switch]").Change(false), Wait);
+
+            await this.WaitForStoreAsync("questionset", q => q.Any(r => Text(r, "name") == "Lifting operations" && Text(r, "isActive") == "false"));
+            page.WaitForAssertion(() => Assert.Contains("Off", page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Lifting operations")).TextContent), Wait);
         }
 
         [Fact]

@@ -53,7 +53,8 @@ namespace Comet.Tests.IncidentManagement
         protected List<JsonObject> Records(string resource) => this.Api.Store.All(resource);
 
         /// <summary>
-        /// The risk matrix snapshot; the stand-in answers every case's snapshot with its first record.
+        /// The risk matrix a case's snapshot is made of: its category, impact, likelihoods, severities and scores, and the
+        /// tiles scored on the stand-in's one matrix.
         /// </summary>
         protected void SeedRiskMatrixSnapshot()
         {
@@ -61,19 +62,20 @@ namespace Comet.Tests.IncidentManagement
             {
                 RiskMatrixLikelihoodId = likelihood, RiskMatrixSeverityId = severity, RiskMatrixScoreId = score
             };
-            this.Seed("riskmatrix", Guid.Empty, new RiskMatrixCaseSnapshotModel
+            var riskMatrixId = Guid.Parse(Text(this.Records("riskmatrix").Single(), "riskMatrixId"));
+            this.Seed("riskmatrix", riskMatrixId, new RiskMatrixModel
             {
-                RiskMatrix = new RiskMatrixModel
-                {
-                    RiskMatrixId = Guid.NewGuid(),
-                    RiskMatrixScoreLocations = new List<RiskMatrixScoreLocationModel> { location(Likely, Major, HighScore), location(Rare, Minor, LowScore) }
-                },
-                RiskMatrixCategories = new List<RiskMatrixCategoryModel> { new() { RiskMatrixCategoryId = CategoryId, Name = "People" } },
-                RiskMatrixImpacts = new List<RiskMatrixImpactModel> { new() { RiskMatrixImpactId = MajorImpact, RiskMatrixCategoryId = CategoryId, RiskMatrixSeverityId = Major, Impact = "Lost time injury", Order = 1 } },
-                RiskMatrixLikelihoods = new List<RiskMatrixLikelihoodModel> { new() { RiskMatrixLikelihoodId = Rare, Name = "Rare" }, new() { RiskMatrixLikelihoodId = Likely, Name = "Likely" } },
-                RiskMatrixSeverities = new List<RiskMatrixSeverityModel> { new() { RiskMatrixSeverityId = Minor }, new() { RiskMatrixSeverityId = Major } },
-                RiskMatrixScores = new List<RiskMatrixScoreModel> { new() { RiskMatrixScoreId = LowScore, Name = "Low" }, new() { RiskMatrixScoreId = HighScore, Name = "High" } },
+                RiskMatrixId = riskMatrixId,
+                RiskMatrixScoreLocations = new List<RiskMatrixScoreLocationModel> { location(Likely, Major, HighScore), location(Rare, Minor, LowScore) }
             });
+            this.Seed("riskmatrixcategory", CategoryId, new RiskMatrixCategoryModel { RiskMatrixCategoryId = CategoryId, Name = "People" });
+            this.Seed("riskmatriximpact", MajorImpact, new RiskMatrixImpactModel { RiskMatrixImpactId = MajorImpact, RiskMatrixCategoryId = CategoryId, RiskMatrixSeverityId = Major, Impact = "Lost time injury", Order = 1 });
+            this.Seed("riskmatrixlikelihood", Rare, new RiskMatrixLikelihoodModel { RiskMatrixLikelihoodId = Rare, Name = "Rare", Order = 1 });
+            this.Seed("riskmatrixlikelihood", Likely, new RiskMatrixLikelihoodModel { RiskMatrixLikelihoodId = Likely, Name = "Likely", Order = 2 });
+            this.Seed("riskmatrixseverity", Minor, new RiskMatrixSeverityModel { RiskMatrixSeverityId = Minor, Order = 1 });
+            this.Seed("riskmatrixseverity", Major, new RiskMatrixSeverityModel { RiskMatrixSeverityId = Major, Order = 2 });
+            this.Seed("riskmatrixscore", LowScore, new RiskMatrixScoreModel { RiskMatrixScoreId = LowScore, Name = "Low" });
+            this.Seed("riskmatrixscore", HighScore, new RiskMatrixScoreModel { RiskMatrixScoreId = HighScore, Name = "High" });
         }
 
         /// <summary>A case reported in full (its event category among the categories), waiting for the manager's review.</summary>

@@ -5,11 +5,11 @@ using Comet.Application.IncidentManagement.Admin.RiskMatrixCategory;
 using Comet.Application.IncidentManagement.Admin.RiskMatrixImpact;
 using Comet.Application.IncidentManagement.Admin.RiskMatrixLikelihood;
 using Comet.Application.IncidentManagement.Admin.RiskMatrixSeverity;
-using Comet.Model.RiskMatrix;
 using Comet.Model.RiskMatrixCategory;
+using Comet.Model.RiskMatrixImpact;
 using Comet.Model.RiskMatrixLikelihood;
-using Comet.Model.RiskMatrixScoreLocation;
 using Comet.Model.RiskMatrixSeverity;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 
 namespace Comet.Tests.IncidentManagement
@@ -35,12 +35,15 @@ namespace Comet.Tests.IncidentManagement
             this.DialogInput("Abbreviation* (3 char. max)").Change("ENV");
             this.ClickInDialog("Save");
             await this.WaitForStoreAsync("riskmatrixcategory", c => c.Any(r => Text(r, "name") == "Environment"));
+            // A new category goes after the others; an edit keeps its place.
+            var order = Text(this.Records("riskmatrixcategory").Single(r => Text(r, "name") == "Environment"), "order");
+            Assert.All(this.Records("riskmatrixcategory"), r => Assert.True((int?)r["order"] <= int.Parse(order)));
 
             ClickInRow(page, "Environment", "Edit");
             this.DialogInput("Name*").Change("Environmental");
             this.ClickInDialog("Save");
 
-            await this.WaitForStoreAsync("riskmatrixcategory", c => c.Any(r => Text(r, "name") == "Environmental") && c.All(r => Text(r, "name") != "Environment"));
+            await this.WaitForStoreAsync("riskmatrixcategory", c => c.Any(r => Text(r, "name") == "Environmental" && Text(r, "order") == order) && c.All(r => Text(r, "name") != "Environment"));
             page.WaitForAssertion(() => Assert.Contains("Environmental", page.Markup), Wait);
         }
 
@@ -60,6 +63,25 @@ namespace Comet.Tests.IncidentManagement
             this.ClickInDialog("Save");
 
             await this.WaitForStoreAsync("riskmatriximpact", i => i.Any(r => Text(r, "impact") == "Lost time injury" && Text(r, "riskMatrixSeverityId") == severityId.ToString()));
+            // The list names the impact's category and severity.
+            page.WaitForAssertion(() => Assert.Equal(new[] { "People", "Critical", "Lost time injury" }, page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Lost time injury")).QuerySelectorAll("td").Take(3).Select(c => c.TextContent.Trim())), Wait);
+        }
+
+        [Fact]
+        public async Task Impact_DraggedToTheTopIsOrderedFirst()
+        {
+            await this.SignInAsync();
+            foreach (var impact in new[] { "Near miss", "Fatality" })
+            {
+                var id = Guid.NewGuid();
+                this.Seed("riskmatriximpact", id, new RiskMatrixImpactModel { RiskMatrixImpactId = id, Impact = impact, Order = this.Records("riskmatriximpact").Count + 1 });
+            }
+
+            var page = this.RenderPage<RiskMatrixImpact>();
+            page.WaitForAssertion(() => page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Fatality")).DragStart(), Wait);
+            page.FindAll("tr.e-row")[0].Drop();
+
+            await this.WaitForStoreAsync("riskmatriximpact", i => Text(i.OrderBy(r => (int)r["order"]).First(), "impact") == "Fatality");
         }
 
         [Fact]
@@ -80,7 +102,7 @@ namespace Comet.Tests.IncidentManagement
             page.WaitForAssertion(() => Assert.Contains("Almost certain", page.FindAll("tr.e-row")[0].TextContent), Wait);
             var orders = this.Records("riskmatrixlikelihood").OrderBy(l => (int)l["order"]).ToList();
             Assert.Equal(new[] { "Almost certain", "Remote", "Unlikely" }, orders.Select(l => Text(l, "name")).Where(n => n is "Almost certain" or "Remote" or "Unlikely"));
-            Assert.Equal(Enumerable.Range(0, orders.Count), orders.Select(l => (int)l["order"]));
+            Assert.Equal(Enumerable.Range(1, orders.Count), orders.Select(l => (int)l["order"]));
         }
 
         [Fact]
@@ -109,10 +131,9 @@ namespace Comet.Tests.IncidentManagement
             await this.SignInAsync();
             var likelihoodId = Guid.NewGuid();
             var severityId = Guid.NewGuid();
-            var riskMatrixId = Guid.NewGuid();
             this.Seed("riskmatrixlikelihood", likelihoodId, new RiskMatrixLikelihoodModel { RiskMatrixLikelihoodId = likelihoodId, Name = "Possible" });
             this.Seed("riskmatrixseverity", severityId, new RiskMatrixSeverityModel { RiskMatrixSeverityId = severityId, Name = "Moderate" });
-            this.Seed("riskmatrix", riskMatrixId, new RiskMatrixModel { RiskMatrixId = riskMatrixId, RiskMatrixScoreLocations = new List<RiskMatrixScoreLocationModel>() });
+            // The matrix is the one a first start of the server holds, with no tile scored.
             var page = this.RenderPage<RiskMatrixAdmin>();
 
             page.WaitForAssertion(() => page.FindAll(".score-tile").First(t => t.TextContent.Contains("New Score")).Click(), Wait);
@@ -124,6 +145,7 @@ namespace Comet.Tests.IncidentManagement
             await this.WaitForStoreAsync("riskmatrixscore", s => s.Any(r => Text(r, "name") == "Medium" && Text(r, "minimumRequiredAction") == "CloseCase"));
 
             Assert.Contains("This RAM is incomplete", page.Markup);
+            Assert.False(await this.Service<ICaseStateUiService>().ValidateRiskMatrix());
             page.FindAll("button").First(b => b.QuerySelector(".fa-check-circle") != null).Click();
             page.WaitForAssertion(() => page.FindAll(".score-tile").First(t => t.TextContent.Contains("Medium")).Click(), Wait);
             ClickInPage(page, "Save");
@@ -132,6 +154,8 @@ namespace Comet.Tests.IncidentManagement
             var tiles = this.Records("riskmatrixlikelihood").Count * this.Records("riskmatrixseverity").Count;
             await this.WaitForStoreAsync("riskmatrix", m => m.Single()["riskMatrixScoreLocations"].AsArray().Count(l => Text(l, "riskMatrixScoreId") == scoreId) == tiles);
             page.WaitForAssertion(() => Assert.Contains("The RAM is complete", page.Markup), Wait);
+            // A complete RAM lets a case be made.
+            Assert.True(await this.Service<ICaseStateUiService>().ValidateRiskMatrix());
         }
     }
 }

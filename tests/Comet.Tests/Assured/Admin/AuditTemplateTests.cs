@@ -20,6 +20,7 @@ namespace Comet.Tests.Assured.Admin
         [Fact]
         public async Task NewTemplate_IsNotSavedWithoutAType_ThenSavedWithOne_AndListedWithTheTypesText()
         {
+            await this.SignInAsync();
             await this.CreateAsync("scoringset", new { name = "Pass or fail" });
             var page = this.RenderTemplate(null);
             page.WaitForAssertion(() => page.Find("input[placeholder='Name*']").Change("Jetty audit"), Wait);
@@ -35,6 +36,8 @@ namespace Comet.Tests.Assured.Admin
 
             var list = this.Render<AllAuditTemplates>();
             list.WaitForAssertion(() => Assert.Contains(list.FindAll("tr span"), s => s.TextContent.Trim() == "Inspection" && s.Closest("tr").TextContent.Contains("Jetty audit")), Wait);
+            // Made by the signed-in user.
+            Assert.Contains("Admin User", list.FindAll("tr").First(r => r.TextContent.Contains("Jetty audit")).TextContent);
         }
 
         [Fact]

@@ -43,9 +43,10 @@ namespace Comet.Tests.Assured.Admin
         }
 
         [Fact]
-        public async Task Copy_NeedsANewName_ThenAddsTheTemplate()
+        public async Task Copy_NeedsANewName_ThenAddsTheTemplate_WithItsSections()
         {
-            await this.CreateAsync("audittemplate", new { name = "Berth audit", archived = false });
+            var template = await this.CreateAsync("audittemplate", new { name = "Berth audit", archived = false });
+            await this.CreateAsync("audittemplatesection", new { auditTemplateId = Text(template, "auditTemplateId"), name = "Moorings", order = 0 });
             var page = this.RenderPage<AllAuditTemplates>();
 
             await ClickTitledAsync(page, "Berth audit", "Copy");
@@ -57,6 +58,8 @@ namespace Comet.Tests.Assured.Admin
             this.ClickInDialog("Save");
             await this.WaitForApiAsync("audittemplate/unarchived", active => active.Any(t => Text(t, "name") == "Berth audit 2"));
             page.WaitForAssertion(() => Assert.Contains("Berth audit 2", page.Markup), Wait);
+            var copy = (await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Berth audit 2");
+            Assert.Contains(await this.ListAsync("audittemplatesection"), s => Text(s, "name") == "Moorings" && Text(s, "auditTemplateId") == Text(copy, "auditTemplateId"));
         }
 
         [Theory]

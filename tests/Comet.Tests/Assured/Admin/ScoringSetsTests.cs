@@ -24,6 +24,8 @@ namespace Comet.Tests.Assured.Admin
             this.ClickInDialog("Save");
             await this.WaitForApiAsync("scoringset", sets => sets.Any(s => Text(s, "name") == "Severity"));
             var set = (await this.ListAsync("scoringset")).Single(s => Text(s, "name") == "Severity");
+            // The server dates the new set.
+            Assert.True(DateTime.Parse(Text(set, "created")) > DateTime.UtcNow.AddHours(-1));
             this.WaitForDialogsClosed();
 
             page.WaitForAssertion(() => page.Find(".add-score-button").Click(), Wait);
@@ -56,6 +58,20 @@ namespace Comet.Tests.Assured.Admin
 
             await this.WaitForApiAsync("score", scores => string.Join(",", scores.Where(s => Text(s, "scoringSetId") == Text(set, "scoringSetId")).OrderBy(s => (int)s["order"]).Select(s => Text(s, "name"))) == "Likely,Rare,Possible");
             page.WaitForAssertion(() => Assert.Equal(new[] { "Likely", "Rare", "Possible" }, ScoreNames(page)), Wait);
+        }
+
+        [Fact]
+        public async Task EditSet_ShowsItsType_AndSavesTheNewName()
+        {
+            await this.CreateAsync("scoringset", new { name = "Hazard rating", type = 1 });
+            var page = this.RenderPage<ScoringSets>();
+
+            ClickInRow(page, "Hazard rating", "Edit");
+            this.Dialogs.WaitForAssertion(() => Assert.True(this.Dialogs.Find("input[type=radio][value='1']").HasAttribute("checked")), Wait);
+            this.DialogInputs(1)[0].Change("Hazard level");
+            this.ClickInDialog("Save");
+
+            await this.WaitForApiAsync("scoringset", sets => sets.Any(s => Text(s, "name") == "Hazard level" && Text(s, "type") == "1"));
         }
 
         private static string[] ScoreNames(IRenderedComponent<ScoringSets> page) =>
