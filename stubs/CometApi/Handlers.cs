@@ -88,7 +88,8 @@ namespace CometApi
                 case "InUse":
                     return Results.Json(new JsonObject { ["inUse"] = InUse(store, route, resource, id), ["auditTemplates"] = new JsonArray(Where(store.All(resource), Fixed(route, context)).Select(d => (JsonNode)d).ToArray()) }, Json);
                 case "Create":
-                    var created = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    var createBody = await BodyAsync(context);
+                    var created = createBody as JsonObject ?? new JsonObject();
                     // "only=" names the body's properties that the route takes, as for Set; the others are the server's.
                     foreach (var other in created.Select(p => p.Key).Where(k => route.Arg("only") is string only && !only.Split(',').Contains(k, StringComparer.OrdinalIgnoreCase)).ToList())
                     {
@@ -140,14 +141,47 @@ namespace CometApi
                         Copy(store, copyOwner, copyOwnerId, resource, DocumentStore.IdOf(resource, saved1).Value, copies);
                     }
 
+                    // "link=store": the body is a list of ids of the store's records, each taking the new record's id (the findings
+                    // sent for analysis belong to the investigation made of them).
+                    foreach (var linkedId in route.Arg("link") is not null && createBody is JsonArray linkIds ? linkIds.Select(l => l?.ToString()) : Enumerable.Empty<string>())
+                    {
+                        if (Guid.TryParse(linkedId, out var linkId) && store.Get(route.Arg("link"), linkId) is JsonObject linked)
+                        {
+                            DocumentStore.Set(linked, DocumentStore.IdName(resource), DocumentStore.IdOf(resource, saved1).ToString());
+                            store.Save(route.Arg("link"), linked, linkId);
+                        }
+                    }
+
+                    // "one=Field=value:store": a new record whose Field holds the value gets its one record of the store, named after it
+                    // and marked as that store's "owns=" flag (a new COMET Lite investigation's one event, which is its comet factor).
+                    if (route.Arg("one")?.Split(':') is [var oneWhen, var oneStore] && oneWhen.Split('=') is [var oneField, var oneValue]
+                        && DocumentStore.Find(saved1, oneField)?.ToString() == oneValue)
+                    {
+                        var owns = RouteTable.All().Select(r => r.Store == oneStore ? r.Arg("owns") : null).First(o => o is not null);
+                        var one = new JsonObject { ["description"] = DocumentStore.Find(saved1, "name")?.DeepClone() };
+                        DocumentStore.Set(one, owns.Split(':')[0], true);
+                        DocumentStore.Set(one, DocumentStore.IdName(resource), DocumentStore.IdOf(resource, saved1).ToString());
+                        var oneId = Guid.NewGuid();
+                        store.Save(oneStore, Owned(store, owns, oneStore, one, oneId), oneId);
+                    }
+
                     return Results.Json(saved1, Json);
                 case "Update":
-                    if (store.Get(resource, id) is null)
+                    var before = store.Get(resource, id);
+                    if (before is null)
                     {
                         return Results.NotFound();
                     }
 
-                    return Results.Json(store.Save(resource, Joined(store, route, await BodyAsync(context) as JsonObject ?? new JsonObject()), id), Json);
+                    var updated = Joined(store, route, await BodyAsync(context) as JsonObject ?? new JsonObject());
+                    if (route.Arg("owns") is string owned)
+                    {
+                        // The record owned stays with the record: the id the store keeps is not lost by a save that sends none.
+                        DocumentStore.Set(updated, DocumentStore.IdName(owned.Split(':')[1]), DocumentStore.Find(before, DocumentStore.IdName(owned.Split(':')[1]))?.DeepClone());
+                        updated = Owned(store, owned, resource, updated, id);
+                    }
+
+                    return Results.Json(store.Save(resource, updated, id), Json);
                 case "UpdateBody":
                     var sent = await BodyAsync(context) as JsonObject ?? new JsonObject();
                     return Results.Json(store.Save(resource, sent, DocumentStore.IdOf(resource, sent) ?? Guid.NewGuid()), Json);
@@ -225,7 +259,9 @@ namespace CometApi
                         return Results.NotFound();
                     }
 
-                    DocumentStore.Set(record, DocumentStore.Find(field, "fieldName")?.ToString(), DocumentStore.Find(field, "fieldValue")?.DeepClone());
+                    // "value=json": the value is sent as JSON text (an investigation's fields), and is held as what it reads.
+                    var fieldValue = DocumentStore.Find(field, "fieldValue");
+                    DocumentStore.Set(record, DocumentStore.Find(field, "fieldName")?.ToString(), route.Arg("value") == "json" && fieldValue is not null ? JsonNode.Parse(fieldValue.ToString()) : fieldValue?.DeepClone());
                     store.Save(resource, record, id);
                     return Results.Ok();
                 case "Comment":
@@ -250,14 +286,14 @@ namespace CometApi
                     }
                     else
                     {
-                        // The commenter is the signed-in user.
+                        // The commenter is the signed-in user; the newest comment comes first (the history ends with the request).
                         var commenter = CurrentUser(context, store);
                         DocumentStore.Set(comment, "reviewCommentId", Guid.NewGuid().ToString());
                         DocumentStore.Set(comment, "createdAt", now);
                         DocumentStore.Set(comment, "updatedAt", now);
                         DocumentStore.Set(comment, "userId", (commenter is null ? Guid.Empty : DocumentStore.IdOf("user", commenter)).ToString());
                         DocumentStore.Set(comment, "user", commenter);
-                        comments.Add(comment);
+                        comments.Insert(0, comment);
                     }
 
                     DocumentStore.Set(review, "comments", comments.DeepClone());
@@ -788,6 +824,46 @@ namespace CometApi
                 DocumentStore.Set(record, authorName, $"{DocumentStore.Find(author, "firstname")} {DocumentStore.Find(author, "lastname")}");
             }
 
+            return record;
+        }
+
+        /// <summary>
+        /// "owns=Flag:store:Group:Field,...": while the record's Flag is true it owns one record of the store, which names the record
+        /// and holds its Group and Fields, numbered next among the store's records of that Group, the record naming it in turn; when
+        /// the flag is cleared that record goes (a SID tile marked a comet factor is its investigation's next comet factor).
+        /// </summary>
+        private static JsonObject Owned(DocumentStore store, string owns, string resource, JsonObject record, Guid id)
+        {
+            var (flag, ownedStore, group, fields) = (owns.Split(':')[0], owns.Split(':')[1], owns.Split(':')[2], owns.Split(':').ElementAtOrDefault(3)?.Split(',') ?? Array.Empty<string>());
+            var ownedKey = DocumentStore.IdName(ownedStore);
+            var ownedRecord = Guid.TryParse(DocumentStore.Find(record, ownedKey)?.ToString(), out var ownedId) ? store.Get(ownedStore, ownedId) : null;
+            if (DocumentStore.Find(record, flag)?.ToString() != "true")
+            {
+                if (ownedRecord is not null)
+                {
+                    store.Remove(ownedStore, ownedId);
+                }
+
+                DocumentStore.Set(record, ownedKey, null);
+                return record;
+            }
+
+            if (ownedRecord is null)
+            {
+                var groupValue = DocumentStore.Find(record, group)?.ToString();
+                ownedRecord = new JsonObject { ["created"] = DateTime.UtcNow, ["number"] = store.All(ownedStore).Where(d => DocumentStore.Find(d, group)?.ToString() == groupValue)
+                    .Select(d => (int?)DocumentStore.Find(d, "number") ?? 0).DefaultIfEmpty(0).Max() + 1 };
+                ownedId = Guid.NewGuid();
+            }
+
+            foreach (var field in fields.Prepend(group))
+            {
+                DocumentStore.Set(ownedRecord, field, DocumentStore.Find(record, field)?.DeepClone());
+            }
+
+            DocumentStore.Set(ownedRecord, DocumentStore.IdName(resource), id.ToString());
+            store.Save(ownedStore, ownedRecord, ownedId);
+            DocumentStore.Set(record, ownedKey, ownedId.ToString());
             return record;
         }
 

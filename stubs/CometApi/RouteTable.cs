@@ -18,9 +18,9 @@ namespace CometApi
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
             "audittype LGCUD", "auditvendor LGCUD", "case CUD", "caseaction C", "caseattachment CUD", "casecomment LGC",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GCUD", "companyinfo LGCU",
-            "hoursworked CU", "investigation LUD", "investigationaction GCUD", "investigationbarrier GCUD",
+            "hoursworked CU", "investigation LD", "investigationaction GCUD", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGCU", "investigationcomment LGCU",
-            "investigationdocument LGCUD", "investigationevent LGUD", "investigationeventdata LGUD",
+            "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGUD",
             "investigationeventdatalatentfactor LGCUD", "investigationeventlatentfactor LGCUD", "investigationhazard CD",
             "investigationrootcause CUD", "investigationtask CUD", "investigationtimelog C", "investigationuser LGCUD",
             "investigationuserrole LGCUD", "location GCU", "pdfsetting L", "performancefactor L", "questionset GD",
@@ -46,7 +46,8 @@ namespace CometApi
 
         public static readonly string[] Routes =
         {
-            "POST actionauditlog Create",
+            // An update to an action is dated and signed by the signed-in user, as the action's log lists it.
+            "POST actionauditlog Create stamp=created author=userId:createdBy",
             "POST assuredaction Create derive=auditId:auditsectionquestionfinding>auditsectionquestion>auditsection",
             "DELETE assuredaction/{id} Delete",
             "GET assuredaction/audit/{auditId}/tracker ListBy",
@@ -96,7 +97,8 @@ namespace CometApi
             "GET auditsectionquestionattachment/byquestion/{auditSectionQuestionId} ListBy",
             "GET auditsectionquestionattachment/downloadfile/{id} Download",
             "POST auditsectionquestionattachment/uploadfile/{auditSectionQuestionId} Upload",
-            "GET auditsectionquestionfinding/findingdetails/{id} Get",
+            // The finding with its question's text and sample, as the finding's details show them.
+            "GET auditsectionquestionfinding/findingdetails/{id} Compose with=@auditsectionquestion:question:question,@auditsectionquestion:auditSample:auditSample",
             "GET auditsectionquestionfinding/removefinding/{id} Remove",
             "GET auditsectionquestionfindingdocument/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy",
             "GET auditsectionquestionfindingdocument/byfinding/{auditSectionQuestionFindingId} ListBy",
@@ -187,17 +189,20 @@ namespace CometApi
             "GET investigation/assign/{id}/{userId} Set UserId={userId}",
             "GET investigation/auditlog/{entityId} ListBy store=auditlog",
             "GET investigation/byaudit/{auditId} ListBy",
-            "POST investigation/byfield/{id} ByField",
+            "POST investigation/byfield/{id} ByField value=json",
             "PUT investigation/close/{id} Set IsClosed=true",
             "GET investigation/closed List IsClosed=true",
-            "POST investigation Create investigationReviews=[]",
+            "POST investigation Create investigationReviews=[] one=Format=C60:investigationevent",
+            // An update sends the fields of the investigation dialog or page; the others (its audit, reviews) are the server's to keep.
+            "PUT investigation/{id:guid} Set",
             "POST investigation/CometLite Create",
             "POST investigation/dashboard Page",
             "POST investigation/dashboard/fields Fields",
             "GET investigation/dashboardreport List store=dashboardcategory",
             "GET investigation/document/type/{id} FileType",
             "GET investigation/document/{id} Download",
-            "POST investigation/fromfinding/{auditId} Create",
+            // Findings sent for analysis make a COMET Lite investigation of the audit (as the investigation dialog forces one from an audit).
+            "POST investigation/fromfinding/{auditId} Create Format=C60 link=auditsectionquestionfinding one=Format=C60:investigationevent",
             "GET investigation/incidenttypesforuser List store=incidenttype",
             "GET investigation/litereport/{id} Report",
             "GET investigation/open List IsClosed=false",
@@ -238,6 +243,7 @@ namespace CometApi
             "GET investigationdocument/getimages/{investigationId} ListBy",
             "POST investigationdocument/uploadfile/{investigationId} Upload",
             "GET investigationevent/byinvestigation/{investigationId} ListBy",
+            "PUT investigationevent/{id:guid} Update owns=IsCometFactor:investigationcometfactor:investigationId:description,isHumanFactor",
             "POST investigationevent Create investigationEventDatas=[] investigationTasks=[] investigationDocuments=[] investigationBarriers=[] investigationChanges=[]",
             "POST investigationevent/insert/{id}/{insertLeft} Create investigationEventDatas=[] investigationTasks=[] investigationDocuments=[] investigationBarriers=[] investigationChanges=[]",
             "PUT investigationevent/order/{id} Set",
@@ -386,7 +392,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

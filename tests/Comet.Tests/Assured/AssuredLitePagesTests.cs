@@ -6,6 +6,7 @@ using Comet.Application.Assured.AssuredLite.ActionTracker;
 using Comet.Application.Assured.AssuredLite.AssuredLiteReviewAndApproval;
 using Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse;
 using Comet.Application.Assured.AssuredLite.ReviewAndAction;
+using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
@@ -29,6 +30,22 @@ namespace Comet.Tests.Assured
             var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
 
             page.WaitForAssertion(() => Assert.Contains("Gangway wet and slippery", page.Markup), Wait);
+        }
+
+        /// <summary>
+        /// Findings sent for analysis from the audit (as its page sends them) make an investigation that opens on
+        /// Discover and Analyse with the finding and its question.
+        /// </summary>
+        [Fact]
+        public async Task FindingsSentForAnalysis_OpenOnDiscoverAndAnalyse()
+        {
+            await this.SeedAuditAsync("Deck audit", completed: true);
+            var investigation = await this.Services.GetRequiredService<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { this.FindingId });
+
+            var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigation.InvestigationId));
+
+            page.WaitForAssertion(() => Assert.Contains("Are the guard rails fitted?", page.Markup), Wait);
+            Assert.Contains("Rails of the main deck", page.Markup);
         }
 
         [Fact]

@@ -7,6 +7,8 @@ using Comet.Application.CometLite;
 using Comet.Application.CometLite.CometLiteReviewAndApproval;
 using Comet.Application.CometLite.Models;
 using Comet.Application.CometLite.Services.Interfaces;
+using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Model.Investigation;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.InvestigationUser;
 using Comet.Services.Interface;
@@ -69,6 +71,52 @@ namespace Comet.Tests.CometLite
 
             rendered.WaitForAssertion(() => Assert.Contains(shown, rendered.Markup), Wait);
             Assert.Contains("1 Investigators", rendered.Markup);
+        }
+
+        /// <summary>
+        /// A COMET Lite investigation made as the investigation dialog makes one opens on its review page (the server gives
+        /// it its one event, which is its comet factor).
+        /// </summary>
+        [Fact]
+        public async Task AnInvestigationMadeThroughTheDialog_OpensOnItsReviewPage()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
+            var investigation = await this.Services.GetRequiredService<IInvestigationUiService>().CreateInvestigationAsync(new InvestigationUpdateModel
+            {
+                Name = "Dropped load", Format = "C60", SIDType = "GRD", Type = "SAF", IncidentDate = DateTime.Now, InvestigationDate = DateTime.Now, TargetDate = DateTime.Now,
+            });
+
+            var page = this.RenderPage<CometLiteReviewAndApproval>(p => p.Add(c => c.InvestigationId, investigation.InvestigationId));
+
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request Approval"), Wait);
+        }
+
+        /// <summary>
+        /// The page shows the investigation of its address, also when another investigation was open before.
+        /// </summary>
+        [Fact]
+        public async Task ThePage_ShowsItsOwnInvestigation_AfterAnotherWasOpen()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
+            var (openedId, _, _) = this.SeedLiteInvestigation("Hot work fire");
+            var (investigationId, _, _) = this.SeedLiteInvestigation("Dropped load");
+            foreach (var (entityId, details) in new[] { (openedId, "Check the permits"), (investigationId, "Check the slings") })
+            {
+                this.Api.Store.Save("investigationreview", new JsonObject
+                {
+                    ["entityId"] = entityId.ToString(), ["isApproval"] = false, ["closed"] = false, ["details"] = details, ["dueDate"] = DateTimeOffset.UtcNow.AddDays(3).ToString("o"),
+                    ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"), ["reviewUserIds"] = new JsonArray(), ["reviewUsers"] = new JsonArray(), ["comments"] = new JsonArray(),
+                    ["createdByUser"] = new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee" },
+                }, Guid.NewGuid());
+            }
+
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(openedId);
+            var page = this.RenderPage<CometLiteReviewAndApproval>(p => p.Add(c => c.InvestigationId, investigationId));
+
+            page.WaitForAssertion(() => Assert.Contains("Check the slings", page.Markup), Wait);
+            Assert.DoesNotContain("Check the permits", page.Markup);
         }
 
         [Fact]

@@ -1,8 +1,15 @@
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Common.Permissions;
 using Comet.Application.Investigation.InvestigationReviewAndApproval;
+using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Model.InvestigationEvent;
+using Comet.Model.Models.AutoSaveTextField;
+using Comet.RestServices.Interfaces;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Comet.Tests.Investigation
@@ -53,6 +60,36 @@ namespace Comet.Tests.Investigation
 
             await this.WaitForStoreAsync("investigationreview", all => all.Any(r => Text(r, "entityId") == investigationId.ToString()
                 && Text(r, "isApproval") == "true" && r["reviewUserIds"]?.ToJsonString().Contains(approverId.ToString()) == true));
+        }
+
+        /// <summary>
+        /// An investigation finished through its screens' services: a tile marked a comet factor (as the comet factor
+        /// dialog saves it) and the summary's fields saved one by one (as the summary page saves them). The page reads it
+        /// and approval is asked for without a missing requirement.
+        /// </summary>
+        [Fact]
+        public async Task RequestingApproval_OfAnInvestigationFinishedThroughItsScreens_OpensTheRequest()
+        {
+            await this.SignInAsync();
+            this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
+            var investigationId = Guid.Parse(Text(await this.CreateAsync("investigation", new { name = "Crane overturn", format = "COM", sidType = "GRD", type = "SAF", userId = AdminId }), "investigationId"));
+            await this.CreateAsync("investigationevent", new { investigationId, description = "Collision", isIncident = true });
+            await this.CreateAsync("investigationuser", new { investigationId, userId = AdminId });
+            var tile = (await this.CreateAsync("investigationevent", new { investigationId, description = "Load slipped" })).Deserialize<InvestigationEventModel>(new JsonSerializerOptions(JsonSerializerDefaults.Web));
+            tile.IsCometFactor = true;
+            await this.Services.GetRequiredService<IInvestigationEventRestService>().PutAsync(tile.InvestigationEventId, tile);
+            var cometFactorId = Guid.Parse(Text(this.Api.Store.All("investigationcometfactor").Single(c => Text(c, "investigationEventId") == tile.InvestigationEventId.ToString()), "investigationCometFactorId"));
+            await this.Services.GetRequiredService<IInvestigationCometFactorUiService>().ToggleThirdPartyOptOut(cometFactorId, investigationId, "Outside our control.");
+            foreach (var (field, value) in new (string, object)[] { ("BackgroundInfo", "Night shift."), ("Summary", "A crane tipped."), ("CompletionDate", (DateTime?)DateTime.Today) })
+            {
+                await this.Services.GetRequiredService<IInvestigationUiService>().UpdateInvestigationByFieldAsync(investigationId, new AutoSaveFieldModel { FieldName = field, FieldValue = JsonSerializer.Serialize(value) });
+            }
+
+            var page = this.RenderPage<InvestigationReviewAndApproval>(investigationId);
+            ClickInPage(page, "Request Approval");
+
+            this.WaitForHostText("Approvers*");
+            Assert.DoesNotContain("Snagging list approval text", this.Host.Markup);
         }
 
         [Theory]

@@ -140,9 +140,9 @@ public class CometLiteReviewAndApprovalViewModel : Shared.Abstractions.ViewModel
                 .Subscribe(OnNextCurrentCometFactors));
         
 
-        // A Guid.Empty id means the state service has not loaded any investigation yet, so it is
-        // initialised. Otherwise it is refreshed so that a revisit shows current data.
-        if (investigationStateUiService.InvestigationId == Guid.Empty)
+        // The state service is initialised when it holds no investigation or another one. When it
+        // already holds this one it is refreshed so that a revisit shows current data.
+        if (investigationStateUiService.InvestigationId != investigationId)
         {
             await investigationStateUiService.InitAsync(investigationId);
         }
