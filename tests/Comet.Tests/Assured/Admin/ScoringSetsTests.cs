@@ -1,5 +1,8 @@
 using Bunit;
+using System.Reactive.Linq;
 using Comet.Application.Assured.Admin.ScoringSystem;
+using Comet.Services.Interface;
+using Microsoft.Extensions.DependencyInjection;
 using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
 
@@ -18,6 +21,8 @@ namespace Comet.Tests.Assured.Admin
         public async Task CreateSet_ThenAddScore_StoresTheScoreInTheSet()
         {
             var page = this.RenderPage<ScoringSets>();
+            // The dialog starts from the current set, which the page publishes once it has loaded.
+            await this.Services.GetRequiredService<IScoringSetUiService>().CurrentScoringSet.FirstAsync().Timeout(Wait);
 
             ClickInPage(page, "Create Scoring Set");
             this.DialogInputs(1)[0].Change("Severity");
