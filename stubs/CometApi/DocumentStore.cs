@@ -60,6 +60,12 @@ namespace CometApi
         public JsonObject Get(string resource, Guid id) => this.All(resource).FirstOrDefault(d => IdOf(resource, d) == id);
 
         /// <summary>
+        /// The records whose ids the list holds, in its order; ids of no record are passed over.
+        /// </summary>
+        public List<JsonObject> GetMany(string resource, JsonNode ids) => (ids as JsonArray ?? new JsonArray())
+            .Select(i => Guid.TryParse(i?.ToString(), out var id) ? this.Get(resource, id) : null).Where(d => d is not null).ToList();
+
+        /// <summary>
         /// Stores the document under the given id (a new one when null) and returns the stored copy.
         /// </summary>
         public JsonObject Save(string resource, JsonObject document, Guid? id = null)

@@ -326,8 +326,7 @@ namespace CometApi
                         DocumentStore.Set(requested, sentValue.Key, sentValue.Value?.DeepClone());
                     }
 
-                    var reviewUsers = (DocumentStore.Find(sentReview, "reviewUserIds") as JsonArray ?? new JsonArray())
-                        .Select(u => Guid.TryParse(u?.ToString(), out var userId) ? store.Get("user", userId) : null).Where(u => u is not null);
+                    var reviewUsers = store.GetMany("user", DocumentStore.Find(sentReview, "reviewUserIds"));
                     DocumentStore.Set(requested, "reviewUsers", new JsonArray(reviewUsers.ToArray<JsonNode>()));
                     return Results.Json(store.Save(resource, requested, DocumentStore.IdOf(resource, requested) ?? Guid.NewGuid()), Json);
                 case "Assign":
@@ -426,8 +425,7 @@ namespace CometApi
                     var at = DocumentStore.Find(asked, "locationId")?.ToString();
                     return Results.Json(store.All(resource).Where(user =>
                     {
-                        var roles = (DocumentStore.Find(user, route.Arg("key")) as JsonArray ?? new JsonArray())
-                            .Select(r => Guid.TryParse(r?.ToString(), out var roleId) ? store.Get(route.Arg("from"), roleId) : null).Where(r => r is not null).ToList();
+                        var roles = store.GetMany(route.Arg("from"), DocumentStore.Find(user, route.Arg("key")));
                         return rights.All(right => (roles.Aggregate(0L, (held, role) => held | Flags(DocumentStore.Find(role, right.Key))) & Flags(right.Value)) == Flags(right.Value))
                             && (at is null || DocumentStore.Holds(DocumentStore.Find(user, route.Arg("at")), at));
                     }).ToList(), Json);
@@ -794,9 +792,7 @@ namespace CometApi
 
             if (route.Arg("names")?.Split(':') is [var ids, var named, var field, var into])
             {
-                records.ForEach(d => DocumentStore.Set(d, into, new JsonArray((DocumentStore.Find(d, ids) as JsonArray ?? new JsonArray())
-                    .Select(i => Guid.TryParse(i?.ToString(), out var namedId) ? store.Get(named, namedId) : null).Where(r => r is not null)
-                    .Select(r => DocumentStore.Find(r, field)?.DeepClone()).ToArray())));
+                records.ForEach(d => DocumentStore.Set(d, into, new JsonArray(store.GetMany(named, DocumentStore.Find(d, ids)).Select(r => DocumentStore.Find(r, field)?.DeepClone()).ToArray())));
             }
 
             if (route.Arg("count")?.Split(':') is [var list, var counted])
@@ -902,8 +898,7 @@ namespace CometApi
             foreach (var held in route.Arg("held")?.Split(',') ?? Array.Empty<string>())
             {
                 var parts = held.Split(':');
-                var records = (DocumentStore.Find(record, parts[0]) as JsonArray ?? new JsonArray())
-                    .Select(i => Guid.TryParse(i?.ToString(), out var heldId) ? store.Get(parts[1], heldId) : null).Where(r => r is not null).ToList();
+                var records = store.GetMany(parts[1], DocumentStore.Find(record, parts[0]));
                 DocumentStore.Set(record, parts[2], new JsonArray(records.Select(r => (JsonNode)r).ToArray()));
                 if (parts.Length > 3 && parts[3].Split('=') is [var names, var field])
                 {

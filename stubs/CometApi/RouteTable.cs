@@ -44,6 +44,21 @@ namespace CometApi
             ["integrationrun"] = "integrationRunKey",
         };
 
+        // A case's snapshot of the risk matrix: the matrix, its axes, categories, impacts and scores.
+        private const string RiskMatrixSnapshot = "with=@riskmatrix:riskMatrix,riskmatriximpact:riskMatrixImpacts,riskmatrixlikelihood:riskMatrixLikelihoods,riskmatrixseverity:riskMatrixSeverities,riskmatrixscore:riskMatrixScores,riskmatrixcategory:riskMatrixCategories";
+
+        // A question set as its lists show it: its categories' names and its number of questions.
+        private const string QuestionSetCategoriesAndCount = "names=categoryIds:category:name:categories count=questions:questionCount";
+
+        // An impact as its list shows it: with its category's and severity's names.
+        private const string ImpactNames = "with=@riskmatrixcategory:riskMatrixCategoryName:name,@riskmatrixseverity:riskMatrixSeverityName:name";
+
+        // What the client sets of a role: its name and permissions.
+        private const string RoleFields = "only=roleName,investigatePermission,assuredPermission,actionTrackerPermission,incidentManagementPermission,expertExtensionPermission";
+
+        // A user's roles, role names and locations, from the ids the client sends.
+        private const string UserHeld = "held=RoleIds:role:UserRoles:RoleDescription=RoleName,LocationIds:location:UserLocations";
+
         public static readonly string[] Routes =
         {
             // An update to an action is dated and signed by the signed-in user, as the action's log lists it.
@@ -138,9 +153,8 @@ namespace CometApi
             "POST case/paged Page",
             "GET case/ramauditlog GetOne store=ramauditlog",
             "GET case/report/{id} Report",
-            // A case's snapshot of the risk matrix: the matrix, its axes, categories, impacts and scores.
-            "GET case/risk-matrix-update Snapshot with=@riskmatrix:riskMatrix,riskmatriximpact:riskMatrixImpacts,riskmatrixlikelihood:riskMatrixLikelihoods,riskmatrixseverity:riskMatrixSeverities,riskmatrixscore:riskMatrixScores,riskmatrixcategory:riskMatrixCategories",
-            "GET case/risk-matrix/{id} Snapshot with=@riskmatrix:riskMatrix,riskmatriximpact:riskMatrixImpacts,riskmatrixlikelihood:riskMatrixLikelihoods,riskmatrixseverity:riskMatrixSeverities,riskmatrixscore:riskMatrixScores,riskmatrixcategory:riskMatrixCategories",
+            $"GET case/risk-matrix-update Snapshot {RiskMatrixSnapshot}",
+            $"GET case/risk-matrix/{{id}} Snapshot {RiskMatrixSnapshot}",
             "PUT case/{id}/ramsnapshot Set",
             "PUT case/{id}/riskrating Set",
             "POST caseaction/caseactions Page",
@@ -297,8 +311,8 @@ namespace CometApi
             "GET powerbi/report/{reportName} GetBy match=ReportName store=powerbireport",
             "GET powerbi/token GetOne store=powerbitoken",
             "POST questionset UpdateBody",
-            "POST questionset/fields Fields names=categoryIds:category:name:categories count=questions:questionCount",
-            "POST questionset/paged Page names=categoryIds:category:name:categories count=questions:questionCount",
+            $"POST questionset/fields Fields {QuestionSetCategoriesAndCount}",
+            $"POST questionset/paged Page {QuestionSetCategoriesAndCount}",
             "PUT questionset/{id}/status/{status} Set IsActive={status}",
             "GET riskmatrix GetOne",
             // The RAM is complete (a case can be made) while every likelihood meets every severity at a score.
@@ -309,8 +323,8 @@ namespace CometApi
             "GET riskmatrixcategory/getAllCurrent List sort=order",
             "GET riskmatrixcategory/reorder/{id}/{order} Reorder",
             "POST riskmatriximpact Create last=order", "PUT riskmatriximpact/{id:guid} Set",
-            "GET riskmatriximpact/getAllCurrent List sort=order with=@riskmatrixcategory:riskMatrixCategoryName:name,@riskmatrixseverity:riskMatrixSeverityName:name",
-            "GET riskmatriximpact/reorder/{id}/{order} Reorder with=@riskmatrixcategory:riskMatrixCategoryName:name,@riskmatrixseverity:riskMatrixSeverityName:name",
+            $"GET riskmatriximpact/getAllCurrent List sort=order {ImpactNames}",
+            $"GET riskmatriximpact/reorder/{{id}}/{{order}} Reorder {ImpactNames}",
             "POST riskmatrixlikelihood Create last=order", "PUT riskmatrixlikelihood/{id:guid} Set",
             "GET riskmatrixlikelihood/getAllCurrent List sort=order",
             "GET riskmatrixlikelihood/reorder/{id}/{order} Reorder",
@@ -319,8 +333,8 @@ namespace CometApi
             "GET riskmatrixseverity/getAllCurrent List sort=order",
             "GET riskmatrixseverity/reorder/{id}/{order} Reorder",
             // A role the client creates is the user's own, so editable; an update takes the name and permissions only.
-            "POST role Create IsEditable=true only=roleName,investigatePermission,assuredPermission,actionTrackerPermission,incidentManagementPermission,expertExtensionPermission",
-            "PUT role/{id:guid} Set only=roleName,investigatePermission,assuredPermission,actionTrackerPermission,incidentManagementPermission,expertExtensionPermission",
+            $"POST role Create IsEditable=true {RoleFields}",
+            $"PUT role/{{id:guid}} Set {RoleFields}",
             "POST role/deleteroles RemoveMany",
             "GET rootmap/getall/{investigationId} List",
             "GET rootmap/newCategorised/{investigationId} Grouped by=Category sub=SubCategory into=RootMaps",
@@ -335,8 +349,8 @@ namespace CometApi
             "GET SuggestedAction/GetByRootCause/{investigationId}/{rootCause} List",
             "POST userlog Daily by=Created",
             "GET userlog/user/{userId} ListBy",
-            "POST user Create held=RoleIds:role:UserRoles:RoleDescription=RoleName,LocationIds:location:UserLocations",
-            "PUT user/{id:guid} Update held=RoleIds:role:UserRoles:RoleDescription=RoleName,LocationIds:location:UserLocations",
+            $"POST user Create {UserHeld}",
+            $"PUT user/{{id:guid}} Update {UserHeld}",
             "GET user/notdeleted List Deleted=false",
             "GET user/case/{caseId} List Deleted=false",
             "POST user/filtered Permitted from=role key=RoleIds at=LocationIds",

@@ -1,6 +1,9 @@
 // Shared by the stand-ins for the Syncfusion Blazor buttons, inputs, drop-downs, pickers and navigations.
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq.Expressions;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 
 namespace Syncfusion.Blazor.Buttons
 {
@@ -22,6 +25,18 @@ namespace Syncfusion.Blazor.Buttons
 
         public static string Classes(params string[] classes) =>
             string.Join(" ", classes.Where(c => !string.IsNullOrWhiteSpace(c)));
+
+        // A raw onchange handler given to a component runs too, after the bound value is set (Blazor does not bubble
+        // the input's change up to the wrapper that carries it).
+        public static Task RaiseOnChangeAsync(IReadOnlyDictionary<string, object> attributes, ChangeEventArgs args) =>
+            attributes?.GetValueOrDefault("onchange") is EventCallback<ChangeEventArgs> onChange ? onChange.InvokeAsync(args) : Task.CompletedTask;
+
+        // Inside an EditForm the bound field is validated again as it changes, as the Syncfusion inputs do.
+        public static void NotifyFieldChanged<T>(EditContext editContext, Expression<Func<T>> valueExpression)
+        {
+            if (valueExpression != null)
+                editContext?.NotifyFieldChanged(FieldIdentifier.Create(valueExpression));
+        }
 
         public static T FromString<T>(string text)
         {
