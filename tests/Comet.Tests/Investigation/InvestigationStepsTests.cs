@@ -92,16 +92,7 @@ namespace Comet.Tests.Investigation
         {
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Valve left open");
-            var rootCauseId = Guid.NewGuid();
-            var rootMapId = Guid.NewGuid();
-            this.Api.Store.Save("rootmap", new JsonObject { ["code"] = "C1", ["rootCause"] = "Procedure not communicated" }, rootMapId);
-            // As the client creates a root cause: naming its root map, which the server reads with it.
-            this.Api.Store.Save("investigationrootcause", new JsonObject
-            {
-                ["investigationCometFactorId"] = cometFactorId.ToString(),
-                ["rootMapId"] = rootMapId.ToString(),
-                ["description"] = "Procedure not communicated",
-            }, rootCauseId);
+            var rootCauseId = this.SaveRootCause(cometFactorId, "C1", "Procedure not communicated");
 
             var page = this.RenderPage<RootCauseReview>(investigationId);
             page.WaitForAssertion(() => Assert.Equal("C1", page.Find(".rc-tile p").TextContent.Trim()), Wait);
@@ -285,7 +276,10 @@ namespace Comet.Tests.Investigation
             page.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
         }
 
-        /// <summary>A root cause of the comet factor on a root map of the given code, with its details given.</summary>
+        /// <summary>
+        /// A root cause of the comet factor on a root map of the given code, with its details given; as the client creates a
+        /// root cause, it names its root map, which the server reads with it.
+        /// </summary>
         private Guid SaveRootCause(Guid cometFactorId, string code, string description)
         {
             var rootCauseId = Guid.NewGuid();
