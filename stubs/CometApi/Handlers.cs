@@ -8,7 +8,7 @@ using Comet.Model.Models.Paging;
 
 namespace CometApi
 {
-    public static class Handlers
+    public static partial class Handlers
     {
         public static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web);
 
