@@ -82,9 +82,8 @@ namespace CometApi
                     return Results.Json(store.IsReferenced(resource, id), Json);
                 case "NotReferenced":
                     return Results.Json(!store.IsReferenced(resource, id), Json);
-                case "Flag":
-                    var flagged = store.Get(resource, id);
-                    return flagged is null ? Results.NotFound() : Results.Json(DocumentStore.Find(flagged, route.Arg("key"))?.GetValue<bool>() == true, Json);
+                case "Finished":
+                    return Finished(context, store, resource, id);
                 case "InUse":
                     return Results.Json(new JsonObject { ["inUse"] = InUse(store, route, resource, id), ["auditTemplates"] = new JsonArray(Where(store.All(resource), Fixed(route, context)).Select(d => (JsonNode)d).ToArray()) }, Json);
                 case "Create":
@@ -297,7 +296,7 @@ namespace CometApi
                     }
 
                     DocumentStore.Set(review, "comments", comments.DeepClone());
-                    return Results.Json(store.Save(resource, review, DocumentStore.IdOf(resource, review)), Json);
+                    return Results.Json(store.Save(resource, Answered(store, resource, review), DocumentStore.IdOf(resource, review)), Json);
                 case "Review":
                     // A request for review or approval: the server keeps who sent it and when, and the users it
                     // went to (from the ids sent); a sent id of a kept request edits that request.

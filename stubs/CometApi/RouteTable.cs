@@ -364,7 +364,7 @@ namespace CometApi
             "PUT auditreview/comment Comment", "PUT investigationreview/comment Comment", "PUT casereview/comment Comment",
             "GET auditreview/byentity/{entityId} ListBy", "GET investigationreview/byentity/{entityId} ListBy", "GET casereview/byentity/{entityId} ListBy",
             "POST auditreview Review", "POST investigationreview Review", "POST casereview Review",
-            "GET auditreview/finished/{id} Flag key=Closed", "GET investigationreview/finished/{id} Flag key=Closed", "GET casereview/finished/{id} Flag key=Closed",
+            "GET auditreview/finished/{id} Finished", "GET investigationreview/finished/{id} Finished", "GET casereview/finished/{id} Finished",
         };
 
         /// <summary>
