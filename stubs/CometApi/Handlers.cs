@@ -131,7 +131,7 @@ namespace CometApi
                         }
                     }
 
-                    var saved1 = store.Save(resource, Joined(store, route, created), Guid.NewGuid());
+                    var saved1 = store.Save(resource, Tracked(store, route, Joined(store, route, created), Guid.Empty), Guid.NewGuid());
                     // "copy=owner>from:to>from:to...": the records of "from" that belong to the owner the new record names
                     // (an audit's template) become records of "to" belonging to the new record, and so on down (the
                     // template's sections the audit's sections, each section's questions that section's questions).
@@ -219,7 +219,7 @@ namespace CometApi
                         DocumentStore.Set(current, value.Key, value.Value == "{body}" ? body?.DeepClone() : Value(DocumentStore.Find(current, value.Key), value.Value, context));
                     }
 
-                    var saved = store.Save(resource, current, id);
+                    var saved = store.Save(resource, Tracked(store, route, current, id), id);
                     // "tree=property": the records under the record (each naming its parent in that property) take the same values.
                     if (route.Arg("tree") is string treeKey)
                     {
@@ -969,8 +969,8 @@ namespace CometApi
             route.Values.Select(v => new KeyValuePair<string, string>(v.Key, v.Value)).ToList();
 
         private static List<JsonObject> Where(List<JsonObject> documents, List<KeyValuePair<string, string>> conditions) =>
-            documents.Where(d => conditions.All(c => c.Value == "null"
-                ? DocumentStore.Find(d, c.Key) is null
+            documents.Where(d => conditions.All(c => c.Value is "null" or "!null"
+                ? DocumentStore.Find(d, c.Key) is null == (c.Value == "null")
                 : string.Equals(DocumentStore.Find(d, c.Key)?.ToString() ?? "false", c.Value, StringComparison.OrdinalIgnoreCase))).ToList();
 
         private static List<JsonObject> Filter(List<JsonObject> documents, List<FilterModel> filters) =>

@@ -16,9 +16,9 @@ namespace CometApi
             "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGCUD",
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
-            "audittype LGCUD", "auditvendor LGCUD", "case CUD", "caseaction C", "caseattachment CUD", "casecomment LGC",
+            "audittype LGCUD", "auditvendor LGCUD", "case CUD", "caseattachment CUD", "casecomment LGC",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GCUD", "companyinfo LGCU",
-            "hoursworked CU", "investigation LD", "investigationaction GCUD", "investigationbarrier GCUD",
+            "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGCU", "investigationcomment LGCU",
             "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGUD",
             "investigationeventdatalatentfactor LGCUD", "investigationeventlatentfactor LGCUD", "investigationhazard CD",
@@ -29,7 +29,7 @@ namespace CometApi
             "sidchartconstraint CD", "sidchartnode GCUD", "tag LGCUX", "userlog LG",
             "auditreview GD", "investigationreview GD", "casereview GD", "consequence LGCUD", "document LGUD", "extension L",
             "glossaryterm LGCUD", "group LGCUD", "hazard LGD", "user LGD",
-            "actionentity LGCU", "actionattachment D",
+            "actionentity LGC", "actionattachment D",
             "dataset LGCUD", "datasetvalue CUD",
             "auditcriteria LGCUD", "auditfindingtype LGCUD",
         };
@@ -63,15 +63,18 @@ namespace CometApi
         {
             // An update to an action is dated and signed by the signed-in user, as the action's log lists it.
             "POST actionauditlog Create stamp=created author=userId:createdBy",
-            "POST assuredaction Create derive=auditId:auditsectionquestionfinding>auditsectionquestion>auditsection",
+            // An action of an investigation, audit or case gets its Action Tracker record, and is read with it; the trackers and
+            // dashboards list those records.
+            "POST assuredaction Create derive=auditId:auditsectionquestionfinding>auditsectionquestion>auditsection action=name",
             "DELETE assuredaction/{id} Delete",
-            "GET assuredaction/audit/{auditId}/tracker ListBy",
-            "GET assuredaction/dashboard List",
-            "GET assuredaction/finding/{findingId} ListBy",
+            "GET assuredaction/audit/{auditId}/tracker ListBy store=actionentity",
+            "GET assuredaction/dashboard List store=actionentity AuditId=!null",
+            "GET assuredaction/finding/{findingId} ListBy with=@actionentity:actionEntity",
             "GET actionattachment/byaction/{actionEntityId} ListBy",
             "GET actionattachment/downloadfile/{id} Download",
             "POST actionattachment/uploadfile/{actionEntityId} Upload",
             "PUT actionentity/{id}/reopen Set Status=OPE",
+            "PUT actionentity/{id:guid} Set done=completionDate",
             "GET actionauditlog/action/{entityId} ListBy",
             "POST audit Create copy=audittemplate>audittemplatesection:auditsection>audittemplatesectionquestion:auditsectionquestion",
             "GET audit/archive/{id} Set Archived=!",
@@ -157,9 +160,10 @@ namespace CometApi
             $"GET case/risk-matrix/{{id}} Snapshot {RiskMatrixSnapshot}",
             "PUT case/{id}/ramsnapshot Set",
             "PUT case/{id}/riskrating Set",
-            "POST caseaction/caseactions Page",
-            "POST caseaction/caseactions/fields Fields",
-            "GET caseaction/getbycaseactiontracker/{caseId} ListBy",
+            "POST caseaction Create action=name",
+            "POST caseaction/caseactions Page store=actionentity CaseId=!null",
+            "POST caseaction/caseactions/fields Fields store=actionentity CaseId=!null",
+            "GET caseaction/getbycaseactiontracker/{caseId} ListBy store=actionentity",
             "GET caseattachment/attachmentsbycaseid/{caseId}/{imagesOnly} ListBy",
             "GET caseattachment/downloadfile/{id} Download",
             "POST caseattachment/uploadfile/{caseId} Upload",
@@ -226,14 +230,18 @@ namespace CometApi
             "POST investigation/unassigned Page UserId=null",
             "POST investigation/unassigned/fields Fields UserId=null",
             "POST investigation/uploadfile/{id} UploadOnto key=InvestigationFileId",
-            "POST investigationaction/dashboard Page",
-            "POST investigationaction/dashboard/fields Fields",
+            "POST investigationaction Create action=action",
+            "GET investigationaction/{id:guid} Compose with=@actionentity:actionEntity",
+            "PUT investigationaction/{id:guid} Set action=action",
+            "POST investigationaction/dashboard Page store=actionentity InvestigationId=!null",
+            "POST investigationaction/dashboard/fields Fields store=actionentity InvestigationId=!null",
             "DELETE investigationaction/deletefromrootcause/{id} Delete",
-            "GET investigationaction/getactionlookupforrootcase/{investigationId}/{rootCause} ListBy",
-            "GET investigationaction/getbyinvestigation/{investigationId} ListBy",
-            "GET investigationaction/getbyinvestigationtracker/{investigationId} ListBy",
-            "GET investigationaction/getbyrootcauseid/{investigationRootCauseId} ListBy",
-            "POST investigationaction/links Create",
+            "GET investigationaction/getactionlookupforrootcase/{investigationId}/{rootCause} ListBy store=actionentity",
+            "GET investigationaction/getbyinvestigation/{investigationId} ListBy with=@actionentity:actionEntity",
+            "GET investigationaction/getbyinvestigationtracker/{investigationId} ListBy store=actionentity",
+            "GET investigationaction/getbyrootcauseid/{investigationRootCauseId} ListBy with=@actionentity:actionEntity",
+            // An action linked to another root cause is the action of that root cause's investigation.
+            "POST investigationaction/links Create derive=investigationId:investigationrootcause>investigationcometfactor action=action",
             "POST investigationbarrier/create-barrier Create store=barrier",
             "DELETE investigationbarrier/delete-barrier/{id} Delete store=barrier",
             "GET investigationbarrier/get-barriers List store=barrier",
@@ -246,8 +254,8 @@ namespace CometApi
             "GET investigationchange/getbyinvestigation/{investigationId} ListBy",
             "GET investigationchange/isinvestigationchangeassigned/{id} Referenced",
             "PUT investigationchange/update-description/{id} Set",
-            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions",
-            "GET investigationcometfactor/nav-model-by-id/{id} Compose with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions",
+            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity",
+            "GET investigationcometfactor/nav-model-by-id/{id} Compose with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity",
             "POST investigationcometfactor/togglethirdpartyoptout/{id} Set ThirdPartyOptOutJustification={body}",
             "POST investigationcometfactor/updateorder/{id}/{increment} Set Number=+{increment}",
             "GET investigationcomment/get-by-investigation/{investigationId} ListBy",
@@ -406,7 +414,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

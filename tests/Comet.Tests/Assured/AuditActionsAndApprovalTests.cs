@@ -30,8 +30,8 @@ namespace Comet.Tests.Assured
             _ = this.Dialogs.InvokeAsync(() => modals.ShowRemedialActionModal(this.FindingId));
             this.DialogInput("Action*").Change("Replace the davit wire");
             this.ClickInDialog("Save");
-            await this.WaitForStoreAsync("assuredaction", actions => actions.Any(a =>
-                Text(a, "name") == "Replace the davit wire" && Text(a, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
+            await this.WaitForStoreAsync("actionentity", actions => actions.Any(a =>
+                Text(a, "name") == "Replace the davit wire" && Text(a, "auditSectionQuestionFindingName") == "Loose rail"));
 
             var tracker = this.RenderPage<AuditActionTracker>(p => p.Add(c => c.AuditId, this.AuditId));
             tracker.WaitForAssertion(() => Assert.Contains("Replace the davit wire", tracker.Markup), Wait);

@@ -7,8 +7,8 @@ using Xunit;
 namespace Comet.Tests.CometLite
 {
     /// <summary>
-    /// /actiontracker (behind the ActionTracker flag, so rendered directly): the actions of every
-    /// module with a card a status, filtered by a card.
+    /// /actiontracker (behind the ActionTracker flag, so rendered directly): its actions with a card a
+    /// status, filtered by a card.
     /// </summary>
     public class ActionTrackerTests : AdminPageTests
     {
@@ -17,19 +17,17 @@ namespace Comet.Tests.CometLite
         }
 
         [Fact]
-        public async Task Tracker_ListsTheActionsOfEveryModule_CountsThemByStatus_AndFiltersByACard()
+        public async Task Tracker_ListsItsActions_CountsThemByStatus_AndFiltersByACard()
         {
             await this.SignInAsync();
-            await this.CreateAsync("actionentity", new { name = "Fit guard rail", status = "OPE", investigationId = Guid.NewGuid(), investigationName = "Fall at dock", investigationFormat = "C60" });
-            await this.CreateAsync("actionentity", new { name = "Replace ladder", status = "CMP", auditId = Guid.NewGuid(), auditTitle = "Site audit" });
-            await this.CreateAsync("actionentity", new { name = "Brief crews", status = "OPE", caseId = Guid.NewGuid(), caseName = "Near miss", dueDate = DateTime.Today.AddDays(-3) });
+            await this.CreateAsync("actionentity", new { name = "Fit guard rail", status = "OPE" });
+            await this.CreateAsync("actionentity", new { name = "Replace ladder", status = "CMP" });
+            await this.CreateAsync("actionentity", new { name = "Brief crews", status = "OPE", dueDate = DateTime.Today.AddDays(-3) });
 
             var page = this.RenderPage<ActionsDashboard>();
 
             page.WaitForAssertion(() => Assert.Contains("Brief crews", page.Markup), Wait);
-            Assert.Contains("Fall at dock", page.Markup);
-            Assert.Contains("Site audit", page.Markup);
-            Assert.Contains("Near miss", page.Markup);
+            Assert.Contains("Fit guard rail", page.Markup);
             // The cards count on their own render, after the list.
             page.WaitForAssertion(() =>
             {

@@ -156,7 +156,7 @@ namespace Comet.Tests.IncidentManagement
             this.DialogInput("Due Date").Change(DateTime.Today.AddDays(7).ToString("yyyy-MM-dd"));
             this.ClickInDialog("Save");
 
-            await this.WaitForStoreAsync("caseaction", a => a.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "name") == "Mark the walkway"));
+            await this.WaitForStoreAsync("actionentity", a => a.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "name") == "Mark the walkway"));
             page.WaitForAssertion(() => Assert.Contains("Mark the walkway", page.Markup), Wait);
         }
     }

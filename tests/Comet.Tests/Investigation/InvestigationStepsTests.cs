@@ -2,6 +2,7 @@ using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Services.Interface;
+using Comet.Application.ActionTracker;
 using Comet.Application.Investigation.Actions;
 using Comet.Application.Investigation.CometFactors;
 using Comet.Application.Investigation.HumanFactorsAnalysis;
@@ -220,35 +221,53 @@ namespace Comet.Tests.Investigation
         }
 
         [Fact]
-        public async Task ActionTracker_ListsTheActionsOfTheInvestigation()
+        public async Task ActionTracker_ListsTheActionsAddedToTheInvestigation_Open()
         {
             await this.SignInAsync();
-            var (investigationId, _) = await this.CreateInvestigationAsync("Trip on stairs");
-            await this.CreateAsync("investigationaction", new { name = "Fit a handrail", investigationId, status = "OPE" });
-            await this.CreateAsync("investigationaction", new { name = "Another site's action", investigationId = Guid.NewGuid(), status = "OPE" });
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Trip on stairs");
+            var rootCauseId = this.SaveRootCause(cometFactorId, "M3", "No safe system of work");
+            this.RenderHost();
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            _ = this.Host.InvokeAsync(() => this.Services.GetRequiredService<ICometModalUiService>().ShowPreventativeActionModal(cometFactorId, rootCauseId));
+            this.Host.WaitForAssertion(() => this.Host.Find(".e-combobox input").Change("Fit a handrail"), Wait);
+            this.ClickInHost("Add action");
+            // The dialog lists the action it added, read with its Action Tracker record.
+            this.Host.WaitForAssertion(() => Assert.Contains(this.Host.FindAll("input"), i => i.GetAttribute("value") == "Fit a handrail"), Wait);
 
             var page = this.RenderPage<InvestigationActionTracker>(investigationId);
 
             page.WaitForAssertion(() => Assert.Contains("Fit a handrail", page.Markup), Wait);
-            Assert.DoesNotContain("Another site's action", page.Markup);
+            Assert.Contains("OPE", page.FindAll("tr").First(r => r.TextContent.Contains("Fit a handrail")).TextContent);
         }
 
         [Fact]
-        public async Task TrackedAction_ClosedWithAnUpdate_IsComplete()
+        public async Task Action_AddedOnTheActionsPage_IsListedInTheActionTracker_AndClosedThereWithItsCompletionDate()
         {
             await this.SignInAsync();
-            var action = await this.CreateAsync("actionentity", new { action = "Fit a handrail", status = "OPE", approvalRequired = false, dueDate = DateTime.Today.AddDays(7) });
-            var actionEntityId = Guid.Parse(Text(action, "actionEntityId"));
-            this.RenderHost();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Pump started under repair");
+            this.SaveRootCause(cometFactorId, "M3", "No safe system of work");
+            var actions = this.RenderPage<Actions>(investigationId);
+            actions.WaitForAssertion(() => actions.Find(".actions-card .root-cause-row button").Click(), Wait);
+            this.Host.WaitForAssertion(() => this.Host.Find(".e-combobox input").Change("Lock out the pump before work"), Wait);
+            this.ClickInHost("Add action");
+            actions.WaitForAssertion(() => Assert.Contains("1 Preventive", actions.Find(".actions-card").TextContent), Wait);
+            this.ClickInHost("Close");
 
-            _ = this.Host.InvokeAsync(() => this.Services.GetRequiredService<ICometModalUiService>().ShowActionModal(actionEntityId));
+            var tracker = this.Render<ActionsDashboard>();
+            tracker.WaitForAssertion(() => Assert.Contains("Lock out the pump before work", tracker.Find("table").TextContent), Wait);
+            var row = tracker.FindAll("tr").First(r => r.TextContent.Contains("Lock out the pump before work"));
+            Assert.Contains("Pump started under repair", row.TextContent);
+            Assert.Contains("OPE", row.TextContent);
+            tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Lock out the pump before work").Click());
             this.ClickInHost("Close action");
             // The update dialog opens over the action's, each with an update box and a Save.
             this.Host.WaitForAssertion(() => Assert.Equal(2, this.Host.FindAll("[placeholder='Update req']").Count), Wait);
-            this.Host.FindAll("[placeholder='Update req']").Last().Change("Handrail fitted and inspected.");
+            this.Host.FindAll("[placeholder='Update req']").Last().Change("Lock-out added to the permit.");
             await this.Host.InvokeAsync(() => this.Host.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click());
 
-            await this.WaitForStoreAsync("actionentity", all => all.Any(a => Text(a, "actionEntityId") == actionEntityId.ToString() && Text(a, "status") == "CMP"));
+            await this.WaitForApiAsync("actionentity", all => all.Any(a => Text(a, "name") == "Lock out the pump before work"
+                && Text(a, "status") == "CMP" && DateTime.Parse(Text(a, "completionDate")).Date == DateTime.UtcNow.Date));
+            tracker.WaitForAssertion(() => Assert.Contains("CMP", tracker.FindAll("tr").First(r => r.TextContent.Contains("Lock out the pump before work")).TextContent), Wait);
         }
 
         [Fact]

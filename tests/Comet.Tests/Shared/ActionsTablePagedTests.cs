@@ -1,7 +1,9 @@
 using Bunit;
 using Xunit;
+using Comet.Services.Interface;
 using Comet.Shared.Components.ActionsTablePaged;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.Shared
 {
@@ -17,9 +19,11 @@ namespace Comet.Tests.Shared
         [Fact]
         public async Task Table_ListsNineActionsAPage_AndPagesOn()
         {
+            // Added as the preventive action dialog adds them, to an investigation's root cause.
+            var (investigationId, rootCauseId) = (Guid.NewGuid(), Guid.NewGuid());
             for (int i = 1; i <= 10; i++)
             {
-                await this.CreateAsync("investigationaction", new { name = $"Fix guard {i:00}", status = "OPE", investigationName = "Crane collapse" });
+                await this.Services.GetRequiredService<IInvestigationActionUiService>().AddAction(investigationId, $"Fix guard {i:00}", rootCauseId);
             }
 
             var table = this.Render<ActionsTablePaged>();

@@ -2,9 +2,11 @@ using Bunit;
 using Xunit;
 using Comet.DialogSystem;
 using Comet.Model.Action;
+using Comet.Services.Interface;
 using Comet.Shared.Components.ActionsTable;
 using Comet.Shared.Components.ActionsTablePaged;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.Shared
 {
@@ -46,8 +48,7 @@ namespace Comet.Tests.Shared
         public async Task PagedTable_OpensAnActionInTheActionDialog()
         {
             await this.SignInAsync();
-            var action = await this.CreateAsync("actionentity", new { name = "Replace the sling", status = "OPE", dueDate = DateTime.Today.AddDays(7) });
-            await this.CreateAsync("investigationaction", new { name = "Replace the sling", status = "OPE", actionEntityId = Text(action, "actionEntityId") });
+            await this.Services.GetRequiredService<IInvestigationActionUiService>().AddAction(Guid.NewGuid(), "Replace the sling", Guid.NewGuid());
             var dialogs = this.Render<ModalDialogHost>();
             var table = this.Render<ActionsTablePaged>();
 
