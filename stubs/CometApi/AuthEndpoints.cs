@@ -1,4 +1,4 @@
-// Stand-in for the COMET REST API server: sign-in against the seed file, password reset, and the login page settings.
+// Stand-in for the COMET REST API server: sign-in of the users it holds, password reset, and the login page settings.
 using System.Security.Claims;
 using System.Text;
 using System.Text.Json;
@@ -13,11 +13,12 @@ using Microsoft.IdentityModel.Tokens;
 namespace CometApi
 {
     /// <summary>
-    /// auth/token checks the e-mail address and password against seed.json and answers the client's
-    /// TokenModel with a signed JWT. Its claims are the ones the client reads: unique_name (the user
-    /// id), name, email, and one claim a module named after the module's permission property of
-    /// UserRoleModel (InvestigatePermission, AssuredPermission, ...) holding the numeric flags. A sign-in
-    /// that works is written to the user log.
+    /// auth/token checks the e-mail address and password against the enabled users the store holds (a seed user's password is
+    /// the seed's until a reset sets another; a user made on the Users page has none until a reset sets it) and answers the
+    /// client's TokenModel with a signed JWT. Its claims are the ones the client reads: unique_name (the user id), name, email,
+    /// and one claim a module named after the module's permission property of UserRoleModel (InvestigatePermission,
+    /// AssuredPermission, ...) holding the numeric flags: every flag of the modules a seed user's "permissions" names, the
+    /// flags of their roles for the others. A sign-in that works is written to the user log.
     /// </summary>
     public static class AuthEndpoints
     {
@@ -25,12 +26,17 @@ namespace CometApi
         {
             var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
             var jwt = app.Configuration.GetSection("Jwt");
+            // The passwords are kept apart from the users, which the client lists.
+            foreach (var seedUser in seed["users"].AsArray().OfType<JsonObject>())
+            {
+                app.Services.GetRequiredService<DocumentStore>().Save("userpassword", new JsonObject { ["password"] = seedUser["password"]?.DeepClone() }, Guid.Parse(seedUser["userId"].ToString()));
+            }
 
             app.MapPost("auth/token", (AuthModel login, DocumentStore store) =>
             {
-                var user = seed["users"].AsArray().OfType<JsonObject>().FirstOrDefault(u =>
-                    string.Equals(u["emailAddress"]?.ToString(), login?.EmailAddress, StringComparison.OrdinalIgnoreCase)
-                    && u["password"]?.ToString() == login?.Password);
+                var user = store.All("user").FirstOrDefault(u => DocumentStore.Find(u, "enabled")?.ToString() == "true"
+                    && string.Equals(DocumentStore.Find(u, "emailAddress")?.ToString(), login?.EmailAddress, StringComparison.OrdinalIgnoreCase)
+                    && store.Get("userpassword", DocumentStore.IdOf("user", u) ?? Guid.Empty)?["password"]?.ToString() is string password && password == login?.Password);
                 // A refused sign-in answers a token without an access token, as the client reads it: nothing is stored.
                 if (user is null)
                 {
@@ -40,11 +46,11 @@ namespace CometApi
                 var expires = DateTimeOffset.UtcNow.AddMinutes(jwt.GetValue("Minutes", 60));
                 var token = new TokenModel
                 {
-                    UserId = Guid.Parse(user["userId"].ToString()),
-                    Firstname = user["firstname"]?.ToString(),
-                    Lastname = user["lastname"]?.ToString(),
-                    EmailAddress = user["emailAddress"]?.ToString(),
-                    Culture = user["culture"]?.ToString(),
+                    UserId = DocumentStore.IdOf("user", user).Value,
+                    Firstname = DocumentStore.Find(user, "firstname")?.ToString(),
+                    Lastname = DocumentStore.Find(user, "lastname")?.ToString(),
+                    EmailAddress = DocumentStore.Find(user, "emailAddress")?.ToString(),
+                    Culture = DocumentStore.Find(user, "culture")?.ToString(),
                     Enabled = true,
                     AccessTokenExpires = expires,
                     RefreshToken = Convert.ToBase64String(Guid.NewGuid().ToByteArray()),
@@ -56,9 +62,17 @@ namespace CometApi
                     new("name", $"{token.Firstname} {token.Lastname}"),
                     new("email", token.EmailAddress),
                 };
-                foreach (var module in user["permissions"]?.AsArray().Select(p => p.ToString()) ?? Enumerable.Empty<string>())
+                var seeded = seed["users"].AsArray().OfType<JsonObject>().FirstOrDefault(u => u["userId"]?.ToString() == token.UserId.ToString());
+                var roles = store.GetMany("role", DocumentStore.Find(user, "roleIds"));
+                foreach (var module in typeof(UserRoleModel).GetProperties().Where(p => p.PropertyType.IsEnum).Select(p => p.Name))
                 {
-                    claims.Add(new Claim(module, AllFlags(module).ToString(), ClaimValueTypes.Integer64));
+                    var flags = seeded is not null
+                        ? seeded["permissions"]?.AsArray().Any(p => p.ToString() == module) == true ? AllFlags(module) : 0
+                        : roles.Aggregate(0L, (held, role) => held | (long.TryParse(DocumentStore.Find(role, module)?.ToString(), out var roleFlags) ? roleFlags : 0));
+                    if (flags != 0)
+                    {
+                        claims.Add(new Claim(module, flags.ToString(), ClaimValueTypes.Integer64));
+                    }
                 }
 
                 token.AccessToken = new JsonWebTokenHandler().CreateToken(new SecurityTokenDescriptor
@@ -76,11 +90,11 @@ namespace CometApi
                 return Results.Json(token, Handlers.Json);
             });
 
-            // A reset request for a seed user's address keeps a reset record; the e-mail the server would send, with the link
+            // A reset request for a user's address keeps a reset record; the e-mail the server would send, with the link
             // to the client's /reset-password/{id}, is written to the log. Any address is answered alike.
             app.MapPost("user/passwordrequest", ([FromBody] string emailAddress, DocumentStore store) =>
             {
-                if (seed["users"].AsArray().OfType<JsonObject>().Any(u => string.Equals(u["emailAddress"]?.ToString(), emailAddress, StringComparison.OrdinalIgnoreCase)))
+                if (store.All("user").Any(u => string.Equals(DocumentStore.Find(u, "emailAddress")?.ToString(), emailAddress, StringComparison.OrdinalIgnoreCase)))
                 {
                     var reset = store.Save("userpasswordreset", new JsonObject { ["emailAddress"] = emailAddress });
                     app.Logger.LogInformation("Password reset e-mail to {EmailAddress}: {Link}", emailAddress,
@@ -94,13 +108,13 @@ namespace CometApi
             app.MapPost("user/passwordreset", (ResetPasswordModel reset, DocumentStore store) =>
             {
                 var request = store.Get("userpasswordreset", reset.UserPasswordResetId);
-                var user = seed["users"].AsArray().OfType<JsonObject>().FirstOrDefault(u => string.Equals(u["emailAddress"]?.ToString(), request?["emailAddress"]?.ToString(), StringComparison.OrdinalIgnoreCase));
+                var user = store.All("user").FirstOrDefault(u => string.Equals(DocumentStore.Find(u, "emailAddress")?.ToString(), request?["emailAddress"]?.ToString(), StringComparison.OrdinalIgnoreCase));
                 if (user is null)
                 {
                     return Results.BadRequest();
                 }
 
-                user["password"] = reset.Password;
+                store.Save("userpassword", new JsonObject { ["password"] = reset.Password }, DocumentStore.IdOf("user", user));
                 store.Remove("userpasswordreset", reset.UserPasswordResetId);
                 return Results.Ok();
             });

@@ -1,6 +1,14 @@
 using Bunit;
 using Xunit;
+using Comet.Common.Permissions;
+using Comet.Model.Models.Role;
+using Comet.RestServices.Interfaces;
+using Comet.Security.Login;
+using Comet.Security.ResetPassword;
 using Comet.Services.Interface;
+using Comet.Utility;
+using CometApi;
+using Microsoft.Extensions.Configuration;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
 using UsersPage = Comet.Application.Administration.Users.Users;
@@ -41,6 +49,46 @@ namespace Comet.Tests.Administration
                 && u["roleIds"].AsArray().Any(id => id.ToString() == Text(role, "roleId"))
                 && Text(u, "groupId") == Text(group, "groupId")));
             page.WaitForAssertion(() => Assert.Contains("Operator", page.FindAll("tr").First(r => r.TextContent.Contains("ann.baker@comet.local")).TextContent), Wait);
+        }
+
+        [Fact]
+        public async Task NewUser_SetsAPasswordThroughTheLoginPagesReset_AndSignsInWithTheirRolesRights()
+        {
+            // The configuration the WebAssembly host adds, which the login page reads.
+            this.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<IRoleRestService>().CreateRoleAsync(new RoleModel { RoleName = "Action owner", ActionTrackerPermission = ActionTrackerPermissions.All });
+            var page = this.RenderPage<UsersPage>();
+            ClickInPage(page, "Create user");
+            this.DialogInput("First name*").Change("Hal");
+            this.DialogInput("Last name*").Change("Ives");
+            this.DialogInput("Email*").Change("hal.ives@comet.local");
+            Pick(this.Dialogs, "Roles*", "Action owner");
+            this.Dialogs.FindAll("label.e-checkbox-wrapper").First(l => l.TextContent.Trim() == "Enabled").QuerySelector("input").Change(true);
+            this.ClickInDialog("Save");
+            this.WaitForDialogsClosed();
+
+            var login = this.Render<Login>();
+            login.WaitForAssertion(() => login.Find(".forgotten-password").Click(), Wait);
+            this.DialogInput("Password reset email placeholder").Change("hal.ives@comet.local");
+            this.ClickInDialog("Submit");
+            this.WaitForDialogsClosed();
+            // The id the reset e-mail's link to /reset-password/{id} carries.
+            var resetId = DocumentStore.IdOf("userpasswordreset", this.Api.Store.All("userpasswordreset").Single(r => Text(r, "emailAddress") == "hal.ives@comet.local")).Value;
+            var reset = this.Render<ResetPassword>(p => p.Add(r => r.ResetPasswordId, resetId));
+            reset.Find("input[placeholder='Password']").Change("HalIves2026");
+            reset.Find("input[placeholder='Confirm Password']").Change("HalIves2026");
+            await reset.Find("form").SubmitAsync();
+
+            login = this.Render<Login>();
+            login.Find("input[placeholder='Email Address']").Change("hal.ives@comet.local");
+            login.Find("input[placeholder='Password']").Change("HalIves2026");
+            await login.Find("form").SubmitAsync();
+
+            var claims = this.Services.GetRequiredService<ClaimsUtility>();
+            Assert.Equal(Text((await this.ListAsync("user")).Single(u => Text(u, "emailAddress") == "hal.ives@comet.local"), "userId"), claims.UserId);
+            Assert.True(claims.HasPermissions(ActionTrackerPermissions.All));
+            Assert.False(claims.HasPermissions(PermissionConstants.AdminPermissions));
         }
 
         [Fact]
