@@ -17,7 +17,11 @@ namespace CometApi
         {
             foreach (var route in RouteTable.All())
             {
-                app.MapMethods(route.Template, new[] { route.Verb }, (HttpContext context, DocumentStore store) => HandleAsync(context, store, route));
+                var endpoint = app.MapMethods(route.Template, new[] { route.Verb }, (HttpContext context, DocumentStore store) => HandleAsync(context, store, route));
+                if (Derived.ContainsKey(route.Store))
+                {
+                    endpoint.AddEndpointFilter((invocation, next) => DeriveAsync(invocation, next, route.Store));
+                }
             }
         }
 
@@ -91,7 +95,7 @@ namespace CometApi
                     var createBody = await BodyAsync(context);
                     var created = createBody as JsonObject ?? new JsonObject();
                     // "only=" names the body's properties that the route takes, as for Set; the others are the server's.
-                    foreach (var other in created.Select(p => p.Key).Where(k => route.Arg("only") is string only && !only.Split(',').Contains(k, StringComparer.OrdinalIgnoreCase)).ToList())
+                    foreach (var other in created.Select(p => p.Key).Where(k => !Takes(route, k)).ToList())
                     {
                         created.Remove(other);
                     }
@@ -206,8 +210,8 @@ namespace CometApi
                     var body = await BodyAsync(context);
                     if (body is JsonObject changes)
                     {
-                        // "only=" names the body's properties that the route takes; the others are filler.
-                        foreach (var change in changes.Where(c => route.Arg("only") is not string only || only.Split(',').Contains(c.Key, StringComparer.OrdinalIgnoreCase)))
+                        // "only=" names the body's properties that the route takes (or the model whose settable ones they are); the others are filler.
+                        foreach (var change in changes.Where(c => Takes(route, c.Key)))
                         {
                             DocumentStore.Set(current, change.Key, change.Value?.DeepClone());
                         }
@@ -626,6 +630,8 @@ namespace CometApi
                     return reported is null ? Results.NotFound() : Results.File(Encoding.UTF8.GetBytes(reported.ToJsonString(Json)), "application/octet-stream", $"{resource}-{id}.json");
                 case "Ok":
                     return Results.Ok();
+                case "IncidentTypes":
+                    return IncidentTypes(context, store);
                 default:
                     throw new InvalidOperationException($"No handler for {route.Kind}.");
             }
@@ -805,7 +811,7 @@ namespace CometApi
 
         /// <summary>
         /// A new record as the server makes it: "stamp=" names the properties it sets to the time of the request, and
-        /// "author=Id:Name" those of the signed-in user's id and name.
+        /// "author=Id:Name" those of the signed-in user's id and name (the name left out where the record reads it from the id).
         /// </summary>
         private static JsonObject Stamp(Route route, HttpContext context, DocumentStore store, JsonObject record)
         {
@@ -814,10 +820,13 @@ namespace CometApi
                 DocumentStore.Set(record, stamp, DateTime.UtcNow);
             }
 
-            if (route.Arg("author")?.Split(':') is [var authorId, var authorName] && CurrentUser(context, store) is JsonObject author)
+            if (route.Arg("author")?.Split(':') is [var authorId, .. var authorName] && CurrentUser(context, store) is JsonObject author)
             {
                 DocumentStore.Set(record, authorId, DocumentStore.IdOf("user", author)?.ToString());
-                DocumentStore.Set(record, authorName, $"{DocumentStore.Find(author, "firstname")} {DocumentStore.Find(author, "lastname")}");
+                foreach (var name in authorName)
+                {
+                    DocumentStore.Set(record, name, $"{DocumentStore.Find(author, "firstname")} {DocumentStore.Find(author, "lastname")}");
+                }
             }
 
             return record;
@@ -968,10 +977,13 @@ namespace CometApi
         private static List<KeyValuePair<string, string>> Fixed(Route route, HttpContext context) =>
             route.Values.Select(v => new KeyValuePair<string, string>(v.Key, v.Value)).ToList();
 
+        /// <summary>
+        /// The records whose properties hold the values ("null" none, "!value" any other).
+        /// </summary>
         private static List<JsonObject> Where(List<JsonObject> documents, List<KeyValuePair<string, string>> conditions) =>
             documents.Where(d => conditions.All(c => c.Value == "null"
                 ? DocumentStore.Find(d, c.Key) is null
-                : string.Equals(DocumentStore.Find(d, c.Key)?.ToString() ?? "false", c.Value, StringComparison.OrdinalIgnoreCase))).ToList();
+                : string.Equals(DocumentStore.Find(d, c.Key)?.ToString() ?? "false", c.Value.TrimStart('!'), StringComparison.OrdinalIgnoreCase) != c.Value.StartsWith('!'))).ToList();
 
         private static List<JsonObject> Filter(List<JsonObject> documents, List<FilterModel> filters) =>
             filters is null ? documents : documents.Where(d => filters.All(f => Test(d, f))).ToList();

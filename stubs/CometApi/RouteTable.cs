@@ -202,24 +202,26 @@ namespace CometApi
             "GET investigation/archived List Archived=true",
             "GET investigation/assign/{id}/{userId} Set UserId={userId}",
             "GET investigation/auditlog/{entityId} ListBy store=auditlog",
-            "GET investigation/byaudit/{auditId} ListBy",
+            "GET investigation/byaudit/{auditId} ListBy with=auditsectionquestionfinding:findings",
             "POST investigation/byfield/{id} ByField value=json",
-            "PUT investigation/close/{id} Set IsClosed=true",
-            "GET investigation/closed List IsClosed=true",
-            "POST investigation Create investigationReviews=[] one=Format=C60:investigationevent",
-            // An update sends the fields of the investigation dialog or page; the others (its audit, reviews) are the server's to keep.
-            "PUT investigation/{id:guid} Set",
-            "POST investigation/CometLite Create",
+            "PUT investigation/close/{id} Set Status=CLS only=InvestigationUpdateModel",
+            "GET investigation/closed List Status=CLS",
+            // A new investigation is open, dated; its lead is the one the dialog picked.
+            "POST investigation Create investigationReviews=[] Status=ACT stamp=created,modified only=InvestigationUpdateModel one=Format=C60:investigationevent",
+            // An update takes the fields of the investigation's update model; the others (its audit, reviews, what reads derive) are the server's.
+            "PUT investigation/{id:guid} Set only=InvestigationUpdateModel",
+            "POST investigation/CometLite Create Status=ACT stamp=created,modified only=InvestigationCometLiteUpdateModel",
             "POST investigation/dashboard Page",
             "POST investigation/dashboard/fields Fields",
             "GET investigation/dashboardreport List store=dashboardcategory",
             "GET investigation/document/type/{id} FileType",
             "GET investigation/document/{id} Download",
-            // Findings sent for analysis make a COMET Lite investigation of the audit (as the investigation dialog forces one from an audit).
-            "POST investigation/fromfinding/{auditId} Create Format=C60 link=auditsectionquestionfinding one=Format=C60:investigationevent",
-            "GET investigation/incidenttypesforuser List store=incidenttype",
+            // Findings sent for analysis make a draft COMET Lite investigation of the audit (as the investigation dialog forces one from
+            // an audit, of the SID type it gives a new one), led by its maker until its dialog is saved.
+            "POST investigation/fromfinding/{auditId} Create Format=C60 SIDType=GRD Status=DRA stamp=created,modified author=userId link=auditsectionquestionfinding one=Format=C60:investigationevent",
+            "GET investigation/incidenttypesforuser IncidentTypes",
             "GET investigation/litereport/{id} Report",
-            "GET investigation/open List IsClosed=false",
+            "GET investigation/open List Status=!CLS",
             "GET investigation/report/{id} Report",
             "GET investigation/restore/{id} Set Archived=false IsDeleted=false",
             "GET investigation/summaryreport/{id} Report",

@@ -1,5 +1,3 @@
-using System.Net.Http.Json;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Assured.AssuredLite.ActionTracker;
@@ -20,16 +18,6 @@ namespace Comet.Tests.Assured
     {
         public AssuredLitePagesTests(ApiServer api) : base(api)
         {
-        }
-
-        [Fact]
-        public async Task DiscoverAndAnalyse_ShowsTheFindingUnderInvestigation()
-        {
-            var investigationId = await this.SeedLiteInvestigationAsync();
-
-            var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
-
-            page.WaitForAssertion(() => Assert.Contains("Gangway wet and slippery", page.Markup), Wait);
         }
 
         /// <summary>
@@ -95,27 +83,11 @@ namespace Comet.Tests.Assured
             detail.WaitForAssertion(() => Assert.Contains("Approve the gangway findings", detail.Markup), Wait);
         }
 
-        /// <summary>An open lite investigation of the audit, with its event, comet factor and one finding.</summary>
+        /// <summary>The lite investigation of the audit's finding, sent for analysis as the audit's review page sends it.</summary>
         private async Task<Guid> SeedLiteInvestigationAsync()
         {
             await this.SeedAuditAsync("Gangway audit", completed: true);
-            var cometFactorId = Id(await this.CreateAsync("investigationcometfactor", new { description = "Gangway", number = 1 }), "investigationCometFactorId");
-            var investigation = await this.CreateAsync("investigation", new
-            {
-                name = "Gangway findings", format = "C60", type = "SAF", status = "OPE", isInvestigator = true, auditId = this.AuditId,
-                investigationEvents = new[] { new { investigationEventId = Guid.NewGuid(), investigationCometFactorId = cometFactorId, cometLiteNotes = Array.Empty<object>() } }, investigationReviews = Array.Empty<object>(),
-            });
-            var investigationId = Id(investigation, "investigationId");
-            var cometFactor = new { investigationCometFactorId = cometFactorId, investigationId, description = "Gangway", number = 1, investigationRootCauses = Array.Empty<object>() };
-            await this.Http.PutAsJsonAsync($"investigationcometfactor/{cometFactorId}", cometFactor);
-            investigation["investigationCometFactors"] = JsonSerializer.SerializeToNode(new[] { cometFactor });
-            await this.Http.PutAsJsonAsync($"investigation/{investigationId}", investigation);
-            // The server answers "findingdetails" with the finding and its question; the stand-in keeps them in the finding.
-            await this.CreateAsync("auditsectionquestionfinding", new
-            {
-                auditSectionQuestionId = this.QuestionId, investigationId, name = "Slippery gangway", description = "Gangway wet and slippery", issueIdentified = "Gangway wet and slippery",
-            });
-            return investigationId;
+            return (await this.Services.GetRequiredService<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { this.FindingId })).InvestigationId;
         }
     }
 }

@@ -6,7 +6,10 @@ using Comet.Application.Assured.Reporting;
 using Comet.Application.Assured.ReviewAndSelect;
 using Comet.Application.Assured.Schedule;
 using Comet.Application.Assured.Summary;
+using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
+using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
 using Microsoft.AspNetCore.Components.Forms;
 using AnalysisPage = Comet.Application.Assured.Analysis.Analysis;
 using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
@@ -171,19 +174,35 @@ namespace Comet.Tests.Assured
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("input"), i => i.GetAttribute("value") == "Cargo hold audit"), Wait);
         }
 
+        /// <summary>
+        /// The finding sent for analysis from the review step is a draft of its maker, whose card "Send for Analysis" shows with
+        /// the finding; once its "Create Investigation" dialog is saved, the card leads to an open investigation its maker investigates.
+        /// </summary>
         [Fact]
-        public async Task Analysis_ListsTheInvestigationsWithTheirFindings()
+        public async Task Analysis_ShowsTheDraftOfTheFindingsSent_WhichItsDialogMakesAnInvestigationOfItsMaker()
         {
             await this.SeedAuditAsync("Mooring audit", completed: true);
-            await this.CreateAsync("investigation", new
-            {
-                name = "Mooring lines", auditId = this.AuditId, status = "DRA",
-                findings = new[] { new { auditSectionQuestionFindingId = this.FindingId, name = "Frayed line", description = "Stern line frayed" } },
-            });
+            await this.CreateAsync("location", new { name = "Mooring deck" });
+            var review = this.RenderPage<Review>(p => p.Add(c => c.AuditId, this.AuditId));
+            review.WaitForAssertion(() => review.Find(".finding-card .question-complete").Click(), Wait);
+            review.WaitForAssertion(() => review.Find(".send-button").Click(), Wait);
+            await this.WaitForApiAsync("investigation", all => all.Any(i => Text(i, "auditId") == this.AuditId.ToString()));
+            await this.DisposeComponentsAsync();
 
             var page = this.RenderPage<AnalysisPage>(p => p.Add(c => c.AuditId, this.AuditId));
+            page.WaitForAssertion(() => Assert.Contains("Loose rail", page.Find(".question-container").TextContent), Wait);
+            Assert.Contains("Status: DRA", page.Find(".audit-question-card").TextContent);
+            ClickInPage(page, "Create Investigation");
+            Field(this.Dialogs, InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Mooring lines");
+            PickInField(this.Dialogs, InvestigationResources.LocationReq, "Mooring deck");
+            PickInField(this.Dialogs, InvestigationResources.TypeReq, "SAF");
+            this.ClickInDialog("Save");
+            this.ClickInDialog("OK");
 
-            page.WaitForAssertion(() => Assert.Contains("Frayed line", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Contains("Go To Investigation", page.Find(".audit-question-card").TextContent), Wait);
+            Assert.Contains("Investigator: Admin User", page.Find(".audit-question-card").TextContent);
+            var investigation = (await this.Services.GetRequiredService<IInvestigationRestService>().GetByAuditId(this.AuditId)).Single();
+            Assert.Equal(("Mooring lines", true, false), (investigation.Name, investigation.IsInvestigator, investigation.IsClosed));
         }
 
         [Fact]

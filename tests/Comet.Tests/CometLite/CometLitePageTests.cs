@@ -8,8 +8,8 @@ using Microsoft.AspNetCore.Components;
 namespace Comet.Tests.CometLite
 {
     /// <summary>
-    /// A COMET Lite page rendered with the dialog host beside it, over an investigation held by
-    /// the API stand-in as the server holds one.
+    /// A COMET Lite page rendered with the dialog host beside it, over an investigation made through
+    /// the dashboard's dialog.
     /// </summary>
     public abstract class CometLitePageTests : AdminPageTests
     {
@@ -18,30 +18,13 @@ namespace Comet.Tests.CometLite
         }
 
         /// <summary>
-        /// An open COMET Lite investigation led by the signed-in user, with its one event and comet
-        /// factor, as the server makes one. Seeded with its id, as the server's comet factor names its
-        /// investigation, number and description (the model requires them).
+        /// An open COMET Lite investigation made through the dashboard's dialog (led by the signed-in user), with the one event
+        /// and comet factor the server gives it.
         /// </summary>
-        protected (Guid InvestigationId, Guid EventId, Guid CometFactorId) SeedLiteInvestigation(string name)
+        protected async Task<(Guid InvestigationId, Guid EventId, Guid CometFactorId)> CreateLiteInvestigationAsync(string name)
         {
-            var investigationId = Guid.NewGuid();
-            var eventId = Guid.NewGuid();
-            var cometFactor = new { investigationCometFactorId = Guid.NewGuid(), investigationId, investigationEventId = eventId, number = 1, description = name, investigationRootCauses = Array.Empty<object>() };
-            this.Seed("investigationcometfactor", cometFactor);
-            // The server keeps the event apart from the investigation.
-            this.Seed("investigationevent", new { investigationEventId = eventId, investigationId, cometFactor.investigationCometFactorId });
-            this.Seed("investigation", new
-            {
-                investigationId,
-                name,
-                format = "C60",
-                sidType = "GRD",
-                type = "SAF",
-                locationId = Guid.NewGuid(),
-                status = "OPE",
-                isInvestigator = true,
-                investigationReviews = Array.Empty<object>(),
-            });
+            var investigationId = await this.CreateInvestigationThroughDialogAsync(name, "C60");
+            var investigationEvent = (await this.ListAsync($"investigationevent/byinvestigation/{investigationId}")).Single();
             // The server answers with its notepad and root-map libraries, here one entry of the first tab each.
             if (!this.Api.Store.All("notepadrootmap").Any())
             {
@@ -53,7 +36,7 @@ namespace Comet.Tests.CometLite
             }
 
             this.Seed("rootmap", new { rootMapId = Guid.NewGuid(), investigationId, code = "C_WRI_1", rootCause = "C_WRI_1", description = "Procedure not written", category = "C", subCategory = "C_WRI" });
-            return (investigationId, eventId, cometFactor.investigationCometFactorId);
+            return (investigationId, Guid.Parse(Text(investigationEvent, "investigationEventId")), Guid.Parse(Text(investigationEvent, "investigationCometFactorId")));
         }
 
         /// <summary>
@@ -61,9 +44,9 @@ namespace Comet.Tests.CometLite
         /// a root cause with evidence and an action, its team, background, findings and completion
         /// date.
         /// </summary>
-        protected Guid SeedFinishedLiteInvestigation(string name)
+        protected async Task<Guid> CreateFinishedLiteInvestigationAsync(string name)
         {
-            var (investigationId, eventId, cometFactorId) = this.SeedLiteInvestigation(name);
+            var (investigationId, eventId, cometFactorId) = await this.CreateLiteInvestigationAsync(name);
             this.Seed("cometlitenote", new { cometLiteNoteId = Guid.NewGuid(), investigationEventId = eventId, evidence = "Permit unsigned" });
             this.Seed("investigationuser", new { investigationUserId = Guid.NewGuid(), investigationId, userId = Guid.NewGuid() });
             var investigation = this.Api.Store.Get("investigation", investigationId);

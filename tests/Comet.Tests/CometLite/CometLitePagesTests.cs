@@ -27,7 +27,7 @@ namespace Comet.Tests.CometLite
         public async Task DiscoverAndAnalyse_TickingANotepadRow_StoresANoteForTheEvent_AndOpensItsRootMapSubCategory()
         {
             await this.SignInAsync();
-            var (investigationId, eventId, _) = this.SeedLiteInvestigation("Forklift collision");
+            var (investigationId, eventId, _) = await this.CreateLiteInvestigationAsync("Forklift collision");
             var rootMapId = Guid.Parse(Text(this.Api.Store.All("notepadrootmap").Single(), "notepadRootMapId"));
 
             var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
@@ -46,7 +46,7 @@ namespace Comet.Tests.CometLite
         public async Task ReviewAndActionLite_WithDiscoveryUnfinished_WarnsAndLeadsBackToDiscoverAndAnalyse()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Dropped load");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Dropped load");
 
             var page = this.RenderPage<ReviewAndAction>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -60,7 +60,7 @@ namespace Comet.Tests.CometLite
         public async Task ActionTrackerLite_ListsTheActionsOfTheInvestigation()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Trip on stairs");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Trip on stairs");
             await this.CreateAsync("investigationaction", new { name = "Add handrail", investigationId, status = "OPE" });
             await this.CreateAsync("investigationaction", new { name = "Other site action", investigationId = Guid.NewGuid(), status = "OPE" });
 
@@ -74,7 +74,7 @@ namespace Comet.Tests.CometLite
         public async Task SummaryLite_ShowsTheInvestigationInItsForm()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Crane overload");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Crane overload");
 
             var page = this.RenderPage<Summary>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -85,7 +85,7 @@ namespace Comet.Tests.CometLite
         public async Task SummaryLite_WithApprovalSwitchedOff_ClosesAFinishedInvestigation()
         {
             await this.SignInAsync();
-            var investigationId = this.SeedFinishedLiteInvestigation("Pallet collapse");
+            var investigationId = await this.CreateFinishedLiteInvestigationAsync("Pallet collapse");
 
             var page = this.RenderPage<Summary>(p => p.Add(c => c.InvestigationId, investigationId));
             ClickInPage(page, "Close investigation");
@@ -97,7 +97,7 @@ namespace Comet.Tests.CometLite
         public async Task ReviewAndApprovalLite_WithApprovalSwitchedOff_SaysSoAndLeadsBackToStepOne()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Vehicle reversing");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Vehicle reversing");
 
             // Not gated, so shown in its layout (toolbar and stepper) as the running program shows it.
             RenderFragment body = b =>

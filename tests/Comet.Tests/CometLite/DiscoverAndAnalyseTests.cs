@@ -23,7 +23,7 @@ namespace Comet.Tests.CometLite
         public async Task Barrier_PickedFromTheCatalogue_IsAddedToTheInvestigationAndItsEvent()
         {
             await this.SignInAsync();
-            var (investigationId, eventId, _) = this.SeedLiteInvestigation("Dock fall");
+            var (investigationId, eventId, _) = await this.CreateLiteInvestigationAsync("Dock fall");
             var barrierId = Guid.NewGuid();
             this.Seed("barrier", new { barrierId, name = "Edge protection", barrier = "Edge protection", reference = "B-7" });
 
@@ -44,7 +44,7 @@ namespace Comet.Tests.CometLite
         public async Task ImageGallery_ShowsTheInvestigationsImages_AndPagesThroughThem()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Scaffold collapse");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Scaffold collapse");
             this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "north.jpg", image = "data:image/jpeg;base64,AA==" });
             this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "south.jpg", image = "data:image/jpeg;base64,AQ==" });
 

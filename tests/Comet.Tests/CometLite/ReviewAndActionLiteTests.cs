@@ -20,7 +20,7 @@ namespace Comet.Tests.CometLite
         public async Task WithDiscoveryDone_ListsTheRootCausesWithEvidence_AndAddsAPreventiveAction()
         {
             await this.SignInAsync();
-            var (investigationId, rootCauseId) = this.SeedDiscovery("Hoist failure", "Lift plan missing", "No written lift method");
+            var (investigationId, rootCauseId) = await this.SeedDiscoveryAsync("Hoist failure", "Lift plan missing", "No written lift method");
 
             var page = this.RenderPage<ReviewAndAction>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -46,7 +46,7 @@ namespace Comet.Tests.CometLite
         public async Task WithEvidenceMissing_SaysWhichAndOffersNoActions(string noteEvidence, string rootCauseDetails, string warning)
         {
             await this.SignInAsync();
-            var (investigationId, _) = this.SeedDiscovery("Hoist failure", noteEvidence, rootCauseDetails);
+            var (investigationId, _) = await this.SeedDiscoveryAsync("Hoist failure", noteEvidence, rootCauseDetails);
 
             var page = this.RenderPage<ReviewAndAction>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -56,9 +56,9 @@ namespace Comet.Tests.CometLite
         }
 
         /// <summary>A COMET Lite investigation with a note and a root cause found, with the evidence given.</summary>
-        private (Guid InvestigationId, Guid RootCauseId) SeedDiscovery(string name, string noteEvidence, string rootCauseDetails)
+        private async Task<(Guid InvestigationId, Guid RootCauseId)> SeedDiscoveryAsync(string name, string noteEvidence, string rootCauseDetails)
         {
-            var (investigationId, eventId, cometFactorId) = this.SeedLiteInvestigation(name);
+            var (investigationId, eventId, cometFactorId) = await this.CreateLiteInvestigationAsync(name);
             var notepadRootMapId = Guid.Parse(Text(this.Api.Store.All("notepadrootmap").First(), "notepadRootMapId"));
             this.Seed("cometlitenote", new { cometLiteNoteId = Guid.NewGuid(), investigationEventId = eventId, notepadRootMapId, evidence = noteEvidence });
             var rootCauseId = Guid.NewGuid();

@@ -46,7 +46,7 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
-            var (investigationId, eventId, cometFactorId) = this.SeedLiteInvestigation("Dropped load");
+            var (investigationId, eventId, cometFactorId) = await this.CreateLiteInvestigationAsync("Dropped load");
             await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
                 new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = Guid.Parse(Text(this.Api.Store.All("user").First(), "userId")) } }, investigationId);
             await this.Services.GetRequiredService<ICometLiteNotepadUiService>().AddCometLiteNote(new CometLiteNoteEditModel
@@ -100,8 +100,8 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
-            var (openedId, _, _) = this.SeedLiteInvestigation("Hot work fire");
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Dropped load");
+            var (openedId, _, _) = await this.CreateLiteInvestigationAsync("Hot work fire");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Dropped load");
             foreach (var (entityId, details) in new[] { (openedId, "Check the permits"), (investigationId, "Check the slings") })
             {
                 this.Api.Store.Save("investigationreview", new JsonObject
@@ -124,7 +124,7 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Hot work fire");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Hot work fire");
 
             this.RequestApproval(investigationId);
 
@@ -138,7 +138,7 @@ namespace Comet.Tests.CometLite
             await this.SignInAsync();
             this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
             var approverId = (await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve)).UserId;
-            var investigationId = this.SeedFinishedLiteInvestigation("Forklift collision");
+            var investigationId = await this.CreateFinishedLiteInvestigationAsync("Forklift collision");
 
             this.RequestApproval(investigationId);
             Pick(this.Dialogs, "Approvers*", "Ann Lee (ann.lee@comet.local)");
@@ -158,7 +158,7 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             var adminId = "5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13";
-            var investigationId = this.SeedFinishedLiteInvestigation("Ladder fall");
+            var investigationId = await this.CreateFinishedLiteInvestigationAsync("Ladder fall");
             var reviewId = Guid.NewGuid();
             this.Api.Store.Save("investigationreview", new JsonObject
             {

@@ -17,7 +17,7 @@ namespace Comet.Tests.Infrastructure
     /// the settings with every module flag off, and AddCometApplication. Pages are rendered
     /// directly, so those of an unlicensed module are tried behind the licence check.
     /// </summary>
-    public abstract class CometTestContext : BunitContext, IClassFixture<ApiServer>, IAsyncLifetime
+    public abstract partial class CometTestContext : BunitContext, IClassFixture<ApiServer>, IAsyncLifetime
     {
         public const string AdminEmail = "admin@comet.local";
         public const string AdminPassword = "Comet-Admin-1";

@@ -26,7 +26,7 @@ namespace Comet.Tests.Investigation
         public async Task Dashboard_ListsTheInvestigations()
         {
             await this.SignInAsync();
-            await this.CreateInvestigationAsync("Scaffold collapse", AdminId);
+            await this.CreateInvestigationAsync("Scaffold collapse");
 
             var page = this.RenderWithHost<Dashboard>();
 
@@ -61,22 +61,21 @@ namespace Comet.Tests.Investigation
         public async Task NewInvestigation_IsRefusedWhileTheNameIsEmpty_ThenCreatedAndOpenedInTheSidGrid()
         {
             await this.SignInAsync();
-            this.Api.Store.Save("incidenttype", new JsonObject { ["key"] = "SAF", ["value"] = "Safety" }, Guid.NewGuid());
             var locationId = Guid.NewGuid();
             this.Api.Store.Save("location", new JsonObject { ["name"] = "North yard", ["isArchived"] = false }, locationId);
             this.RenderWithHost<Dashboard>();
             var before = (await this.ListAsync("investigation")).Count;
 
             await this.Host.InvokeAsync(() => { _ = this.Services.GetRequiredService<ICometModalUiService>().ShowNewInvestigationModal(); });
-            this.Field(InvestigationResources.InvestigationNameReq);
+            Field(this.Host, InvestigationResources.InvestigationNameReq);
             this.ClickInHost(InvestigationResources.Create);
 
             this.WaitForHostText(string.Format(ValidationMessages.RequiredError, ValidationMessages.Name));
             Assert.Equal(before, (await this.ListAsync("investigation")).Count);
 
-            this.Field(InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Crane toppled");
-            this.Pick(InvestigationResources.LocationReq, "North yard");
-            this.Pick(InvestigationResources.TypeReq, "Safety");
+            Field(this.Host, InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Crane toppled");
+            PickInField(this.Host, InvestigationResources.LocationReq, "North yard");
+            PickInField(this.Host, InvestigationResources.TypeReq, "SAF");
             this.ClickInHost(InvestigationResources.Create);
 
             await this.WaitForApiAsync("investigation", all => all.Any(i => Text(i, "name") == "Crane toppled"));
@@ -96,7 +95,8 @@ namespace Comet.Tests.Investigation
             {
                 ["firstname"] = "Ann", ["lastname"] = "Lee", ["emailAddress"] = "ann.lee@comet.local",
             }, userId);
-            var (investigationId, _) = await this.CreateInvestigationAsync("Unowned near miss");
+            // Without a lead (the dashboard's dialog leads with its maker, the audit's may clear it), sent as the dialog sends one.
+            var investigationId = Guid.Parse(Text(await this.CreateAsync("investigation", new { name = "Unowned near miss", format = "COM", sidType = "GRD", type = "SAF" }), "investigationId"));
 
             var page = this.RenderWithHost<Dashboard>();
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("[role='tab']"), t => t.TextContent.Contains(DashboardResources.UnassignedInvestigations)), Wait);
@@ -114,24 +114,6 @@ namespace Comet.Tests.Investigation
             await this.WaitForApiAsync("investigation", all => all.Any(i =>
                 Text(i, "investigationId") == investigationId.ToString() && Text(i, "userId") == userId.ToString()));
         }
-
-        /// <summary>The dialog's form column that holds the field with the given label.</summary>
-        private AngleSharp.Dom.IElement Field(string label)
-        {
-            this.Host.WaitForAssertion(() => Assert.Contains(this.Host.FindAll("div.col-md-6"), c => c.QuerySelector(".label-container label")?.TextContent.Trim() == label), Wait);
-            return this.Host.FindAll("div.col-md-6").First(c => c.QuerySelector(".label-container label")?.TextContent.Trim() == label);
-        }
-
-        /// <summary>Opens the drop-down of the labelled field and picks the item showing the given text.</summary>
-        private void Pick(string label, string item)
-        {
-            this.Host.WaitForAssertion(() => Assert.NotNull(this.Field(label).QuerySelector("[role='combobox']")), Wait);
-            this.Field(label).QuerySelector("[role='combobox']").Click();
-            this.Host.WaitForAssertion(() => Assert.Contains(this.Field(label).QuerySelectorAll("li.e-list-item"), li => li.TextContent.Contains(item)), Wait);
-            this.Field(label).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Contains(item)).Click();
-        }
-
-        private static readonly Guid AdminId = Guid.Parse("5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13");
 
         private static AngleSharp.Dom.IElement AssignButton(IRenderedComponent<Dashboard> page) =>
             page.FindAll("tr").Where(r => r.TextContent.Contains("Unowned near miss"))

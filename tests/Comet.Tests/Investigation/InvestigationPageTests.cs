@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.DialogSystem;
@@ -10,7 +11,7 @@ namespace Comet.Tests.Investigation
 {
     /// <summary>
     /// The investigation pages, behind the Investigate flag, rendered directly with the dialog host
-    /// beside them, over investigations written into the API stand-in.
+    /// beside them, over investigations made through the dashboard's dialog.
     /// </summary>
     public abstract class InvestigationPageTests : AdminPageTests
     {
@@ -58,38 +59,16 @@ namespace Comet.Tests.Investigation
             host.FindAll("button").FirstOrDefault(b => b.TextContent.Trim() == text);
 
         /// <summary>
-        /// An open COMET investigation led by the signed-in user, with one event assessed as a comet factor.
+        /// An open COMET investigation made through the dashboard's dialog (led by the signed-in user), with one event added
+        /// as the SID grid adds it and assessed a comet factor, which the server makes the investigation's comet factor.
         /// </summary>
-        protected async Task<(Guid InvestigationId, Guid CometFactorId)> CreateInvestigationAsync(string name, Guid? userId = null)
+        protected async Task<(Guid InvestigationId, Guid CometFactorId)> CreateInvestigationAsync(string name)
         {
-            var cometFactorId = Guid.NewGuid();
-            var investigation = await this.CreateAsync("investigation", new
-            {
-                name,
-                format = "COM",
-                sidType = "GRD",
-                type = "SAF",
-                status = "OPE",
-                userId,
-                isInvestigator = true,
-                investigationDate = DateTime.Today,
-                incidentDate = DateTime.Today,
-                archived = false,
-                isDeleted = false,
-                investigationReviews = Array.Empty<object>(),
-            });
-            var investigationId = Guid.Parse(Text(investigation, "investigationId"));
-            // The server keeps the events apart from the investigation, each with its own lists.
-            var investigationEvent = await this.CreateAsync("investigationevent", new { investigationId, description = "Load slipped", isCometFactor = true, investigationCometFactorId = cometFactorId });
-            var eventId = Guid.Parse(Text(investigationEvent, "investigationEventId"));
-            this.Api.Store.Save("investigationcometfactor", new JsonObject
-            {
-                ["investigationId"] = investigationId.ToString(),
-                ["investigationEventId"] = eventId.ToString(),
-                ["description"] = "Load slipped",
-                ["number"] = 1,
-            }, cometFactorId);
-            return (investigationId, cometFactorId);
+            var investigationId = await this.CreateInvestigationThroughDialogAsync(name);
+            var investigationEvent = await this.CreateAsync("investigationevent", new { investigationId, description = "Load slipped", order = 0 });
+            investigationEvent["isCometFactor"] = true;
+            var assessed = await (await this.Http.PutAsJsonAsync($"investigationevent/{Text(investigationEvent, "investigationEventId")}", investigationEvent)).Content.ReadFromJsonAsync<JsonObject>();
+            return (investigationId, Guid.Parse(Text(assessed, "investigationCometFactorId")));
         }
     }
 }

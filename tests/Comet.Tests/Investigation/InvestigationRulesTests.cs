@@ -4,6 +4,7 @@ using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Investigation.Summary;
 using Comet.Application.ViewModels;
 using Comet.Common.Constants;
+using Comet.Common.Permissions;
 using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.RootMap;
@@ -31,18 +32,12 @@ namespace Comet.Tests.Investigation
         public async Task Stepper_OffersTheStepsInOrder_AndApprovalOnlyWhenAReviewAsksForIt(bool underReview)
         {
             await this.SignInAsync();
-            var investigation = await this.CreateAsync("investigation", new
+            var id = await this.CreateInvestigationThroughDialogAsync("Gas release");
+            if (underReview)
             {
-                name = "Gas release",
-                format = "COM",
-                sidType = "GRD",
-                status = "OPE",
-                isInvestigator = true,
-                investigationReviews = underReview
-                    ? new[] { new { review = new { deleted = false, isApproval = true, closed = false } } }
-                    : Array.Empty<object>(),
-            });
-            var id = Guid.Parse(Text(investigation, "investigationId"));
+                await this.CreateAsync("investigationreview", new { entityId = id, isApproval = true, details = "Approve the release findings", reviewUserIds = Array.Empty<Guid>() });
+            }
+
             await this.Services.GetRequiredService<IPdfSettingsUiService>().LoadAdminSettings();
             var stepper = this.Services.GetRequiredService<InvestigationStepperViewModel>();
             stepper.Init();
@@ -64,17 +59,11 @@ namespace Comet.Tests.Investigation
         public async Task Summary_IsEditableOnlyByAnInvestigator(bool isInvestigator)
         {
             await this.SignInAsync();
-            var investigation = await this.CreateAsync("investigation", new
-            {
-                name = "Pressure test failure",
-                format = "COM",
-                sidType = "GRD",
-                status = "OPE",
-                isInvestigator,
-            });
+            var lead = isInvestigator ? null : (await this.CreateUserAsync("Ivy", "Lane", $"ivy.{Guid.NewGuid():N}@comet.local", new PermissionSet())).Fullname;
+            var id = await this.CreateInvestigationThroughDialogAsync("Pressure test failure", lead: lead);
             var viewModel = this.Services.GetRequiredService<SummaryViewModel>();
 
-            await viewModel.InitAsync(Guid.Parse(Text(investigation, "investigationId")));
+            await viewModel.InitAsync(id);
 
             Assert.True(viewModel.IsInvestigationLoaded);
             Assert.Equal(isInvestigator, viewModel.IsEdit);

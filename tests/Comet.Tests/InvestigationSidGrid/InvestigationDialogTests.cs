@@ -30,8 +30,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Team_MemberAddedWithARole_IsStoredForTheInvestigation()
         {
             await this.SignInAsync();
-            var location = await this.CreateAsync("location", new { name = "North plant" });
-            var investigationId = await this.CreateInvestigationAsync("Gas leak", locationId: Guid.Parse(Text(location, "locationId")));
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Gas leak");
             var user = await this.CreateAsync("user", new { firstname = "Rita", lastname = "Shaw", emailAddress = "rita@site.local", userLocations = Array.Empty<object>(), userRoles = Array.Empty<object>() });
             var role = await this.CreateAsync("investigationuserrole", new { roleName = "Scribe", isLead = false });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
@@ -50,12 +49,13 @@ namespace Comet.Tests.InvestigationSidGrid
         }
 
         [Theory]
-        [InlineData("OPE", true)]
-        [InlineData("CLS", false)]
-        public async Task Task_IsCompletedFromTheDialog_OnlyWhileTheInvestigationIsOpen(string status, bool open)
+        [InlineData(false, true)]
+        [InlineData(true, false)]
+        public async Task Task_IsCompletedFromTheDialog_OnlyByAnInvestigator(bool ledByAnother, bool open)
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Bund spill", status);
+            var lead = ledByAnother ? (await this.CreateUserAsync("Ivy", "Lane", $"ivy.{Guid.NewGuid():N}@comet.local", new Comet.Common.Permissions.PermissionSet())).Fullname : null;
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Bund spill", lead: lead);
             await this.CreateAsync("investigationtask", new { investigationId, task = "Photograph the bund", assignedTo = "Admin User", date = DateTime.UtcNow, completed = false });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
             this.Host = this.Render<ModalDialogHost>();
@@ -79,7 +79,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Task_AddedToAnEvent_IsStoredOnlyWithAnAssignee(bool assigned)
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Racking strike");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Racking strike");
             var eventId = await this.CreateEventAsync(investigationId, "Forklift struck the racking", 0);
             var userId = Guid.NewGuid();
             await this.CreateAsync("investigationuser", new { investigationId, userId, user = new { userId, firstname = "Omar", lastname = "Khan" } });
@@ -110,7 +110,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task AuditLog_ListsWhatWasLoggedForTheInvestigation()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Roof leak");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Roof leak");
             this.Seed("auditlog", new { entityId = investigationId, changeTypeDescription = "Event added", description = "Water came in", createdBy = "Admin User", created = DateTime.UtcNow });
             this.Seed("auditlog", new { entityId = Guid.NewGuid(), changeTypeDescription = "Event added", description = "Another investigation", createdBy = "Admin User", created = DateTime.UtcNow });
             this.Host = this.Render<ModalDialogHost>();
@@ -125,7 +125,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Notepad_ShowsEachNoteUnderItsRootMap()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Valve left open");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Valve left open");
             this.Seed("notepadrootmap", new { notepadRootMapId = Guid.NewGuid(), code = "PR1", title = "Procedures", subQuestion = "Was a procedure in place?" });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
             var notes = new List<AuditFindingNoteModel> { new AuditFindingNoteModel { Code = "PR1", Influence = InfluenceEnum.Influence.Negative, Evidence = "No lock-out step" } };

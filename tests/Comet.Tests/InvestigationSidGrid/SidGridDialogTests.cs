@@ -29,7 +29,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Barrier_Created_IsStoredForTheInvestigation()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Guard removed");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Guard removed");
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
             var barriers = this.Services.GetRequiredService<InvestigationBarriersModalViewModel>();
             await barriers.InitAsync(investigationId);
@@ -46,7 +46,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Barrier_AssignedToAnEvent_IsStoredOnTheEvent()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Gas release");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Gas release");
             var eventId = await this.CreateEventAsync(investigationId, "Gas released", 0);
             var barrier = await this.CreateAsync("investigationbarrier", new { investigationId, barrier = "Gas detector", status = "FAI" });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
@@ -69,7 +69,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Change_PickedByCategoryInTheDialog_IsStoredForTheInvestigation()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("New contractor");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("New contractor");
             await this.CreateAsync("change", new { category = "T", name = "New contractor crew" });
             await this.CreateAsync("change", new { category = "E", name = "New crane" });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
@@ -91,7 +91,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Change_AssignedToAnEvent_IsStoredOnTheEvent()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Crane swap");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Crane swap");
             var eventId = await this.CreateEventAsync(investigationId, "Load dropped", 0);
             var change = await this.CreateAsync("investigationchange", new { investigationId, category = "E", change = "New crane", description = "Crane replaced a month before" });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
@@ -111,7 +111,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task TimeLog_SavedTwice_KeepsOneLogWithTheLatestText()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Night shift");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Night shift");
             this.Host = this.Render<ModalDialogHost>();
             var modals = this.Services.GetRequiredService<ICometModalUiService>();
             // The dialog loads the stored log as it opens and puts it over what was typed by then, so typing waits for that load.
@@ -140,7 +140,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task Constraint_BetweenTwoSupportingData_IsStored()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Tank overflow");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Tank overflow");
             var incidentId = await this.CreateEventAsync(investigationId, "Tank overflowed", 0);
             var level = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Level alarm failed", order = 0 });
             await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Operator was away", order = 1 });
@@ -164,7 +164,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task ChangeParent_MovesTheSupportingDataUnderTheChosenNode()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Boiler trip");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Boiler trip");
             var incidentId = await this.CreateEventAsync(investigationId, "Boiler tripped", 0);
             var feed = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Feed pump stopped", order = 0 });
             var valve = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Valve stuck shut", order = 1 });
@@ -197,7 +197,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task SupportingData_AddedUnderTheIncident_IsStoredWithItsChartNode()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Conveyor jam");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Conveyor jam");
             var incidentId = await this.CreateEventAsync(investigationId, "Conveyor jammed", 0);
             await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = incidentId, level = 0, order = 0 });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);

@@ -26,7 +26,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task AddNew_TypedAndEntered_StoresTheEventForTheInvestigation()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Pump trip");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Pump trip");
             var page = this.RenderSidGrid(investigationId);
 
             ClickInPage(page, "Add new");
@@ -43,7 +43,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task AddNewUnderAnEvent_StoresTheSupportingDataForThatEvent()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Valve leak");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Valve leak");
             var eventId = await this.CreateEventAsync(investigationId, "Valve leaked", 0);
             var page = this.RenderSidGrid(investigationId);
 
@@ -61,7 +61,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task EditFromTheTileMenu_SavesTheNewDescription()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Crane stop");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Crane stop");
             var eventId = await this.CreateEventAsync(investigationId, "Crane stopped", 0);
             var page = this.RenderSidGrid(investigationId);
 
@@ -78,7 +78,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task EditSupportingDataFromItsTileMenu_SavesTheNewDescription()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Lift fault");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Lift fault");
             var eventId = await this.CreateEventAsync(investigationId, "Lift stopped", 0);
             var data = await this.CreateAsync("investigationeventdata", new { investigationEventId = eventId, description = "Door sensor dirty", order = 0 });
             var dataId = Text(data, "investigationEventDataId");
@@ -97,7 +97,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task InsertAfterFromTheTileMenu_StoresTheNewEventThroughTheDialog()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Forklift");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Forklift");
             await this.CreateEventAsync(investigationId, "Forklift reversed", 0);
             var page = this.RenderSidGrid(investigationId);
 
@@ -118,7 +118,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task InsertWithNoDescription_StoresNothing_AndKeepsTheDialogOpen()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Scaffold");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Scaffold");
             await this.CreateEventAsync(investigationId, "Board slipped", 0);
             var page = this.RenderSidGrid(investigationId);
 
@@ -134,7 +134,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task DraggingAnEventOntoAnother_StoresTheNewOrder()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Hose burst");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Hose burst");
             var first = await this.CreateEventAsync(investigationId, "Pressure rose", 0);
             var second = await this.CreateEventAsync(investigationId, "Hose burst", 1);
             var page = this.RenderSidGrid(investigationId);
@@ -153,7 +153,8 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task ChartInvestigation_ShowsTheIncidentAndItsSupportingDataAsChartNodes()
         {
             await this.SignInAsync();
-            var investigation = await this.CreateAsync("investigation", new { name = "Furnace", format = "COM", status = "OPE", sidType = "CRT", isInvestigator = true });
+            // A chart investigation (its SID type offered by the dialog only with reliability on), sent as the dialog sends it.
+            var investigation = await this.CreateAsync("investigation", new { name = "Furnace", format = "COM", sidType = "CRT" });
             var investigationId = Guid.Parse(Text(investigation, "investigationId"));
             var incidentId = await this.CreateEventAsync(investigationId, "Furnace overheated", 0);
             var data = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description = "Thermocouple failed", order = 0 });
@@ -168,10 +169,11 @@ namespace Comet.Tests.InvestigationSidGrid
         }
 
         [Fact]
-        public async Task ClosedInvestigation_ShowsItsEventsWithNoAddingOrDragging()
+        public async Task AnotherLeadsInvestigation_ShowsItsEventsWithNoAddingOrDragging()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Ladder fall", "CLS");
+            var lead = await this.CreateUserAsync("Ivy", "Lane", $"ivy.{Guid.NewGuid():N}@comet.local", new Comet.Common.Permissions.PermissionSet());
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Ladder fall", lead: lead.Fullname);
             await this.CreateEventAsync(investigationId, "Ladder slipped", 0);
             var page = this.RenderSidGrid(investigationId);
 
@@ -184,7 +186,7 @@ namespace Comet.Tests.InvestigationSidGrid
         public async Task DraggingSupportingDataOntoAnotherEvent_MovesItUnderThatEvent()
         {
             await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Trench collapse");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Trench collapse");
             var first = await this.CreateEventAsync(investigationId, "Digging started", 0);
             var second = await this.CreateEventAsync(investigationId, "Wall collapsed", 1);
             var data = await this.CreateAsync("investigationeventdata", new { investigationEventId = first, description = "No shoring used", order = 0 });

@@ -9,7 +9,7 @@ using Xunit;
 namespace Comet.Tests.InvestigationSidGrid
 {
     /// <summary>
-    /// An investigation with its events stored in the API stand-in, as the SID grid tests start from.
+    /// An investigation made through the dashboard's dialog, with its events stored as the SID grid stores them.
     /// </summary>
     public abstract class SidGridTestsBase : AdminPageTests
     {
@@ -44,24 +44,6 @@ namespace Comet.Tests.InvestigationSidGrid
                 Assert.True(DateTime.UtcNow < until, $"The API stand-in's {resource} never met the condition.");
                 await Task.Delay(50);
             }
-        }
-
-        protected async Task<Guid> CreateInvestigationAsync(string name, string status = "OPE", Guid? locationId = null)
-        {
-            var investigation = await this.CreateAsync("investigation", new
-            {
-                name,
-                format = "COM",
-                status,
-                locationId,
-                isInvestigator = true,
-                investigationEvents = Array.Empty<object>(),
-                investigationBarriers = Array.Empty<object>(),
-                investigationChanges = Array.Empty<object>(),
-                investigationDocuments = Array.Empty<object>(),
-                investigationTasks = Array.Empty<object>(),
-            });
-            return Guid.Parse(Text(investigation, "investigationId"));
         }
 
         protected async Task<Guid> CreateEventAsync(Guid investigationId, string description, int order)

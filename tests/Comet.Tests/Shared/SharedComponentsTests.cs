@@ -130,13 +130,8 @@ namespace Comet.Tests.Shared
         public async Task WarningView_HidesTheStepUntilTheInvestigationIsReady(bool eventAssessed, string title)
         {
             await this.SignInAsync();
-            var investigation = await this.CreateAsync("investigation", new
-            {
-                name = "Crane collapse",
-                status = "OPE",
-                investigationEvents = new[] { new { isIncident = eventAssessed, investigationEventDatas = Array.Empty<object>() } },
-            });
-            var id = Id(investigation, "investigationId");
+            var id = await this.CreateInvestigationThroughDialogAsync("Crane collapse");
+            await this.CreateAsync("investigationevent", new { investigationId = id, description = "Jib buckled", isIncident = eventAssessed });
             var view = this.Render<InvestigationWarningView>(p => p.AddChildContent("<p id=\"step\">Root cause review</p>"));
 
             await view.InvokeAsync(async () =>

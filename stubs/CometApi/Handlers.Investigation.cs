@@ -1,0 +1,72 @@
+// Stand-in for the COMET REST API server: what it derives in the investigations it answers, and the incident types a user may pick.
+using System.Text.Json.Nodes;
+using Comet.Common.Constants;
+
+namespace CometApi
+{
+    public static partial class Handlers
+    {
+        /// <summary>
+        /// Per store, what every answer of its routes derives in each record it holds, for the signed-in user; nothing of it is stored.
+        /// </summary>
+        private static readonly Dictionary<string, Action<JsonObject, JsonObject, DocumentStore>> Derived = new(StringComparer.OrdinalIgnoreCase)
+        {
+            ["investigation"] = DeriveInvestigation,
+        };
+
+        /// <summary>
+        /// An investigation as the server answers it: whether the user investigates it (its lead or a member of its team), its
+        /// categories from its category ids, and its lead by name (and as the user record its rows read).
+        /// </summary>
+        private static void DeriveInvestigation(JsonObject investigation, JsonObject user, DocumentStore store)
+        {
+            var (id, userId) = (DocumentStore.IdOf("investigation", investigation)?.ToString(), user is null ? null : DocumentStore.IdOf("user", user)?.ToString());
+            var lead = Guid.TryParse(DocumentStore.Find(investigation, "userId")?.ToString(), out var leadId) ? store.Get("user", leadId) : null;
+            DocumentStore.Set(investigation, "isInvestigator", userId is not null && (DocumentStore.Find(investigation, "userId")?.ToString() == userId
+                || store.All("investigationuser").Any(m => DocumentStore.Find(m, "investigationId")?.ToString() == id && DocumentStore.Find(m, "userId")?.ToString() == userId)));
+            DocumentStore.Set(investigation, "categories", new JsonArray(store.GetMany("category", DocumentStore.Find(investigation, "categoryIds")).ToArray<JsonNode>()));
+            DocumentStore.Set(investigation, "userName", lead is null ? null : $"{DocumentStore.Find(lead, "firstname")} {DocumentStore.Find(lead, "lastname")}");
+            DocumentStore.Set(investigation, "user", lead);
+        }
+
+        /// <summary>
+        /// Derives the store's fields in the records an answer holds: one, a list, or a page's items.
+        /// </summary>
+        private static async ValueTask<object> DeriveAsync(EndpointFilterInvocationContext invocation, EndpointFilterDelegate next, string resource)
+        {
+            var answer = await next(invocation);
+            var records = (answer as IValueHttpResult)?.Value switch
+            {
+                JsonObject page when DocumentStore.Find(page, "items") is JsonArray items => items.OfType<JsonObject>(),
+                JsonObject one => new[] { one },
+                IEnumerable<JsonObject> many => many,
+                _ => Enumerable.Empty<JsonObject>(),
+            };
+            var store = invocation.HttpContext.RequestServices.GetRequiredService<DocumentStore>();
+            var user = CurrentUser(invocation.HttpContext, store);
+            foreach (var record in records)
+            {
+                Derived[resource](record, user, store);
+            }
+
+            return answer;
+        }
+
+        /// <summary>
+        /// Whether the route takes the body's property: "only=" names them, or a model of the model library whose settable ones they are.
+        /// </summary>
+        private static bool Takes(Route route, string property) => route.Arg("only") is not string only
+            || (typeof(Comet.Model.Auth.TokenModel).Assembly.GetTypes().FirstOrDefault(t => t.Name == only)?.GetProperties().Where(p => p.SetMethod is not null).Select(p => p.Name)
+                ?? only.Split(',')).Contains(property, StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The incident types a user may investigate: those whose Investigate right the user's roles hold.
+        /// </summary>
+        private static IResult IncidentTypes(HttpContext context, DocumentStore store)
+        {
+            var held = store.GetMany("role", DocumentStore.Find(CurrentUser(context, store) ?? new JsonObject(), "roleIds"))
+                .Aggregate(0L, (rights, role) => rights | Flags(DocumentStore.Find(role, "investigatePermission")));
+            return Results.Json(IncidentTypeConstant.GetValuesAndDescriptionsToList.Where(t => ((long)IncidentTypeConstant.MapConstantToPermission(t.Key) & held) == (long)IncidentTypeConstant.MapConstantToPermission(t.Key)).ToList(), Json);
+        }
+    }
+}
