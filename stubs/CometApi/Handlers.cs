@@ -664,7 +664,8 @@ namespace CometApi
 
         /// <summary>
         /// The route and query values that select records: those named like a parent key ("...Id",
-        /// other than the record's own "id") and those the line names with "match=".
+        /// other than the record's own "id") and the other route values, by the property "match=" names
+        /// (only the route value of that name where the route has one).
         /// </summary>
         private static List<KeyValuePair<string, string>> Keys(HttpContext context, Route route)
         {
@@ -677,7 +678,8 @@ namespace CometApi
                 {
                     keys.Add(value);
                 }
-                else if (route.Arg("match") is string match && context.Request.RouteValues.ContainsKey(value.Key))
+                else if (route.Arg("match") is string match && context.Request.RouteValues.ContainsKey(value.Key)
+                    && (!context.Request.RouteValues.ContainsKey(match) || string.Equals(value.Key, match, StringComparison.OrdinalIgnoreCase)))
                 {
                     keys.Add(new KeyValuePair<string, string>(match, value.Value));
                 }

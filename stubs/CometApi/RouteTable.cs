@@ -4,7 +4,7 @@ namespace CometApi
     /// <summary>
     /// One line a route: "VERB template Kind [key=value ...]". The resource (store) is the first path
     /// segment unless "store=" names another. Route values named like a property ending in "Id" select
-    /// the records of that parent; "match=" names other route values to select by. The lines of
+    /// the records of that parent; "match=" names the property the other route values select by. The lines of
     /// <see cref="Crud"/> are shorthands: L list, G read by id, C create, U update, D delete,
     /// X delete refused while another record still uses the id.
     /// </summary>
@@ -17,7 +17,7 @@ namespace CometApi
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
             "audittype LGCUD", "auditvendor LGCUD", "case CUD", "caseaction C", "caseattachment CUD", "casecomment LGC",
-            "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GCUD", "companyinfo LGCU",
+            "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction GCUD", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGCU", "investigationcomment LGCU",
             "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGUD",
@@ -175,7 +175,10 @@ namespace CometApi
             "GET change/essentials List",
             "GET cometfactorperformancefactor/get-by-cf-pif/{investigationCometFactorId}/{performanceFactorId} GetBy",
             "GET cometlitenote/arerootmapsassignedtosubcategory/{investigationEventId}/{subCategoryCode} Exists",
-            "GET cometlitenote/by-event-and-notepad-root-map-code/{investigationEventId}/{code} GetBy",
+            // A note keeps the code of its notepad entry, by which the notepad's rows find their notes; an update keeps it.
+            "POST cometlitenote Create derive=code:notepadrootmap",
+            "PUT cometlitenote/{id:guid} Set",
+            "GET cometlitenote/by-event-and-notepad-root-map-code/{investigationEventId}/{code} GetBy match=Code",
             "GET cometlitenote/by-event-and-notepad-root-map/{investigationEventId}/{notepadRootMapId} GetBy",
             "GET cometlitenote/by-investigation/{investigationEventId} ListBy",
             "DELETE cometlitenote/cascade-delete/{id} Delete",
@@ -337,7 +340,8 @@ namespace CometApi
             $"PUT role/{{id:guid}} Set {RoleFields}",
             "POST role/deleteroles RemoveMany",
             "GET rootmap/getall/{investigationId} List",
-            "GET rootmap/newCategorised/{investigationId} Grouped by=Category sub=SubCategory into=RootMaps",
+            // The library is the same for every investigation: the investigation's id in the address selects nothing.
+            "GET rootmap/newCategorised/{investigation} Grouped by=Category sub=SubCategory into=RootMaps",
             "GET score/byset/{scoringSetId} ListBy",
             "PUT score/order Bulk then=ok",
             "POST scoringset Create stamp=created",

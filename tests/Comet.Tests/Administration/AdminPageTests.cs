@@ -122,6 +122,10 @@ namespace Comet.Tests.Administration
 
         protected static string Text(JsonObject record, string property) => record[property]?.ToString();
 
+        /// <summary>The id of the entry of the given code in the root-map or notepad library that the stand-in holds from its start.</summary>
+        protected Guid LibraryId(string library, string code) =>
+            CometApi.DocumentStore.IdOf(library, this.Api.Store.All(library).First(e => Text(e, "code") == code)).Value;
+
         private static IElement RowButton<T>(IRenderedComponent<T> root, string rowText, string text) where T : IComponent =>
             root.FindAll("tr").Where(r => r.TextContent.Contains(rowText))
                 .SelectMany(r => r.QuerySelectorAll("button")).FirstOrDefault(b => b.TextContent.Trim() == text);

@@ -48,6 +48,22 @@ namespace Comet.Tests.Assured
             Assert.Contains("Rails of the main deck", page.Markup);
         }
 
+        /// <summary>
+        /// The notepad of findings sent for analysis lists the notepad library the stand-in holds from its start, tab by tab.
+        /// </summary>
+        [Fact]
+        public async Task FindingsSentForAnalysis_TheirNotepadListsTheLibrary()
+        {
+            await this.SeedAuditAsync("Deck audit", completed: true);
+            var investigation = await this.Services.GetRequiredService<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { this.FindingId });
+
+            var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigation.InvestigationId));
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Communication Written", "Communication Verbal" }, page.FindAll("h6.sub-category").Select(h => h.TextContent)), Wait);
+            page.FindAll(".comet-lite-notepad-card .tab-container .tab")[1].Click();
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Operating Environment Individual", "Operating Environment Organisational" }, page.FindAll("h6.sub-category").Select(h => h.TextContent)), Wait);
+        }
+
         [Fact]
         public async Task ReviewAndAction_WithDiscoveryUnfinished_LeadsBackToDiscoverAndAnalyse()
         {

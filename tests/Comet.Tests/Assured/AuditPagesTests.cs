@@ -134,7 +134,6 @@ namespace Comet.Tests.Assured
         [Fact]
         public async Task Audit_AFindingsAttachmentAndNote_AreStored()
         {
-            this.Api.Store.Save("notepadrootmap", new JsonObject { ["code"] = "C_PLN", ["title"] = "Planning", ["codeNavigationPosition"] = 0 }, Guid.NewGuid());
             await this.SeedAuditAsync("Crane audit");
             var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
 
@@ -146,7 +145,7 @@ namespace Comet.Tests.Assured
 
             this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("[role='tab']").First(t => t.TextContent.Contains("COMET Notepad")).Click(), Wait);
             this.ClickInDialog("Negatively");
-            await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString() && Text(n, "code") == "C_PLN"));
+            await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString() && Text(n, "code") == "C1"));
         }
 
         [Fact]

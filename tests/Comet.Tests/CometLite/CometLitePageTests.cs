@@ -42,17 +42,6 @@ namespace Comet.Tests.CometLite
                 isInvestigator = true,
                 investigationReviews = Array.Empty<object>(),
             });
-            // The server answers with its notepad and root-map libraries, here one entry of the first tab each.
-            if (!this.Api.Store.All("notepadrootmap").Any())
-            {
-                this.Seed("notepadrootmap", new
-                {
-                    notepadRootMapId = Guid.NewGuid(), code = "C1", title = "Written communication", subQuestion = "Was the task written down?",
-                    guidance = "<p>Look at the permits.</p>", codeNavigationPosition = 0,
-                });
-            }
-
-            this.Seed("rootmap", new { rootMapId = Guid.NewGuid(), investigationId, code = "C_WRI_1", rootCause = "C_WRI_1", description = "Procedure not written", category = "C", subCategory = "C_WRI" });
             return (investigationId, eventId, cometFactor.investigationCometFactorId);
         }
 
@@ -72,7 +61,7 @@ namespace Comet.Tests.CometLite
             investigation["completionDate"] = DateTime.Today.ToString("o");
             this.Api.Store.Save("investigation", investigation, investigationId);
             var rootCauseId = Guid.NewGuid();
-            this.Seed("investigationrootcause", new { investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootCause = "C_WRI_1", details = "No written method" });
+            this.Seed("investigationrootcause", new { investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootMapId = this.LibraryId("rootmap", "C1"), details = "No written method" });
             this.Seed("investigationaction", new { investigationActionId = Guid.NewGuid(), investigationRootCauseId = rootCauseId, investigationId, action = "Write the method" });
             return investigationId;
         }

@@ -23,23 +23,35 @@ namespace Comet.Tests.CometLite
         {
         }
 
+        /// <summary>
+        /// The page lists the notepad library the stand-in holds from its start; a row ticked takes a note of the event with the
+        /// evidence typed, the other rows stay unticked, and the row's root-map sub-category opens for picking.
+        /// </summary>
         [Fact]
-        public async Task DiscoverAndAnalyse_TickingANotepadRow_StoresANoteForTheEvent_AndOpensItsRootMapSubCategory()
+        public async Task DiscoverAndAnalyse_ListsTheNotepadLibrary_AndTakesANote()
         {
             await this.SignInAsync();
             var (investigationId, eventId, _) = this.SeedLiteInvestigation("Forklift collision");
-            var rootMapId = Guid.Parse(Text(this.Api.Store.All("notepadrootmap").Single(), "notepadRootMapId"));
+            var rootMapId = this.LibraryId("notepadrootmap", "C1");
 
             var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
 
-            page.WaitForAssertion(() => Assert.Contains("Written communication", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Contains("Communication Verbal", page.Markup), Wait);
             page.WaitForAssertion(() => Assert.Contains("sub-category-disabled", page.Find(".sub-category-container").ClassName), Wait);
-            page.Find("input[role='switch']").Change(true);
-
+            page.FindAll("input[role='switch']")[0].Change(true);
             await WaitForAsync(() => this.Api.Store.All("cometlitenote").Any(n =>
                 Text(n, "investigationEventId") == eventId.ToString() && Text(n, "notepadRootMapId") == rootMapId.ToString()));
+            page.WaitForAssertion(() => page.Find(".detail-switch-container textarea").Change("Permit not signed"), Wait);
+            page.Find(".detail-switch-container textarea").Blur();
+
+            await WaitForAsync(() => this.Api.Store.All("cometlitenote").Any(n => Text(n, "notepadRootMapId") == rootMapId.ToString() && Text(n, "evidence") == "Permit not signed"));
             // The row's code C1 falls in written communication, whose root maps open for picking.
             page.WaitForAssertion(() => Assert.DoesNotContain("sub-category-disabled", page.Find(".sub-category-container").ClassName), Wait);
+
+            // Opened again, the page finds the note by its row's code: only that row is ticked, with its evidence.
+            var reopened = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
+            reopened.WaitForAssertion(() => Assert.Equal(new[] { true, false }, reopened.FindAll("input[role='switch']").Select(s => s.HasAttribute("checked"))), Wait);
+            Assert.Equal("Permit not signed", reopened.Find(".detail-switch-container textarea").GetAttribute("value"));
         }
 
         [Fact]

@@ -59,13 +59,13 @@ namespace Comet.Tests.CometLite
         private (Guid InvestigationId, Guid RootCauseId) SeedDiscovery(string name, string noteEvidence, string rootCauseDetails)
         {
             var (investigationId, eventId, cometFactorId) = this.SeedLiteInvestigation(name);
-            var notepadRootMapId = Guid.Parse(Text(this.Api.Store.All("notepadrootmap").First(), "notepadRootMapId"));
+            var notepadRootMapId = this.LibraryId("notepadrootmap", "C1");
             this.Seed("cometlitenote", new { cometLiteNoteId = Guid.NewGuid(), investigationEventId = eventId, notepadRootMapId, evidence = noteEvidence });
             var rootCauseId = Guid.NewGuid();
             this.Seed("investigationrootcause", new
             {
-                investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootCause = "C_WRI_1",
-                description = "Procedure not written", details = rootCauseDetails, rootMap = new { category = "C", subCategory = "C_WRI" },
+                investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootMapId = this.LibraryId("rootmap", "C1"),
+                description = "Procedure not written", details = rootCauseDetails,
             });
             return (investigationId, rootCauseId);
         }

@@ -39,8 +39,8 @@ namespace Comet.Tests.CometLite
         /// the toolbar, and the review and approval pages ask for the root cause's action by its code.
         /// </summary>
         [Theory]
-        [InlineData(typeof(CometLiteLayout), typeof(CometLiteReviewAndApproval), "C_WRI_1")]
-        [InlineData(typeof(AssuredLiteLayout), typeof(AssuredLiteReviewAndApproval), "C_WRI_1")]
+        [InlineData(typeof(CometLiteLayout), typeof(CometLiteReviewAndApproval), "C1")]
+        [InlineData(typeof(AssuredLiteLayout), typeof(AssuredLiteReviewAndApproval), "C1")]
         [InlineData(typeof(AssuredLiteLayout), typeof(AssuredLiteReviewAndAction), "Back to Discover and Analyse")]
         public async Task AnInvestigationSavedThroughItsScreens_OpensOnTheReviewPages(Type layout, Type page, string shown)
         {
@@ -51,10 +51,9 @@ namespace Comet.Tests.CometLite
                 new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = Guid.Parse(Text(this.Api.Store.All("user").First(), "userId")) } }, investigationId);
             await this.Services.GetRequiredService<ICometLiteNotepadUiService>().AddCometLiteNote(new CometLiteNoteEditModel
             {
-                InvestigationEventId = eventId, NotepadRootMapId = Guid.Parse(Text(this.Api.Store.All("notepadrootmap").First(), "notepadRootMapId")), Evidence = "Sling worn",
+                InvestigationEventId = eventId, NotepadRootMapId = this.LibraryId("notepadrootmap", "C1"), Evidence = "Sling worn",
             });
-            var rootMapId = Guid.Parse(Text(this.Api.Store.All("rootmap").First(r => Text(r, "investigationId") == investigationId.ToString()), "rootMapId"));
-            await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel { InvestigationCometFactorId = cometFactorId, RootMapId = rootMapId });
+            await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel { InvestigationCometFactorId = cometFactorId, RootMapId = this.LibraryId("rootmap", "C1") });
 
             // Each in its own layout (toolbar and stepper), as the running program shows it.
             var rendered = this.Render(b =>

@@ -9,13 +9,12 @@ using Comet.Application.Investigation.InvestigationActionTracker;
 using Comet.Application.Investigation.InvestigationReviewAndApproval;
 using Comet.Application.Investigation.PifRow;
 using Comet.Application.Investigation.RootCauseReview;
-using Comet.Application.Investigation.RootMapRow;
+using Comet.Application.Investigation.RootCauseAnalysis;
 using Comet.Application.Investigation.Summary;
 using Comet.Common.Settings;
 using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.PerformanceFactor;
-using Comet.Model.RootMap;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
@@ -64,27 +63,29 @@ namespace Comet.Tests.Investigation
                 Text(c, "investigationCometFactorId") == cometFactorId.ToString() && Text(c, "thirdPartyOptOutJustification") == "A contractor's crane, outside our control."));
         }
 
+        /// <summary>
+        /// /root-cause-analysis lists the root-map library the stand-in holds from its start: a comet factor's category and
+        /// sub-category answered Yes, a root map ticked is a root cause of the factor; unticked, it goes.
+        /// </summary>
         [Fact]
-        public async Task RootCauseAnalysis_TickingARootMap_MakesItARootCauseOfTheCometFactor_AndUntickingRemovesIt()
+        public async Task RootCauseAnalysis_ARootMapPickedFromTheLibrary_IsARootCauseOfTheCometFactor_AndUntickingRemovesIt()
         {
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Pump seal leak");
-            var rootMapId = Guid.NewGuid();
-            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
-            var row = this.Services.GetRequiredService<RootMapRowViewModel>();
-            row.Init();
-            await row.SetState(cometFactorId, new RootMapModel { RootMapId = rootMapId, Code = "E2" });
+            var rootMapId = this.LibraryId("rootmap", "C1").ToString();
 
-            await row.OnRootMapChecked(true);
+            var page = this.RenderPage<RootCauseAnalysis>(investigationId);
+            page.WaitForAssertion(() => Assert.Contains("Communication Verbal", page.Markup), Wait);
+            ClickInPage(page, "Yes");
+            page.WaitForAssertion(() => page.Find(".question-and-buttons button:last-child").Click(), Wait);
+            page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(true), Wait);
 
-            Assert.True(row.IsChecked);
-            Assert.Contains(this.Api.Store.All("investigationrootcause"), r =>
-                Text(r, "investigationCometFactorId") == cometFactorId.ToString() && Text(r, "rootMapId") == rootMapId.ToString());
+            await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r =>
+                Text(r, "investigationCometFactorId") == cometFactorId.ToString() && Text(r, "rootMapId") == rootMapId));
+            page.WaitForAssertion(() => Assert.Contains("C1", page.Find(".rootmap-row").TextContent), Wait);
+            page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(false), Wait);
 
-            await row.OnRootMapChecked(false);
-
-            Assert.False(row.IsChecked);
-            Assert.DoesNotContain(this.Api.Store.All("investigationrootcause"), r => Text(r, "rootMapId") == rootMapId.ToString());
+            await this.WaitForStoreAsync("investigationrootcause", all => !all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
         }
 
         [Fact]
@@ -277,18 +278,16 @@ namespace Comet.Tests.Investigation
         }
 
         /// <summary>
-        /// A root cause of the comet factor on a root map of the given code, with its details given; as the client creates a
-        /// root cause, it names its root map, which the server reads with it.
+        /// A root cause of the comet factor on the library's root map of the given code, with its details given; as the client
+        /// creates a root cause, it names its root map, which the server reads with it.
         /// </summary>
         private Guid SaveRootCause(Guid cometFactorId, string code, string description)
         {
             var rootCauseId = Guid.NewGuid();
-            var rootMapId = Guid.NewGuid();
-            this.Api.Store.Save("rootmap", new JsonObject { ["code"] = code, ["rootCause"] = description }, rootMapId);
             this.Api.Store.Save("investigationrootcause", new JsonObject
             {
                 ["investigationCometFactorId"] = cometFactorId.ToString(),
-                ["rootMapId"] = rootMapId.ToString(),
+                ["rootMapId"] = this.LibraryId("rootmap", code).ToString(),
                 ["description"] = description,
                 ["details"] = "Seen on the permit board.",
             }, rootCauseId);

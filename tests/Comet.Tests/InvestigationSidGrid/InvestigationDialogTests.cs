@@ -126,13 +126,12 @@ namespace Comet.Tests.InvestigationSidGrid
         {
             await this.SignInAsync();
             var investigationId = await this.CreateInvestigationAsync("Valve left open");
-            this.Seed("notepadrootmap", new { notepadRootMapId = Guid.NewGuid(), code = "PR1", title = "Procedures", subQuestion = "Was a procedure in place?" });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
-            var notes = new List<AuditFindingNoteModel> { new AuditFindingNoteModel { Code = "PR1", Influence = InfluenceEnum.Influence.Negative, Evidence = "No lock-out step" } };
+            var notes = new List<AuditFindingNoteModel> { new AuditFindingNoteModel { Code = "C1", Influence = InfluenceEnum.Influence.Negative, Evidence = "No lock-out step" } };
 
             var notepad = this.Render<CometNotepad>(p => p.Add(c => c.Notes, notes));
 
-            notepad.WaitForAssertion(() => Assert.Contains("Procedures", notepad.Markup), Wait);
+            notepad.WaitForAssertion(() => Assert.Contains("Communication Written", notepad.Markup), Wait);
             Assert.Contains("No lock-out step", notepad.Markup);
             Assert.Contains("Negatively", notepad.Markup);
         }
