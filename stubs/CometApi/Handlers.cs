@@ -627,7 +627,11 @@ namespace CometApi
                 case "Ok":
                     return Results.Ok();
                 default:
-                    throw new InvalidOperationException($"No handler for {route.Kind}.");
+                    // A rule of the server that the kinds above don't express stands in a file of its own (Handlers.<Area>.cs), as the
+                    // method named after its kind with "Async", taking what this method takes.
+                    var rule = typeof(Handlers).GetMethod(route.Kind + "Async", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                        ?? throw new InvalidOperationException($"No handler for {route.Kind}.");
+                    return await (Task<IResult>)rule.Invoke(null, new object[] { context, store, route, id });
             }
         }
         #endregion

@@ -1,28 +1,30 @@
 using Bunit;
-using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
 using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
 
 namespace Comet.Tests.Assured
 {
     /// <summary>
-    /// /assured (behind the licence check, rendered directly): the audits the API holds are listed.
+    /// /assured (behind the licence check, rendered directly): the audits the API holds are listed with their progress.
     /// </summary>
-    public class AssuredDashboardTests : AdminPageTests
+    public class AssuredDashboardTests : AuditPageTests
     {
         public AssuredDashboardTests(ApiServer api) : base(api)
         {
         }
 
+        /// <summary>A new audit made on the dashboard's dialog is as planned (not over due) and none of its two questions is answered.</summary>
         [Fact]
-        public async Task Dashboard_ListsTheAuditsOfTheApi()
+        public async Task Dashboard_ListsANewAudit_WithItsProgress()
         {
             await this.SignInAsync();
-            await this.CreateAsync("audit", new { title = "Jetty inspection", plannedStartDate = DateTime.Today, plannedEndDate = DateTime.Today.AddDays(1) });
+            await this.CreateTemplateAsync("Jetty template", false, Array.Empty<string>(), ("Jetty", "Ladders", "Are the ladders fixed?"), ("Jetty", "Lights", "Do the lights work?"));
+            await this.CreateAuditAsync("Jetty inspection", "Jetty template", start: false);
 
             var page = this.RenderPage<AssuredDashboard>();
 
-            page.WaitForAssertion(() => Assert.Contains("Jetty inspection", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Requested", "0" },
+                page.FindAll("tr").Single(r => r.TextContent.Contains("Jetty inspection")).QuerySelectorAll("td").Skip(5).Take(2).Select(c => c.TextContent.Trim())), Wait);
         }
     }
 }

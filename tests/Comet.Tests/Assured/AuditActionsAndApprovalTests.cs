@@ -41,7 +41,7 @@ namespace Comet.Tests.Assured
         [Fact]
         public async Task ReviewAndApproval_RequestingApproval_SendsTheRequest()
         {
-            await this.SeedAuditAsync("Pump room audit", completed: true, template: new { approvalRequired = true });
+            await this.SeedAuditAsync("Pump room audit", completed: true, approvalRequired: true);
             await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)AssuredPermissions.AssuredApprove);
             var page = this.RenderPage<AuditReviewAndApproval>(p => p.Add(c => c.AuditId, this.AuditId));
 
@@ -58,7 +58,7 @@ namespace Comet.Tests.Assured
         [Fact]
         public async Task ReviewAndApprovalDetail_Approving_AnswersTheRequest()
         {
-            await this.SeedAuditAsync("Boiler audit", completed: true, template: new { approvalRequired = true });
+            await this.SeedAuditAsync("Boiler audit", completed: true, approvalRequired: true);
             var adminId = Text(this.Api.Store.All("user").First(u => Text(u, "emailAddress") == AdminEmail), "userId");
             var review = Id(await this.CreateAsync("auditreview", new
             {

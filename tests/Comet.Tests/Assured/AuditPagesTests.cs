@@ -6,6 +6,10 @@ using Comet.Application.Assured.Reporting;
 using Comet.Application.Assured.ReviewAndSelect;
 using Comet.Application.Assured.Schedule;
 using Comet.Application.Assured.Summary;
+using Comet.Application.Assured.Admin.AuditTemplates.Template;
+using Comet.Model.ScoringSet;
+using Comet.RestServices.Interfaces;
+using Comet.Shared;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components.Forms;
 using AnalysisPage = Comet.Application.Assured.Analysis.Analysis;
@@ -107,28 +111,64 @@ namespace Comet.Tests.Assured
                 Text(q, "auditSample") == "Every rail from bow to stern" && Text(q, "evidence") == "Two rails need new bolts"));
         }
 
+        /// <summary>
+        /// A template made on the template admin form (approval required, two sections of a question each) gives the audit made from
+        /// it on the dashboard both sections; the finding raised on its first question takes an attachment, and its steps end with
+        /// the template's approval.
+        /// </summary>
         [Fact]
-        public async Task Audit_AddingAFinding_StoresItForTheQuestion()
+        public async Task Audit_FromATemplateMadeOnItsForm_TakesAFindingWithAnAttachment_AndShowsItsApprovalStep()
         {
-            await this.SeedAuditAsync("Bridge audit");
-            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
-
-            page.WaitForAssertion(() => page.Find(".outlined"), Wait);
-            await page.InvokeAsync(() => page.Find(".outlined").Click());
-
-            // The dialog shows its form before it has loaded the finding's actions, and only after those does it know
-            // the finding is new (then it disables Attachments); a Save before that updates a finding that isn't
-            // stored. The form is filled and saved on the renderer's dispatcher, so no render falls between.
-            this.Dialogs.WaitForAssertion(() => Assert.True(this.Dialogs.FindAll("button").First(b => b.TextContent.Trim() == "Attachments").HasAttribute("disabled")), Wait);
-            await this.Dialogs.InvokeAsync(() =>
+            await this.SignInAsync();
+            var scores = await this.Service<IScoringSetRestService>().PostAsync(new ScoringSetModel { Name = "Severity" });
+            await this.Service<IScoreRestService>().PostAsync(new ScoreModel { ScoringSetId = scores.ScoringSetId, Name = "Major", Colour = "#ff0000" });
+            var form = this.RenderPage<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, (Guid?)null));
+            form.WaitForAssertion(() => form.Find("input[placeholder='Name*']").Change("Harbour template"), Wait);
+            Pick(form, "Select Type*", "Audit");
+            Pick(form, "Finding*", "Severity");
+            form.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Require approval prior to closure?")).Click();
+            ClickInPage(form, "Save");
+            await this.WaitForApiAsync("audittemplate/unarchived", templates => templates.Any(t => Text(t, "name") == "Harbour template"));
+            var templateId = Id((await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Harbour template"), "auditTemplateId");
+            form = this.RenderPage<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, templateId));
+            foreach (var (section, question) in new[] { ("Berths", "Are the fenders sound?"), ("Cranes", "Is the load chart posted?") })
             {
-                this.Dialogs.Find(".e-dialog input.e-input").Change("Chart out of date");
-                this.Dialogs.Find(".e-dialog textarea").Change("The chart of the harbour is from 2010");
-                this.Dialogs.FindAll("button").First(b => b.TextContent.Trim() == "Save").Click();
-            });
+                ClickInPage(form, "Add New");
+                this.DialogInputs(1)[0].Change(section);
+                this.ClickInDialog("Save");
+                this.WaitForDialogsClosed();
+                form.WaitForAssertion(() => form.FindAll(".section-card")[0].QuerySelectorAll(".section").First(d => d.TextContent.Contains(section)).Click(), Wait);
+                form.WaitForAssertion(() => form.FindAll("button").Last(b => b.TextContent.Trim() == "Add New" && !b.HasAttribute("disabled")).Click(), Wait);
+                this.DialogInputs(1)[0].Change(section + " check");
+                this.ClickInDialog("Save");
+                this.WaitForDialogsClosed();
+                form.WaitForAssertion(() => form.FindAll("textarea")[0].Change(question), Wait);
+                form.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click();
+                await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "question") == question));
+            }
 
-            await this.WaitForApiAsync("auditsectionquestionfinding", findings => findings.Any(f =>
-                Text(f, "name") == "Chart out of date" && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()));
+            var auditId = await this.CreateAuditAsync("Harbour audit", "Harbour template");
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            var page = this.RenderPage<AuditLayout>();
+            page.Render(p => p.Add(l => l.Body, b =>
+            {
+                b.OpenComponent<AuditFindings>(0);
+                b.AddAttribute(1, "AuditId", auditId);
+                b.CloseComponent();
+            }));
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Berths (0%)", "Cranes (0%)" }, page.FindAll("[role='tab']").Select(t => t.TextContent.Trim())), Wait);
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("a.nav-link"), a => a.GetAttribute("href") == $"assured/review-and-approval/{auditId}" && a.TextContent.Trim().EndsWith(" Approval")), Wait);
+            var questionId = Id(this.QuestionsOf(auditId).Single(q => Text(q, "question") == "Are the fenders sound?"), "auditSectionQuestionId");
+            this.AnswerQuestion(page, questionId, "Fenders of berths 1 to 4", "Berth 2 fender split");
+            await this.AddFindingAsync(page, questionId, "Split fender", "The fender of berth 2 is split", score: "Major");
+            page.WaitForAssertion(() => page.Find(".finding-card").Click(), Wait);
+            this.ClickInDialog("Attachments");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Photo of the fender", "fender.txt", contentType: "text/plain"));
+
+            var findingId = Text(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "name") == "Split fender"), "auditSectionQuestionFindingId");
+            await this.WaitForApiAsync("auditsectionquestionfindingdocument", documents => documents.Any(d => Text(d, "auditSectionQuestionFindingId") == findingId && Text(d, "fileName") == "fender.txt"));
         }
 
         [Fact]
@@ -196,15 +236,6 @@ namespace Comet.Tests.Assured
             var page = this.RenderPage<AssuredReport>();
 
             page.WaitForAssertion(() => Assert.Equal("https://reports.example/audits", page.Find("iframe[title='AssuredReport']").GetAttribute("src")), Wait);
-        }
-
-        /// <summary>Picks the item (or the first) of the dialog's drop-down at that place; the audit dialog's have no placeholders.</summary>
-        private void PickInDialog(int dropDown, string item)
-        {
-            IElement Control() => this.Dialogs.FindAll(".e-dialog div.e-ddl.e-input-group")[dropDown];
-            this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", Control().ClassName), Wait);
-            Control().QuerySelector("div.e-input").Click();
-            this.Dialogs.WaitForAssertion(() => Control().QuerySelectorAll("li.e-list-item").First(li => item == null || li.TextContent.Trim() == item).Click(), Wait);
         }
     }
 }

@@ -1,4 +1,5 @@
 using Bunit;
+using Comet.Application.Assured.AuditFindings;
 using Comet.Application.Assured.DashboardAuditsTable;
 using Comet.Application.Assured.ReviewAndSelect;
 using Comet.Application.Assured.Services.Interfaces;
@@ -24,28 +25,51 @@ namespace Comet.Tests.Assured
         [Fact]
         public async Task Close_ThenReopen_MoveTheStatusInTheApi()
         {
-            var created = await this.CreateAsync("audit", new { title = "Quay audit", status = (int)AuditStatusEnum.Status.InProgress });
-            var id = Guid.Parse(Text(created, "auditId"));
-            var summary = this.Services.GetRequiredService<IAuditSummaryUiService>();
-            var audit = new AuditModel { AuditId = id, Title = "Quay audit", Status = AuditStatusEnum.Status.InProgress };
+            await this.SeedAuditAsync("Quay audit");
+            var summary = this.Service<IAuditSummaryUiService>();
+            var audit = await this.Service<IAuditRestService>().GetByIdAsync(this.AuditId);
 
             await summary.UpdateAndCloseAudit(audit);
-            await this.WaitForApiAsync("audit", audits => audits.Any(a => Text(a, "auditId") == id.ToString() && Text(a, "status") == ((int)AuditStatusEnum.Status.Closed).ToString() && a["endDate"] != null));
+            await this.WaitForApiAsync("audit", audits => audits.Any(a => Text(a, "auditId") == this.AuditId.ToString() && Text(a, "status") == ((int)AuditStatusEnum.Status.Closed).ToString() && a["endDate"] != null));
 
             await summary.ReOpenAudit(audit);
-            await this.WaitForApiAsync("audit", audits => audits.Any(a => Text(a, "auditId") == id.ToString() && Text(a, "status") == ((int)AuditStatusEnum.Status.InProgress).ToString() && a["endDate"] == null));
+            await this.WaitForApiAsync("audit", audits => audits.Any(a => Text(a, "auditId") == this.AuditId.ToString() && Text(a, "status") == ((int)AuditStatusEnum.Status.InProgress).ToString() && a["endDate"] == null));
         }
 
+        /// <summary>Once an audit has been made and worked, a second and a third are each made from their own template.</summary>
+        [Fact]
+        public async Task Dashboard_ASecondAndThirdAudit_EachPickTheirTemplate()
+        {
+            await this.SeedAuditAsync("Slipway audit", completed: true);
+
+            foreach (var title in new[] { "Second slipway audit", "Third slipway audit" })
+            {
+                await this.CreateTemplateAsync(title + " template", false, Array.Empty<string>(), ("Winch", "Winch brake", $"Does the brake of the {title} hold?"));
+                var auditId = await this.CreateAuditAsync(title, title + " template");
+
+                Assert.Equal($"Does the brake of the {title} hold?", Text(this.QuestionsOf(auditId).Single(), "question"));
+            }
+        }
+
+        /// <summary>
+        /// Audits made on the dashboard's dialog, planned to start some days from today for some days, started (and closed) or not.
+        /// </summary>
         [Theory]
-        [InlineData("Late audit", -4, -1, false, AuditStatusEnum.Status.Open, AuditStatusEnum.Status.Overdue)]
-        [InlineData("Unmade audit", -1, 3, false, AuditStatusEnum.Status.Open, AuditStatusEnum.Status.UnMade)]
-        [InlineData("Running audit", -1, 3, true, AuditStatusEnum.Status.InProgress, AuditStatusEnum.Status.InProgress)]
-        [InlineData("Closed late audit", -4, -1, true, AuditStatusEnum.Status.Closed, AuditStatusEnum.Status.Closed)]
-        public async Task TheDashboard_ShowsAnOpenAuditPastItsDates_AsOverdueOrUnmade(string title, int startDays, int endDays, bool started, AuditStatusEnum.Status status, AuditStatusEnum.Status shown)
+        [InlineData("Late audit", -4, 3, false, false, AuditStatusEnum.Status.Overdue)]
+        [InlineData("Unmade audit", -1, 4, false, false, AuditStatusEnum.Status.UnMade)]
+        [InlineData("Running audit", -1, 4, true, false, AuditStatusEnum.Status.Open)]
+        [InlineData("Closed late audit", -4, 3, true, true, AuditStatusEnum.Status.Closed)]
+        public async Task TheDashboard_ShowsAnOpenAuditPastItsDates_AsOverdueOrUnmade(string title, int startDays, int duration, bool started, bool closed, AuditStatusEnum.Status shown)
         {
             await this.SignInAsync();
-            await this.CreateAsync("audit", new { title, status = (int)status, plannedStartDate = DateTime.Today.AddDays(startDays), plannedEndDate = DateTime.Today.AddDays(endDays), startDate = started ? DateTime.Today : (DateTime?)null });
-            var audits = this.Services.GetRequiredService<IAuditUiService>();
+            await this.CreateTemplateAsync(title + " template", false, Array.Empty<string>(), ("Quay", "Bollards", "Are the bollards sound?"));
+            var auditId = await this.CreateAuditAsync(title, title + " template", startDays, duration, started);
+            if (closed)
+            {
+                await this.Service<IAuditSummaryUiService>().UpdateAndCloseAudit(await this.Service<IAuditRestService>().GetByIdAsync(auditId));
+            }
+
+            var audits = this.Service<IAuditUiService>();
             List<AuditModel> listed = null;
             using var subscription = audits.AuditsForDashboard.Subscribe(a => listed = a);
 
@@ -73,12 +97,10 @@ namespace Comet.Tests.Assured
         [Fact]
         public async Task AScoreFilter_OnReview_KeepsOnlyTheFindingsOfThatScore()
         {
-            var red = Guid.NewGuid();
-            await this.SeedAuditAsync("Scored audit", completed: true, findingScores: new object[]
-            {
-                new { scoreId = red, name = "Major", colour = "#f00" }, new { scoreId = Guid.NewGuid(), name = "Minor", colour = "#0f0" },
-            });
-            await this.CreateAsync("auditsectionquestionfinding", new { auditSectionQuestionId = this.QuestionId, name = "Broken hatch", description = "Hatch cannot be closed", scoreId = red });
+            await this.SeedAuditAsync("Scored audit", findingScores: new[] { "Major", "Minor" });
+            var findings = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            await this.AddFindingAsync(findings, this.QuestionId, "Broken hatch", "Hatch cannot be closed", score: "Major");
+            await this.CompleteQuestionAsync(findings, this.QuestionId);
             var page = this.RenderPage<Review>(p => p.Add(c => c.AuditId, this.AuditId));
             page.WaitForAssertion(() => Assert.Contains("Loose rail", page.Markup), Wait);
 

@@ -1,0 +1,93 @@
+// Stand-in for the COMET REST API server: its rules for audits and cases that the route table's kinds don't express.
+using System.Globalization;
+using System.Text.Json.Nodes;
+
+namespace CometApi
+{
+    public static partial class Handlers
+    {
+        /// <summary>
+        /// "AuditRead": the audit of the id, or without one the audits of the line's filter, composed by "with=" and carrying what
+        /// the server takes from each audit's template and references: the template (its approval and review flags), its name, its
+        /// question and audit scoring sets and the scores of its finding scoring set; the names of the location, lead auditor and
+        /// function; and the planned end, the planned duration's days after the planned start.
+        /// </summary>
+        private static Task<IResult> AuditReadAsync(HttpContext context, DocumentStore store, Route route, Guid id)
+        {
+            var audits = id == Guid.Empty ? Where(store.All(route.Store), Fixed(route, context)) : new[] { store.Get(route.Store, id) }.Where(a => a is not null).ToList();
+            audits = Filled(store, route, route.Store, audits);
+            foreach (var audit in audits)
+            {
+                var template = Held(store, "audittemplate", audit);
+                DocumentStore.Set(audit, "auditTemplate", template);
+                DocumentStore.Set(audit, "auditTemplateName", Field(template, "name"));
+                DocumentStore.Set(audit, "auditTemplateQuestionScoringSetId", Field(template, "questionScoringSetId"));
+                DocumentStore.Set(audit, "auditTemplateAuditScoringSetId", Field(template, "auditScoringSetId"));
+                var findingSet = Guid.TryParse(Field(template, "findingScoringSetId")?.ToString(), out var setId) ? setId : Guid.Empty;
+                DocumentStore.Set(audit, "auditTemplateFindingScoringSetScores", new JsonArray(Children(store, "score", "scoringset", findingSet).ToArray<JsonNode>()));
+                DocumentStore.Set(audit, "locationName", Field(Held(store, "location", audit), "name"));
+                DocumentStore.Set(audit, "auditFunctionName", Field(Held(store, "auditfunction", audit), "name"));
+                DocumentStore.Set(audit, "userName", Held(store, "user", audit) is JsonObject lead ? $"{DocumentStore.Find(lead, "firstname")} {DocumentStore.Find(lead, "lastname")}" : null);
+                if (DateTime.TryParse(DocumentStore.Find(audit, "plannedStartDate")?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var start))
+                {
+                    DocumentStore.Set(audit, "plannedEndDate", start.AddDays((int?)DocumentStore.Find(audit, "plannedDuration") ?? 0));
+                }
+            }
+
+            return Task.FromResult(id == Guid.Empty ? Results.Json(audits, Json) : audits.Count == 1 ? Results.Json(audits[0], Json) : Results.NotFound());
+        }
+
+        /// <summary>
+        /// "ChildrenNotStarted": true while no child audit of the audit (one naming it its parent) has started (has a start date); so for a new audit.
+        /// </summary>
+        private static Task<IResult> ChildrenNotStartedAsync(HttpContext context, DocumentStore store, Route route, Guid id) =>
+            Task.FromResult(Results.Json(!store.All(route.Store).Any(a => DocumentStore.Find(a, "parentId")?.ToString() == id.ToString() && DocumentStore.Find(a, "startDate") is not null), Json));
+
+        /// <summary>
+        /// "NewCase": a case made as the server makes it, dated ("stamp=") and given the line's values as Create gives them, and numbered next
+        /// after the cases before it. The code names no format for a case number, so it is the plain number.
+        /// </summary>
+        private static async Task<IResult> NewCaseAsync(HttpContext context, DocumentStore store, Route route, Guid id)
+        {
+            var created = Stamp(route, context, store, await BodyAsync(context) as JsonObject ?? new JsonObject());
+            foreach (var value in route.Values)
+            {
+                DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
+            }
+
+            var number = store.All(route.Store).Select(c => int.TryParse(DocumentStore.Find(c, "caseNumberString")?.ToString(), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
+            DocumentStore.Set(created, "caseNumberString", number.ToString(CultureInfo.InvariantCulture));
+            return Results.Json(store.Save(route.Store, created, Guid.NewGuid()), Json);
+        }
+
+        /// <summary>
+        /// "RiskRating": the rating sent (a cell of the risk matrix) is kept, dated, as the case's RiskMatrixScoreLocation, with its score
+        /// (and so that score's minimum required action) as the case's snapshot of the matrix holds it, or the matrix while it holds none.
+        /// </summary>
+        private static async Task<IResult> RiskRatingAsync(HttpContext context, DocumentStore store, Route route, Guid id)
+        {
+            var rated = store.Get(route.Store, id);
+            if (rated is null)
+            {
+                return Results.NotFound();
+            }
+
+            var rating = await BodyAsync(context) as JsonObject ?? new JsonObject();
+            var scoreId = DocumentStore.Find(rating, "riskMatrixScoreId")?.ToString();
+            var score = (DocumentStore.Find(rated, "riskMatrixScores") as JsonArray)?.OfType<JsonObject>().FirstOrDefault(s => DocumentStore.Find(s, "riskMatrixScoreId")?.ToString() == scoreId)
+                ?? (Guid.TryParse(scoreId, out var scoreGuid) ? store.Get("riskmatrixscore", scoreGuid) : null);
+            DocumentStore.Set(rating, "riskMatrixScore", score?.DeepClone());
+            DocumentStore.Set(rating, "created", DateTime.UtcNow);
+            DocumentStore.Set(rated, "riskMatrixScoreLocation", rating);
+            return Results.Json(store.Save(route.Store, rated, id), Json);
+        }
+
+        /// <summary>
+        /// The record of the store whose id the record holds in "&lt;store&gt;Id" (an audit's template, location, lead auditor).
+        /// </summary>
+        private static JsonObject Held(DocumentStore store, string resource, JsonObject record) =>
+            Guid.TryParse(DocumentStore.Find(record, DocumentStore.IdName(resource))?.ToString(), out var heldId) ? store.Get(resource, heldId) : null;
+
+        private static JsonNode Field(JsonObject record, string name) => record is null ? null : DocumentStore.Find(record, name)?.DeepClone();
+    }
+}
