@@ -58,9 +58,14 @@ namespace CometApi
                     DocumentStore.Set(entity, "investigationFromAudit", Guid.TryParse(TextOf(investigation, "auditId"), out var auditId) && auditId != Guid.Empty);
                 }
 
-                DocumentStore.Set(entity, "auditTitle", TextOf(Linked(store, entity, "audit", "auditId") ?? new JsonObject(), "title"));
-                DocumentStore.Set(entity, "auditSectionQuestionFindingName", TextOf(Linked(store, record, "auditsectionquestionfinding", "auditSectionQuestionFindingId") ?? new JsonObject(), "name"));
-                DocumentStore.Set(entity, "caseName", TextOf(Linked(store, entity, "case", "caseId") ?? new JsonObject(), "name"));
+                foreach (var (owner, holder, key, name, ownerField) in new[] { ("audit", entity, "auditId", "auditTitle", "title"), ("case", entity, "caseId", "caseName", "name"),
+                    ("auditsectionquestionfinding", record, "auditSectionQuestionFindingId", "auditSectionQuestionFindingName", "name") })
+                {
+                    if (Linked(store, holder, owner, key) is JsonObject linked)
+                    {
+                        DocumentStore.Set(entity, name, TextOf(linked, ownerField));
+                    }
+                }
             }
 
             DocumentStore.Set(entity, "name", DocumentStore.Find(record, field)?.DeepClone() ?? DocumentStore.Find(entity, "name")?.DeepClone());

@@ -56,6 +56,9 @@ namespace CometApi
         // What the client sets of a role: its name and permissions.
         private const string RoleFields = "only=roleName,investigatePermission,assuredPermission,actionTrackerPermission,incidentManagementPermission,expertExtensionPermission";
 
+        // What an update of an action sets: the fields of the action itself, not what it belongs to.
+        private const string ActionFields = "only=name,assigneeId,assigneeName,assigneeEmailAddress,assignedBy,externalAssignee,status,dueDate,approved,approverId,approvalRequired,completionDate,type,priority,description,followUp";
+
         // A user's roles, role names and locations, from the ids the client sends.
         private const string UserHeld = "held=RoleIds:role:UserRoles:RoleDescription=RoleName,LocationIds:location:UserLocations";
 
@@ -74,7 +77,7 @@ namespace CometApi
             "GET actionattachment/downloadfile/{id} Download",
             "POST actionattachment/uploadfile/{actionEntityId} Upload",
             "PUT actionentity/{id}/reopen Set Status=OPE",
-            "PUT actionentity/{id:guid} Set done=completionDate",
+            $"PUT actionentity/{{id:guid}} Set done=completionDate {ActionFields}",
             "GET actionauditlog/action/{entityId} ListBy",
             "POST audit Create copy=audittemplate>audittemplatesection:auditsection>audittemplatesectionquestion:auditsectionquestion",
             "GET audit/archive/{id} Set Archived=!",
