@@ -74,7 +74,8 @@ namespace CometApi
             "GET actionattachment/downloadfile/{id} Download",
             "POST actionattachment/uploadfile/{actionEntityId} Upload",
             "PUT actionentity/{id}/reopen Set Status=OPE",
-            "PUT actionentity/{id:guid} Set done=completionDate",
+            // An update sets the fields of the action itself, not what it belongs to.
+            "PUT actionentity/{id:guid} Set done=completionDate only=ActionUpdateModel",
             "GET actionauditlog/action/{entityId} ListBy",
             "POST audit Create copy=audittemplate>audittemplatesection:auditsection>audittemplatesectionquestion:auditsectionquestion",
             "GET audit/archive/{id} Set Archived=!",
