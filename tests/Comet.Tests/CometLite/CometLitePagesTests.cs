@@ -31,13 +31,14 @@ namespace Comet.Tests.CometLite
         public async Task DiscoverAndAnalyse_ListsTheNotepadLibrary_AndTakesANote()
         {
             await this.SignInAsync();
-            var (investigationId, eventId, _) = this.SeedLiteInvestigation("Forklift collision");
+            var (investigationId, eventId, _) = await this.CreateLiteInvestigationAsync("Forklift collision");
             var rootMapId = this.LibraryId("notepadrootmap", "C1");
 
             var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationId));
 
             page.WaitForAssertion(() => Assert.Contains("Communication Verbal", page.Markup), Wait);
             page.WaitForAssertion(() => Assert.Contains("sub-category-disabled", page.Find(".sub-category-container").ClassName), Wait);
+            page.WaitForAssertion(() => Assert.False(page.Find("input[role='switch']").HasAttribute("disabled")), Wait);
             page.FindAll("input[role='switch']")[0].Change(true);
             await WaitForAsync(() => this.Api.Store.All("cometlitenote").Any(n =>
                 Text(n, "investigationEventId") == eventId.ToString() && Text(n, "notepadRootMapId") == rootMapId.ToString()));
@@ -58,7 +59,7 @@ namespace Comet.Tests.CometLite
         public async Task ReviewAndActionLite_WithDiscoveryUnfinished_WarnsAndLeadsBackToDiscoverAndAnalyse()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Dropped load");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Dropped load");
 
             var page = this.RenderPage<ReviewAndAction>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -72,7 +73,7 @@ namespace Comet.Tests.CometLite
         public async Task ActionTrackerLite_ListsTheActionsOfTheInvestigation()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Trip on stairs");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Trip on stairs");
             await this.CreateAsync("investigationaction", new { name = "Add handrail", investigationId, status = "OPE" });
             await this.CreateAsync("investigationaction", new { name = "Other site action", investigationId = Guid.NewGuid(), status = "OPE" });
 
@@ -86,7 +87,7 @@ namespace Comet.Tests.CometLite
         public async Task SummaryLite_ShowsTheInvestigationInItsForm()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Crane overload");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Crane overload");
 
             var page = this.RenderPage<Summary>(p => p.Add(c => c.InvestigationId, investigationId));
 
@@ -97,7 +98,7 @@ namespace Comet.Tests.CometLite
         public async Task SummaryLite_WithApprovalSwitchedOff_ClosesAFinishedInvestigation()
         {
             await this.SignInAsync();
-            var investigationId = this.SeedFinishedLiteInvestigation("Pallet collapse");
+            var investigationId = await this.CreateFinishedLiteInvestigationAsync("Pallet collapse");
 
             var page = this.RenderPage<Summary>(p => p.Add(c => c.InvestigationId, investigationId));
             ClickInPage(page, "Close investigation");
@@ -109,7 +110,7 @@ namespace Comet.Tests.CometLite
         public async Task ReviewAndApprovalLite_WithApprovalSwitchedOff_SaysSoAndLeadsBackToStepOne()
         {
             await this.SignInAsync();
-            var (investigationId, _, _) = this.SeedLiteInvestigation("Vehicle reversing");
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Vehicle reversing");
 
             // Not gated, so shown in its layout (toolbar and stepper) as the running program shows it.
             RenderFragment body = b =>
