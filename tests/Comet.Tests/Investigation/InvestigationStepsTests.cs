@@ -79,7 +79,9 @@ namespace Comet.Tests.Investigation
             page.WaitForAssertion(() => Assert.Contains("Communication Verbal", page.Markup), Wait);
             ClickInPage(page, "Yes");
             page.WaitForAssertion(() => page.Find(".question-and-buttons button:last-child").Click(), Wait);
-            page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(true), Wait);
+            // The investigation is its maker's, so the row can be ticked.
+            page.WaitForAssertion(() => Assert.False(page.Find(".rootmap-row input[type='checkbox']").HasAttribute("disabled")), Wait);
+            page.Find(".rootmap-row input[type='checkbox']").Change(true);
 
             await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r =>
                 Text(r, "investigationCometFactorId") == cometFactorId.ToString() && Text(r, "rootMapId") == rootMapId));
