@@ -4,6 +4,7 @@ using Comet.Application.Assured.AuditActionTracker;
 using Comet.Application.Assured.AuditActions;
 using Comet.Application.Assured.ReviewAndApproval;
 using Comet.Application.Assured.Services.Interfaces;
+using Comet.Common.Enums;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -38,41 +39,33 @@ namespace Comet.Tests.Assured
             Assert.DoesNotContain("Other audit action", tracker.Markup);
         }
 
+        /// <summary>
+        /// Approval of an audit whose template requires it, asked on its review-and-approval step of a user made on the Users
+        /// page: that user, signed in, approves it on the request's page ("Approve and close", the last approver), and the
+        /// audit reads closed.
+        /// </summary>
         [Fact]
-        public async Task ReviewAndApproval_RequestingApproval_SendsTheRequest()
+        public async Task ReviewAndApproval_ApprovedByTheUserAsked_ClosesTheAudit()
         {
             await this.SeedAuditAsync("Pump room audit", completed: true, approvalRequired: true);
-            await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)AssuredPermissions.AssuredApprove);
+            var approver = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)AssuredPermissions.AssuredApprove);
             var page = this.RenderPage<AuditReviewAndApproval>(p => p.Add(c => c.AuditId, this.AuditId));
-
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request Approval" && !b.HasAttribute("disabled")), Wait);
             ClickInPage(page, "Request Approval");
             Pick(this.Dialogs, "Approvers*", "Ann Lee (ann.lee@comet.local)");
             this.Dialogs.Find("textarea[placeholder='Details*']").Change("Please approve the pump room audit");
             this.ClickInDialog("Send");
+            await this.WaitForStoreAsync("auditreview", reviews => reviews.Any(r => Text(r, "entityId") == this.AuditId.ToString()));
+            var reviewId = Id(this.Api.Store.All("auditreview").Single(r => Text(r, "entityId") == this.AuditId.ToString()), "reviewId");
+            await this.DisposeComponentsAsync();
 
-            await this.WaitForStoreAsync("auditreview", reviews => reviews.Any(r =>
-                Text(r, "entityId") == this.AuditId.ToString() && Text(r, "details") == "Please approve the pump room audit"));
-        }
+            await this.SignInAsAsync(approver);
+            var detail = this.RenderPage<AuditReviewAndApprovalDetail>(p => p.Add(c => c.AuditId, this.AuditId).Add(c => c.AuditReviewId, reviewId));
+            detail.WaitForAssertion(() => detail.Find("textarea:not([readonly])").Input("Checked and in order"), Wait);
+            ClickInPage(detail, "Approve and close");
 
-        [Fact]
-        public async Task ReviewAndApprovalDetail_Approving_AnswersTheRequest()
-        {
-            await this.SeedAuditAsync("Boiler audit", completed: true, approvalRequired: true);
-            var adminId = Text(this.Api.Store.All("user").First(u => Text(u, "emailAddress") == AdminEmail), "userId");
-            var review = Id(await this.CreateAsync("auditreview", new
-            {
-                entityId = this.AuditId, isApproval = true, details = "Approve the boiler audit", reviewUserIds = new[] { adminId },
-                dueDate = DateTimeOffset.Now.AddDays(3), createdAt = DateTimeOffset.Now, createdByUser = new { fullname = "Audit Lead" },
-                reviewUsers = Array.Empty<object>(), comments = Array.Empty<object>(),
-            }), "reviewId");
-            var page = this.RenderPage<AuditReviewAndApprovalDetail>(p => p.Add(c => c.AuditId, this.AuditId).Add(c => c.AuditReviewId, review));
-
-            page.WaitForAssertion(() => page.Find("textarea:not([readonly])").Input("Checked and in order"), Wait);
-            ClickInPage(page, "Approve");
-
-            await this.WaitForStoreAsync("auditreview", reviews => reviews.Any(r =>
-                Text(r, "reviewId") == review.ToString() && r["comments"]?.ToJsonString().Contains("Checked and in order") == true));
+            await this.WaitForStoreAsync("auditreview", reviews => reviews.Any(r => Text(r, "reviewId") == reviewId.ToString() && Text(r, "closed") == "true"));
+            Assert.Equal(AuditStatusEnum.Status.Closed, (await this.Service<IAuditRestService>().GetByIdAsync(this.AuditId)).Status);
         }
     }
 }

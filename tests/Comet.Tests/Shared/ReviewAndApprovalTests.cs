@@ -4,8 +4,11 @@ using Xunit;
 using Comet.Common.Permissions;
 using Comet.DialogSystem;
 using Comet.Model.Investigation;
+using Comet.Model.Models.Review;
+using Comet.RestServices.Interfaces;
 using Comet.Shared.Components.ReviewAndApproval;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.Shared
 {
@@ -74,6 +77,40 @@ namespace Comet.Tests.Shared
 
             page.WaitForAssertion(() => Assert.Contains("Rita Reviewer", page.Markup), Wait);
             Assert.Contains("Admin User", page.Markup);
+        }
+
+        /// <summary>
+        /// The server's rule for answers: a review confirmed stays open; an approval of two users closes once both approved
+        /// it, and only the last of them still to answer is told that the answer finishes it.
+        /// </summary>
+        [Fact]
+        public async Task AnApproval_ClosesOnceEachApproverApproved_AConfirmedReviewStaysOpen()
+        {
+            await this.SignInAsync();
+            var rights = (PermissionSet)(InvestigatePermissions.Review | InvestigatePermissions.Approve);
+            var ann = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", rights);
+            var bob = await this.CreateUserAsync("Bob", "Ray", "bob.ray@comet.local", rights);
+            var reviews = this.Services.GetRequiredService<IReviewRestService<InvestigationModel>>();
+            UpdateReviewModel Request(bool isApproval, params Guid[] users) => new()
+            {
+                EntityId = Guid.NewGuid(), ReviewUserIds = users.ToList(), DueDate = DateTimeOffset.UtcNow.AddDays(3), Details = "Please check", IsApproval = isApproval,
+            };
+            var review = await reviews.RequestReview(Request(false, ann.UserId));
+            var approval = await reviews.RequestReview(Request(true, ann.UserId, bob.UserId));
+
+            await this.SignInAsAsync(ann);
+            await reviews.UpdateReview(new CreateReviewCommentModel { ReviewId = review.ReviewId, Comment = "Confirmed", Status = "APP" });
+            Assert.False(await reviews.ReviewFinished(approval.ReviewId));
+            await reviews.UpdateApproval(new CreateReviewCommentModel { ReviewId = approval.ReviewId, Comment = "Approved", Status = "APP" });
+            Assert.False((await reviews.GetReview(review.ReviewId)).Closed);
+            Assert.False((await reviews.GetReview(approval.ReviewId)).Closed);
+
+            await this.SignInAsAsync(bob);
+            Assert.True(await reviews.ReviewFinished(approval.ReviewId));
+            await reviews.UpdateApproval(new CreateReviewCommentModel { ReviewId = approval.ReviewId, Comment = "Approved", Status = "APP" });
+            var closed = await reviews.GetReview(approval.ReviewId);
+            Assert.True(closed.Closed);
+            Assert.NotNull(closed.CompletedAt);
         }
 
         private async Task RequestReviewAsync(Guid investigationId)
