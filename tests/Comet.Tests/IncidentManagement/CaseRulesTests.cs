@@ -70,25 +70,6 @@ namespace Comet.Tests.IncidentManagement
             Assert.Equal(missing == null ? Array.Empty<string>() : new[] { missing }, checklist);
         }
 
-        [Fact]
-        public async Task Close_MovesARatedCaseWithRemarksToClosed()
-        {
-            await this.SignInAsync();
-            var caseId = this.SeedCase(c =>
-            {
-                c.ClosingRemarks = "No further action";
-                c.RiskMatrixScoreLocation = new RiskMatrixScoreLocationModel { RiskMatrixScoreId = LowScore, RiskMatrixScore = new RiskMatrixScoreModel { MinimumRequiredAction = "CloseCase" } };
-            });
-            var caseState = this.Service<ICaseStateUiService>();
-            await caseState.InitAsync(caseId);
-            var current = await caseState.GetCurrentCase();
-            current.RiskMatrixScoreLocation.RiskMatrixScore = new RiskMatrixScoreModel { MinimumRequiredAction = "CloseCase" };
-
-            await caseState.CloseCase(current);
-
-            Assert.Equal(((int)CaseStatusEnum.Status.Closed).ToString(), Text(this.Api.Store.Get("case", caseId), "status"));
-        }
-
         [Theory]
         [InlineData(true, CaseStatusEnum.Status.ApprovedInProgress)]
         [InlineData(false, CaseStatusEnum.Status.ManagerReview)]

@@ -4,13 +4,9 @@ using Xunit;
 using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Reporting;
 using Comet.Application.IncidentManagement.Workflow.Step3;
-using Comet.Application.IncidentManagement.Workflow.Step4;
 using Comet.Application.IncidentManagement.Workflow.Step5;
-using Comet.Common.Enums;
 using Comet.DialogSystem;
 using Comet.Model.AuditLog;
-using Comet.Model.RiskMatrixScore;
-using Comet.Model.RiskMatrixScoreLocation;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components.Forms;
 
@@ -30,14 +26,10 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Fact]
-        public async Task Dashboard_ListsTheCasesCountsThemInItsChart_AndANewCaseNeedsItsName()
+        public async Task Dashboard_ANewCaseNeedsItsName()
         {
             await this.SignInAsync();
-            this.SeedCase(c => c.Name = "Forklift near miss");
             var page = this.RenderPage<CaseDashboard>();
-
-            page.WaitForAssertion(() => Assert.Contains("Forklift near miss", page.Markup), Wait);
-            page.WaitForAssertion(() => Assert.Contains(CaseStatusEnum.GetDescription(CaseStatusEnum.Status.ManagerReview), page.Find(".e-accumulationchart").TextContent), Wait);
 
             var cases = this.Records("case").Count;
             ClickInPage(page, "Create Case");
@@ -45,39 +37,6 @@ namespace Comet.Tests.IncidentManagement
             this.ClickInDialog("Save");
             this.WaitForDialogText("The Name field is required.");
             Assert.Equal(cases, this.Records("case").Count);
-        }
-
-        [Theory]
-        [InlineData("CloseCase")]
-        [InlineData("CreateCometLite")]
-        public async Task Summary_ClosesTheCase_OrSendsItForInvestigation(string minimumRequiredAction)
-        {
-            await this.SignInAsync();
-            var caseId = this.SeedCase(c =>
-            {
-                c.ClosingRemarks = "No further action";
-                c.RiskMatrixScoreLocation = new RiskMatrixScoreLocationModel
-                {
-                    RiskMatrixLikelihoodId = Likely, RiskMatrixSeverityId = Major, RiskMatrixScoreId = HighScore,
-                    RiskMatrixScore = new RiskMatrixScoreModel { RiskMatrixScoreId = HighScore, Name = "High", MinimumRequiredAction = minimumRequiredAction }
-                };
-            });
-            var page = this.RenderCase<CaseReviewAndClose>(caseId);
-
-            if (minimumRequiredAction == "CloseCase")
-            {
-                ClickInPage(page, "Close Case");
-                await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "status") == ((int)CaseStatusEnum.Status.Closed).ToString());
-            }
-            else
-            {
-                ClickInPage(page, "Send for Investigation");
-                this.WaitForDialogText("Select the Investigation type");
-                // Only the COMET Lite investigation may be made: the full one needs the Investigate licence.
-                Assert.True(this.Dialogs.FindAll("button").Single(b => b.TextContent.Contains("Full COMET Investigation")).HasAttribute("disabled"));
-                this.ClickInDialog("COMET Lite Investigation");
-                this.Dialogs.WaitForAssertion(() => Assert.Equal(2, this.Dialogs.FindAll(".e-dialog").Count), Wait);
-            }
         }
 
         [Fact]

@@ -3,12 +3,9 @@ using Xunit;
 using Comet.Application.IncidentManagement.Admin.DataSets;
 using Comet.Application.IncidentManagement.Admin.HoursWorked;
 using Comet.Application.IncidentManagement.Admin.QuestionSet;
-using Comet.Application.IncidentManagement.Dashboard.CasesTable;
 using Comet.Application.IncidentManagement.Workflow.Step3;
 using Comet.Model.AuditLog;
 using Comet.Model.Location;
-using Comet.Model.Models.Case;
-using Comet.Model.Models.Paging;
 using Comet.Tests.Infrastructure;
 
 namespace Comet.Tests.IncidentManagement
@@ -126,21 +123,6 @@ namespace Comet.Tests.IncidentManagement
             page.Find(".data-set-row-action-buttons i.fa-check").Click();
 
             await this.WaitForStoreAsync("dataset", d => d.Any(r => Text(r, "name") == "Vehicle types" && Text(r, "incidentType") == "SAF"));
-        }
-
-        [Fact]
-        public async Task Dashboard_PagesTheCasesOfItsKind()
-        {
-            await this.SignInAsync();
-            this.Seed("case", Guid.NewGuid(), new CaseModel { CaseId = Guid.NewGuid(), Name = "Open case" });
-            this.Seed("case", Guid.NewGuid(), new CaseModel { CaseId = Guid.NewGuid(), Name = "Archived case", IsArchived = true });
-            var viewModel = this.Service<CasesTableViewModel>();
-            viewModel.Init(false, false);
-
-            var page = await viewModel.GetPagedCases(new PagedRequestModel { Skip = 0, Take = 10 });
-
-            Assert.Contains(page.Items, c => c.Name == "Open case");
-            Assert.DoesNotContain(page.Items, c => c.Name == "Archived case");
         }
 
         [Fact]

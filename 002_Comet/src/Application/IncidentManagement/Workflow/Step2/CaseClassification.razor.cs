@@ -94,7 +94,7 @@ public class CaseClassification: ComponentBase, IDisposable
         builder.OpenElement(26, "div");
         // Clicking anywhere on the rating container opens the case risk rating dialog, including
         // when the rating shows "No Score".
-        builder.AddAttribute(27, "onclick", new Func<Task>(ViewModel.OpenCaseRiskRatingModal));
+        builder.AddAttribute(27, "onclick", EventCallback.Factory.Create(this, ViewModel.OpenCaseRiskRatingModal));
         builder.AddAttribute(28, "class", "d-flex justify-content-center align-items-center highest-risk-rating-container");
         builder.OpenComponent<RiskRatingComponent>(30);
         // A null score id, when no case score location is set, is passed through and the rating

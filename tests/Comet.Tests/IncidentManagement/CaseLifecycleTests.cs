@@ -1,0 +1,203 @@
+using AngleSharp.Dom;
+using Bunit;
+using Comet.Application.IncidentManagement.Dashboard;
+using Comet.Application.IncidentManagement.Dashboard.CasesTable;
+using Comet.Application.IncidentManagement.Workflow.Step2;
+using Comet.Application.IncidentManagement.Workflow.Step4;
+using Comet.Common.Enums;
+using Comet.Model.Category;
+using Comet.Model.Location;
+using Comet.Model.Models.Paging;
+using Comet.Model.RiskMatrix;
+using Comet.Model.RiskMatrixCategory;
+using Comet.Model.RiskMatrixImpact;
+using Comet.Model.RiskMatrixLikelihood;
+using Comet.Model.RiskMatrixScore;
+using Comet.Model.RiskMatrixScoreLocation;
+using Comet.Model.RiskMatrixSeverity;
+using Comet.RestServices.Interfaces;
+using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Xunit;
+
+namespace Comet.Tests.IncidentManagement
+{
+    /// <summary>
+    /// A case as a user makes and works it, over a risk matrix the administrator set up in full: reported on the case
+    /// dashboard's dialog, rated on its classification step, its closing remarks given and closed on its summary.
+    /// </summary>
+    public class CaseLifecycleTests : IncidentManagementTestContext
+    {
+        public CaseLifecycleTests(ApiServer api) : base(api)
+        {
+        }
+
+        /// <summary>
+        /// A case reported on the dashboard's dialog is numbered next after the case before it, listed with its number and counted
+        /// in the chart by its status.
+        /// </summary>
+        [Fact]
+        public async Task Dashboard_ListsANewCaseWithItsNumber()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var page = this.RenderPage<CaseDashboard>();
+
+            var first = await this.ReportCaseAsync(page, "Slip on the stairs");
+            var second = await this.ReportCaseAsync(page, "Trip over a cable");
+
+            var number = int.Parse(Text(this.Api.Store.Get("case", first), "caseNumberString"));
+            Assert.Equal((number + 1).ToString(), Text(this.Api.Store.Get("case", second), "caseNumberString"));
+            page.WaitForAssertion(() => Assert.Equal(new[] { (number + 1).ToString(), "Trip over a cable" },
+                page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Trip over a cable")).QuerySelectorAll("td").Take(2).Select(c => c.TextContent.Trim())), Wait);
+            page.WaitForAssertion(() => Assert.Contains(CaseStatusEnum.GetDescription(CaseStatusEnum.Status.New), page.Find(".e-accumulationchart").TextContent), Wait);
+        }
+
+        /// <summary>
+        /// A case rated on its classification step (a category's likelihood, then the case's rating picked on the matrix) shows
+        /// the score there and on its summary; with closing remarks typed there, a Low rating closes it (case approval off), a
+        /// High one asks for a COMET Lite investigation.
+        /// </summary>
+        [Theory]
+        [InlineData("Low", "Rare")]
+        [InlineData("High", "Likely")]
+        public async Task Summary_RatedCaseWithClosingRemarks_ClosesOrGoesForInvestigation(string score, string likelihood)
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Fall from a ladder " + score);
+            var majorImpact = (await this.Service<IRiskMatrixImpactRestService>().GetAll()).Single(i => i.Impact == "Lost time injury").RiskMatrixImpactId;
+
+            var classification = this.RenderCase<CaseClassification>(caseId);
+            classification.WaitForAssertion(() => classification.Find($"input[name='potentialrisk'][value='{majorImpact}']"), Wait);
+            await classification.Find($"input[name='potentialrisk'][value='{majorImpact}']").ChangeAsync(new ChangeEventArgs { Value = true });
+            Pick(classification, "Select Likelihood", likelihood);
+            // The category shows its rating once the page has it.
+            classification.WaitForAssertion(() => Assert.Contains(classification.FindAll(".risk-rating-text"), t => t.TextContent.Trim() == score), Wait);
+            classification.Find(".highest-risk-rating-container").Click();
+            this.WaitForDialogText("Select Case Risk Rating");
+            // The matrix's tiles show their score by its colour.
+            this.Dialogs.FindAll(".e-dialog .cell").First(c => c.GetAttribute("style").Contains(score == "Low" ? "#00ff00" : "#ff0000")).ParentElement.Click();
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "riskMatrixScoreLocation.riskMatrixScore.name") == score);
+            classification.WaitForAssertion(() => Assert.Contains(score, classification.Find(".highest-risk-rating-container").TextContent), Wait);
+
+            var summary = this.RenderCase<CaseReviewAndClose>(caseId);
+            summary.WaitForAssertion(() => Assert.Contains(score, summary.Find(".risk-row").TextContent), Wait);
+            summary.FindAll("textarea")[1].Input("Handrail fitted to the ladder");
+            summary.WaitForAssertion(() => Assert.Equal("Changes saved", summary.FindAll(".autosave-status")[1].TextContent.Trim()), Wait);
+            Assert.Equal("Handrail fitted to the ladder", Text(this.Api.Store.Get("case", caseId), "closingRemarks"));
+
+            if (score == "Low")
+            {
+                ClickInPage(summary, "Close Case");
+                await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "status") == ((int)CaseStatusEnum.Status.Closed).ToString());
+                // What the server gave the case stays with it.
+                Assert.Equal(score, Text(this.Api.Store.Get("case", caseId), "riskMatrixScoreLocation.riskMatrixScore.name"));
+                Assert.NotNull(Text(this.Api.Store.Get("case", caseId), "caseNumberString"));
+            }
+            else
+            {
+                ClickInPage(summary, "Send for Investigation");
+                this.WaitForDialogText("Select the Investigation type");
+                // Only the COMET Lite investigation may be made: the full one needs the Investigate licence.
+                Assert.True(this.Dialogs.FindAll("button").Single(b => b.TextContent.Contains("Full COMET Investigation")).HasAttribute("disabled"));
+            }
+        }
+
+        /// <summary>A case archived from the dashboard leaves its table of open cases.</summary>
+        [Fact]
+        public async Task Dashboard_PagesTheCasesOfItsKind()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var page = this.RenderPage<CaseDashboard>();
+            await this.ReportCaseAsync(page, "Open case");
+            var archived = await this.ReportCaseAsync(page, "Archived case");
+            var viewModel = this.Service<CasesTableViewModel>();
+            viewModel.Init(false, false);
+
+            await viewModel.ArchiveCase(archived);
+            var cases = await viewModel.GetPagedCases(new PagedRequestModel { Skip = 0, Take = 100 });
+
+            Assert.Contains(cases.Items, c => c.Name == "Open case");
+            Assert.DoesNotContain(cases.Items, c => c.Name == "Archived case");
+        }
+
+        /// <summary>Reports a case on the dashboard's dialog (the report type, event type, category, location and affected party first in their lists); its id.</summary>
+        private async Task<Guid> ReportCaseAsync(IRenderedComponent<CaseDashboard> page, string name)
+        {
+            var before = this.Api.Store.All("case").Select(c => Text(c, "caseId")).ToList();
+            ClickInPage(page, "Create Case");
+            this.WaitForDialogText("Work activity being undertaken*");
+            this.Dialogs.Find(".e-dialog input.e-input[type=text]").Change(name);
+            // The dialog's drop-downs and multi-selects have no placeholders: each is found by its kind and place.
+            foreach (var (kind, place, item) in new[] { (".e-ddl", 0, "OBS"), (".e-ddl", 1, "SAF"), (".e-multiselect", 0, "Slips and trips"), (".e-ddl", 2, "North site"), (".e-multiselect", 1, "Employee") })
+            {
+                IElement Control() => this.Dialogs.FindAll(kind)[place];
+                this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", Control().ClassName), Wait);
+                Control().QuerySelector("div.e-input").Click();
+                this.Dialogs.WaitForAssertion(() => Control().QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
+                if (kind == ".e-multiselect")
+                {
+                    Control().TriggerEvent("onfocusout", new FocusEventArgs());
+                }
+            }
+
+            var texts = this.Dialogs.FindAll(".e-dialog textarea");
+            texts[0].Change("Slipped on a wet step");
+            texts[1].Change("Walking to the workshop");
+            texts[2].Change("Area closed and dried");
+            this.ClickInDialog("Save");
+            this.WaitForDialogsClosed();
+            await this.WaitForStoreAsync("case", c => c.Any(r => !before.Contains(Text(r, "caseId"))));
+            return Guid.Parse(Text(this.Api.Store.All("case").Single(r => !before.Contains(Text(r, "caseId"))), "caseId"));
+        }
+
+        /// <summary>
+        /// The risk matrix as the administrator sets it up through its admin pages' services (once for the class): the category
+        /// People with a first aid and a lost time impact, two severities and likelihoods, a Low score that closes a case and a
+        /// High one that needs a COMET Lite investigation, only where Likely meets Major; and the event category of the cases.
+        /// </summary>
+        private async Task SetUpRiskMatrixAsync()
+        {
+            var categories = this.Service<IRiskMatrixCategoryRestService>();
+            if ((await categories.GetAll()).Any(c => c.Name == "People"))
+            {
+                return;
+            }
+
+            await categories.CreateRiskMatrixCategoryAsync(new RiskMatrixCategoryUpdateModel { Name = "People", Abbreviation = "PEO" });
+            foreach (var name in new[] { "Minor", "Major" })
+            {
+                await this.Service<IRiskMatrixSeverityRestService>().CreateRiskMatrixSeverityAsync(new RiskMatrixSeverityUpdateModel { Name = name });
+                await this.Service<IRiskMatrixLikelihoodRestService>().CreateRiskMatrixLikelihoodAsync(new RiskMatrixLikelihoodUpdateModel { Name = name == "Minor" ? "Rare" : "Likely" });
+            }
+
+            var categoryId = (await categories.GetAll()).Single(c => c.Name == "People").RiskMatrixCategoryId;
+            var severities = (await this.Service<IRiskMatrixSeverityRestService>().GetAll()).ToDictionary(s => s.Name, s => s.RiskMatrixSeverityId);
+            var likelihoods = (await this.Service<IRiskMatrixLikelihoodRestService>().GetAll()).ToDictionary(l => l.Name, l => l.RiskMatrixLikelihoodId);
+            foreach (var (severity, impact) in new[] { ("Minor", "First aid"), ("Major", "Lost time injury") })
+            {
+                await this.Service<IRiskMatrixImpactRestService>().CreateRiskMatrixImpactAsync(new RiskMatrixImpactUpdateModel { RiskMatrixCategoryId = categoryId, RiskMatrixSeverityId = severities[severity], Impact = impact });
+            }
+
+            var low = await this.Service<IRiskMatrixScoreRestService>().PostAsync(new RiskMatrixScoreUpdateModel { Name = "Low", Colour = "#00ff00", MinimumRequiredAction = "CloseCase" });
+            var high = await this.Service<IRiskMatrixScoreRestService>().PostAsync(new RiskMatrixScoreUpdateModel { Name = "High", Colour = "#ff0000", MinimumRequiredAction = "CreateCometLite" });
+            var matrix = this.Service<IRiskMatrixRestService>();
+            var riskMatrixId = (await matrix.Get()).RiskMatrixId;
+            await matrix.Update(riskMatrixId, new RiskMatrixUpdateModel
+            {
+                RiskMatrixId = riskMatrixId,
+                RiskMatrixScoreLocations = likelihoods.Values.SelectMany(l => severities.Values.Select(s => new RiskMatrixScoreLocationUpdateModel
+                {
+                    RiskMatrixLikelihoodId = l, RiskMatrixSeverityId = s,
+                    RiskMatrixScoreId = l == likelihoods["Likely"] && s == severities["Major"] ? high.RiskMatrixScoreId : low.RiskMatrixScoreId,
+                })).ToList(),
+            });
+            await this.Service<ICategoryRestService>().PostAsync(new CategoryUpdateModel { Name = "Slips and trips", IncidentTypes = new List<string> { "SAF" } });
+            await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "North site" });
+        }
+    }
+}
