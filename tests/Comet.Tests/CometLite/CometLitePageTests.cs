@@ -25,17 +25,6 @@ namespace Comet.Tests.CometLite
         {
             var investigationId = await this.CreateInvestigationThroughDialogAsync(name, "C60");
             var investigationEvent = (await this.ListAsync($"investigationevent/byinvestigation/{investigationId}")).Single();
-            // The server answers with its notepad and root-map libraries, here one entry of the first tab each.
-            if (!this.Api.Store.All("notepadrootmap").Any())
-            {
-                this.Seed("notepadrootmap", new
-                {
-                    notepadRootMapId = Guid.NewGuid(), code = "C1", title = "Written communication", subQuestion = "Was the task written down?",
-                    guidance = "<p>Look at the permits.</p>", codeNavigationPosition = 0,
-                });
-            }
-
-            this.Seed("rootmap", new { rootMapId = Guid.NewGuid(), investigationId, code = "C_WRI_1", rootCause = "C_WRI_1", description = "Procedure not written", category = "C", subCategory = "C_WRI" });
             return (investigationId, Guid.Parse(Text(investigationEvent, "investigationEventId")), Guid.Parse(Text(investigationEvent, "investigationCometFactorId")));
         }
 
@@ -55,7 +44,7 @@ namespace Comet.Tests.CometLite
             investigation["completionDate"] = DateTime.Today.ToString("o");
             this.Api.Store.Save("investigation", investigation, investigationId);
             var rootCauseId = Guid.NewGuid();
-            this.Seed("investigationrootcause", new { investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootCause = "C_WRI_1", details = "No written method" });
+            this.Seed("investigationrootcause", new { investigationRootCauseId = rootCauseId, investigationCometFactorId = cometFactorId, rootMapId = this.LibraryId("rootmap", "C1"), details = "No written method" });
             this.Seed("investigationaction", new { investigationActionId = Guid.NewGuid(), investigationRootCauseId = rootCauseId, investigationId, action = "Write the method" });
             return investigationId;
         }
