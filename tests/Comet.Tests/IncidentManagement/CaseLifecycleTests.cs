@@ -2,8 +2,12 @@ using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Dashboard.CasesTable;
+using Comet.Application.IncidentManagement.Workflow;
 using Comet.Application.IncidentManagement.Workflow.Step2;
 using Comet.Application.IncidentManagement.Workflow.Step4;
+using Comet.Application.IncidentManagement.Workflow.Step5;
+using Comet.Common.Permissions;
+using Comet.DialogSystem;
 using Comet.Common.Enums;
 using Comet.Model.Category;
 using Comet.Model.Location;
@@ -16,6 +20,7 @@ using Comet.Model.RiskMatrixScore;
 using Comet.Model.RiskMatrixScoreLocation;
 using Comet.Model.RiskMatrixSeverity;
 using Comet.RestServices.Interfaces;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
@@ -67,6 +72,84 @@ namespace Comet.Tests.IncidentManagement
             await this.SignInAsync();
             await this.SetUpRiskMatrixAsync();
             var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Fall from a ladder " + score);
+            var summary = await this.RateAndRemarkAsync(caseId, score, likelihood);
+
+            if (score == "Low")
+            {
+                ClickInPage(summary, "Close Case");
+                await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "status") == ((int)CaseStatusEnum.Status.Closed).ToString());
+                // What the server gave the case stays with it.
+                Assert.Equal(score, Text(this.Api.Store.Get("case", caseId), "riskMatrixScoreLocation.riskMatrixScore.name"));
+                Assert.NotNull(Text(this.Api.Store.Get("case", caseId), "caseNumberString"));
+            }
+            else
+            {
+                ClickInPage(summary, "Send for Investigation");
+                this.WaitForDialogText("Select the Investigation type");
+                // Only the COMET Lite investigation may be made: the full one needs the Investigate licence.
+                Assert.True(this.Dialogs.FindAll("button").Single(b => b.TextContent.Contains("Full COMET Investigation")).HasAttribute("disabled"));
+            }
+        }
+
+        /// <summary>
+        /// With case approval on, a rated case with its closing remarks is sent for approval from its review-and-approval step
+        /// to a user made on the Users page; that user, signed in, approves it ("Approve and close", the last approver), and
+        /// the case reads closed.
+        /// </summary>
+        [Fact]
+        public async Task ReviewAndApproval_ApprovedByTheUserAsked_ClosesTheCase()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            await this.Service<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["CaseApproval"] = "True" });
+            var approver = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)(IncidentManagementPermissions.CaseApprove | IncidentManagementPermissions.IncidentManagementGlobalApproval));
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Fall from a ladder");
+            await this.RateAndRemarkAsync(caseId, "Low", "Rare");
+
+            var page = this.RenderCase<CaseReviewAndApproval>(caseId);
+            ClickInPage(page, "Request Approval");
+            Pick(this.Dialogs, "Approvers*", "Ann Lee (ann.lee@comet.local)");
+            this.Dialogs.Find("textarea[placeholder='Details*']").Change("Please approve the closure.");
+            this.ClickInDialog("Send");
+            await this.WaitForStoreAsync("casereview", reviews => reviews.Any(r => Text(r, "entityId") == caseId.ToString()));
+            var reviewId = Guid.Parse(Text(this.Records("casereview").Single(r => Text(r, "entityId") == caseId.ToString()), "reviewId"));
+            await this.DisposeComponentsAsync();
+
+            await this.SignInAsAsync(approver);
+            this.RenderPage<ModalDialogHost>();
+            var detail = this.Render<CaseReviewAndApprovalDetail>(p => { p.Add(d => d.CaseId, caseId); p.Add(d => d.ReviewId, reviewId); });
+            detail.WaitForAssertion(() => detail.Find("textarea:not([readonly])").Input("Closure is in order"), Wait);
+            ClickInPage(detail, "Approve and close");
+
+            await this.WaitForStoreAsync("casereview", reviews => reviews.Any(r => Text(r, "reviewId") == reviewId.ToString() && Text(r, "closed") == "true"));
+            Assert.Equal(CaseStatusEnum.Status.Closed, (await this.Service<ICaseRestService>().GetCaseById(caseId)).Status);
+        }
+
+        /// <summary>A case archived from the dashboard leaves its table of open cases.</summary>
+        [Fact]
+        public async Task Dashboard_PagesTheCasesOfItsKind()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var page = this.RenderPage<CaseDashboard>();
+            await this.ReportCaseAsync(page, "Open case");
+            var archived = await this.ReportCaseAsync(page, "Archived case");
+            var viewModel = this.Service<CasesTableViewModel>();
+            viewModel.Init(false, false);
+
+            await viewModel.ArchiveCase(archived);
+            var cases = await viewModel.GetPagedCases(new PagedRequestModel { Skip = 0, Take = 100 });
+
+            Assert.Contains(cases.Items, c => c.Name == "Open case");
+            Assert.DoesNotContain(cases.Items, c => c.Name == "Archived case");
+        }
+
+        /// <summary>
+        /// Rates the case on its classification step (its category's likelihood, then the case's rating picked on the matrix)
+        /// and types its closing remarks on its summary, which shows the score; the summary.
+        /// </summary>
+        private async Task<IRenderedComponent<CaseLayout>> RateAndRemarkAsync(Guid caseId, string score, string likelihood)
+        {
             var majorImpact = (await this.Service<IRiskMatrixImpactRestService>().GetAll()).Single(i => i.Impact == "Lost time injury").RiskMatrixImpactId;
 
             var classification = this.RenderCase<CaseClassification>(caseId);
@@ -88,41 +171,7 @@ namespace Comet.Tests.IncidentManagement
             summary.FindAll("textarea")[1].Input("Handrail fitted to the ladder");
             summary.WaitForAssertion(() => Assert.Equal("Changes saved", summary.FindAll(".autosave-status")[1].TextContent.Trim()), Wait);
             Assert.Equal("Handrail fitted to the ladder", Text(this.Api.Store.Get("case", caseId), "closingRemarks"));
-
-            if (score == "Low")
-            {
-                ClickInPage(summary, "Close Case");
-                await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "status") == ((int)CaseStatusEnum.Status.Closed).ToString());
-                // What the server gave the case stays with it.
-                Assert.Equal(score, Text(this.Api.Store.Get("case", caseId), "riskMatrixScoreLocation.riskMatrixScore.name"));
-                Assert.NotNull(Text(this.Api.Store.Get("case", caseId), "caseNumberString"));
-            }
-            else
-            {
-                ClickInPage(summary, "Send for Investigation");
-                this.WaitForDialogText("Select the Investigation type");
-                // Only the COMET Lite investigation may be made: the full one needs the Investigate licence.
-                Assert.True(this.Dialogs.FindAll("button").Single(b => b.TextContent.Contains("Full COMET Investigation")).HasAttribute("disabled"));
-            }
-        }
-
-        /// <summary>A case archived from the dashboard leaves its table of open cases.</summary>
-        [Fact]
-        public async Task Dashboard_PagesTheCasesOfItsKind()
-        {
-            await this.SignInAsync();
-            await this.SetUpRiskMatrixAsync();
-            var page = this.RenderPage<CaseDashboard>();
-            await this.ReportCaseAsync(page, "Open case");
-            var archived = await this.ReportCaseAsync(page, "Archived case");
-            var viewModel = this.Service<CasesTableViewModel>();
-            viewModel.Init(false, false);
-
-            await viewModel.ArchiveCase(archived);
-            var cases = await viewModel.GetPagedCases(new PagedRequestModel { Skip = 0, Take = 100 });
-
-            Assert.Contains(cases.Items, c => c.Name == "Open case");
-            Assert.DoesNotContain(cases.Items, c => c.Name == "Archived case");
+            return summary;
         }
 
         /// <summary>Reports a case on the dashboard's dialog (the report type, event type, category, location and affected party first in their lists); its id.</summary>

@@ -5,7 +5,6 @@ using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Reporting;
 using Comet.Application.IncidentManagement.Workflow.Step3;
 using Comet.Application.IncidentManagement.Workflow.Step5;
-using Comet.DialogSystem;
 using Comet.Model.AuditLog;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components.Forms;
@@ -51,30 +50,6 @@ namespace Comet.Tests.IncidentManagement
 
             this.WaitForDialogText("You need to classify the Case before sending it for approval.");
             Assert.Empty(this.Records("casereview"));
-        }
-
-        [Fact]
-        public async Task ReviewAndApprovalDetail_ShowsTheRequestAndLetsTheAskedUserApprove()
-        {
-            await this.SignInAsync();
-            this.Api.Store.Save("systemsetting", new JsonObject { ["CaseApproval"] = "True" }, Guid.NewGuid());
-            var caseId = this.SeedCase(c => c.ClosingRemarks = "Handrail fitted");
-            var reviewId = Guid.NewGuid();
-            this.Api.Store.Save("casereview", new JsonObject
-            {
-                ["entityId"] = caseId.ToString(), ["isApproval"] = true, ["closed"] = false, ["details"] = "Please approve the closure.",
-                ["dueDate"] = DateTimeOffset.UtcNow.AddDays(7).ToString("o"), ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"),
-                ["createdByUserId"] = Guid.NewGuid().ToString(), ["reviewUserIds"] = new JsonArray(AdminId), ["comments"] = new JsonArray(),
-                // The server reads the review with its users.
-                ["createdByUser"] = new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee" },
-                ["reviewUsers"] = new JsonArray(new JsonObject { ["userId"] = AdminId, ["firstname"] = "Admin", ["lastname"] = "User" }),
-            }, reviewId);
-
-            this.RenderPage<ModalDialogHost>();
-            var page = this.Render<CaseReviewAndApprovalDetail>(p => { p.Add(d => d.CaseId, caseId); p.Add(d => d.ReviewId, reviewId); });
-
-            page.WaitForAssertion(() => Assert.Contains("Please approve the closure.", page.Markup), Wait);
-            Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Approve");
         }
 
         [Fact]

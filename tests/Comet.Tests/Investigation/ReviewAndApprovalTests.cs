@@ -56,7 +56,7 @@ namespace Comet.Tests.Investigation
         {
             await this.SignInAsync();
             await this.SwitchOnAsync(review: true);
-            var rita = await this.CreateUserAsync("Rita", "Reviewer", "rita@comet.local", (PermissionSet)(InvestigatePermissions.Review | InvestigatePermissions.Approve));
+            var rita = await this.CreateUserAsync("Rita", "Reviewer", $"rita.{Guid.NewGuid():N}@comet.local", (PermissionSet)(InvestigatePermissions.Review | InvestigatePermissions.Approve));
             var investigationId = await this.CreateFinishedInvestigationAsync("Forklift collision");
 
             var reviewId = await this.RequestAsync(investigationId, "Request Review", "Reviewers*", rita);
@@ -75,7 +75,7 @@ namespace Comet.Tests.Investigation
         {
             await this.SignInAsync();
             await this.SwitchOnAsync(review: false);
-            var ann = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve);
+            var ann = await this.CreateUserAsync("Ann", "Lee", $"ann.{Guid.NewGuid():N}@comet.local", (PermissionSet)InvestigatePermissions.Approve);
             var investigationId = await this.CreateFinishedInvestigationAsync("Ladder fall");
             var approvalId = await this.RequestAsync(investigationId, "Request Approval", "Approvers*", ann);
 
@@ -94,7 +94,7 @@ namespace Comet.Tests.Investigation
         {
             await this.SignInAsync();
             await this.SwitchOnAsync(review: false);
-            var ann = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve);
+            var ann = await this.CreateUserAsync("Ann", "Lee", $"ann.{Guid.NewGuid():N}@comet.local", (PermissionSet)InvestigatePermissions.Approve);
             var investigationId = await this.CreateFinishedInvestigationAsync("Scaffold fall");
             var approvalId = await this.RequestAsync(investigationId, "Request Approval", "Approvers*", ann);
             if (signedInUserAsked)

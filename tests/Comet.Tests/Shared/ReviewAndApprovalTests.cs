@@ -18,8 +18,6 @@ namespace Comet.Tests.Shared
     /// </summary>
     public class ReviewAndApprovalTests : SharedTests
     {
-        private const string AdminId = "5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13";
-
         public ReviewAndApprovalTests(ApiServer api) : base(api)
         {
         }
@@ -113,14 +111,14 @@ namespace Comet.Tests.Shared
             Assert.NotNull(closed.CompletedAt);
         }
 
-        private async Task RequestReviewAsync(Guid investigationId)
+        private async Task RequestReviewAsync(Guid investigationId, string reviewer = "rita@comet.local")
         {
             var dialogs = this.Render<ModalDialogHost>();
             var panel = this.RenderPanel(investigationId);
 
             await ClickAsync(panel, "Request Review");
             await ActAsync(dialogs, ".e-multiselect .e-input, .e-input[tabindex]", _ => true, i => i.Click());
-            await ActAsync(dialogs, "li.e-list-item", li => li.TextContent.Contains("rita@comet.local"), li => li.Click());
+            await ActAsync(dialogs, "li.e-list-item", li => li.TextContent.Contains(reviewer), li => li.Click());
             await ActAsync(dialogs, ".e-multiselect", _ => true, m => m.FocusOut());
             await ActAsync(dialogs, "textarea", _ => true, t => t.Change("Please check the timeline"));
             await ClickAsync(dialogs, "Send");
@@ -136,7 +134,7 @@ namespace Comet.Tests.Shared
                 .Add(r => r.ApprovalPermission, (PermissionSet)InvestigatePermissions.Approve));
 
         /// <summary>
-        /// The signed-in reviewer answers a request with a comment: approve or request changes.
+        /// The reviewer asked, signed in, answers the request sent through the panel with a comment: approve or request changes.
         /// </summary>
         [Theory]
         [InlineData("Confirm review", "APP")]
@@ -144,24 +142,17 @@ namespace Comet.Tests.Shared
         public async Task Reviewer_ApprovesOrRejectsTheRequest(string button, string status)
         {
             await this.SignInAsync();
+            var reviewer = await this.CreateUserAsync("Rex", "Reviewer", $"rex.{status}@comet.local", (PermissionSet)InvestigatePermissions.Review);
             var investigationId = Guid.NewGuid();
-            // What the server keeps of a request: who sent it, to whom, and when.
-            var review = this.Api.Store.Save("investigationreview", new JsonObject
-            {
-                ["entityId"] = investigationId.ToString(),
-                ["details"] = "Timeline review",
-                ["isApproval"] = false,
-                ["dueDate"] = DateTimeOffset.UtcNow.AddDays(3).ToString("o"),
-                ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"),
-                ["createdByUserId"] = Guid.NewGuid().ToString(),
-                ["createdByUser"] = new JsonObject { ["firstname"] = "Ian", ["lastname"] = "Investigator" },
-                ["reviewUserIds"] = new JsonArray(AdminId),
-                ["reviewUsers"] = new JsonArray(new JsonObject { ["userId"] = AdminId, ["firstname"] = "Admin", ["lastname"] = "User" }),
-                ["comments"] = new JsonArray(),
-            });
+            await this.RequestReviewAsync(investigationId, reviewer.EmailAddress);
+            await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r => Text(r, "entityId") == investigationId.ToString()));
+            var reviewId = Text((await this.ListAsync("investigationreview")).First(r => Text(r, "entityId") == investigationId.ToString()), "reviewId");
+            await this.DisposeComponentsAsync();
+
+            await this.SignInAsAsync(reviewer);
             var page = this.Render<ReviewAndApprovalDetail<InvestigationModel>>(p => p
                 .Add(r => r.EntityId, investigationId)
-                .Add(r => r.ReviewId, Guid.Parse(Text(review, "reviewId")))
+                .Add(r => r.ReviewId, Guid.Parse(reviewId))
                 .Add(r => r.CanReview, true)
                 .Add(r => r.IsEdit, true)
                 .Add(r => r.ReviewPermission, (PermissionSet)InvestigatePermissions.Review)
@@ -171,7 +162,7 @@ namespace Comet.Tests.Shared
             await ClickAsync(page, button);
 
             await this.WaitForApiAsync("investigationreview", reviews => reviews.Any(r =>
-                Text(r, "reviewId") == Text(review, "reviewId")
+                Text(r, "reviewId") == reviewId
                 && r["comments"]?.AsArray().Any(c => Text((JsonObject)c, "status") == status && Text((JsonObject)c, "comment") == "Timeline checked") == true));
         }
     }
