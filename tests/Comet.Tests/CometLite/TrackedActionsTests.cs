@@ -2,16 +2,13 @@ using Bunit;
 using Comet.Application.ActionTracker;
 using Comet.Application.Assured.AuditActions;
 using Comet.Application.Assured.Services.Interfaces;
-using Comet.Application.IncidentManagement.Workflow.Step3;
-using Comet.Application.Investigation.RootMapRow;
-using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Model.InvestigationAction;
-using Comet.Model.RootMap;
+using Comet.Model.InvestigationRootCause;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.Assured;
-using Comet.Tests.IncidentManagement;
 using Comet.Tests.Investigation;
+using Comet.UiServices.Interface;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -33,16 +30,16 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Valve left open");
-            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            // Two root causes picked from the root-map library, as the root-cause analysis page picks them.
+            var rootCauseIds = new List<Guid>();
             foreach (var code in new[] { "C1", "M3" })
             {
-                var row = this.Services.GetRequiredService<RootMapRowViewModel>();
-                row.Init();
-                await row.SetState(cometFactorId, new RootMapModel { RootMapId = Guid.NewGuid(), Code = code });
-                await row.OnRootMapChecked(true);
+                rootCauseIds.Add((await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel
+                {
+                    InvestigationCometFactorId = cometFactorId, RootMapId = this.LibraryId("rootmap", code),
+                })).InvestigationRootCauseId);
             }
 
-            var rootCauseIds = this.Api.Store.All("investigationrootcause").Select(r => Guid.Parse(Text(r, "investigationRootCauseId"))).ToList();
             var cometFactors = this.Services.GetRequiredService<IInvestigationCometFactorUiService>();
             var actions = this.Services.GetRequiredService<IInvestigationActionRestService>();
             await cometFactors.LoadInvestigationCometFactors(investigationId);
@@ -90,38 +87,6 @@ namespace Comet.Tests.CometLite
             Assert.Contains("OPE", row.TextContent);
             _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Replace the davit wire").Click());
             this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Replace the davit wire"), Wait);
-        }
-    }
-
-    /// <summary>
-    /// An action added to a case through its toolbar's dialog is listed in /actiontracker with its name, case and
-    /// status, and opens there.
-    /// </summary>
-    public class CaseActionTrackedTests : IncidentManagementTestContext
-    {
-        public CaseActionTrackedTests(ApiServer api) : base(api)
-        {
-        }
-
-        [Fact]
-        public async Task CaseAction_IsListedInTheActionTracker_WithItsCase_AndOpens()
-        {
-            await this.SignInAsync();
-            var caseId = this.SeedCase(c => c.Name = "Forklift near miss");
-            var page = this.RenderCase<CaseActions>(caseId);
-            page.WaitForAssertion(() => page.FindAll("button").First(b => b.TextContent.Trim() == "Add Actions").Click(), Wait);
-            this.DialogInput("Action*").Change("Mark the crossing");
-            this.ClickInDialog("Save");
-            this.WaitForDialogsClosed();
-
-            var tracker = this.Render<ActionsDashboard>();
-
-            tracker.WaitForAssertion(() => Assert.Contains("Mark the crossing", tracker.Find("table").TextContent), Wait);
-            var row = tracker.FindAll("tr").First(r => r.TextContent.Contains("Mark the crossing"));
-            Assert.Contains("Forklift near miss", row.TextContent);
-            Assert.Contains("OPE", row.TextContent);
-            _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Mark the crossing").Click());
-            this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Mark the crossing"), Wait);
         }
     }
 }

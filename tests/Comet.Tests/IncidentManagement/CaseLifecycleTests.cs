@@ -1,8 +1,10 @@
 using AngleSharp.Dom;
 using Bunit;
+using Comet.Application.ActionTracker;
 using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Dashboard.CasesTable;
 using Comet.Application.IncidentManagement.Workflow.Step2;
+using Comet.Application.IncidentManagement.Workflow.Step3;
 using Comet.Application.IncidentManagement.Workflow.Step4;
 using Comet.Common.Enums;
 using Comet.Model.Category;
@@ -123,6 +125,32 @@ namespace Comet.Tests.IncidentManagement
 
             Assert.Contains(cases.Items, c => c.Name == "Open case");
             Assert.DoesNotContain(cases.Items, c => c.Name == "Archived case");
+        }
+
+        /// <summary>
+        /// An action added to a case through its toolbar's dialog is listed in /actiontracker (behind the ActionTracker flag, so
+        /// rendered directly) with its name, case and status, and opens there.
+        /// </summary>
+        [Fact]
+        public async Task CaseAction_IsListedInTheActionTracker_WithItsCase_AndOpens()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Forklift near miss");
+            var page = this.RenderCase<CaseActions>(caseId);
+            ClickInPage(page, "Add Actions");
+            this.DialogInput("Action*").Change("Mark the crossing");
+            this.ClickInDialog("Save");
+            this.WaitForDialogsClosed();
+
+            var tracker = this.Render<ActionsDashboard>();
+
+            tracker.WaitForAssertion(() => Assert.Contains("Mark the crossing", tracker.Find("table").TextContent), Wait);
+            var row = tracker.FindAll("tr").First(r => r.TextContent.Contains("Mark the crossing"));
+            Assert.Contains("Forklift near miss", row.TextContent);
+            Assert.Contains("OPE", row.TextContent);
+            _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Mark the crossing").Click());
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Mark the crossing"), Wait);
         }
 
         /// <summary>Reports a case on the dashboard's dialog (the report type, event type, category, location and affected party first in their lists); its id.</summary>

@@ -17,6 +17,7 @@ using Comet.Model.InvestigationCometFactor;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.PerformanceFactor;
 using Comet.Tests.Infrastructure;
+using Comet.UiServices.Interface;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -228,7 +229,11 @@ namespace Comet.Tests.Investigation
         {
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Trip on stairs");
-            var rootCauseId = this.SaveRootCause(cometFactorId, "M3", "No safe system of work");
+            // Its root cause picked from the root-map library, as the root-cause analysis page picks it.
+            var rootCauseId = (await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel
+            {
+                InvestigationCometFactorId = cometFactorId, RootMapId = this.LibraryId("rootmap", "M3"),
+            })).InvestigationRootCauseId;
             this.RenderHost();
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
             _ = this.Host.InvokeAsync(() => this.Services.GetRequiredService<ICometModalUiService>().ShowPreventativeActionModal(cometFactorId, rootCauseId));
@@ -248,7 +253,10 @@ namespace Comet.Tests.Investigation
         {
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Pump started under repair");
-            this.SaveRootCause(cometFactorId, "M3", "No safe system of work");
+            await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel
+            {
+                InvestigationCometFactorId = cometFactorId, RootMapId = this.LibraryId("rootmap", "M3"),
+            });
             var actions = this.RenderPage<Actions>(investigationId);
             actions.WaitForAssertion(() => actions.Find(".actions-card .root-cause-row button").Click(), Wait);
             this.Host.WaitForAssertion(() => this.Host.Find(".e-combobox input").Change("Lock out the pump before work"), Wait);
