@@ -30,14 +30,15 @@ namespace CometApi
                 // The action's own fields (as the action dialogs send them) are kept in its Action Tracker record, with the id of
                 // what it belongs to.
                 entity = new JsonObject();
+                var (moved, kept) = (Fields("actionupdate").ToList(), Fields("action").ToList());
                 foreach (var sent in record.ToList())
                 {
-                    if (Fields("actionupdate").Contains(sent.Key, StringComparer.OrdinalIgnoreCase))
+                    if (moved.Contains(sent.Key, StringComparer.OrdinalIgnoreCase))
                     {
                         record.Remove(sent.Key);
                     }
 
-                    if (sent.Value is not null && Fields("action").Contains(sent.Key, StringComparer.OrdinalIgnoreCase))
+                    if (sent.Value is not null && kept.Contains(sent.Key, StringComparer.OrdinalIgnoreCase))
                     {
                         entity[sent.Key] = sent.Value.DeepClone();
                     }
