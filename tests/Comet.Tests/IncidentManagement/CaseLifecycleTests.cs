@@ -1,9 +1,11 @@
 using AngleSharp.Dom;
 using Bunit;
+using Comet.Application.ActionTracker;
 using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Dashboard.CasesTable;
 using Comet.Application.IncidentManagement.Workflow;
 using Comet.Application.IncidentManagement.Workflow.Step2;
+using Comet.Application.IncidentManagement.Workflow.Step3;
 using Comet.Application.IncidentManagement.Workflow.Step4;
 using Comet.Application.IncidentManagement.Workflow.Step5;
 using Comet.Common.Permissions;
@@ -172,6 +174,32 @@ namespace Comet.Tests.IncidentManagement
             summary.WaitForAssertion(() => Assert.Equal("Changes saved", summary.FindAll(".autosave-status")[1].TextContent.Trim()), Wait);
             Assert.Equal("Handrail fitted to the ladder", Text(this.Api.Store.Get("case", caseId), "closingRemarks"));
             return summary;
+        }
+
+        /// <summary>
+        /// An action added to a case through its toolbar's dialog is listed in /actiontracker (behind the ActionTracker flag, so
+        /// rendered directly) with its name, case and status, and opens there.
+        /// </summary>
+        [Fact]
+        public async Task CaseAction_IsListedInTheActionTracker_WithItsCase_AndOpens()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Forklift near miss");
+            var page = this.RenderCase<CaseActions>(caseId);
+            ClickInPage(page, "Add Actions");
+            this.DialogInput("Action*").Change("Mark the crossing");
+            this.ClickInDialog("Save");
+            this.WaitForDialogsClosed();
+
+            var tracker = this.Render<ActionsDashboard>();
+
+            tracker.WaitForAssertion(() => Assert.Contains("Mark the crossing", tracker.Find("table").TextContent), Wait);
+            var row = tracker.FindAll("tr").First(r => r.TextContent.Contains("Mark the crossing"));
+            Assert.Contains("Forklift near miss", row.TextContent);
+            Assert.Contains("OPE", row.TextContent);
+            _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Mark the crossing").Click());
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Mark the crossing"), Wait);
         }
 
         /// <summary>Reports a case on the dashboard's dialog (the report type, event type, category, location and affected party first in their lists); its id.</summary>
