@@ -11,6 +11,7 @@ using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Model.Investigation;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.InvestigationUser;
+using Comet.Model.User;
 using Comet.Services.Interface;
 using Comet.UiServices.Interface;
 using Comet.Tests.Infrastructure;
@@ -136,45 +137,53 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
-            var approverId = (await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve)).UserId;
+            var approver = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve);
             var investigationId = await this.CreateFinishedLiteInvestigationAsync("Forklift collision");
 
-            this.RequestApproval(investigationId);
-            Pick(this.Dialogs, "Approvers*", "Ann Lee (ann.lee@comet.local)");
-            // The pick is taken on leaving the list.
-            await this.Dialogs.InvokeAsync(() => this.Dialogs.Find(".e-multiselect").FocusOut());
-            this.Dialogs.Find("textarea[placeholder='Details*']").Change("Ready for sign-off.");
-            this.ClickInDialog("Send");
+            await this.SendForApprovalAsync(investigationId, approver);
 
-            await WaitForAsync(() => this.Api.Store.All("investigationreview").Any(r => Text(r, "entityId") == investigationId.ToString()
-                && Text(r, "isApproval") == "true" && r["reviewUserIds"]?.ToJsonString().Contains(approverId.ToString()) == true));
+            Assert.Contains(this.Api.Store.All("investigationreview"), r => Text(r, "entityId") == investigationId.ToString()
+                && Text(r, "isApproval") == "true" && r["reviewUserIds"]?.ToJsonString().Contains(approver.UserId.ToString()) == true);
         }
 
+        /// <summary>
+        /// The approver asked (a user made on the Users page), signed in, answers the request with a comment: approving it,
+        /// the one approver's answer closes the request and the investigation; requesting changes leaves both open.
+        /// </summary>
         [Theory]
         [InlineData(true, "APP")]
         [InlineData(false, "REJ")]
         public async Task Approver_AnswersTheRequestWithAComment(bool approve, string status)
         {
             await this.SignInAsync();
-            var adminId = "5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13";
+            this.Api.Store.Save("systemsetting", new JsonObject { ["InvestigationApproval"] = "True" }, Guid.NewGuid());
+            var approver = await this.CreateUserAsync("Ann", "Lee", $"ann.{status}@comet.local", (PermissionSet)InvestigatePermissions.Approve);
             var investigationId = await this.CreateFinishedLiteInvestigationAsync("Ladder fall");
-            var reviewId = Guid.NewGuid();
-            this.Api.Store.Save("investigationreview", new JsonObject
-            {
-                ["entityId"] = investigationId.ToString(), ["isApproval"] = true, ["closed"] = false, ["details"] = "Please approve.",
-                ["dueDate"] = DateTimeOffset.UtcNow.AddDays(7).ToString("o"), ["createdAt"] = DateTimeOffset.UtcNow.ToString("o"),
-                ["createdByUserId"] = Guid.NewGuid().ToString(), ["reviewUserIds"] = new JsonArray(adminId), ["comments"] = new JsonArray(),
-                ["createdByUser"] = new JsonObject { ["firstname"] = "Ann", ["lastname"] = "Lee" },
-                ["reviewUsers"] = new JsonArray(new JsonObject { ["userId"] = adminId, ["firstname"] = "Admin", ["lastname"] = "User" }),
-            }, reviewId);
+            await this.SendForApprovalAsync(investigationId, approver);
+            var reviewId = Guid.Parse(Text(this.Api.Store.All("investigationreview").Single(r => Text(r, "entityId") == investigationId.ToString()), "reviewId"));
+            await this.DisposeComponentsAsync();
 
+            await this.SignInAsAsync(approver);
             var page = this.RenderPage<CometLiteReviewAndApprovalDetail>(p => p.Add(c => c.InvestigationId, investigationId).Add(c => c.ReviewId, reviewId));
             page.WaitForAssertion(() => page.Find("textarea"), Wait);
             page.Find("textarea").Input(approve ? "All in order." : "Add the witness statements.");
-            ClickInPage(page, approve ? "Approve" : "Request changes");
+            ClickInPage(page, approve ? "Approve and close" : "Request changes");
 
             await WaitForAsync(() => this.Api.Store.All("investigationreview").Any(r =>
                 r["comments"] is JsonArray comments && comments.OfType<JsonObject>().Any(c => Text(c, "status") == status)));
+            Assert.Equal(approve ? "CLS" : "ACT", Text(this.Api.Store.Get("investigation", investigationId), "status"));
+        }
+
+        /// <summary>Sends the investigation for approval to the user from its review-and-approval page.</summary>
+        private async Task SendForApprovalAsync(Guid investigationId, UserModel approver)
+        {
+            this.RequestApproval(investigationId);
+            Pick(this.Dialogs, "Approvers*", $"{approver.Firstname} {approver.Lastname} ({approver.EmailAddress})");
+            // The pick is taken on leaving the list.
+            await this.Dialogs.InvokeAsync(() => this.Dialogs.Find(".e-multiselect").FocusOut());
+            this.Dialogs.Find("textarea[placeholder='Details*']").Change("Ready for sign-off.");
+            this.ClickInDialog("Send");
+            await WaitForAsync(() => this.Api.Store.All("investigationreview").Any(r => Text(r, "entityId") == investigationId.ToString()));
         }
 
         private void RequestApproval(Guid investigationId)
