@@ -811,7 +811,7 @@ namespace CometApi
 
         /// <summary>
         /// A new record as the server makes it: "stamp=" names the properties it sets to the time of the request, and
-        /// "author=Id:Name" those of the signed-in user's id and name (the name left out where the record reads it from the id).
+        /// "author=Field:Field..." those of the signed-in user's id (a property ending in "Id") and name.
         /// </summary>
         private static JsonObject Stamp(Route route, HttpContext context, DocumentStore store, JsonObject record)
         {
@@ -820,13 +820,11 @@ namespace CometApi
                 DocumentStore.Set(record, stamp, DateTime.UtcNow);
             }
 
-            if (route.Arg("author")?.Split(':') is [var authorId, .. var authorName] && CurrentUser(context, store) is JsonObject author)
+            var author = CurrentUser(context, store);
+            foreach (var field in author is null ? Array.Empty<string>() : route.Arg("author")?.Split(':') ?? Array.Empty<string>())
             {
-                DocumentStore.Set(record, authorId, DocumentStore.IdOf("user", author)?.ToString());
-                foreach (var name in authorName)
-                {
-                    DocumentStore.Set(record, name, $"{DocumentStore.Find(author, "firstname")} {DocumentStore.Find(author, "lastname")}");
-                }
+                DocumentStore.Set(record, field, field.EndsWith("Id", StringComparison.OrdinalIgnoreCase)
+                    ? DocumentStore.IdOf("user", author)?.ToString() : $"{DocumentStore.Find(author, "firstname")} {DocumentStore.Find(author, "lastname")}");
             }
 
             return record;

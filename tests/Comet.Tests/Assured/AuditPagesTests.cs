@@ -192,12 +192,12 @@ namespace Comet.Tests.Assured
             var page = this.RenderPage<AnalysisPage>(p => p.Add(c => c.AuditId, this.AuditId));
             page.WaitForAssertion(() => Assert.Contains("Loose rail", page.Find(".question-container").TextContent), Wait);
             Assert.Contains("Status: DRA", page.Find(".audit-question-card").TextContent);
-            ClickInPage(page, "Create Investigation");
-            Field(this.Dialogs, InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Mooring lines");
-            PickInField(this.Dialogs, InvestigationResources.LocationReq, "Mooring deck");
-            PickInField(this.Dialogs, InvestigationResources.TypeReq, "SAF");
-            this.ClickInDialog("Save");
-            this.ClickInDialog("OK");
+            await ClickAsync(page, "Create Investigation");
+            await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Mooring lines"));
+            await PickInFieldAsync(this.Dialogs, InvestigationResources.LocationReq, "Mooring deck");
+            await PickInFieldAsync(this.Dialogs, InvestigationResources.TypeReq, "SAF");
+            await ClickAsync(this.Dialogs, "Save");
+            await ClickAsync(this.Dialogs, "OK");
 
             page.WaitForAssertion(() => Assert.Contains("Go To Investigation", page.Find(".audit-question-card").TextContent), Wait);
             Assert.Contains("Investigator: Admin User", page.Find(".audit-question-card").TextContent);

@@ -31,37 +31,52 @@ namespace Comet.Tests.Infrastructure
             var before = navigation.Uri;
             await host.InvokeAsync(() => { _ = this.Services.GetRequiredService<ICometModalUiService>().ShowNewInvestigationModal(); });
 
-            Field(host, InvestigationResources.InvestigationNameReq).QuerySelector("input").Change(name);
-            PickInField(host, InvestigationResources.LocationReq, location);
-            PickInField(host, InvestigationResources.TypeReq, "SAF");
-            host.WaitForAssertion(() => Field(host, InvestigationResources.InvestigationFormatReq).QuerySelector($"input[value='{format}']").Change(format), DialogWait);
+            await InFieldAsync(host, InvestigationResources.InvestigationNameReq, "input", input => input.Change(name));
+            await PickInFieldAsync(host, InvestigationResources.LocationReq, location);
+            await PickInFieldAsync(host, InvestigationResources.TypeReq, "SAF");
+            await InFieldAsync(host, InvestigationResources.InvestigationFormatReq, $"input[value='{format}']", radio => radio.Change(format));
             if (lead is not null)
             {
-                PickInField(host, InvestigationResources.LeadInvestigator, lead);
+                await PickInFieldAsync(host, InvestigationResources.LeadInvestigator, lead);
             }
 
-            host.WaitForAssertion(() => host.FindAll("button").First(b => b.TextContent.Trim() == InvestigationResources.Create).Click(), DialogWait);
+            await ClickAsync(host, InvestigationResources.Create);
             // The dialog goes on once the create is answered, after its last render.
             for (var until = DateTime.UtcNow + DialogWait; navigation.Uri == before || !System.Text.RegularExpressions.Regex.IsMatch(navigation.Uri, "/[0-9a-f-]{36}$"); await Task.Delay(20))
             {
                 Assert.True(DateTime.UtcNow < until, "The dialog never went on to the new investigation.");
             }
+
             await this.DisposeComponentsAsync();
             return Guid.Parse(navigation.Uri[^36..]);
         }
 
         /// <summary>The dialog's form column that holds the field with the given label.</summary>
-        protected static IElement Field<T>(IRenderedComponent<T> root, string label) where T : IComponent
+        protected static IElement Field<T>(IRenderedComponent<T> root, string label) where T : IComponent =>
+            root.FindAll("div.col-md-6").FirstOrDefault(c => c.QuerySelector(".label-container label")?.TextContent.Trim() == label);
+
+        /// <summary>
+        /// Acts on the element of the labelled field once shown, found and acted on in one go (the dialog renders again as it loads).
+        /// </summary>
+        protected static async Task InFieldAsync<T>(IRenderedComponent<T> root, string label, string selector, Action<IElement> act) where T : IComponent
         {
-            root.WaitForAssertion(() => Assert.Contains(root.FindAll("div.col-md-6"), c => c.QuerySelector(".label-container label")?.TextContent.Trim() == label), DialogWait);
-            return root.FindAll("div.col-md-6").First(c => c.QuerySelector(".label-container label")?.TextContent.Trim() == label);
+            root.WaitForAssertion(() => Assert.NotNull(Field(root, label)?.QuerySelector(selector)), DialogWait);
+            await root.InvokeAsync(() => act(Field(root, label).QuerySelector(selector)));
         }
 
         /// <summary>Opens the drop-down of the labelled field and picks the item showing the given text.</summary>
-        protected static void PickInField<T>(IRenderedComponent<T> root, string label, string item) where T : IComponent
+        protected static async Task PickInFieldAsync<T>(IRenderedComponent<T> root, string label, string item) where T : IComponent
         {
-            root.WaitForAssertion(() => Field(root, label).QuerySelector("[role='combobox']").Click(), DialogWait);
-            root.WaitForAssertion(() => Field(root, label).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Contains(item)).Click(), DialogWait);
+            await InFieldAsync(root, label, "[role='combobox']", combobox => combobox.Click());
+            root.WaitForAssertion(() => Assert.Contains(Field(root, label).QuerySelectorAll("li.e-list-item"), li => li.TextContent.Contains(item)), DialogWait);
+            await root.InvokeAsync(() => Field(root, label).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Contains(item)).Click());
+        }
+
+        /// <summary>Clicks the button of the given text once shown, found and clicked in one go (the page renders again as it reads).</summary>
+        protected static async Task ClickAsync<T>(IRenderedComponent<T> root, string text) where T : IComponent
+        {
+            root.WaitForAssertion(() => Assert.Contains(root.FindAll("button"), b => b.TextContent.Trim() == text), DialogWait);
+            await root.InvokeAsync(() => root.FindAll("button").First(b => b.TextContent.Trim() == text).Click());
         }
     }
 }

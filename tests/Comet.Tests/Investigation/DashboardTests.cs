@@ -67,15 +67,15 @@ namespace Comet.Tests.Investigation
             var before = (await this.ListAsync("investigation")).Count;
 
             await this.Host.InvokeAsync(() => { _ = this.Services.GetRequiredService<ICometModalUiService>().ShowNewInvestigationModal(); });
-            Field(this.Host, InvestigationResources.InvestigationNameReq);
+            this.Host.WaitForAssertion(() => Assert.NotNull(Field(this.Host, InvestigationResources.InvestigationNameReq)), Wait);
             this.ClickInHost(InvestigationResources.Create);
 
             this.WaitForHostText(string.Format(ValidationMessages.RequiredError, ValidationMessages.Name));
             Assert.Equal(before, (await this.ListAsync("investigation")).Count);
 
-            Field(this.Host, InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Crane toppled");
-            PickInField(this.Host, InvestigationResources.LocationReq, "North yard");
-            PickInField(this.Host, InvestigationResources.TypeReq, "SAF");
+            await InFieldAsync(this.Host, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Crane toppled"));
+            await PickInFieldAsync(this.Host, InvestigationResources.LocationReq, "North yard");
+            await PickInFieldAsync(this.Host, InvestigationResources.TypeReq, "SAF");
             this.ClickInHost(InvestigationResources.Create);
 
             await this.WaitForApiAsync("investigation", all => all.Any(i => Text(i, "name") == "Crane toppled"));
