@@ -6,6 +6,7 @@ using Comet.Application.ViewModels;
 using Comet.Common.Constants;
 using Comet.Common.Permissions;
 using Comet.Model.InvestigationCometFactor;
+using Comet.Model.InvestigationUser;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.RootMap;
 using Comet.Services.Interface;
@@ -53,14 +54,22 @@ namespace Comet.Tests.Investigation
             Assert.Equal(expected.Select(step => $"{step}/{id}"), stepper.Links.Select(link => link.Route));
         }
 
+        /// <summary>The signed-in user investigates an investigation they lead or whose team they are in.</summary>
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public async Task Summary_IsEditableOnlyByAnInvestigator(bool isInvestigator)
+        [InlineData(false, false, true)]
+        [InlineData(true, false, false)]
+        [InlineData(true, true, true)]
+        public async Task Summary_IsEditableOnlyByAnInvestigator(bool ledByAnother, bool inTheTeam, bool isInvestigator)
         {
-            await this.SignInAsync();
-            var lead = isInvestigator ? null : (await this.CreateUserAsync("Ivy", "Lane", $"ivy.{Guid.NewGuid():N}@comet.local", new PermissionSet())).Fullname;
+            var admin = await this.SignInAsync();
+            var lead = ledByAnother ? (await this.CreateUserAsync("Ivy", "Lane", $"ivy.{Guid.NewGuid():N}@comet.local", new PermissionSet())).Fullname : null;
             var id = await this.CreateInvestigationThroughDialogAsync("Pressure test failure", lead: lead);
+            if (inTheTeam)
+            {
+                await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
+                    new List<InvestigationUserModel> { new() { InvestigationId = id, UserId = admin.UserId } }, id);
+            }
+
             var viewModel = this.Services.GetRequiredService<SummaryViewModel>();
 
             await viewModel.InitAsync(id);

@@ -113,10 +113,15 @@ namespace Comet.Tests.Investigation
             }
 
             var page = this.RenderPage<Summary>(investigationId);
+            var investigations = this.Services.GetRequiredService<IInvestigationRestService>();
             await ClickAsync(page, "Close investigation");
             await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, "status") == "CLS"));
+            Assert.Contains(await investigations.GetAllClosedAsync(), i => i.InvestigationId == investigationId);
             await ClickAsync(page, "Re open investigation");
             await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, "status") == "ACT"));
+            Assert.Contains(await investigations.GetOpenInvestigations(), i => i.InvestigationId == investigationId);
+            // The summary saves the whole model; what reads derive (isClosed, categories) is not kept.
+            Assert.DoesNotContain(this.Api.Store.Get("investigation", investigationId), p => p.Key is "isClosed" or "categories" or "isInvestigator");
 
             var dashboard = this.Render<Dashboard>();
             dashboard.WaitForAssertion(() => Assert.Contains("Trench collapse", dashboard.Markup), Wait);
