@@ -66,7 +66,8 @@ namespace CometApi
         {
             var held = store.GetMany("role", DocumentStore.Find(CurrentUser(context, store) ?? new JsonObject(), "roleIds"))
                 .Aggregate(0L, (rights, role) => rights | Flags(DocumentStore.Find(role, "investigatePermission")));
-            return Results.Json(IncidentTypeConstant.GetValuesAndDescriptionsToList.Where(t => ((long)IncidentTypeConstant.MapConstantToPermission(t.Key) & held) == (long)IncidentTypeConstant.MapConstantToPermission(t.Key)).ToList(), Json);
+            return Results.Json(IncidentTypeConstant.GetValuesAndDescriptionsToList
+                .Where(t => (long)IncidentTypeConstant.MapConstantToPermission(t.Key) is var needed && (held & needed) == needed).ToList(), Json);
         }
     }
 }
