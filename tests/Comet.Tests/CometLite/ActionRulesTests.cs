@@ -99,7 +99,8 @@ namespace Comet.Tests.CometLite
             Assert.Null(ReopenButton(page, $"Open {email}"));
             if (offered)
             {
-                ReopenButton(page, $"Done {email}").Click();
+                // Found and clicked in one step on the renderer: the grid may render again in between otherwise.
+                await page.InvokeAsync(() => ReopenButton(page, $"Done {email}").Click());
                 await this.WaitForApiAsync("actionentity", actions => actions.Any(a => Text(a, "actionEntityId") == Text(done, "actionEntityId") && Text(a, "status") == "OPE"));
             }
         }

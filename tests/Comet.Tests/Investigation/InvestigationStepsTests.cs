@@ -269,7 +269,7 @@ namespace Comet.Tests.Investigation
             var row = tracker.FindAll("tr").First(r => r.TextContent.Contains("Lock out the pump before work"));
             Assert.Contains("Pump started under repair", row.TextContent);
             Assert.Contains("OPE", row.TextContent);
-            tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Lock out the pump before work").Click());
+            _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Lock out the pump before work").Click());
             this.ClickInHost("Close action");
             // The update dialog opens over the action's, each with an update box and a Save.
             this.Host.WaitForAssertion(() => Assert.Equal(2, this.Host.FindAll("[placeholder='Update req']").Count), Wait);
@@ -277,7 +277,7 @@ namespace Comet.Tests.Investigation
             await this.Host.InvokeAsync(() => this.Host.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click());
 
             await this.WaitForApiAsync("actionentity", all => all.Any(a => Text(a, "name") == "Lock out the pump before work"
-                && Text(a, "status") == "CMP" && DateTime.Parse(Text(a, "completionDate")).Date == DateTime.UtcNow.Date));
+                && Text(a, "status") == "CMP" && DateTimeOffset.UtcNow - DateTimeOffset.Parse(Text(a, "completionDate")) < TimeSpan.FromMinutes(1)));
             tracker.WaitForAssertion(() => Assert.Contains("CMP", tracker.FindAll("tr").First(r => r.TextContent.Contains("Lock out the pump before work")).TextContent), Wait);
         }
 
