@@ -66,10 +66,16 @@ namespace CometApi
             .Select(i => Guid.TryParse(i?.ToString(), out var id) ? this.Get(resource, id) : null).Where(d => d is not null).ToList();
 
         /// <summary>
+        /// Raised after each write: the resource, the record before (null when new) and after (null when removed).
+        /// </summary>
+        public event Action<string, JsonObject, JsonObject> Written;
+
+        /// <summary>
         /// Stores the document under the given id (a new one when null) and returns the stored copy.
         /// </summary>
         public JsonObject Save(string resource, JsonObject document, Guid? id = null)
         {
+            JsonObject before;
             document = (JsonObject)document.DeepClone();
             var key = id ?? IdOf(resource, document);
             if (key is null || key == Guid.Empty)
@@ -87,6 +93,7 @@ namespace CometApi
                 }
 
                 var index = list.FindIndex(d => IdOf(resource, d) == key);
+                before = index >= 0 ? list[index] : null;
                 if (index >= 0)
                 {
                     list[index] = document;
@@ -97,15 +104,24 @@ namespace CometApi
                 }
             }
 
+            this.Written?.Invoke(resource, before, (JsonObject)document.DeepClone());
             return (JsonObject)document.DeepClone();
         }
 
         public bool Remove(string resource, Guid id)
         {
+            var removed = new List<JsonObject>();
             lock (this.gate)
             {
-                return this.resources.TryGetValue(resource, out var list) && list.RemoveAll(d => IdOf(resource, d) == id) > 0;
+                if (this.resources.TryGetValue(resource, out var list))
+                {
+                    removed = list.FindAll(d => IdOf(resource, d) == id);
+                    list.RemoveAll(removed.Contains);
+                }
             }
+
+            removed.ForEach(d => this.Written?.Invoke(resource, d, null));
+            return removed.Count > 0;
         }
 
         /// <summary>

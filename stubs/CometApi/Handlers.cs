@@ -58,7 +58,7 @@ namespace CometApi
                     return Results.Json(pairings.Count > 0 && pairings.All(p => entries.Any(e => p.All(axis => DocumentStore.Find(e, axis.Name)?.ToString() == axis.Id))), Json);
                 case "Snapshot":
                     // The records of each "store:property" of "with=" ("@store" its one record) as they stand now, and when; a record of
-                    // the route's resource that holds them (a case whose snapshot a RAM update kept) answers its own.
+                    // the route's resource that holds them (a case, kept when it was made or by a RAM update) answers its own.
                     var taken = route.Arg("with").Split(',').Select(p => p.Split(':')).ToList();
                     var holder = store.Get(resource, id);
                     if (holder is not null && taken.All(p => DocumentStore.Find(holder, p[1]) is not null))
@@ -66,14 +66,10 @@ namespace CometApi
                         return Results.Json(new JsonObject(taken.Select(p => p[1]).Append("created").Select(p => KeyValuePair.Create(p, DocumentStore.Find(holder, p)?.DeepClone()))), Json);
                     }
 
-                    var snapshot = new JsonObject { ["created"] = DateTimeOffset.UtcNow };
-                    foreach (var part in taken)
-                    {
-                        snapshot[part[1]] = part[0].StartsWith('@') ? store.All(part[0][1..]).FirstOrDefault()
-                            : new JsonArray(store.All(part[0]).OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToArray<JsonNode>());
-                    }
-
-                    return Results.Json(snapshot, Json);
+                    return Results.Json(Snapshot(store, route), Json);
+                case "Latest":
+                    // The record of the latest "by=" date (the risk matrix's last change); an empty one while there is none.
+                    return Results.Json(store.All(resource).MaxBy(d => Path(d, route.Arg("by")), JsonNodeComparer) ?? new JsonObject(), Json);
                 case "Count":
                     return Results.Json(Select(store, resource, keys, route, context).Count, Json);
                 case "Exists":
@@ -114,6 +110,12 @@ namespace CometApi
                     }
 
                     Stamp(route, context, store, created);
+
+                    // "with=" as for Snapshot: the new record keeps those records as they stand now, and when (a new case's risk matrix).
+                    foreach (var kept in route.Arg("with") is null ? new JsonObject() : Snapshot(store, route))
+                    {
+                        created[kept.Key] = kept.Value?.DeepClone();
+                    }
 
                     // "derive=property:store>store": the property as held by the record reached through the stores'
                     // ids, each held by the record before it (an action's auditId from its finding's question's section).
@@ -801,6 +803,21 @@ namespace CometApi
             }
 
             return route.Arg("sort") is string sort ? records.OrderBy(d => (int?)DocumentStore.Find(d, sort) ?? 0).ToList() : records;
+        }
+
+        /// <summary>
+        /// The records of each "store:property" of "with=" ("@store" its one record) as they stand now, and when.
+        /// </summary>
+        private static JsonObject Snapshot(DocumentStore store, Route route)
+        {
+            var snapshot = new JsonObject { ["created"] = DateTimeOffset.UtcNow };
+            foreach (var part in route.Arg("with").Split(',').Select(p => p.Split(':')))
+            {
+                snapshot[part[1]] = part[0].StartsWith('@') ? store.All(part[0][1..]).FirstOrDefault()
+                    : new JsonArray(store.All(part[0]).OrderBy(d => (int?)DocumentStore.Find(d, "order") ?? 0).ToArray<JsonNode>());
+            }
+
+            return snapshot;
         }
 
         /// <summary>

@@ -21,6 +21,7 @@ namespace CometApi
                 ApplicationName = typeof(Program).Assembly.GetName().Name,
             });
             builder.Services.AddSingleton<DocumentStore>();
+            builder.Services.AddHttpContextAccessor();
             builder.Services.AddCors(options => options.AddDefaultPolicy(policy => policy
                 .WithOrigins(builder.Configuration.GetSection("ClientOrigins").Get<string[]>() ?? Array.Empty<string>())
                 .AllowAnyHeader()
@@ -51,6 +52,7 @@ namespace CometApi
             app.UseCors();
             app.MapAuth();
             app.MapRouteTable();
+            app.LogChanges();
             return app;
         }
 

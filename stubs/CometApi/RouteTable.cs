@@ -16,7 +16,7 @@ namespace CometApi
             "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGCUD",
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
-            "audittype LGCUD", "auditvendor LGCUD", "case CUD", "caseaction C", "caseattachment CUD", "casecomment LGC",
+            "audittype LGCUD", "auditvendor LGCUD", "case UD", "caseaction C", "caseattachment CUD", "casecomment LGC",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GCUD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction GCUD", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGCU", "investigationcomment LGCU",
@@ -39,6 +39,7 @@ namespace CometApi
         /// </summary>
         public static readonly Dictionary<string, string> Ids = new(StringComparer.OrdinalIgnoreCase)
         {
+            ["ramauditlog"] = "ramAdminAuditLogId",
             ["auditreview"] = "reviewId", ["investigationreview"] = "reviewId", ["casereview"] = "reviewId",
             // Integration runs carry the server's number as integrationRunId; the store keys them apart.
             ["integrationrun"] = "integrationRunKey",
@@ -144,6 +145,8 @@ namespace CometApi
             "GET audittype/get-all-for-dashboard List",
             "GET audittype/get-for-dashboard/{id} Get",
             "GET case/additional-details/{id} Get store=additionaldetails",
+            // A new case keeps the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update.
+            $"POST case Create {RiskMatrixSnapshot}",
             "GET case/{id:guid} Compose with=casereview:caseReviews:entityId:review",
             "GET case/archive/{id} Set IsArchived=!",
             "POST case/auditlog/{entityId} Page store=auditlog",
@@ -151,7 +154,7 @@ namespace CometApi
             "GET case/cases List",
             "POST case/fields Fields",
             "POST case/paged Page",
-            "GET case/ramauditlog GetOne store=ramauditlog",
+            "GET case/ramauditlog Latest by=created store=ramauditlog",
             "GET case/report/{id} Report",
             $"GET case/risk-matrix-update Snapshot {RiskMatrixSnapshot}",
             $"GET case/risk-matrix/{{id}} Snapshot {RiskMatrixSnapshot}",
@@ -193,7 +196,7 @@ namespace CometApi
             "POST hoursworked/getHoursWorkedByLocationAndMonth ListMatch",
             "POST hoursworked/getLocationsWithCompleteHoursWorked Complete as=month:date value=locationId of=affectedparty flag=fteReportable",
             "POST hoursworked/getTotalHoursWorkedByLocationAndMonth Totals as=month:date sum=hours:totalHoursWorked",
-            "POST hoursworked/workedhoursauditlogs Page store=auditlog",
+            "POST hoursworked/workedhoursauditlogs Page store=auditlog TableModified=hoursworked",
             "POST integration/runs Page store=integrationrun",
             "POST integration/runs/fields Fields store=integrationrun",
             "POST integration/runs/{integrationRunId}/repeat GetBy store=integrationrun",
@@ -306,7 +309,7 @@ namespace CometApi
             "POST pdfsetting/send-action-notifications Ok",
             "GET pdfsetting/settings GetOne store=systemsetting",
             "PUT pdfsetting/settings PutOne store=systemsetting",
-            "POST pdfsetting/systemsettingsauditlogs Page store=auditlog",
+            "POST pdfsetting/systemsettingsauditlogs Page store=auditlog TableModified=systemsetting",
             "POST pdfsetting/uploadreporttemplate/{reportType} UploadOnto match=reportType key=pdfSettingFileId hasValue=true",
             "GET powerbi/report/{reportName} GetBy match=ReportName store=powerbireport",
             "GET powerbi/token GetOne store=powerbitoken",
