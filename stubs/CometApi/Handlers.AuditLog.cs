@@ -44,7 +44,7 @@ namespace CometApi
                     ["tableModified"] = resource,
                     ["changeType"] = changeType,
                     ["changeTypeDescription"] = changeType,
-                    ["description"] = description.Length > 255 ? description[..254] + "…" : description,
+                    ["description"] = description,
                     ["created"] = DateTime.UtcNow,
                     ["createdBy"] = user is null ? null : $"{DocumentStore.Find(user, "firstname")} {DocumentStore.Find(user, "lastname")}",
                 };
@@ -63,11 +63,13 @@ namespace CometApi
 
         /// <summary>
         /// What changed, field by field (its name in words): "Name changed from "A" to "B"", "Name set to "B"", "Name "A"
-        /// removed", or "Name changed" for a list or record; empty when nothing did.
+        /// removed"; a list or record is named without its value. Empty when nothing changed.
         /// </summary>
         private static string Described(string resource, JsonObject before, JsonObject after)
         {
             static bool Empty(JsonNode node) => node is null || node is JsonArray { Count: 0 } || node is JsonObject { Count: 0 } || node.ToString() == "";
+            static string Shown(JsonNode node) => node is JsonArray or JsonObject ? ""
+                : $" \"{(node.ToJsonString() is ['"', ..] text ? JsonNode.Parse(text).GetValue<string>() : node.ToJsonString())}\"";
             var names = (before ?? new JsonObject()).Concat(after ?? new JsonObject()).Select(p => p.Key)
                 .Where(k => !string.Equals(k, DocumentStore.IdName(resource), StringComparison.OrdinalIgnoreCase)).Distinct(StringComparer.OrdinalIgnoreCase);
             var changes = names.Select(name =>
@@ -76,10 +78,9 @@ namespace CometApi
                 var words = Regex.Replace(name, "(?<=[a-z0-9])(?=[A-Z])", " ");
                 words = char.ToUpperInvariant(words[0]) + words[1..];
                 return (Empty(old) && Empty(now)) || JsonNode.DeepEquals(old, now) ? null
-                    : old is JsonArray or JsonObject || now is JsonArray or JsonObject ? $"{words} changed"
-                    : Empty(old) ? $"{words} set to \"{now}\""
-                    : Empty(now) ? $"{words} \"{old}\" removed"
-                    : $"{words} changed from \"{old}\" to \"{now}\"";
+                    : Empty(old) ? $"{words} set{(Shown(now) is { Length: > 0 } value ? " to" + value : "")}"
+                    : Empty(now) ? $"{words}{Shown(old)} removed"
+                    : $"{words} changed{(Shown(old) is { Length: > 0 } from ? $" from{from} to{Shown(now)}" : "")}";
             });
             return string.Join("; ", changes.Where(c => c is not null));
         }

@@ -16,7 +16,7 @@ namespace CometApi
             "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGCUD",
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
-            "audittype LGCUD", "auditvendor LGCUD", "case UD", "caseaction C", "caseattachment CUD", "casecomment LGC",
+            "audittype LGCUD", "auditvendor LGCUD", "case D", "caseaction C", "caseattachment CUD", "casecomment LGC",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GCUD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction GCUD", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGCU", "investigationcomment LGCU",
@@ -147,6 +147,8 @@ namespace CometApi
             "GET case/additional-details/{id} Get store=additionaldetails",
             // A new case keeps the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update.
             $"POST case Create {RiskMatrixSnapshot}",
+            // An update sends the fields of the case's details; the others (its snapshot, rating) are the server's to keep.
+            "PUT case/{id:guid} Set",
             "GET case/{id:guid} Compose with=casereview:caseReviews:entityId:review",
             "GET case/archive/{id} Set IsArchived=!",
             "POST case/auditlog/{entityId} Page store=auditlog",

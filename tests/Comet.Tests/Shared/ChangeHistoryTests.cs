@@ -1,0 +1,169 @@
+using AngleSharp.Dom;
+using AngleSharp.Html.Dom;
+using Bunit;
+using Comet.Application.IncidentManagement.Admin.HoursWorked;
+using Comet.Application.IncidentManagement.Admin.RiskMatrix;
+using Comet.Application.IncidentManagement.Dashboard;
+using Comet.Application.IncidentManagement.Workflow.Step1;
+using Comet.Model.Category;
+using Comet.Model.Location;
+using Comet.Model.RiskMatrix;
+using Comet.Model.RiskMatrixLikelihood;
+using Comet.Model.RiskMatrixScore;
+using Comet.Model.RiskMatrixScoreLocation;
+using Comet.Model.RiskMatrixSeverity;
+using Comet.RestServices.Interfaces;
+using Comet.Services.Interface;
+using Comet.Tests.IncidentManagement;
+using Comet.Tests.Infrastructure;
+using Xunit;
+using SettingsPage = Comet.Application.Administration.Settings.Settings;
+
+namespace Comet.Tests.Shared
+{
+    /// <summary>
+    /// The change history that the server writes: each history view lists the change just made through its page, by the
+    /// signed-in user, and a risk-matrix change after a case was made offers the case its RAM update.
+    /// </summary>
+    public class ChangeHistoryTests : IncidentManagementTestContext
+    {
+        public ChangeHistoryTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task HoursWorked_AuditLogListsTheHoursJustSaved()
+        {
+            await this.SignInAsync();
+            await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "East yard" });
+            var page = this.RenderPage<HoursWorkedAdmin>();
+
+            page.WaitForAssertion(() => page.FindAll(".e-list-text").First(n => n.TextContent.Contains("East yard")).Click(), Wait);
+            page.WaitForAssertion(() => page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Employee")).QuerySelector("input[placeholder='Input hours']").Change("1200"), Wait);
+            ClickInPage(page, "Save");
+            await this.WaitForStoreAsync("hoursworked", h => h.Any(r => Text(r, "hours") == "1200"));
+            ClickInPage(page, "Audit Log");
+
+            this.WaitForDialogText("Hours set to \"1200\"");
+            this.WaitForDialogText("Admin User");
+        }
+
+        [Fact]
+        public async Task SystemSettings_AuditLogListsTheSettingJustSaved()
+        {
+            await this.SignInAsync();
+            // A login message saved before, so that the page shows once it has read the saved values (its box then ticked).
+            await this.Service<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["LoginNotificationMessage"] = "Welcome" });
+            var page = this.RenderPage<SettingsPage>();
+            page.WaitForAssertion(() => Assert.True(Box(page, "Login Notification").IsChecked), Wait);
+
+            Box(page, "Enable Case Approval Workflow").Change(true);
+            ClickInPage(page, "Save");
+            await this.WaitForStoreAsync("systemsetting", s => Text(s.Single(), "CaseApproval") == "True");
+            ClickInPage(page, "View Audit Log");
+
+            this.WaitForDialogText("Updated");
+            this.WaitForDialogText("Case Approval set to \"True\"");
+            this.WaitForDialogText("Admin User");
+        }
+
+        [Fact]
+        public async Task Case_AuditLogListsTheFieldJustSaved()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.CreateCaseAsync("Spill in the yard");
+            var page = this.RenderCase<CaseDetails>(caseId);
+
+            page.WaitForAssertion(() => page.FindAll("textarea").First(t => t.GetAttribute("value") == "Description of event").Change("Oil leaked from a drum"), Wait);
+            ClickInPage(page, "Save");
+            await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "description") == "Oil leaked from a drum");
+            page.WaitForAssertion(() => page.Find(".e-dropdown-btn").Click(), Wait);
+            page.WaitForAssertion(() => page.FindAll("li.e-item").First(li => li.TextContent.Trim() == "Case Audit Log").Click(), Wait);
+
+            this.WaitForDialogText("Description changed from \"Description of event\" to \"Oil leaked from a drum\"");
+            this.WaitForDialogText("Admin User");
+        }
+
+        [Fact]
+        public async Task Case_OffersTheRamUpdateOnceAScoreOfTheMatrixIsEdited()
+        {
+            await this.SignInAsync();
+            var scoreId = await this.SetUpRiskMatrixAsync();
+            var caseId = await this.CreateCaseAsync("Forklift near miss");
+            var admin = this.RenderPage<RiskMatrixAdmin>();
+
+            admin.WaitForAssertion(() => admin.Find($"button.e-contextmenu-toggle[title='#{scoreId}']").Click(), Wait);
+            admin.WaitForAssertion(() => admin.FindAll("li.e-menu-item").First(li => li.TextContent.Trim() == "Edit").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => Assert.Equal("High", this.DialogInputs(1)[0].GetAttribute("value")), Wait);
+            this.DialogInputs(1)[0].Change("Very high");
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("riskmatrixscore", s => Text(s.Single(r => Text(r, "riskMatrixScoreId") == scoreId.ToString()), "name") == "Very high");
+            var page = this.RenderCase<CaseDetails>(caseId);
+
+            page.WaitForAssertion(() => Assert.False(page.FindAll("button").Single(b => b.TextContent.Trim() == "Update RAM").HasAttribute("disabled")), Wait);
+        }
+
+        /// <summary>
+        /// A complete risk matrix as an administrator sets it up: every likelihood meets every severity at a new score, which is answered.
+        /// </summary>
+        private async Task<Guid> SetUpRiskMatrixAsync()
+        {
+            if ((await this.Service<IRiskMatrixLikelihoodRestService>().GetAll()).Count == 0)
+            {
+                await this.Service<IRiskMatrixLikelihoodRestService>().CreateRiskMatrixLikelihoodAsync(new RiskMatrixLikelihoodUpdateModel { Name = "Likely" });
+                await this.Service<IRiskMatrixSeverityRestService>().CreateRiskMatrixSeverityAsync(new RiskMatrixSeverityUpdateModel { Name = "Major" });
+            }
+
+            var score = await this.Service<IRiskMatrixScoreRestService>().PostAsync(new RiskMatrixScoreUpdateModel { Name = "High", Colour = "#ff0000", MinimumRequiredAction = "CloseCase" });
+            var matrix = await this.Service<IRiskMatrixRestService>().Get();
+            var severities = await this.Service<IRiskMatrixSeverityRestService>().GetAll();
+            await this.Service<IRiskMatrixRestService>().Update(matrix.RiskMatrixId, new RiskMatrixUpdateModel
+            {
+                RiskMatrixId = matrix.RiskMatrixId,
+                RiskMatrixScoreLocations = (from likelihood in await this.Service<IRiskMatrixLikelihoodRestService>().GetAll()
+                                            from severity in severities
+                                            select new RiskMatrixScoreLocationUpdateModel
+                                            {
+                                                RiskMatrixLikelihoodId = likelihood.RiskMatrixLikelihoodId, RiskMatrixSeverityId = severity.RiskMatrixSeverityId, RiskMatrixScoreId = score.RiskMatrixScoreId,
+                                            }).ToList(),
+            });
+            return score.RiskMatrixScoreId;
+        }
+
+        /// <summary>A case made through the case dashboard's "Create Case" dialog, at a location and event category set up before.</summary>
+        private async Task<Guid> CreateCaseAsync(string name)
+        {
+            await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "Harbour" });
+            await this.Service<ICategoryRestService>().PostAsync(new CategoryUpdateModel { Name = "Spills", IncidentTypes = new List<string> { "SAF" } });
+            var page = this.RenderPage<CaseDashboard>();
+            ClickInPage(page, "Create Case");
+            this.WaitForDialogText("Work activity being undertaken*");
+            CaseField("Name*").QuerySelector("input").Change(name);
+            foreach (var (field, item) in new[] { ("Report Type*", "OBS"), ("Event Type*", "SAF"), ("Event Categories*", "Spills"), ("Location*", "Harbour"), ("Affected Parties*", "Employee") })
+            {
+                this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", CaseField(field).QuerySelector(".e-input-group").ClassName), Wait);
+                CaseField(field).QuerySelector("div.e-input").Click();
+                this.Dialogs.WaitForAssertion(() => CaseField(field).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
+                if (CaseField(field).QuerySelector(".e-multiselect") is { } multiSelect)
+                {
+                    multiSelect.FocusOut();
+                }
+            }
+
+            foreach (var field in new[] { "Description of event*", "Work activity being undertaken*", "Immediate action taken*" })
+            {
+                CaseField(field).QuerySelector("textarea").Change(field.TrimEnd('*'));
+            }
+
+            this.ClickInDialog("Save");
+            this.WaitForDialogsClosed();
+            return Guid.Parse(Text(this.Records("case").Single(c => Text(c, "name") == name), "caseId"));
+
+            IElement CaseField(string label) => this.Dialogs.FindAll(".e-dialog form .row > div").First(p => p.QuerySelector("label:not(.e-checkbox-wrapper)")?.TextContent.Trim() == label);
+        }
+
+        private static IHtmlInputElement Box(IRenderedComponent<SettingsPage> page, string label) =>
+            (IHtmlInputElement)page.FindAll("label.e-checkbox-wrapper").First(l => l.TextContent.Trim() == label).QuerySelector("input");
+    }
+}
