@@ -8,7 +8,6 @@ using Comet.Application.IncidentManagement.Workflow.Step4;
 using Comet.Application.IncidentManagement.Workflow.Step5;
 using Comet.Common.Enums;
 using Comet.DialogSystem;
-using Comet.Model.AuditLog;
 using Comet.Model.RiskMatrixScore;
 using Comet.Model.RiskMatrixScoreLocation;
 using Comet.Tests.Infrastructure;
@@ -131,21 +130,6 @@ namespace Comet.Tests.IncidentManagement
             this.ClickInDialog("Add");
 
             await this.WaitForStoreAsync("caseuser", u => u.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "userId") == AdminId));
-        }
-
-        [Fact]
-        public async Task AuditLog_ShowsTheChangesOfThisCaseOnly()
-        {
-            await this.SignInAsync();
-            var caseId = this.SeedCase();
-            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = caseId, Description = "Case name changed", CreatedBy = "Admin User", Created = DateTime.Today });
-            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = Guid.NewGuid(), Description = "Other case closed", CreatedBy = "Admin User", Created = DateTime.Today });
-            var page = this.RenderCase<CaseActions>(caseId);
-
-            this.OpenCaseMenu(page, "Case Audit Log");
-
-            this.WaitForDialogText("Case name changed");
-            Assert.DoesNotContain("Other case closed", this.Dialogs.Markup);
         }
 
         [Fact]

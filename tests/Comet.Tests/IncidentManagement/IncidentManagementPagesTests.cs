@@ -5,7 +5,6 @@ using Comet.Application.IncidentManagement.Admin.HoursWorked;
 using Comet.Application.IncidentManagement.Admin.QuestionSet;
 using Comet.Application.IncidentManagement.Dashboard.CasesTable;
 using Comet.Application.IncidentManagement.Workflow.Step3;
-using Comet.Model.AuditLog;
 using Comet.Model.Location;
 using Comet.Model.Models.Case;
 using Comet.Model.Models.Paging;
@@ -37,18 +36,6 @@ namespace Comet.Tests.IncidentManagement
             ClickInPage(page, "Save");
 
             await this.WaitForStoreAsync("hoursworked", h => h.Any(r => Text(r, "locationId") == locationId.ToString() && Text(r, "affectedPartyId") == affectedPartyId.ToString() && Text(r, "hours") == "1200"));
-        }
-
-        [Fact]
-        public async Task HoursWorked_AuditLogListsTheChanges()
-        {
-            await this.SignInAsync();
-            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = Guid.NewGuid(), Description = "Hours for North site changed", CreatedBy = "Admin User", Created = DateTime.Today });
-            var page = this.RenderPage<HoursWorkedAdmin>();
-
-            ClickInPage(page, "Audit Log");
-
-            this.WaitForDialogText("Hours for North site changed");
         }
 
         [Fact]

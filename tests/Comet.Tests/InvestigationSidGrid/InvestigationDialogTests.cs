@@ -14,7 +14,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Comet.Tests.InvestigationSidGrid
 {
     /// <summary>
-    /// The team, tasks, audit log and notepad that the investigation pages open, each through the
+    /// The team, tasks and notepad that the investigation pages open, each through the
     /// program's services against the API stand-in. (Documents and comments: Shared/AttachmentsModalTests
     /// and Shared/ChatboxTests drive those dialogs with the investigation's own services.)
     /// </summary>
@@ -104,21 +104,6 @@ namespace Comet.Tests.InvestigationSidGrid
 
             panel.WaitForAssertion(() => Assert.Contains("This field is required", panel.Markup), Wait);
             Assert.DoesNotContain(this.Api.Store.All("investigationtask"), t => Text(t, "investigationId") == investigationId.ToString());
-        }
-
-        [Fact]
-        public async Task AuditLog_ListsWhatWasLoggedForTheInvestigation()
-        {
-            await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationAsync("Roof leak");
-            this.Seed("auditlog", new { entityId = investigationId, changeTypeDescription = "Event added", description = "Water came in", createdBy = "Admin User", created = DateTime.UtcNow });
-            this.Seed("auditlog", new { entityId = Guid.NewGuid(), changeTypeDescription = "Event added", description = "Another investigation", createdBy = "Admin User", created = DateTime.UtcNow });
-            this.Host = this.Render<ModalDialogHost>();
-
-            _ = this.Modals.ShowAuditLogModal(investigationId);
-
-            this.Host.WaitForAssertion(() => Assert.Contains("Water came in", this.Host.Find("table").TextContent), Wait);
-            Assert.DoesNotContain("Another investigation", this.Host.Find("table").TextContent);
         }
 
         [Fact]

@@ -1,10 +1,18 @@
+using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using AngleSharp.Html.Dom;
 using Bunit;
+using Comet.Application.Assured.Services.Interfaces;
 using Comet.Application.IncidentManagement.Admin.HoursWorked;
 using Comet.Application.IncidentManagement.Admin.RiskMatrix;
 using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Workflow.Step1;
+using Comet.DialogSystem;
+using Comet.Model.AuditFunction;
+using Comet.Model.AuditTemplate;
+using Comet.Model.AuditTemplateSection;
+using Comet.Model.AuditTemplateSectionQuestion;
+using Comet.Model.AuditType;
 using Comet.Model.Category;
 using Comet.Model.Location;
 using Comet.Model.RiskMatrix;
@@ -17,6 +25,9 @@ using Comet.Services.Interface;
 using Comet.Tests.IncidentManagement;
 using Comet.Tests.Infrastructure;
 using Xunit;
+using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
+using InvestigateDashboard = Comet.Application.Dashboard.Dashboard;
+using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
 using SettingsPage = Comet.Application.Administration.Settings.Settings;
 
 namespace Comet.Tests.Shared
@@ -35,6 +46,8 @@ namespace Comet.Tests.Shared
         public async Task HoursWorked_AuditLogListsTheHoursJustSaved()
         {
             await this.SignInAsync();
+            // A change of another record, which the hours worked log doesn't list.
+            await this.Service<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["LoginNotificationMessage"] = "Welcome" });
             await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "East yard" });
             var page = this.RenderPage<HoursWorkedAdmin>();
 
@@ -46,6 +59,7 @@ namespace Comet.Tests.Shared
 
             this.WaitForDialogText("Hours set to \"1200\"");
             this.WaitForDialogText("Admin User");
+            Assert.DoesNotContain("Login Notification Message", this.Dialogs.Markup);
         }
 
         [Fact]
@@ -64,6 +78,75 @@ namespace Comet.Tests.Shared
 
             this.WaitForDialogText("Updated");
             this.WaitForDialogText("Case Approval set to \"True\"");
+            this.WaitForDialogText("Admin User");
+        }
+
+        [Fact]
+        public async Task Investigation_AuditLogListsTheFieldJustSaved()
+        {
+            await this.SignInAsync();
+            // The incident types the server offers the user, as the dashboard's tests set them up.
+            this.Api.Store.Save("incidenttype", new JsonObject { ["key"] = "SAF", ["value"] = "Safety" }, Guid.NewGuid());
+            await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "Pier" });
+            var modals = this.Service<ICometModalUiService>();
+            this.RenderPage<InvestigateDashboard>();
+            await this.Dialogs.InvokeAsync(() => { _ = modals.ShowNewInvestigationModal(); });
+            this.Dialogs.WaitForAssertion(() => this.DialogField(InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Crane toppled"), Wait);
+            this.PickInField(InvestigationResources.LocationReq, "Pier");
+            this.PickInField(InvestigationResources.TypeReq, "Safety");
+            this.ClickInDialog(InvestigationResources.Create);
+            await this.WaitForStoreAsync("investigation", i => i.Any(r => Text(r, "name") == "Crane toppled"));
+            var investigationId = Guid.Parse(Text(this.Records("investigation").Single(r => Text(r, "name") == "Crane toppled"), "investigationId"));
+            this.WaitForDialogsClosed();
+
+            await this.Dialogs.InvokeAsync(() => { _ = modals.ShowEditInvestigationModal(investigationId); });
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Crane toppled"), Wait);
+            this.DialogField(InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Crane toppled on the pier");
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("investigation", i => i.Any(r => Text(r, "name") == "Crane toppled on the pier"));
+            this.WaitForDialogsClosed();
+            await this.Dialogs.InvokeAsync(() => { _ = modals.ShowAuditLogModal(investigationId); });
+
+            this.WaitForDialogText("Name changed from \"Crane toppled\" to \"Crane toppled on the pier\"");
+            this.WaitForDialogText("Admin User");
+        }
+
+        [Fact]
+        public async Task Audit_AuditLogListsTheFieldJustSaved()
+        {
+            await this.SignInAsync();
+            await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "Quay" });
+            var template = await this.Service<IAuditTemplateRestService>().PostAsync(new AuditTemplateModel { Name = "Quay template" });
+            var section = await this.Service<IAuditTemplateSectionRestService>().PostAsync(new AuditTemplateSectionModel { AuditTemplateId = template.AuditTemplateId, Name = "Berths", Order = 1 });
+            await this.Service<IAuditTemplateSectionQuestionRestService>().PostAsync(new AuditTemplateSectionQuestionModel { AuditTemplateSectionId = section.AuditTemplateSectionId, Name = "Fenders", Question = "Are the fenders sound?", Order = 1 });
+            await this.Service<IAuditTypeRestService>().PostAsync(new AuditTypeModel { Name = "Internal" });
+            await this.Service<IAuditFunctionRestService>().PostAsync(new AuditFunctionUpdateModel { Name = "Operations" });
+            var page = this.RenderPage<AssuredDashboard>();
+
+            ClickInPage(page, "Create Audit");
+            this.DialogInputs(2)[1].Change("Quay audit");
+            foreach (var (dropDown, item) in new[] { (0, "Quay"), (1, "Quay template"), (2, "Internal"), (3, "Operations"), (4, null), (5, null) })
+            {
+                this.PickInAuditDialog(dropDown, item);
+            }
+
+            this.Dialogs.Find("#TeamSelect div.e-input").Click();
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find("#TeamSelect li.e-list-item").Click(), Wait);
+            this.Dialogs.Find("#TeamSelect").FocusOut();
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("audit", a => a.Any(r => Text(r, "title") == "Quay audit"));
+            var auditId = Guid.Parse(Text(this.Records("audit").Single(r => Text(r, "title") == "Quay audit"), "auditId"));
+            this.WaitForDialogsClosed();
+
+            var modals = this.Service<IAssuredModalUiService>();
+            await this.Dialogs.InvokeAsync(() => { _ = modals.ShowAuditModal(auditId); });
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll(".e-dialog input.e-input").First(i => i.GetAttribute("value") == "Quay audit").Change("North quay audit"), Wait);
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("audit", a => a.Any(r => Text(r, "title") == "North quay audit"));
+            this.WaitForDialogsClosed();
+            await this.Dialogs.InvokeAsync(() => { _ = modals.ShowAuditLogModal(auditId); });
+
+            this.WaitForDialogText("Title changed from \"Quay audit\" to \"North quay audit\"");
             this.WaitForDialogText("Admin User");
         }
 
@@ -95,8 +178,7 @@ namespace Comet.Tests.Shared
 
             admin.WaitForAssertion(() => admin.Find($"button.e-contextmenu-toggle[title='#{scoreId}']").Click(), Wait);
             admin.WaitForAssertion(() => admin.FindAll("li.e-menu-item").First(li => li.TextContent.Trim() == "Edit").Click(), Wait);
-            this.Dialogs.WaitForAssertion(() => Assert.Equal("High", this.DialogInputs(1)[0].GetAttribute("value")), Wait);
-            this.DialogInputs(1)[0].Change("Very high");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll(".e-dialog input.e-input").First(i => i.GetAttribute("value") == "High").Change("Very high"), Wait);
             this.ClickInDialog("Save");
             await this.WaitForStoreAsync("riskmatrixscore", s => Text(s.Single(r => Text(r, "riskMatrixScoreId") == scoreId.ToString()), "name") == "Very high");
             var page = this.RenderCase<CaseDetails>(caseId);
@@ -161,6 +243,25 @@ namespace Comet.Tests.Shared
             return Guid.Parse(Text(this.Records("case").Single(c => Text(c, "name") == name), "caseId"));
 
             IElement CaseField(string label) => this.Dialogs.FindAll(".e-dialog form .row > div").First(p => p.QuerySelector("label:not(.e-checkbox-wrapper)")?.TextContent.Trim() == label);
+        }
+
+        /// <summary>The dialog's form column that holds the field with the given label.</summary>
+        private IElement DialogField(string label) =>
+            this.Dialogs.FindAll("div.col-md-6").First(c => c.QuerySelector(".label-container label")?.TextContent.Trim() == label);
+
+        private void PickInField(string label, string item)
+        {
+            this.Dialogs.WaitForAssertion(() => this.DialogField(label).QuerySelector("[role='combobox']").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.DialogField(label).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Contains(item)).Click(), Wait);
+        }
+
+        /// <summary>Picks the item (or the first) of the audit dialog's drop-down at that place; they have no labels of their own.</summary>
+        private void PickInAuditDialog(int dropDown, string item)
+        {
+            IElement Control() => this.Dialogs.FindAll(".e-dialog div.e-ddl.e-input-group")[dropDown];
+            this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", Control().ClassName), Wait);
+            Control().QuerySelector("div.e-input").Click();
+            this.Dialogs.WaitForAssertion(() => Control().QuerySelectorAll("li.e-list-item").First(li => item == null || li.TextContent.Trim() == item).Click(), Wait);
         }
 
         private static IHtmlInputElement Box(IRenderedComponent<SettingsPage> page, string label) =>
