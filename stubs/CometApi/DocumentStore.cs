@@ -126,14 +126,14 @@ namespace CometApi
 
         /// <summary>
         /// True when a record of another resource (or another record of this one) holds the id in one of
-        /// its properties, as a value or inside an array.
+        /// its properties, as a value or inside an array; a change log's entry tells of a record without using it.
         /// </summary>
         public bool IsReferenced(string resource, Guid id)
         {
             lock (this.gate)
             {
                 var text = id.ToString();
-                return this.resources.Any(r => r.Value.Any(d =>
+                return this.resources.Where(r => !Handlers.IsLog(r.Key)).Any(r => r.Value.Any(d =>
                     !(string.Equals(r.Key, resource, StringComparison.OrdinalIgnoreCase) && IdOf(resource, d) == id)
                     && d.Any(p => !string.Equals(p.Key, IdName(r.Key), StringComparison.OrdinalIgnoreCase) && Holds(p.Value, text))));
             }

@@ -20,6 +20,11 @@ namespace CometApi
         };
 
         /// <summary>
+        /// Whether the store is a change log.
+        /// </summary>
+        public static bool IsLog(string resource) => Logged.ContainsValue(resource.ToLowerInvariant());
+
+        /// <summary>
         /// Logs each create, update and delete that a request makes in a logged store, by the signed-in user; what the
         /// stand-in holds from its start is not logged.
         /// </summary>
