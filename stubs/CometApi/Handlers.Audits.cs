@@ -44,7 +44,7 @@ namespace CometApi
             Task.FromResult(Results.Json(!store.All(route.Store).Any(a => DocumentStore.Find(a, "parentId")?.ToString() == id.ToString() && DocumentStore.Find(a, "startDate") is not null), Json));
 
         /// <summary>
-        /// "NewCase": a case made as the server makes it, dated ("stamp=") and given the line's values as Create gives them, and numbered next
+        /// "NewCase": a case made as the server makes it, dated ("stamp=") and given the line's values and "with=" as Create gives them, and numbered next
         /// after the cases before it. The code names no format for a case number, so it is the plain number.
         /// </summary>
         private static async Task<IResult> NewCaseAsync(HttpContext context, DocumentStore store, Route route, Guid id)
@@ -53,6 +53,12 @@ namespace CometApi
             foreach (var value in route.Values)
             {
                 DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
+            }
+
+            // "with=" as for Create: the new case keeps the risk matrix as it stands, and when.
+            foreach (var kept in route.Arg("with") is null ? new JsonObject() : Snapshot(store, route))
+            {
+                created[kept.Key] = kept.Value?.DeepClone();
             }
 
             var number = store.All(route.Store).Select(c => int.TryParse(DocumentStore.Find(c, "caseNumberString")?.ToString(), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;

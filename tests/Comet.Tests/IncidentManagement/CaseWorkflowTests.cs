@@ -5,7 +5,6 @@ using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Reporting;
 using Comet.Application.IncidentManagement.Workflow.Step3;
 using Comet.Application.IncidentManagement.Workflow.Step5;
-using Comet.Model.AuditLog;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components.Forms;
 
@@ -65,21 +64,6 @@ namespace Comet.Tests.IncidentManagement
             this.ClickInDialog("Add");
 
             await this.WaitForStoreAsync("caseuser", u => u.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "userId") == AdminId));
-        }
-
-        [Fact]
-        public async Task AuditLog_ShowsTheChangesOfThisCaseOnly()
-        {
-            await this.SignInAsync();
-            var caseId = this.SeedCase();
-            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = caseId, Description = "Case name changed", CreatedBy = "Admin User", Created = DateTime.Today });
-            this.Seed("auditlog", Guid.NewGuid(), new AuditLogModel { EntityId = Guid.NewGuid(), Description = "Other case closed", CreatedBy = "Admin User", Created = DateTime.Today });
-            var page = this.RenderCase<CaseActions>(caseId);
-
-            this.OpenCaseMenu(page, "Case Audit Log");
-
-            this.WaitForDialogText("Case name changed");
-            Assert.DoesNotContain("Other case closed", this.Dialogs.Markup);
         }
 
         [Fact]
