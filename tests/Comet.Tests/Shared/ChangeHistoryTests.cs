@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using AngleSharp.Html.Dom;
 using Bunit;
@@ -85,19 +84,9 @@ namespace Comet.Tests.Shared
         public async Task Investigation_AuditLogListsTheFieldJustSaved()
         {
             await this.SignInAsync();
-            // The incident types the server offers the user, as the dashboard's tests set them up.
-            this.Api.Store.Save("incidenttype", new JsonObject { ["key"] = "SAF", ["value"] = "Safety" }, Guid.NewGuid());
-            await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "Pier" });
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Crane toppled");
             var modals = this.Service<ICometModalUiService>();
             this.RenderPage<InvestigateDashboard>();
-            await this.Dialogs.InvokeAsync(() => { _ = modals.ShowNewInvestigationModal(); });
-            this.Dialogs.WaitForAssertion(() => this.DialogField(InvestigationResources.InvestigationNameReq).QuerySelector("input").Change("Crane toppled"), Wait);
-            this.PickInField(InvestigationResources.LocationReq, "Pier");
-            this.PickInField(InvestigationResources.TypeReq, "Safety");
-            this.ClickInDialog(InvestigationResources.Create);
-            await this.WaitForStoreAsync("investigation", i => i.Any(r => Text(r, "name") == "Crane toppled"));
-            var investigationId = Guid.Parse(Text(this.Records("investigation").Single(r => Text(r, "name") == "Crane toppled"), "investigationId"));
-            this.WaitForDialogsClosed();
 
             await this.Dialogs.InvokeAsync(() => { _ = modals.ShowEditInvestigationModal(investigationId); });
             this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Crane toppled"), Wait);
@@ -248,12 +237,6 @@ namespace Comet.Tests.Shared
         /// <summary>The dialog's form column that holds the field with the given label.</summary>
         private IElement DialogField(string label) =>
             this.Dialogs.FindAll("div.col-md-6").First(c => c.QuerySelector(".label-container label")?.TextContent.Trim() == label);
-
-        private void PickInField(string label, string item)
-        {
-            this.Dialogs.WaitForAssertion(() => this.DialogField(label).QuerySelector("[role='combobox']").Click(), Wait);
-            this.Dialogs.WaitForAssertion(() => this.DialogField(label).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Contains(item)).Click(), Wait);
-        }
 
         /// <summary>Picks the item (or the first) of the audit dialog's drop-down at that place; they have no labels of their own.</summary>
         private void PickInAuditDialog(int dropDown, string item)
