@@ -967,7 +967,9 @@ namespace CometApi
                 keys = new List<KeyValuePair<string, string>> { new(parts[1], owner is null ? Guid.Empty.ToString() : Path(owner, parts[1])?.ToString()) };
             }
 
-            return store.All(resource).Where(d => keys.All(k => Selects(d, k.Key, k.Value))).ToList();
+            // A key or grouping that reads a record "with=" puts in ("RootMap.Category": a root cause's root map) reads it put in.
+            var records = keys.Any(k => k.Key.Contains('.')) || route.Arg("by")?.Contains('.') == true ? Filled(store, route, resource, store.All(resource)) : store.All(resource);
+            return records.Where(d => keys.All(k => Selects(d, k.Key, k.Value))).ToList();
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace Comet.Tests.Investigation
         /// sub-category answered Yes, a root map ticked is a root cause of the factor; unticked, it goes.
         /// </summary>
         [Fact]
-        public async Task RootCauseAnalysis_ARootMapPickedFromTheLibrary_IsARootCauseOfTheCometFactor_AndUntickingRemovesIt()
+        public async Task RootCauseAnalysis_ARootMapPickedFromTheLibrary_IsARootCauseOfTheCometFactor_AndUntickingOrAnsweringNoRemovesIt()
         {
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Pump seal leak");
@@ -89,6 +89,14 @@ namespace Comet.Tests.Investigation
             page.WaitForAssertion(() => Assert.Contains("C1", page.Find(".rootmap-row").TextContent), Wait);
             page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(false), Wait);
 
+            await this.WaitForStoreAsync("investigationrootcause", all => !all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
+
+            // Picked again, then "No" to its category and the deletion confirmed.
+            page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(true), Wait);
+            await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
+            page.WaitForAssertion(() => Assert.Contains("C1", page.Find(".rootmap-row").TextContent), Wait);
+            ClickInPage(page, "No");
+            this.ClickInHost("Yes");
             await this.WaitForStoreAsync("investigationrootcause", all => !all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
         }
 
