@@ -78,8 +78,13 @@ namespace Comet.Tests.IncidentManagement
             }
 
             var page = this.RenderPage<RiskMatrixImpact>();
-            page.WaitForAssertion(() => page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Fatality")).DragStart(), Wait);
-            page.FindAll("tr.e-row")[0].Drop();
+            page.WaitForAssertion(() => Assert.Contains("Fatality", page.Markup), Wait);
+            // Both events in one turn of the renderer, so that no render between them takes the handlers away.
+            await page.InvokeAsync(() =>
+            {
+                page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Fatality")).DragStart();
+                page.FindAll("tr.e-row")[0].Drop();
+            });
 
             await this.WaitForStoreAsync("riskmatriximpact", i => Text(i.OrderBy(r => (int)r["order"]).First(), "impact") == "Fatality");
         }
@@ -96,8 +101,11 @@ namespace Comet.Tests.IncidentManagement
 
             var page = this.RenderPage<RiskMatrixLikelihood>();
             page.WaitForAssertion(() => Assert.Contains("Almost certain", page.Markup), Wait);
-            page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Almost certain")).DragStart();
-            page.FindAll("tr.e-row")[0].Drop();
+            await page.InvokeAsync(() =>
+            {
+                page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Almost certain")).DragStart();
+                page.FindAll("tr.e-row")[0].Drop();
+            });
 
             page.WaitForAssertion(() => Assert.Contains("Almost certain", page.FindAll("tr.e-row")[0].TextContent), Wait);
             var orders = this.Records("riskmatrixlikelihood").OrderBy(l => (int)l["order"]).ToList();
