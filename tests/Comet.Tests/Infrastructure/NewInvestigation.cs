@@ -41,14 +41,21 @@ namespace Comet.Tests.Infrastructure
             }
 
             await ClickAsync(host, InvestigationResources.Create);
-            // The dialog goes on once the create is answered, after its last render.
-            for (var until = DateTime.UtcNow + DialogWait; navigation.Uri == before || !System.Text.RegularExpressions.Regex.IsMatch(navigation.Uri, "/[0-9a-f-]{36}$"); await Task.Delay(20))
-            {
-                Assert.True(DateTime.UtcNow < until, "The dialog never went on to the new investigation.");
-            }
-
+            await this.WaitForAddressAsync(uri => uri != before && System.Text.RegularExpressions.Regex.IsMatch(uri, "/[0-9a-f-]{36}$"));
             await this.DisposeComponentsAsync();
             return Guid.Parse(navigation.Uri[^36..]);
+        }
+
+        /// <summary>
+        /// Waits until the address is one the condition takes: a dialog goes on once its save is answered, after its last render.
+        /// </summary>
+        protected async Task WaitForAddressAsync(Func<string, bool> condition)
+        {
+            var navigation = this.Services.GetRequiredService<NavigationManager>();
+            for (var until = DateTime.UtcNow + DialogWait; !condition(navigation.Uri); await Task.Delay(20))
+            {
+                Assert.True(DateTime.UtcNow < until, $"The address stayed {navigation.Uri}.");
+            }
         }
 
         /// <summary>The dialog's form column that holds the field with the given label.</summary>

@@ -83,7 +83,7 @@ namespace Comet.Tests.Investigation
             Assert.Equal(locationId.ToString(), Text(created, "locationId"));
             Assert.Equal("SAF", Text(created, "type"));
             // The dialog goes on to the SID grid once the answer of the create is read.
-            this.Host.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{Text(created, "investigationId")}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
+            await this.WaitForAddressAsync(uri => uri.EndsWith($"sid-grid/{Text(created, "investigationId")}"));
         }
 
         [Fact]
