@@ -48,7 +48,7 @@ namespace CometApi
                 DocumentStore.Set(entity, "created", DateTime.UtcNow);
                 if (Linked(store, entity, "user", "assigneeId") is JsonObject assignee)
                 {
-                    DocumentStore.Set(entity, "assigneeName", $"{TextOf(assignee, "firstname")} {TextOf(assignee, "lastname")}");
+                    DocumentStore.Set(entity, "assigneeName", FullName(assignee));
                     DocumentStore.Set(entity, "assigneeEmailAddress", TextOf(assignee, "emailAddress"));
                 }
 

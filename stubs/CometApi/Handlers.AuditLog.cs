@@ -51,7 +51,7 @@ namespace CometApi
                     ["changeTypeDescription"] = changeType,
                     ["description"] = description,
                     ["created"] = DateTime.UtcNow,
-                    ["createdBy"] = user is null ? null : $"{DocumentStore.Find(user, "firstname")} {DocumentStore.Find(user, "lastname")}",
+                    ["createdBy"] = user is null ? null : FullName(user),
                 };
                 if (Logged[resource] == "ramauditlog")
                 {

@@ -27,7 +27,7 @@ namespace CometApi
                 DocumentStore.Set(audit, "auditTemplateFindingScoringSetScores", new JsonArray(Children(store, "score", "scoringset", findingSet).ToArray<JsonNode>()));
                 DocumentStore.Set(audit, "locationName", Field(Held(store, "location", audit), "name"));
                 DocumentStore.Set(audit, "auditFunctionName", Field(Held(store, "auditfunction", audit), "name"));
-                DocumentStore.Set(audit, "userName", Held(store, "user", audit) is JsonObject lead ? $"{DocumentStore.Find(lead, "firstname")} {DocumentStore.Find(lead, "lastname")}" : null);
+                DocumentStore.Set(audit, "userName", Held(store, "user", audit) is JsonObject lead ? FullName(lead) : null);
                 if (DateTime.TryParse(DocumentStore.Find(audit, "plannedStartDate")?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var start))
                 {
                     DocumentStore.Set(audit, "plannedEndDate", start.AddDays((int?)DocumentStore.Find(audit, "plannedDuration") ?? 0));
@@ -42,29 +42,6 @@ namespace CometApi
         /// </summary>
         private static Task<IResult> ChildrenNotStartedAsync(HttpContext context, DocumentStore store, Route route, Guid id) =>
             Task.FromResult(Results.Json(!store.All(route.Store).Any(a => DocumentStore.Find(a, "parentId")?.ToString() == id.ToString() && DocumentStore.Find(a, "startDate") is not null), Json));
-
-        /// <summary>
-        /// "NewCase": a case made as the server makes it, dated ("stamp=") and given the line's values and "with=" as Create gives them, and numbered next
-        /// after the cases before it. The code names no format for a case number, so it is the plain number.
-        /// </summary>
-        private static async Task<IResult> NewCaseAsync(HttpContext context, DocumentStore store, Route route, Guid id)
-        {
-            var created = Stamp(route, context, store, await BodyAsync(context) as JsonObject ?? new JsonObject());
-            foreach (var value in route.Values)
-            {
-                DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
-            }
-
-            // "with=" as for Create: the new case keeps the risk matrix as it stands, and when.
-            foreach (var kept in route.Arg("with") is null ? new JsonObject() : Snapshot(store, route))
-            {
-                created[kept.Key] = kept.Value?.DeepClone();
-            }
-
-            var number = store.All(route.Store).Select(c => int.TryParse(DocumentStore.Find(c, "caseNumberString")?.ToString(), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
-            DocumentStore.Set(created, "caseNumberString", number.ToString(CultureInfo.InvariantCulture));
-            return Results.Json(store.Save(route.Store, created, Guid.NewGuid()), Json);
-        }
 
         /// <summary>
         /// "RiskRating": the rating sent (a cell of the risk matrix) is kept, dated, as the case's RiskMatrixScoreLocation, with its score
@@ -91,8 +68,7 @@ namespace CometApi
         /// <summary>
         /// The record of the store whose id the record holds in "&lt;store&gt;Id" (an audit's template, location, lead auditor).
         /// </summary>
-        private static JsonObject Held(DocumentStore store, string resource, JsonObject record) =>
-            Guid.TryParse(DocumentStore.Find(record, DocumentStore.IdName(resource))?.ToString(), out var heldId) ? store.Get(resource, heldId) : null;
+        private static JsonObject Held(DocumentStore store, string resource, JsonObject record) => Linked(store, record, resource, DocumentStore.IdName(resource));
 
         private static JsonNode Field(JsonObject record, string name) => record is null ? null : DocumentStore.Find(record, name)?.DeepClone();
     }

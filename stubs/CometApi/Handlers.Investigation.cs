@@ -21,11 +21,11 @@ namespace CometApi
         private static void DeriveInvestigation(JsonObject investigation, JsonObject user, DocumentStore store)
         {
             var (id, userId) = (DocumentStore.IdOf("investigation", investigation)?.ToString(), user is null ? null : DocumentStore.IdOf("user", user)?.ToString());
-            var lead = Guid.TryParse(DocumentStore.Find(investigation, "userId")?.ToString(), out var leadId) ? store.Get("user", leadId) : null;
+            var lead = Held(store, "user", investigation);
             DocumentStore.Set(investigation, "isInvestigator", userId is not null && (DocumentStore.Find(investigation, "userId")?.ToString() == userId
                 || store.All("investigationuser").Any(m => DocumentStore.Find(m, "investigationId")?.ToString() == id && DocumentStore.Find(m, "userId")?.ToString() == userId)));
             DocumentStore.Set(investigation, "categories", new JsonArray(store.GetMany("category", DocumentStore.Find(investigation, "categoryIds")).ToArray<JsonNode>()));
-            DocumentStore.Set(investigation, "userName", lead is null ? null : $"{DocumentStore.Find(lead, "firstname")} {DocumentStore.Find(lead, "lastname")}");
+            DocumentStore.Set(investigation, "userName", lead is null ? null : FullName(lead));
             DocumentStore.Set(investigation, "user", lead);
         }
 
@@ -62,12 +62,12 @@ namespace CometApi
         /// <summary>
         /// The incident types a user may investigate: those whose Investigate right the user's roles hold.
         /// </summary>
-        private static IResult IncidentTypes(HttpContext context, DocumentStore store)
+        private static Task<IResult> IncidentTypesAsync(HttpContext context, DocumentStore store, Route route, Guid id)
         {
             var held = store.GetMany("role", DocumentStore.Find(CurrentUser(context, store) ?? new JsonObject(), "roleIds"))
                 .Aggregate(0L, (rights, role) => rights | Flags(DocumentStore.Find(role, "investigatePermission")));
-            return Results.Json(IncidentTypeConstant.GetValuesAndDescriptionsToList
-                .Where(t => (long)IncidentTypeConstant.MapConstantToPermission(t.Key) is var needed && (held & needed) == needed).ToList(), Json);
+            return Task.FromResult(Results.Json(IncidentTypeConstant.GetValuesAndDescriptionsToList
+                .Where(t => (long)IncidentTypeConstant.MapConstantToPermission(t.Key) is var needed && (held & needed) == needed).ToList(), Json));
         }
     }
 }

@@ -106,10 +106,12 @@ namespace CometApi
                         DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
                     }
 
-                    // "last=Order": the new record goes after the others (of its parent), numbered from 1.
-                    if (route.Arg("last") is string last)
+                    // "last=Order": the new record goes after the others (of its parent), numbered from 1; "last=Field:text" holds the
+                    // number as text (a case's number).
+                    if (route.Arg("last")?.Split(':') is [var last, .. var asText])
                     {
-                        DocumentStore.Set(created, last, Select(store, resource, keys, route, context).Select(d => (int?)DocumentStore.Find(d, last) ?? 0).DefaultIfEmpty(0).Max() + 1);
+                        var next = Select(store, resource, keys, route, context).Select(d => int.TryParse(DocumentStore.Find(d, last)?.ToString(), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
+                        DocumentStore.Set(created, last, asText is ["text"] ? next.ToString(CultureInfo.InvariantCulture) : next);
                     }
 
                     Stamp(route, context, store, created);
@@ -631,8 +633,6 @@ namespace CometApi
                     return reported is null ? Results.NotFound() : Results.File(Encoding.UTF8.GetBytes(reported.ToJsonString(Json)), "application/octet-stream", $"{resource}-{id}.json");
                 case "Ok":
                     return Results.Ok();
-                case "IncidentTypes":
-                    return IncidentTypes(context, store);
                 default:
                     // A rule of the server that the kinds above don't express stands in a file of its own (Handlers.<Area>.cs), as the
                     // method named after its kind with "Async", taking what this method takes.
@@ -670,6 +670,11 @@ namespace CometApi
             return handler.ReadJsonWebToken(bearer[7..].Trim()).TryGetPayloadValue<string>("unique_name", out var userId) && Guid.TryParse(userId, out var id)
                 ? store.Get("user", id) : null;
         }
+
+        /// <summary>
+        /// A user's name as the server writes it: first name and last name.
+        /// </summary>
+        private static string FullName(JsonObject user) => $"{DocumentStore.Find(user, "firstname")} {DocumentStore.Find(user, "lastname")}";
 
         private static IResult Found(JsonObject document) => document is null ? Results.NotFound() : Results.Json(document, Json);
 
@@ -846,7 +851,7 @@ namespace CometApi
             foreach (var field in author is null ? Array.Empty<string>() : route.Arg("author")?.Split(':') ?? Array.Empty<string>())
             {
                 DocumentStore.Set(record, field, field.EndsWith("Id", StringComparison.OrdinalIgnoreCase)
-                    ? DocumentStore.IdOf("user", author)?.ToString() : $"{DocumentStore.Find(author, "firstname")} {DocumentStore.Find(author, "lastname")}");
+                    ? DocumentStore.IdOf("user", author)?.ToString() : FullName(author));
             }
 
             return record;

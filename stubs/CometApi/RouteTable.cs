@@ -149,8 +149,9 @@ namespace CometApi
             "GET audittype/get-all-for-dashboard List",
             "GET audittype/get-for-dashboard/{id} Get",
             "GET case/additional-details/{id} Get store=additionaldetails",
-            // A new case keeps the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update.
-            $"POST case NewCase stamp=createdOnDateTime IsArchived=false IsDeleted=false {RiskMatrixSnapshot}",
+            // A new case is dated and numbered next (the code names no format for a case number, so it is the plain number), and keeps
+            // the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update.
+            $"POST case Create stamp=createdOnDateTime last=caseNumberString:text IsArchived=false IsDeleted=false {RiskMatrixSnapshot}",
             // An update sends the case's fields; its number, rating and snapshot are the server's to keep.
             "PUT case/{id:guid} Set",
             "GET case/{id:guid} Compose with=casereview:caseReviews:entityId:review",
