@@ -53,10 +53,17 @@ namespace Comet.Tests.Administration
             this.Dialogs.WaitForAssertion(() => Button(this.Dialogs, text).Click(), Wait);
         }
 
-        /// <summary>The input of the dialog's text box labelled with the given placeholder.</summary>
-        protected IElement DialogInput(string placeholder)
+        /// <summary>
+        /// The input of the dialog's text box labelled with the given placeholder; for an edit dialog,
+        /// once it shows the value the dialog loads (typing before the load is overwritten by it).
+        /// </summary>
+        protected IElement DialogInput(string placeholder, string loaded = null)
         {
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find($"input[placeholder='{placeholder}']"), Wait);
+            this.Dialogs.WaitForAssertion(() =>
+            {
+                var input = this.Dialogs.Find($"input[placeholder='{placeholder}']");
+                Assert.True(loaded == null || input.GetAttribute("value") == loaded);
+            }, Wait);
             return this.Dialogs.Find($"input[placeholder='{placeholder}']");
         }
 

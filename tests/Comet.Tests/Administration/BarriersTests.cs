@@ -41,7 +41,7 @@ namespace Comet.Tests.Administration
             var page = this.RenderPage<BarriersPage>();
 
             ClickInRow(page, "Handrail", "Edit");
-            this.DialogInput("Barrier*").Change("Guard rail");
+            this.DialogInput("Barrier*", "Handrail").Change("Guard rail");
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync(Barriers, barriers => barriers.Any(b => Text(b, "barrierId") == Text(barrier, "barrierId") && Text(b, "name") == "Guard rail"));

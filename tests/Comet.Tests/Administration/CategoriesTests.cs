@@ -40,7 +40,7 @@ namespace Comet.Tests.Administration
 
             ClickInRow(page, "Lifting", "Edit");
             this.WaitForDialogText("Edit Category");
-            this.DialogInput("Name").Change("Lifting operations");
+            this.DialogInput("Name", "Lifting").Change("Lifting operations");
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync("category", categories => categories.Any(c => Text(c, "categoryId") == Text(category, "categoryId") && Text(c, "name") == "Lifting operations"));

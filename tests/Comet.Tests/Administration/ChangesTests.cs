@@ -39,7 +39,7 @@ namespace Comet.Tests.Administration
             var page = this.RenderPage<ChangesPage>();
 
             ClickInRow(page, "New supervisor", "Edit");
-            page.WaitForAssertion(() => Assert.Contains("Edit changes", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Equal("New supervisor", page.Find("input[placeholder='Name']").GetAttribute("value")), Wait);
             page.Find("input[placeholder='Name']").Change("New shift supervisor");
             ClickInPage(page, "Save");
 

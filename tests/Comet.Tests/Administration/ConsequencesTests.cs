@@ -40,7 +40,7 @@ namespace Comet.Tests.Administration
             ClickInRow(page, "Injury", "Edit");
             // The dialog fills its form from the API; typing before that would be overwritten.
             this.Dialogs.WaitForAssertion(() => Assert.Equal("Injury", this.DialogInput("Name").GetAttribute("value")), Wait);
-            this.DialogInput("Name").Change("Minor injury");
+            this.DialogInput("Name", "Injury").Change("Minor injury");
             this.ClickInDialog("Edit");
 
             await this.WaitForApiAsync("consequence", consequences => consequences.Any(c => Text(c, "consequenceId") == Text(consequence, "consequenceId") && Text(c, "name") == "Minor injury"));

@@ -39,7 +39,7 @@ namespace Comet.Tests.Administration
             var page = this.RenderPage<DocumentsPage>();
 
             ClickInRow(page, "manual.pdf", "Edit");
-            this.DialogInput("Name").Change("");
+            this.DialogInput("Name", "manual.pdf").Change("");
             this.ClickInDialog("Save");
             this.WaitForDialogText("The Name field is required.");
 

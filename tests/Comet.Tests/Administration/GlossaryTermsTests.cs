@@ -42,6 +42,7 @@ namespace Comet.Tests.Administration
 
             ClickInRow(page, "LTI", "Edit");
             this.WaitForDialogText("Edit Glossary Term");
+            this.Dialogs.WaitForAssertion(() => Assert.Equal("Lost time", this.DialogInputs(2)[1].GetAttribute("value")), Wait);
             this.DialogInputs(2)[1].Change("Lost time injury");
             this.ClickInDialog("Save");
 

@@ -40,7 +40,7 @@ namespace Comet.Tests.Administration
 
             ClickInRow(page, "Day shift", "Edit");
             this.WaitForDialogText("Edit Group");
-            this.DialogInput("Name").Change("Early shift");
+            this.DialogInput("Name", "Day shift").Change("Early shift");
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync("group", groups => groups.Any(g => Text(g, "groupId") == Text(group, "groupId") && Text(g, "name") == "Early shift"));

@@ -45,7 +45,7 @@ namespace Comet.Tests.Administration
             var page = this.RenderPage<Hazards>();
 
             ClickInRow(page, "Slips", "Edit");
-            this.DialogInput("Hazard name*").Change("Slips and trips");
+            this.DialogInput("Hazard name*", "Slips").Change("Slips and trips");
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync("hazard", hazards => hazards.Any(h => Text(h, "hazardId") == Text(hazard, "hazardId") && Text(h, "name") == "Slips and trips"));

@@ -41,7 +41,7 @@ namespace Comet.Tests.Administration
 
             ClickInRow(page, "Observer", "Edit");
             this.WaitForDialogText("Edit investigation role");
-            this.DialogInput("Role name").Change("Silent observer");
+            this.DialogInput("Role name", "Observer").Change("Silent observer");
             this.ClickInDialog("Add");
 
             await this.WaitForApiAsync("investigationuserrole", roles => roles.Any(r => Text(r, "investigationUserRoleId") == Text(role, "investigationUserRoleId") && Text(r, "roleName") == "Silent observer"));

@@ -64,7 +64,7 @@ namespace Comet.Tests.Administration
             page.WaitForAssertion(() => page.Find($"li[data-uid='{Text(office, "locationId")}'] input[type=checkbox]").Change(true), Wait);
             ClickInPage(page, "Edit Location");
             this.WaitForDialogText("Edit Location");
-            this.DialogInput("Name").Change("Head office");
+            this.DialogInput("Name", "Office").Change("Head office");
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync("location", locations => locations.Any(l => Text(l, "locationId") == Text(office, "locationId") && Text(l, "name") == "Head office"));

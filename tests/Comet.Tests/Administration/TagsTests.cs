@@ -42,7 +42,7 @@ namespace Comet.Tests.Administration
 
             ClickInRow(page, "Onshore", "Edit");
             this.WaitForDialogText("Edit Tag");
-            this.DialogInput("Name").Change("Onshore site");
+            this.DialogInput("Name", "Onshore").Change("Onshore site");
             this.ClickInDialog("Edit");
 
             await this.WaitForApiAsync("tag", tags => tags.Any(t => Text(t, "tagId") == Text(tag, "tagId") && Text(t, "name") == "Onshore site"));

@@ -106,6 +106,7 @@ namespace Comet.Tests.Administration
 
             ClickInRow(page, "carl.diaz@comet.local", "Edit");
             this.WaitForDialogText("Edit User");
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Carl"), Wait);
             Pick(this.Dialogs, "Roles*", "Planner");
             this.ClickInDialog("Save");
 

@@ -38,7 +38,7 @@ namespace Comet.Tests.Assured
             page.WaitForAssertion(() => Assert.Contains("Harbour Audits", page.Markup), Wait);
 
             ClickInRow(page, "Harbour Audits", "Edit");
-            this.DialogInput("Vendor Name").Change("Harbour Audits Ltd");
+            this.DialogInput("Vendor Name", "Harbour Audits").Change("Harbour Audits Ltd");
             this.ClickInDialog("Save");
             await this.WaitForApiAsync("auditvendor", vendors => vendors.Any(v => Text(v, "auditVendorId") == Text(vendor, "auditVendorId") && Text(v, "name") == "Harbour Audits Ltd"));
 

@@ -40,7 +40,7 @@ namespace Comet.Tests.IncidentManagement
             Assert.All(this.Records("riskmatrixcategory"), r => Assert.True((int?)r["order"] <= int.Parse(order)));
 
             ClickInRow(page, "Environment", "Edit");
-            this.DialogInput("Name*").Change("Environmental");
+            this.DialogInput("Name*", "Environment").Change("Environmental");
             this.ClickInDialog("Save");
 
             await this.WaitForStoreAsync("riskmatrixcategory", c => c.Any(r => Text(r, "name") == "Environmental" && Text(r, "order") == order) && c.All(r => Text(r, "name") != "Environment"));

@@ -75,6 +75,8 @@ namespace Comet.Tests.Investigation
             await this.SignInAsync();
             var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Pump seal leak");
             var rootMapId = this.LibraryId("rootmap", "C1").ToString();
+            InvestigationCometFactorNavModel factor = null;
+            this.Services.GetRequiredService<IRootCauseAnalysisUiService>().CurrentCometFactorNav.Subscribe(nav => factor = nav);
 
             var page = this.RenderPage<RootCauseAnalysis>(investigationId);
             page.WaitForAssertion(() => Assert.Contains("Communication Verbal", page.Markup), Wait);
@@ -94,7 +96,8 @@ namespace Comet.Tests.Investigation
             // Picked again, then "No" to its category and the deletion confirmed.
             page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(true), Wait);
             await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
-            page.WaitForAssertion(() => Assert.Contains("C1", page.Find(".rootmap-row").TextContent), Wait);
+            // "No" asks first only once the page has reloaded the factor with its root cause.
+            page.WaitForAssertion(() => Assert.True(factor?.Communication), Wait);
             ClickInPage(page, "No");
             this.ClickInHost("Yes");
             await this.WaitForStoreAsync("investigationrootcause", all => !all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));

@@ -58,7 +58,7 @@ namespace Comet.Tests.Assured.Admin
             this.WaitForDialogsClosed();
 
             ClickInRow(page, "Offshore", "Edit");
-            this.DialogInput(placeholder).Change("Onshore");
+            this.DialogInput(placeholder, "Offshore").Change("Onshore");
             this.ClickInDialog("Save");
             await this.WaitForApiAsync(resource, entries => entries.Any(e => Text(e, "name") == "Onshore") && entries.All(e => Text(e, "name") != "Offshore"));
             this.WaitForDialogsClosed();
