@@ -78,17 +78,26 @@ namespace Comet.Tests.Administration
         protected static void Pick<T>(IRenderedComponent<T> root, string placeholder, string item) where T : IComponent
         {
             root.WaitForAssertion(() => Assert.NotNull(DropDown(root, placeholder)), Wait);
-            var place = DropDowns(root).IndexOf(DropDown(root, placeholder));
-            DropDown(root, placeholder).QuerySelector("div.e-input").Click();
+            // Each element is found and used in one turn of the renderer: the form may render again
+            // as it reads its lists.
+            var place = -1;
+            root.InvokeAsync(() =>
+            {
+                place = DropDowns(root).IndexOf(DropDown(root, placeholder));
+                DropDowns(root)[place].QuerySelector("div.e-input").Click();
+            }).GetAwaiter().GetResult();
             root.WaitForAssertion(() => Assert.NotNull(DropDownItem(root, placeholder, item)), Wait);
-            DropDownItem(root, placeholder, item).Click();
+            root.InvokeAsync(() => DropDownItem(root, placeholder, item).Click()).GetAwaiter().GetResult();
 
             // A multi-select hands its picks over when focus leaves it, as it does when the user
             // goes on to the next field or button.
-            if (DropDowns(root)[place].ClassList.Contains("e-multiselect"))
+            root.InvokeAsync(() =>
             {
-                DropDowns(root)[place].TriggerEvent("onfocusout", new Microsoft.AspNetCore.Components.Web.FocusEventArgs());
-            }
+                if (DropDowns(root)[place].ClassList.Contains("e-multiselect"))
+                {
+                    DropDowns(root)[place].TriggerEvent("onfocusout", new Microsoft.AspNetCore.Components.Web.FocusEventArgs());
+                }
+            }).GetAwaiter().GetResult();
         }
 
         protected void WaitForDialogText(string text) =>
