@@ -88,12 +88,14 @@ namespace Comet.Tests.Investigation
 
             await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r =>
                 Text(r, "investigationCometFactorId") == cometFactorId.ToString() && Text(r, "rootMapId") == rootMapId));
-            page.WaitForAssertion(() => Assert.Contains("C1", page.Find(".rootmap-row").TextContent), Wait);
+            // The row deletes the root cause its tick made, so it is unticked once it shows that tick done (ticked, enabled again).
+            page.WaitForAssertion(() => Assert.True(page.Find(".rootmap-row input[type='checkbox']") is var box && box.HasAttribute("checked") && !box.HasAttribute("disabled")), Wait);
             page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(false), Wait);
 
             await this.WaitForStoreAsync("investigationrootcause", all => !all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
 
-            // Picked again, then "No" to its category and the deletion confirmed.
+            // Picked again once the untick is done (the row enabled again), then "No" to its category and the deletion confirmed.
+            page.WaitForAssertion(() => Assert.True(page.Find(".rootmap-row input[type='checkbox']") is var box && !box.HasAttribute("checked") && !box.HasAttribute("disabled")), Wait);
             page.WaitForAssertion(() => page.Find(".rootmap-row input[type='checkbox']").Change(true), Wait);
             await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
             // "No" asks first only once the page has reloaded the factor with its root cause.
@@ -112,7 +114,9 @@ namespace Comet.Tests.Investigation
 
             var page = this.RenderPage<RootCauseReview>(investigationId);
             page.WaitForAssertion(() => Assert.Equal("C1", page.Find(".rc-tile p").TextContent.Trim()), Wait);
-            page.Find(".rc-tile").Click();
+            // Found and clicked in one go on the renderer: the page reads its comet factors a second time as its parameters are
+            // set, drawing the tile anew.
+            await page.InvokeAsync(() => page.Find(".rc-tile").Click());
             page.WaitForAssertion(() => page.Find(".e-dialog textarea"), Wait);
             page.Find(".e-dialog textarea").Change("The permit was never briefed.");
             ClickInPage(page, "Save");

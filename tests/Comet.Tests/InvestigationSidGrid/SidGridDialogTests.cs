@@ -76,6 +76,12 @@ namespace Comet.Tests.InvestigationSidGrid
             this.Host = this.Render<ModalDialogHost>();
 
             _ = this.Services.GetRequiredService<ICometModalUiService>().ShowInvestigationChangesModal(investigationId);
+            // The dialog draws its form before it has loaded the changes and draws it again once they are in, which can take
+            // a drop-down away mid-pick; heard after the dialog's own subscription, the load is drawn once the wait ends.
+            this.HostInput("Description req");
+            var loaded = false;
+            using var changes = this.Services.GetRequiredService<IInvestigationChangeUiService>().Changes.Subscribe(_ => loaded = true);
+            this.Host.WaitForAssertion(() => Assert.True(loaded), Wait);
             Pick(this.Host, "Category req", "Training");
             this.Host.WaitForAssertion(() => Assert.DoesNotContain(this.Host.FindAll("li.e-list-item"), li => li.TextContent.Trim() == "New crane"), Wait);
             Pick(this.Host, "Change req", "New contractor crew");
