@@ -48,7 +48,8 @@ namespace Comet.Tests.Assured
             var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigation.InvestigationId));
 
             page.WaitForAssertion(() => Assert.Equal(new[] { "Communication Written", "Communication Verbal" }, page.FindAll("h6.sub-category").Select(h => h.TextContent)), Wait);
-            page.FindAll(".comet-lite-notepad-card .tab-container .tab")[1].Click();
+            // Found and clicked on the renderer's dispatcher: the page renders again as it loads, and a tab's click handler with it.
+            await page.InvokeAsync(() => page.FindAll(".comet-lite-notepad-card .tab-container .tab")[1].Click());
             page.WaitForAssertion(() => Assert.Equal(new[] { "Operating Environment Individual", "Operating Environment Organisational" }, page.FindAll("h6.sub-category").Select(h => h.TextContent)), Wait);
         }
 

@@ -187,7 +187,8 @@ namespace Comet.Tests.Assured
             await this.WaitForApiAsync("auditsectionquestionfindingdocument", documents => documents.Any(d => Text(d, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
 
             this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("[role='tab']").First(t => t.TextContent.Contains("COMET Notepad")).Click(), Wait);
-            this.ClickInDialog("Negatively");
+            // The notepad renders again as the tab switch is handled; the item's button is clicked on the renderer's dispatcher.
+            await ClickAsync(this.Dialogs, "Negatively");
             await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString() && Text(n, "code") == "C1"));
         }
 

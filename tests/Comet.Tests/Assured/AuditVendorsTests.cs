@@ -1,6 +1,9 @@
+using System.Reactive.Linq;
 using Bunit;
+using Comet.Services.Interface;
 using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 using AuditVendorsPage = Comet.Application.Assured.Admin.AuditVendors.AuditVendors;
 
 namespace Comet.Tests.Assured
@@ -18,6 +21,8 @@ namespace Comet.Tests.Assured
         public async Task Add_RequiresTheName_ThenCreatesTheVendor()
         {
             var page = this.RenderPage<AuditVendorsPage>();
+            // The page's list, once loaded (an empty list looks the same before); a load answered after the add would drop the vendor.
+            await this.Services.GetRequiredService<IAuditVendorsUiService>().AuditVendors.FirstAsync().Timeout(Wait);
 
             ClickInPage(page, "Create Vendor");
             this.ClickInDialog("Save");

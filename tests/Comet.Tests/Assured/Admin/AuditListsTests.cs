@@ -1,11 +1,14 @@
+using System.Reactive.Linq;
 using Bunit;
 using Comet.Application.Assured.Admin.AuditAssuranceTypes;
 using Comet.Application.Assured.Admin.AuditCriteria;
 using Comet.Application.Assured.Admin.AuditFindingTypes;
 using Comet.Application.Assured.Admin.AuditFunctions;
+using Comet.Services.Interface;
 using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.Assured.Admin
 {
@@ -26,10 +29,10 @@ namespace Comet.Tests.Assured.Admin
         [InlineData("auditfunctions")]
         public Task Add_Rename_Delete_ChangeTheEntryInTheApi(string route) => route switch
         {
-            "audittypes" => this.AddRenameDeleteAsync<AuditAssuranceTypes>("Create Assurance Type", "Assurance Type Name", "audittype"),
-            "auditcriteria" => this.AddRenameDeleteAsync<AuditCriteria>("Create Criteria", "Audit Criteria Name", "auditcriteria"),
-            "auditfindingtype" => this.AddRenameDeleteAsync<AuditFindingTypes>("Create Finding Type", "Finding Type", "auditfindingtype"),
-            _ => this.AddRenameDeleteAsync<AuditFunctions>("Create Function", "Function Name", "auditfunction"),
+            "audittypes" => this.AddRenameDeleteAsync<AuditAssuranceTypes>("Create Assurance Type", "Assurance Type Name", "audittype", this.Services.GetRequiredService<IAuditTypeUiService>().AssuranceTypes),
+            "auditcriteria" => this.AddRenameDeleteAsync<AuditCriteria>("Create Criteria", "Audit Criteria Name", "auditcriteria", this.Services.GetRequiredService<IAuditCriteriaUiService>().AuditCriterias),
+            "auditfindingtype" => this.AddRenameDeleteAsync<AuditFindingTypes>("Create Finding Type", "Finding Type", "auditfindingtype", this.Services.GetRequiredService<IAuditFindingTypeUiService>().FindingTypes),
+            _ => this.AddRenameDeleteAsync<AuditFunctions>("Create Function", "Function Name", "auditfunction", this.Services.GetRequiredService<IAuditFunctionsUiService>().AuditFunctions),
         };
 
         [Fact]
@@ -47,9 +50,11 @@ namespace Comet.Tests.Assured.Admin
             }, Wait);
         }
 
-        private async Task AddRenameDeleteAsync<TPage>(string create, string placeholder, string resource) where TPage : IComponent
+        private async Task AddRenameDeleteAsync<TPage>(string create, string placeholder, string resource, IObservable<object> list) where TPage : IComponent
         {
             var page = this.RenderPage<TPage>();
+            // The page's list, once loaded (an empty list looks the same before); a load answered after the add would drop the entry.
+            await list.FirstAsync().Timeout(Wait);
 
             ClickInPage(page, create);
             this.DialogInput(placeholder).Change("Offshore");

@@ -75,6 +75,7 @@ namespace Comet.Tests.Assured.Admin
             this.DialogInputs(1)[0].Change("Well control");
             this.ClickInDialog("Save");
             await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "name") == "Well control" && Text(q, "auditTemplateSectionId") == sectionId));
+            this.WaitForDialogsClosed();
             page.WaitForAssertion(() => page.FindAll("textarea")[0].Change("Is the blowout preventer tested weekly?"), Wait);
             page.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click();
             await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "name") == "Well control" && Text(q, "question") == "Is the blowout preventer tested weekly?"));
@@ -141,13 +142,13 @@ namespace Comet.Tests.Assured.Admin
 
         /// <summary>
         /// Drags the item onto the target in one turn of the renderer, so that no render between the two
-        /// events takes the handlers away.
+        /// events takes the handlers away; done once the drop is handled (the order saved and the template reloaded).
         /// </summary>
         private static Task Drag(IRenderedComponent<AuditTemplate> page, int card, int item, int target) =>
             page.InvokeAsync(() =>
             {
                 Items(page, card)[item].DragStart();
-                Items(page, card)[target].Drop();
+                return Items(page, card)[target].DropAsync(new Microsoft.AspNetCore.Components.Web.DragEventArgs());
             });
 
         /// <summary>The drag and drop items of the sections (0) or questions (1) card.</summary>

@@ -192,6 +192,10 @@ public class AuditSectionsViewModel : ViewModelBase
 
         FindingScores = incomingAudit?.AuditTemplateFindingScoringSetScores;
         HandleOptionalParameters();
+
+        // A later push (the audit reloaded after a save) is shown in the current section too: the view is
+        // not always recreated by the loading state between the pushes (two changes may meet in one render).
+        if (CurrentSection is not null && SelectedSectionIndex < (AuditSections?.Count ?? 0)) SetCurrentAuditSection();
     }
 
     private void HandleOptionalParameters()
