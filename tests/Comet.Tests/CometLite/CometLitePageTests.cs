@@ -15,6 +15,8 @@ namespace Comet.Tests.CometLite
     {
         protected CometLitePageTests(ApiServer api) : base(api)
         {
+            // The browser measures the layout's stepper; a width of 0 would have it measure and render again after every render.
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
         }
 
         /// <summary>

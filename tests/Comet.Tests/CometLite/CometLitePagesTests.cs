@@ -42,8 +42,14 @@ namespace Comet.Tests.CometLite
             page.FindAll("input[role='switch']")[0].Change(true);
             await WaitForAsync(() => this.Api.Store.All("cometlitenote").Any(n =>
                 Text(n, "investigationEventId") == eventId.ToString() && Text(n, "notepadRootMapId") == rootMapId.ToString()));
-            page.WaitForAssertion(() => page.Find(".detail-switch-container textarea").Change("Permit not signed"), Wait);
-            page.Find(".detail-switch-container textarea").Blur();
+            // The row holds its note once its sub-category opens (evidence sent before that makes a second note); typed and left in
+            // one turn of the renderer, so that the row's reload after the tick doesn't clear the text in between.
+            page.WaitForAssertion(() =>
+            {
+                Assert.DoesNotContain("sub-category-disabled", page.Find(".sub-category-container").ClassName);
+                Assert.NotNull(page.Find(".detail-switch-container textarea"));
+            }, Wait);
+            await page.InvokeAsync(() => { page.Find(".detail-switch-container textarea").Change("Permit not signed"); page.Find(".detail-switch-container textarea").Blur(); });
 
             await WaitForAsync(() => this.Api.Store.All("cometlitenote").Any(n => Text(n, "notepadRootMapId") == rootMapId.ToString() && Text(n, "evidence") == "Permit not signed"));
             // The row's code C1 falls in written communication, whose root maps open for picking.

@@ -46,6 +46,8 @@ namespace Comet.Tests.CometLite
             var action = await this.CreateAsync("actionentity", new { name = "Fix gate", status = "OPE" });
             var id = Guid.Parse(Text(action, "actionEntityId"));
             var page = this.Render<ExternalAction>(p => p.Add(a => a.ActionEntityId, id));
+            // "Close Action" shows before the page has loaded its action.
+            page.WaitForAssertion(() => Assert.Contains("Fix gate", page.Markup), Wait);
 
             ClickInPage(page, "Close Action");
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Save"), Wait);

@@ -29,6 +29,8 @@ namespace Comet.Tests.IncidentManagement
             var page = this.RenderPage<HoursWorkedAdmin>();
 
             page.WaitForAssertion(() => page.FindAll(".e-list-text").First(n => n.TextContent.Contains("North site")).Click(), Wait);
+            // Hours typed before the location's hours are loaded are dropped by the load; its total shows once loaded.
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll(".e-summarycell"), c => c.TextContent.Trim() == "0"), Wait);
             page.WaitForAssertion(() => page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Operators")).QuerySelector("input[placeholder='Input hours']").Change("1200"), Wait);
             ClickInPage(page, "Save");
 

@@ -51,6 +51,8 @@ namespace Comet.Tests.Shared
             var page = this.RenderPage<HoursWorkedAdmin>();
 
             page.WaitForAssertion(() => page.FindAll(".e-list-text").First(n => n.TextContent.Contains("East yard")).Click(), Wait);
+            // Hours typed before the location's hours are loaded are dropped by the load; its total shows once loaded.
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll(".e-summarycell"), c => c.TextContent.Trim() == "0"), Wait);
             page.WaitForAssertion(() => page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Employee")).QuerySelector("input[placeholder='Input hours']").Change("1200"), Wait);
             ClickInPage(page, "Save");
             await this.WaitForStoreAsync("hoursworked", h => h.Any(r => Text(r, "hours") == "1200"));

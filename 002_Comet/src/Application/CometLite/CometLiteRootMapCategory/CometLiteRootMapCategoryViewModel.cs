@@ -153,9 +153,9 @@ namespace Comet.Application.CometLite.CometLiteRootMapCategory
         public bool NotepadSubCategoryChecked(RootMapModel rootMap)
         {
             // A subcategory missing from the dictionary yields default(KeyValuePair).Value, which
-            // is false, so its rows are disabled. This throws if no dictionary has been received
-            // yet.
-            return this.CheckedSubCategories.FirstOrDefault(x => x.Key == rootMap.SubCategory).Value;
+            // is false, so its rows are disabled; so are all of them until the notepad beside the
+            // list has made the dictionary.
+            return this.CheckedSubCategories?.FirstOrDefault(x => x.Key == rootMap.SubCategory).Value == true;
         }
 
         /// <summary>

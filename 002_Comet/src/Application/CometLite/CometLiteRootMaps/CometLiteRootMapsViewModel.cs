@@ -119,7 +119,8 @@ public class CometLiteRootMapsViewModel : ViewModelBase, IDisposable
     public bool IsSubCategoryChecked(RootMapCategoryDisplayModel subCategory)
     {
         // A subcategory missing from the dictionary yields false, so it is shown as disabled.
-        return CheckedNotepadSubCategories.FirstOrDefault(x => x.Key == subCategory.SubCategory).Value;
+        // The notepad beside the list makes the dictionary once it has loaded; until then none is checked.
+        return CheckedNotepadSubCategories?.FirstOrDefault(x => x.Key == subCategory.SubCategory).Value == true;
     }
 
     public void Dispose()

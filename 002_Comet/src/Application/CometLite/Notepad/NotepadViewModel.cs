@@ -101,11 +101,13 @@ namespace Comet.Application.CometLite.Notepad
 
             await LoadNotepadRootMaps();
             
+            // Made before the rows can show: the tab subscription below renders them at once, and a row
+            // reporting its tick before the map exists blocks its thread for good.
+            cometLiteNotepadUiService.InstantiateCheckedNotepadSupCategories();
+
             // Subscribed only after the lists are loaded, because each tab notification
             // immediately filters them.
             subscriptionSink.Add(cometLiteRootMapUiService.CurrentTab.Subscribe(OnNextCurrentTab));
-            
-            cometLiteNotepadUiService.InstantiateCheckedNotepadSupCategories();
         }
         
         public async Task LoadNotepadRootMaps()
