@@ -191,9 +191,6 @@ public class AuditSectionsViewModel : ViewModelBase
         SelectedSectionIndex = auditStateUiService.GetSelectedSectionIndex();
 
         FindingScores = incomingAudit?.AuditTemplateFindingScoringSetScores;
-        // A reloaded audit (a question saved in its dialog) replaces the shown section's questions too; the view is not
-        // always built anew in between, and Init alone reads them.
-        if (CurrentSection is not null && AuditHasSections) SetCurrentAuditSection();
         HandleOptionalParameters();
 
         // A later push (the audit reloaded after a save) is shown in the current section too: the view is
