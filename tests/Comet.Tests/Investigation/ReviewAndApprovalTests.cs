@@ -154,7 +154,7 @@ namespace Comet.Tests.Investigation
         /// </summary>
         private async Task<Guid> CreateFinishedInvestigationAsync(string name)
         {
-            var (investigationId, _) = await this.CreateInvestigationAsync(name);
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync(name);
             var events = this.Services.GetRequiredService<IInvestigationEventRestService>();
             var incident = await events.PostAsync(new InvestigationEventCreateModel { InvestigationId = investigationId, Description = "Collision" });
             incident.IsIncident = true;
@@ -166,7 +166,7 @@ namespace Comet.Tests.Investigation
             ClickInPage(rootCauses, "Yes");
             rootCauses.WaitForAssertion(() => rootCauses.Find(".question-and-buttons button:last-child").Click(), Wait);
             rootCauses.WaitForAssertion(() => rootCauses.Find(".rootmap-row input[type='checkbox']:not([disabled])").Change(true), Wait);
-            await this.WaitForStoreAsync("investigationrootcause", all => all.Any());
+            await this.WaitForStoreAsync("investigationrootcause", all => all.Any(r => Text(r, "investigationCometFactorId") == cometFactorId.ToString()));
             await this.DisposeComponentsAsync();
 
             var actions = this.RenderPage<Actions>(investigationId);
