@@ -1,3 +1,4 @@
+using System.Reactive.Linq;
 using System.Text;
 using Bunit;
 using Xunit;
@@ -23,6 +24,8 @@ namespace Comet.Tests.Administration
         public async Task Upload_StoresTheFile_ListsIt_AndDownloadsTheSameBytes()
         {
             var page = this.RenderPage<DocumentsPage>();
+            // The page's list, once loaded (an empty list looks the same before); a load answered after the upload would drop the file.
+            await this.Services.GetRequiredService<IDocumentUiService>().Documents.FirstAsync().Timeout(Wait);
 
             page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Lessons learned", "lessons.txt", contentType: "text/plain"));
 
