@@ -39,7 +39,8 @@ namespace Comet.Tests.CometLite
             page.WaitForAssertion(() => Assert.Contains("Communication Verbal", page.Markup), Wait);
             page.WaitForAssertion(() => Assert.Contains("sub-category-disabled", page.Find(".sub-category-container").ClassName), Wait);
             page.WaitForAssertion(() => Assert.False(page.Find("input[role='switch']").HasAttribute("disabled")), Wait);
-            page.FindAll("input[role='switch']")[0].Change(true);
+            // Found and ticked in one turn of the renderer: the page renders again as it loads.
+            await page.InvokeAsync(() => page.FindAll("input[role='switch']")[0].Change(true));
             await WaitForAsync(() => this.Api.Store.All("cometlitenote").Any(n =>
                 Text(n, "investigationEventId") == eventId.ToString() && Text(n, "notepadRootMapId") == rootMapId.ToString()));
             // The row holds its note once its sub-category opens (evidence sent before that makes a second note); typed and left in
