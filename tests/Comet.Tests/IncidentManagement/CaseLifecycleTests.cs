@@ -1,4 +1,3 @@
-using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.ActionTracker;
 using Comet.Application.IncidentManagement.Dashboard;
@@ -25,7 +24,6 @@ using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Web;
 using Xunit;
 
 namespace Comet.Tests.IncidentManagement
@@ -51,8 +49,8 @@ namespace Comet.Tests.IncidentManagement
             await this.SetUpRiskMatrixAsync();
             var page = this.RenderPage<CaseDashboard>();
 
-            var first = await this.ReportCaseAsync(page, "Slip on the stairs");
-            var second = await this.ReportCaseAsync(page, "Trip over a cable");
+            var first = await this.ReportCaseAsync(page, "Slip on the stairs", "Slips and trips", "North site");
+            var second = await this.ReportCaseAsync(page, "Trip over a cable", "Slips and trips", "North site");
 
             var number = int.Parse(Text(this.Api.Store.Get("case", first), "caseNumberString"));
             Assert.Equal((number + 1).ToString(), Text(this.Api.Store.Get("case", second), "caseNumberString"));
@@ -73,7 +71,7 @@ namespace Comet.Tests.IncidentManagement
         {
             await this.SignInAsync();
             await this.SetUpRiskMatrixAsync();
-            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Fall from a ladder " + score);
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Fall from a ladder " + score, "Slips and trips", "North site");
             var summary = await this.RateAndRemarkAsync(caseId, score, likelihood);
 
             if (score == "Low")
@@ -105,7 +103,7 @@ namespace Comet.Tests.IncidentManagement
             await this.SetUpRiskMatrixAsync();
             await this.Service<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["CaseApproval"] = "True" });
             var approver = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)(IncidentManagementPermissions.CaseApprove | IncidentManagementPermissions.IncidentManagementGlobalApproval));
-            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Fall from a ladder");
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Fall from a ladder", "Slips and trips", "North site");
             await this.RateAndRemarkAsync(caseId, "Low", "Rare");
 
             var page = this.RenderCase<CaseReviewAndApproval>(caseId);
@@ -134,8 +132,8 @@ namespace Comet.Tests.IncidentManagement
             await this.SignInAsync();
             await this.SetUpRiskMatrixAsync();
             var page = this.RenderPage<CaseDashboard>();
-            await this.ReportCaseAsync(page, "Open case");
-            var archived = await this.ReportCaseAsync(page, "Archived case");
+            await this.ReportCaseAsync(page, "Open case", "Slips and trips", "North site");
+            var archived = await this.ReportCaseAsync(page, "Archived case", "Slips and trips", "North site");
             var viewModel = this.Service<CasesTableViewModel>();
             viewModel.Init(false, false);
 
@@ -185,7 +183,7 @@ namespace Comet.Tests.IncidentManagement
         {
             await this.SignInAsync();
             await this.SetUpRiskMatrixAsync();
-            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Forklift near miss");
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Forklift near miss", "Slips and trips", "North site");
             var page = this.RenderCase<CaseActions>(caseId);
             ClickInPage(page, "Add Actions");
             this.DialogInput("Action*").Change("Mark the crossing");
@@ -200,36 +198,6 @@ namespace Comet.Tests.IncidentManagement
             Assert.Contains("OPE", row.TextContent);
             _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Mark the crossing").Click());
             this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Mark the crossing"), Wait);
-        }
-
-        /// <summary>Reports a case on the dashboard's dialog (the report type, event type, category, location and affected party first in their lists); its id.</summary>
-        private async Task<Guid> ReportCaseAsync(IRenderedComponent<CaseDashboard> page, string name)
-        {
-            var before = this.Api.Store.All("case").Select(c => Text(c, "caseId")).ToList();
-            ClickInPage(page, "Create Case");
-            this.WaitForDialogText("Work activity being undertaken*");
-            this.Dialogs.Find(".e-dialog input.e-input[type=text]").Change(name);
-            // The dialog's drop-downs and multi-selects have no placeholders: each is found by its kind and place.
-            foreach (var (kind, place, item) in new[] { (".e-ddl", 0, "OBS"), (".e-ddl", 1, "SAF"), (".e-multiselect", 0, "Slips and trips"), (".e-ddl", 2, "North site"), (".e-multiselect", 1, "Employee") })
-            {
-                IElement Control() => this.Dialogs.FindAll(kind)[place];
-                this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", Control().ClassName), Wait);
-                Control().QuerySelector("div.e-input").Click();
-                this.Dialogs.WaitForAssertion(() => Control().QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
-                if (kind == ".e-multiselect")
-                {
-                    Control().TriggerEvent("onfocusout", new FocusEventArgs());
-                }
-            }
-
-            var texts = this.Dialogs.FindAll(".e-dialog textarea");
-            texts[0].Change("Slipped on a wet step");
-            texts[1].Change("Walking to the workshop");
-            texts[2].Change("Area closed and dried");
-            this.ClickInDialog("Save");
-            this.WaitForDialogsClosed();
-            await this.WaitForStoreAsync("case", c => c.Any(r => !before.Contains(Text(r, "caseId"))));
-            return Guid.Parse(Text(this.Api.Store.All("case").Single(r => !before.Contains(Text(r, "caseId"))), "caseId"));
         }
 
         /// <summary>

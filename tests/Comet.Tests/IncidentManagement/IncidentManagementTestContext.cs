@@ -1,6 +1,8 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using AngleSharp.Dom;
 using Bunit;
+using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Workflow;
 using Comet.Common.Enums;
 using Comet.Model.Category;
@@ -108,6 +110,39 @@ namespace Comet.Tests.IncidentManagement
                 b.CloseComponent();
             }));
             return layout;
+        }
+
+        /// <summary>
+        /// Reports a case on the case dashboard's "Create Case" dialog, with the event category and location given (set up
+        /// before) and each text field given its own label's words; its id.
+        /// </summary>
+        protected async Task<Guid> ReportCaseAsync(IRenderedComponent<CaseDashboard> page, string name, string category, string location)
+        {
+            ClickInPage(page, "Create Case");
+            this.WaitForDialogText("Work activity being undertaken*");
+            CaseField("Name*").QuerySelector("input").Change(name);
+            foreach (var (field, item) in new[] { ("Report Type*", "OBS"), ("Event Type*", "SAF"), ("Event Categories*", category), ("Location*", location), ("Affected Parties*", "Employee") })
+            {
+                this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", CaseField(field).QuerySelector(".e-input-group").ClassName), Wait);
+                CaseField(field).QuerySelector("div.e-input").Click();
+                this.Dialogs.WaitForAssertion(() => CaseField(field).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
+                if (CaseField(field).QuerySelector(".e-multiselect") is { } multiSelect)
+                {
+                    multiSelect.FocusOut();
+                }
+            }
+
+            foreach (var field in new[] { "Description of event*", "Work activity being undertaken*", "Immediate action taken*" })
+            {
+                CaseField(field).QuerySelector("textarea").Change(field.TrimEnd('*'));
+            }
+
+            this.ClickInDialog("Save");
+            this.WaitForDialogsClosed();
+            await this.WaitForStoreAsync("case", c => c.Any(r => Text(r, "name") == name));
+            return Guid.Parse(Text(this.Records("case").Single(c => Text(c, "name") == name), "caseId"));
+
+            IElement CaseField(string label) => this.Dialogs.FindAll(".e-dialog form .row > div").First(p => p.QuerySelector("label:not(.e-checkbox-wrapper)")?.TextContent.Trim() == label);
         }
 
         /// <summary>Waits until the stand-in's records of the resource meet the condition.</summary>

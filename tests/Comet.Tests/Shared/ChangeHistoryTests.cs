@@ -204,36 +204,12 @@ namespace Comet.Tests.Shared
             return score.RiskMatrixScoreId;
         }
 
-        /// <summary>A case made through the case dashboard's "Create Case" dialog, at a location and event category set up before.</summary>
+        /// <summary>A case reported on the case dashboard's "Create Case" dialog, at a location and event category made for it.</summary>
         private async Task<Guid> CreateCaseAsync(string name)
         {
             await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "Harbour" });
             await this.Service<ICategoryRestService>().PostAsync(new CategoryUpdateModel { Name = "Spills", IncidentTypes = new List<string> { "SAF" } });
-            var page = this.RenderPage<CaseDashboard>();
-            ClickInPage(page, "Create Case");
-            this.WaitForDialogText("Work activity being undertaken*");
-            CaseField("Name*").QuerySelector("input").Change(name);
-            foreach (var (field, item) in new[] { ("Report Type*", "OBS"), ("Event Type*", "SAF"), ("Event Categories*", "Spills"), ("Location*", "Harbour"), ("Affected Parties*", "Employee") })
-            {
-                this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", CaseField(field).QuerySelector(".e-input-group").ClassName), Wait);
-                CaseField(field).QuerySelector("div.e-input").Click();
-                this.Dialogs.WaitForAssertion(() => CaseField(field).QuerySelectorAll("li.e-list-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
-                if (CaseField(field).QuerySelector(".e-multiselect") is { } multiSelect)
-                {
-                    multiSelect.FocusOut();
-                }
-            }
-
-            foreach (var field in new[] { "Description of event*", "Work activity being undertaken*", "Immediate action taken*" })
-            {
-                CaseField(field).QuerySelector("textarea").Change(field.TrimEnd('*'));
-            }
-
-            this.ClickInDialog("Save");
-            this.WaitForDialogsClosed();
-            return Guid.Parse(Text(this.Records("case").Single(c => Text(c, "name") == name), "caseId"));
-
-            IElement CaseField(string label) => this.Dialogs.FindAll(".e-dialog form .row > div").First(p => p.QuerySelector("label:not(.e-checkbox-wrapper)")?.TextContent.Trim() == label);
+            return await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), name, "Spills", "Harbour");
         }
 
         /// <summary>The dialog's form column that holds the field with the given label.</summary>
