@@ -19,7 +19,7 @@ namespace CometApi
             "audittype LGCUD", "auditvendor LGCUD", "case D", "caseattachment CUD", "casecomment LGC",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
-            "investigationchange GCUD", "investigationcometfactor LGCU", "investigationcomment LGCU",
+            "investigationchange GCUD", "investigationcometfactor LGC", "investigationcomment LGCU",
             "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGUD",
             "investigationeventdatalatentfactor LGCUD", "investigationeventlatentfactor LGCUD", "investigationhazard CD",
             "investigationrootcause CUD", "investigationtask CUD", "investigationtimelog C", "investigationuser LGCUD",
@@ -266,7 +266,10 @@ namespace CometApi
             "GET investigationchange/getbyinvestigation/{investigationId} ListBy",
             "GET investigationchange/isinvestigationchangeassigned/{id} Referenced",
             "PUT investigationchange/update-description/{id} Set",
-            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity",
+            // Each comet factor is answered with the event, or event data, it was raised on, as the comet factors page draws its tile.
+            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,@investigationevent:event,@investigationeventdata:eventData",
+            // An update takes the factor's own fields; the event it was raised on, and what reads put in, are the server's.
+            "PUT investigationcometfactor/{id:guid} Set only=InvestigationCometFactorUpdateModel",
             "GET investigationcometfactor/nav-model-by-id/{id} Compose with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity",
             "POST investigationcometfactor/togglethirdpartyoptout/{id} Set ThirdPartyOptOutJustification={body}",
             "POST investigationcometfactor/updateorder/{id}/{increment} Set Number=+{increment}",

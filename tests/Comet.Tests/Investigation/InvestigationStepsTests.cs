@@ -66,6 +66,25 @@ namespace Comet.Tests.Investigation
         }
 
         /// <summary>
+        /// /comet-factors draws each factor as the tile of the event it was raised on, also once the factor was edited (its failure
+        /// stage saved, as the human factors analysis saves it).
+        /// </summary>
+        [Fact]
+        public async Task CometFactors_TheFactorRaisedOnAnEvent_ShowsTheEventsTile()
+        {
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Crane overturned");
+            var cometFactors = this.Services.GetRequiredService<IInvestigationCometFactorUiService>();
+            var factor = await cometFactors.GetSingleCometFactor(cometFactorId);
+            factor.FailureStageIdentification = "DECISION";
+            Assert.NotNull(await cometFactors.UpdateCometFactor(factor));
+
+            var page = this.RenderPage<CometFactors>(investigationId);
+
+            page.WaitForAssertion(() => Assert.Contains("Load slipped", page.Find($".cf[class~='{cometFactorId}']").TextContent), Wait);
+        }
+
+        /// <summary>
         /// /root-cause-analysis lists the root-map library the stand-in holds from its start: a comet factor's category and
         /// sub-category answered Yes, a root map ticked is a root cause of the factor; unticked, it goes.
         /// </summary>
