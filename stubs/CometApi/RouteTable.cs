@@ -333,7 +333,9 @@ namespace CometApi
             "POST pdfsetting/systemsettingsauditlogs Page store=auditlog TableModified=systemsetting",
             "POST pdfsetting/uploadreporttemplate/{reportType} UploadOnto match=reportType key=pdfSettingFileId hasValue=true",
             "GET powerbi/report/{reportName} GetBy match=ReportName store=powerbireport",
-            "GET powerbi/token GetOne store=powerbitoken",
+            // Power BI is an outside service: a report's token gives it an embed address on the stand-in, whose page names it.
+            "GET powerbi/token EmbedToken store=powerbireport",
+            "GET powerbi/embed EmbedPage store=powerbireport",
             "POST questionset UpdateBody",
             $"POST questionset/fields Fields {QuestionSetCategoriesAndCount}",
             $"POST questionset/paged Page {QuestionSetCategoriesAndCount}",

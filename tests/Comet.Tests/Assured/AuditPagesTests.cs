@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
@@ -249,12 +248,12 @@ namespace Comet.Tests.Assured
         public async Task Reporting_EmbedsTheAssuredReport()
         {
             await this.SignInAsync();
-            this.Api.Store.Save("powerbireport", new JsonObject { ["reportName"] = "AssuredReport", ["workspaceId"] = Guid.NewGuid().ToString(), ["reportId"] = Guid.NewGuid().ToString() }, Guid.NewGuid());
-            this.Api.Store.Save("powerbitoken", new JsonObject { ["report"] = new JsonObject { ["embedUrl"] = "https://reports.example/audits" } }, Guid.NewGuid());
 
             var page = this.RenderPage<AssuredReport>();
 
-            page.WaitForAssertion(() => Assert.Equal("https://reports.example/audits", page.Find("iframe[title='AssuredReport']").GetAttribute("src")), Wait);
+            // The frame shows the stand-in's page for the report (Power BI itself is an outside service).
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("iframe[title='AssuredReport']").GetAttribute("src")), Wait);
+            Assert.Contains("<h1>AssuredReport</h1>", await this.Http.GetStringAsync(page.Find("iframe[title='AssuredReport']").GetAttribute("src")));
         }
     }
 }

@@ -85,12 +85,12 @@ namespace Comet.Tests.IncidentManagement
         public async Task Reporting_EmbedsTheIncidentManagementReport()
         {
             await this.SignInAsync();
-            this.Api.Store.Save("powerbireport", new JsonObject { ["reportName"] = "IncidentManagementReport", ["workspaceId"] = Guid.NewGuid().ToString(), ["reportId"] = Guid.NewGuid().ToString() }, Guid.NewGuid());
-            this.Api.Store.Save("powerbitoken", new JsonObject { ["report"] = new JsonObject { ["embedUrl"] = "https://reports.example/incidents" } }, Guid.NewGuid());
 
             var page = this.RenderPage<IncidentManagementReport>();
 
-            page.WaitForAssertion(() => Assert.Equal("https://reports.example/incidents", page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")), Wait);
+            // The frame shows the stand-in's page for the report (Power BI itself is an outside service).
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")), Wait);
+            Assert.Contains("<h1>IncidentManagementReport</h1>", await this.Http.GetStringAsync(page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")));
         }
 
         private void OpenCaseMenu(IRenderedComponent<Comet.Application.IncidentManagement.Workflow.CaseLayout> page, string item)

@@ -49,12 +49,12 @@ namespace Comet.Tests.Investigation
         public async Task Reporting_EmbedsTheInvestigateReport()
         {
             await this.SignInAsync();
-            this.Api.Store.Save("powerbireport", new JsonObject { ["reportName"] = "InvestigateReport", ["workspaceId"] = Guid.NewGuid().ToString(), ["reportId"] = Guid.NewGuid().ToString() }, Guid.NewGuid());
-            this.Api.Store.Save("powerbitoken", new JsonObject { ["report"] = new JsonObject { ["embedUrl"] = "https://reports.example/investigations" } }, Guid.NewGuid());
 
             var page = this.RenderWithHost<Comet.Application.Investigation.Reporting.Investigation>();
 
-            page.WaitForAssertion(() => Assert.Equal("https://reports.example/investigations", page.Find("iframe[title='InvestigateReport']").GetAttribute("src")), Wait);
+            // The frame shows the stand-in's page for the report (Power BI itself is an outside service).
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("iframe[title='InvestigateReport']").GetAttribute("src")), Wait);
+            Assert.Contains("<h1>InvestigateReport</h1>", await this.Http.GetStringAsync(page.Find("iframe[title='InvestigateReport']").GetAttribute("src")));
         }
 
         [Fact]
