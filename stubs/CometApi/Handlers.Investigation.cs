@@ -53,11 +53,13 @@ namespace CometApi
         }
 
         /// <summary>
-        /// Whether the route takes the body's property: "only=" names them, or a model of the model library whose settable ones they are.
+        /// Whether the route takes the body's property: "only=" names them, or a model of the model library whose settable ones they are;
+        /// "keep=" names those it never takes (the server's, kept as they stand).
         /// </summary>
-        private static bool Takes(Route route, string property) => route.Arg("only") is not string only
+        private static bool Takes(Route route, string property) => route.Arg("keep")?.Split(',').Contains(property, StringComparer.OrdinalIgnoreCase) != true
+            && (route.Arg("only") is not string only
             || (typeof(Comet.Model.Auth.TokenModel).Assembly.GetTypes().FirstOrDefault(t => t.Name == only)?.GetProperties().Where(p => p.SetMethod is not null).Select(p => p.Name)
-                ?? only.Split(',')).Contains(property, StringComparer.OrdinalIgnoreCase);
+                ?? only.Split(',')).Contains(property, StringComparer.OrdinalIgnoreCase));
 
         /// <summary>
         /// The incident types a user may investigate: those whose Investigate right the user's roles hold.

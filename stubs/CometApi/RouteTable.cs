@@ -13,7 +13,7 @@ namespace CometApi
         public static readonly string[] Crud =
         {
             "audit LUD", "auditfunction LGCUD", "auditreferencefile LGCUD", "auditsection LGCU",
-            "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGCUD",
+            "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGD",
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
             "audittype LGCUD", "auditvendor LGCUD", "case D", "caseattachment CUD", "casecomment LGC",
@@ -29,7 +29,7 @@ namespace CometApi
             "sidchartconstraint CD", "sidchartnode GCUD", "tag LGCUX", "userlog LG",
             "auditreview GD", "investigationreview GD", "casereview GD", "consequence LGCUD", "document LGUD", "extension L",
             "glossaryterm LGCUD", "group LGCUD", "hazard LGD", "user LGD",
-            "actionentity LGC", "actionattachment D",
+            "actionentity LG", "actionattachment D",
             "dataset LGCUD", "datasetvalue CUD",
             "auditcriteria LGCUD", "auditfindingtype LGCUD",
         };
@@ -74,20 +74,22 @@ namespace CometApi
             "GET actionattachment/byaction/{actionEntityId} ListBy",
             "GET actionattachment/downloadfile/{id} Download",
             "POST actionattachment/uploadfile/{actionEntityId} Upload",
+            // An action made with Create Action is dated.
+            "POST actionentity Create stamp=created",
             "PUT actionentity/{id}/reopen Set Status=OPE",
             // An update sets the fields of the action itself, not what it belongs to.
             "PUT actionentity/{id:guid} Set done=completionDate only=ActionUpdateModel",
             "GET actionauditlog/action/{entityId} ListBy",
             "POST audit Create copy=audittemplate>audittemplatesection:auditsection>audittemplatesectionquestion:auditsectionquestion",
             "GET audit/archive/{id} Set Archived=!",
-            "GET audit/{id:guid} AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions>auditsectionquestionfinding:auditSectionQuestionFindings>assuredaction:assuredActions>@actionentity:actionEntity,auditreview:reviewAndApprovals:entityId:review",
+            "GET audit/{id:guid} AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions>auditsectionquestionfinding:auditSectionQuestionFindings>@score:scoreName:name>@score:scoreColour:colour>assuredaction:assuredActions>@actionentity:actionEntity,auditreview:reviewAndApprovals:entityId:review",
             "GET audit/archived AuditRead Archived=true with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions",
             "GET audit/auditlog/{entityId} ListBy store=auditlog",
             "GET audit/by-finding/{auditSectionQuestionFindingId} GetBy",
             "POST audit/byfield/{id} ByField",
             "GET audit/dashboard AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions",
             "GET audit/deleted AuditRead IsDeleted=true with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions",
-            "GET audit/forinvestigation/{id} AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions>auditsectionquestionfinding:auditSectionQuestionFindings>assuredaction:assuredActions>@actionentity:actionEntity",
+            "GET audit/forinvestigation/{id} AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions>auditsectionquestionfinding:auditSectionQuestionFindings>@score:scoreName:name>@score:scoreColour:colour>assuredaction:assuredActions>@actionentity:actionEntity",
             "GET audit/gantt AuditRead",
             "GET audit/isparent/{parentId} Exists",
             "GET audit/parentcandelete/{id} ChildrenNotStarted",
@@ -117,6 +119,9 @@ namespace CometApi
             "GET auditsectionquestionattachment/byquestion/{auditSectionQuestionId} ListBy",
             "GET auditsectionquestionattachment/downloadfile/{id} Download",
             "POST auditsectionquestionattachment/uploadfile/{auditSectionQuestionId} Upload",
+            // A new finding is dated (its question lists its findings by that date); an update takes the update model's fields, so keeps it.
+            "POST auditsectionquestionfinding Create stamp=created",
+            "PUT auditsectionquestionfinding/{id:guid} Set only=AuditSectionQuestionFindingUpdateModel",
             // The finding with its question's text and sample, as the finding's details show them.
             "GET auditsectionquestionfinding/findingdetails/{id} Compose with=@auditsectionquestion:question:question,@auditsectionquestion:auditSample:auditSample",
             "GET auditsectionquestionfinding/removefinding/{id} Remove",
@@ -149,18 +154,18 @@ namespace CometApi
             "GET audittype/get-all-for-dashboard List",
             "GET audittype/get-for-dashboard/{id} Get",
             "GET case/additional-details/{id} Get store=additionaldetails",
-            // A new case is dated and numbered next (the code names no format for a case number, so it is the plain number), and keeps
-            // the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update.
-            $"POST case Create stamp=createdOnDateTime last=caseNumberString:text IsArchived=false IsDeleted=false {RiskMatrixSnapshot}",
-            // An update sends the case's fields; its number, rating and snapshot are the server's to keep.
-            "PUT case/{id:guid} Set",
-            "GET case/{id:guid} Compose with=casereview:caseReviews:entityId:review",
+            // A new case is dated, reported by the signed-in user and numbered next (the code names no format for a case number, so it is
+            // the plain number), and keeps the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update.
+            $"POST case Create stamp=createdOnDateTime author=userId:userName last=caseNumberString:text IsArchived=false IsDeleted=false {RiskMatrixSnapshot}",
+            // An update sends the case's fields; its number, rating, snapshot and reporter are the server's to keep.
+            "PUT case/{id:guid} Set keep=userId,userName",
+            "GET case/{id:guid} Compose with=casereview:caseReviews:entityId:review,@location:locationName:name",
             "GET case/archive/{id} Set IsArchived=!",
             "POST case/auditlog/{entityId} Page store=auditlog",
             "POST case/byfield/{id} ByField",
-            "GET case/cases List",
-            "POST case/fields Fields",
-            "POST case/paged Page",
+            "GET case/cases List with=@location:locationName:name",
+            "POST case/fields Fields with=@location:locationName:name",
+            "POST case/paged Page with=@location:locationName:name",
             "GET case/ramauditlog Latest by=created store=ramauditlog",
             "GET case/report/{id} Report",
             $"GET case/risk-matrix-update Snapshot {RiskMatrixSnapshot}",
@@ -211,12 +216,12 @@ namespace CometApi
             "POST integration/runs Page store=integrationrun",
             "POST integration/runs/fields Fields store=integrationrun",
             "POST integration/runs/{integrationRunId}/repeat GetBy store=integrationrun",
-            "GET investigation/{id:guid} Compose with=investigationevent:investigationEvents>+cometlitenote:cometLiteNotes>investigationeventdata:investigationEventDatas,investigationuser:investigationUsers,investigationcometfactor:investigationCometFactors>investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,investigationbarrier:investigationBarriers,investigationchange:investigationChanges,investigationdocument:investigationDocuments,investigationtask:investigationTasks,auditsectionquestionfinding:findings>assuredaction:assuredActions>@actionentity:actionEntity,investigationreview:investigationReviews:entityId:review",
+            "GET investigation/{id:guid} Compose with=investigationevent:investigationEvents>+cometlitenote:cometLiteNotes>investigationeventdata:investigationEventDatas,investigationuser:investigationUsers,investigationcometfactor:investigationCometFactors>investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,investigationbarrier:investigationBarriers,investigationchange:investigationChanges,investigationdocument:investigationDocuments,investigationtask:investigationTasks,auditsectionquestionfinding:findings>@score:scoreName:name>@score:scoreColour:colour>assuredaction:assuredActions>@actionentity:actionEntity,investigationreview:investigationReviews:entityId:review",
             "GET investigation/archive/{id} Set Archived=true",
             "GET investigation/archived List Archived=true",
             "GET investigation/assign/{id}/{userId} Set UserId={userId}",
             "GET investigation/auditlog/{entityId} ListBy store=auditlog",
-            "GET investigation/byaudit/{auditId} ListBy with=auditsectionquestionfinding:findings>assuredaction:assuredActions>@actionentity:actionEntity",
+            "GET investigation/byaudit/{auditId} ListBy with=auditsectionquestionfinding:findings>@score:scoreName:name>@score:scoreColour:colour>assuredaction:assuredActions>@actionentity:actionEntity",
             "POST investigation/byfield/{id} ByField value=json",
             "PUT investigation/close/{id} Set Status=CLS only=InvestigationUpdateModel",
             "GET investigation/closed List Status=CLS",
@@ -428,7 +433,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "keep", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 
