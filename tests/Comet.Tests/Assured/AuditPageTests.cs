@@ -1,3 +1,5 @@
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using Bunit;
@@ -10,6 +12,7 @@ using Comet.Model.AuditType;
 using Comet.Model.Location;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
+using Comet.Services.Interface;
 using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
@@ -146,8 +149,11 @@ namespace Comet.Tests.Assured
             this.WaitForDialogsClosed();
         }
 
-        /// <summary>Raises a finding on the answered question through the finding dialog, scored when a score is named.</summary>
-        protected async Task AddFindingAsync<TPage>(IRenderedComponent<TPage> page, Guid questionId, string name, string description, string score = null) where TPage : IComponent
+        /// <summary>
+        /// Raises a finding on the answered question through the finding dialog, scored when a score is named, and saved again in
+        /// the dialog with a revised description when one is given.
+        /// </summary>
+        protected async Task AddFindingAsync<TPage>(IRenderedComponent<TPage> page, Guid questionId, string name, string description, string score = null, string revised = null) where TPage : IComponent
         {
             page.WaitForAssertion(() => page.Find($"[class*='{questionId}']").Closest(".question-container").QuerySelector(".outlined:not(.disabled-add-button)").Click(), Wait);
 
@@ -169,6 +175,18 @@ namespace Comet.Tests.Assured
             await this.WaitForStoreAsync("auditsectionquestionfinding", findings => findings.Any(f => Text(f, "name") == name && Text(f, "auditSectionQuestionId") == questionId.ToString()));
             // Once saved, the dialog stays open on the stored finding (its attachments and actions enabled) until closed.
             this.Dialogs.WaitForAssertion(() => Assert.False(this.Dialogs.FindAll("button").First(b => b.TextContent.Trim() == "Attachments").HasAttribute("disabled")), Wait);
+            if (revised != null)
+            {
+                // The dialog has finished the save once it says so (closing before that would find the edit unsaved).
+                var updated = this.Service<IToastUiService>().Toasts.FirstAsync(t => t.Content == "The Finding has been successfully updated").Timeout(Wait).ToTask();
+                await this.Dialogs.InvokeAsync(() =>
+                {
+                    this.Dialogs.Find(".e-dialog textarea").Change(revised);
+                    this.Dialogs.FindAll("button").First(b => b.TextContent.Trim() == "Save").Click();
+                });
+                await updated;
+            }
+
             this.ClickInDialog("Close");
             this.WaitForDialogsClosed();
         }

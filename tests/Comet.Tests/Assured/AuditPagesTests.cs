@@ -2,6 +2,7 @@ using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
+using Comet.Application.Assured.Services.Interfaces;
 using Comet.Application.Assured.Reporting;
 using Comet.Application.Assured.ReviewAndSelect;
 using Comet.Application.Assured.Schedule;
@@ -190,6 +191,40 @@ namespace Comet.Tests.Assured
             // The notepad renders again as the tab switch is handled; the item's button is clicked on the renderer's dispatcher.
             await ClickAsync(this.Dialogs, "Negatively");
             await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString() && Text(n, "code") == "C1"));
+        }
+
+        /// <summary>A finding scored Major shows its score's name on its COMET Notepad tab once the page is opened again.</summary>
+        [Fact]
+        public async Task Audit_AFindingScoredMajor_ShowsItsScoreOnItsNotepadAfterAReload()
+        {
+            await this.SeedAuditAsync("Hatch audit", findingScores: new[] { "Major", "Minor" });
+            await this.AddFindingAsync(this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId)), this.QuestionId, "Broken hatch", "Hatch cannot be closed", score: "Major");
+            await this.DisposeComponentsAsync();
+
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            page.WaitForAssertion(() => page.FindAll(".finding-card").First(c => c.TextContent.Contains("Broken hatch")).Click(), Wait);
+            // The dialog has loaded the finding once it offers the audit's scores.
+            this.Dialogs.WaitForAssertion(() => Assert.True(this.Dialogs.FindAll("[role='tab']").Any() && !this.Dialogs.FindAll("#score-disabled").Any()), Wait);
+            await this.Dialogs.InvokeAsync(() => this.Dialogs.FindAll("[role='tab']").First(t => t.TextContent.Contains("COMET Notepad")).Click());
+
+            this.Dialogs.WaitForAssertion(() => Assert.Equal("Major", this.Dialogs.FindAll("p").First(p => p.TextContent.Contains("Finding Score:")).QuerySelector("span.ml-1").TextContent.Trim()), Wait);
+        }
+
+        /// <summary>
+        /// Two findings of one question list oldest first, each dated when made; the newer one, saved again in its dialog, keeps its date.
+        /// </summary>
+        [Fact]
+        public async Task Audit_TwoFindingsOfAQuestion_ListOldestFirst()
+        {
+            var start = DateTime.UtcNow;
+            await this.SeedAuditAsync("Hold audit");
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            await this.AddFindingAsync(page, this.QuestionId, "Wet hold", "Water in the hold", revised: "Water in the aft hold");
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Loose rail", "Wet hold" }, page.FindAll(".finding-card .card-description").Select(d => d.TextContent.Trim())), Wait);
+            var findings = (await this.Service<IAuditRestService>().GetByIdAsync(this.AuditId)).AuditSections.Single().AuditSectionQuestions.Single().AuditSectionQuestionFindings;
+            Assert.InRange(findings.Single(f => f.Name == "Loose rail").Created, start, findings.Single(f => f.Name == "Wet hold").Created);
         }
 
         [Fact]

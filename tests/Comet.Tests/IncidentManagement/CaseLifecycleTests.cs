@@ -60,6 +60,25 @@ namespace Comet.Tests.IncidentManagement
         }
 
         /// <summary>
+        /// A case reported on the dashboard's dialog is listed with its reporter, the signed-in user, and its location's name; a save
+        /// of the case, as its pages send one, keeps its reporter.
+        /// </summary>
+        [Fact]
+        public async Task Dashboard_ListsACaseWithItsReporterAndLocation()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Scald from a kettle", "Slips and trips", "North site");
+            await this.Service<ICaseStateUiService>().UpdateCaseAsync(await this.Service<ICaseRestService>().GetCaseById(caseId));
+            await this.DisposeComponentsAsync();
+
+            var page = this.RenderPage<CaseDashboard>();
+
+            page.WaitForAssertion(() => Assert.Superset(new HashSet<string> { "Admin User", "North site" },
+                page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Scald from a kettle")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToHashSet()), Wait);
+        }
+
+        /// <summary>
         /// A case rated on its classification step (a category's likelihood, then the case's rating picked on the matrix) shows
         /// the score there and on its summary; with closing remarks typed there, a Low rating closes it (case approval off), a
         /// High one asks for a COMET Lite investigation.

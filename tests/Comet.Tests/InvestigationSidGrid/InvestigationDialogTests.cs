@@ -48,6 +48,28 @@ namespace Comet.Tests.InvestigationSidGrid
                 && Text(m, "investigationUserRoleId") == Text(role, "investigationUserRoleId")));
         }
 
+        [Fact]
+        public async Task Team_SeededAdministratorAdded_IsStoredForTheInvestigation()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Boiler trip");
+            var role = await this.CreateAsync("investigationuserrole", new { roleName = "Adviser", isLead = false });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+
+            _ = this.Modals.ShowInvestigationTeamsConfirmationModal(investigationId);
+            Pick(this.Host, "User", "Admin User (admin@comet.local)");
+            Pick(this.Host, "Investigation team role", "Adviser");
+            this.ClickInHost("Add");
+            this.Host.WaitForAssertion(() => this.Host.Find(".delete-icon"), Wait);
+            this.ClickInHost("Save");
+
+            var admin = this.Api.Store.All("user").Single(u => Text(u, "emailAddress") == "admin@comet.local");
+            await this.WaitForStoreAsync("investigationuser", members => members.Any(m =>
+                Text(m, "investigationId") == investigationId.ToString() && Text(m, "userId") == Text(admin, "userId")
+                && Text(m, "investigationUserRoleId") == Text(role, "investigationUserRoleId")));
+        }
+
         [Theory]
         [InlineData(false, true)]
         [InlineData(true, false)]
