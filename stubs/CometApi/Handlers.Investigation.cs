@@ -15,15 +15,50 @@ namespace CometApi
         };
 
         /// <summary>
-        /// An investigation as the server answers it: whether the user investigates it (its lead or a member of its team), its
-        /// categories from its category ids, and its lead by name (and as the user record its rows read).
+        /// Per store, whether the signed-in user may see a record; the others are not listed, counted or read.
+        /// </summary>
+        private static readonly Dictionary<string, Func<JsonObject, JsonObject, DocumentStore, bool>> Visible = new(StringComparer.OrdinalIgnoreCase)
+        {
+            ["investigation"] = SeesInvestigation,
+        };
+
+        /// <summary>
+        /// A legally privileged investigation is seen by those who investigate it, and by a System Admin (the built-in role) while
+        /// the setting SystemAdminAccessToLp is on; any other by every user.
+        /// </summary>
+        private static bool SeesInvestigation(JsonObject investigation, JsonObject user, DocumentStore store)
+        {
+            var systemAdmin = store.GetMany("role", DocumentStore.Find(user ?? new JsonObject(), "roleIds"))
+                .Any(r => DocumentStore.Find(r, "roleName")?.ToString() == "System Admin" && DocumentStore.Find(r, "isEditable")?.ToString() == "false");
+            var setting = DocumentStore.Find(store.All("systemsetting").FirstOrDefault() ?? new JsonObject(), "SystemAdminAccessToLp")?.ToString();
+            return DocumentStore.Find(investigation, "private")?.ToString() != "true" || Investigates(investigation, user, store)
+                || (systemAdmin && string.Equals(setting, "true", StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Whether the user investigates the investigation: its lead or a member of its team.
+        /// </summary>
+        private static bool Investigates(JsonObject investigation, JsonObject user, DocumentStore store)
+        {
+            var (id, userId) = (DocumentStore.IdOf("investigation", investigation)?.ToString(), user is null ? null : DocumentStore.IdOf("user", user)?.ToString());
+            return userId is not null && (DocumentStore.Find(investigation, "userId")?.ToString() == userId
+                || store.All("investigationuser").Any(m => DocumentStore.Find(m, "investigationId")?.ToString() == id && DocumentStore.Find(m, "userId")?.ToString() == userId));
+        }
+
+        /// <summary>
+        /// Whether the signed-in user may see the record, by its store's rule where it has one.
+        /// </summary>
+        private static bool Sees(HttpContext context, DocumentStore store, string resource, JsonObject record) =>
+            !Visible.TryGetValue(resource, out var visible) || visible(record, CurrentUser(context, store), store);
+
+        /// <summary>
+        /// An investigation as the server answers it: whether the user investigates it, its categories from its category ids, and
+        /// its lead by name (and as the user record its rows read).
         /// </summary>
         private static void DeriveInvestigation(JsonObject investigation, JsonObject user, DocumentStore store)
         {
-            var (id, userId) = (DocumentStore.IdOf("investigation", investigation)?.ToString(), user is null ? null : DocumentStore.IdOf("user", user)?.ToString());
             var lead = Held(store, "user", investigation);
-            DocumentStore.Set(investigation, "isInvestigator", userId is not null && (DocumentStore.Find(investigation, "userId")?.ToString() == userId
-                || store.All("investigationuser").Any(m => DocumentStore.Find(m, "investigationId")?.ToString() == id && DocumentStore.Find(m, "userId")?.ToString() == userId)));
+            DocumentStore.Set(investigation, "isInvestigator", Investigates(investigation, user, store));
             DocumentStore.Set(investigation, "categories", new JsonArray(store.GetMany("category", DocumentStore.Find(investigation, "categoryIds")).ToArray<JsonNode>()));
             DocumentStore.Set(investigation, "userName", lead is null ? null : FullName(lead));
             DocumentStore.Set(investigation, "user", lead);

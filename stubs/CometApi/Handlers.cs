@@ -34,7 +34,7 @@ namespace CometApi
             switch (route.Kind)
             {
                 case "List":
-                    var listed = Where(store.All(resource), Fixed(route, context));
+                    var listed = Where(store.All(resource).Where(d => Sees(context, store, resource, d)).ToList(), Fixed(route, context));
                     if (route.Arg("hide")?.Split(':') is [var hidden, var include] && !string.Equals(context.Request.Query[include], "true", StringComparison.OrdinalIgnoreCase))
                     {
                         listed = listed.Where(d => DocumentStore.Find(d, hidden)?.ToString() != "true").ToList();
@@ -360,7 +360,7 @@ namespace CometApi
                     // "store:property" of "with=" put into that property; "store:property>store:property" also fills
                     // each child with its own children, to any depth. A list sent inside the record stays while no such record exists.
                     var composed = store.Get(resource, id);
-                    if (composed is null)
+                    if (composed is null || !Sees(context, store, resource, composed))
                     {
                         return Results.NotFound();
                     }
@@ -550,6 +550,11 @@ namespace CometApi
                         ["date"] = g.Key,
                         ["count"] = g.Count(),
                     }).ToList(), Json);
+                case "Tally":
+                    // The records the user may see counted per value of their "by=" property, as { key, value } (the investigations per
+                    // status); the counts are no records, so nothing is derived in them.
+                    return Results.Json(Where(Select(store, resource, keys, route, context), Fixed(route, context)).GroupBy(d => Path(d, route.Arg("by"))?.ToString())
+                        .Select(g => new { Key = g.Key, Value = g.Count() }).ToList(), Json);
                 case "Page":
                     var paging = await context.Request.ReadFromJsonAsync<PagedRequestModel>(Json) ?? new PagedRequestModel();
                     var rows = Filter(Where(Filled(store, route, resource, Select(store, resource, keys, route, context)), Fixed(route, context)), paging.Filters);
@@ -813,6 +818,19 @@ namespace CometApi
                 records.ForEach(d => DocumentStore.Set(d, into, new JsonArray(store.GetMany(named, DocumentStore.Find(d, ids)).Select(r => DocumentStore.Find(r, field)?.DeepClone()).ToArray())));
             }
 
+            // "row=Model": each record also holds what that model of the model library works out from it and the record lacks (a
+            // dashboard row's status, type and format texts, its location's and lead's names), so reads filter and sort on them.
+            if (typeof(TokenModel).Assembly.GetTypes().FirstOrDefault(t => t.Name == route.Arg("row")) is Type row)
+            {
+                records.ForEach(d =>
+                {
+                    foreach (var shown in JsonSerializer.SerializeToNode(d.Deserialize(row, Json), row, Json).AsObject().Where(p => DocumentStore.Find(d, p.Key) is null).ToList())
+                    {
+                        DocumentStore.Set(d, shown.Key, shown.Value?.DeepClone());
+                    }
+                });
+            }
+
             if (route.Arg("count")?.Split(':') is [var list, var counted])
             {
                 records.ForEach(d => DocumentStore.Set(d, counted, (DocumentStore.Find(d, list) as JsonArray)?.Count ?? 0));
@@ -974,7 +992,7 @@ namespace CometApi
 
             // A key or grouping that reads a record "with=" puts in ("RootMap.Category": a root cause's root map) reads it put in.
             var records = keys.Any(k => k.Key.Contains('.')) || route.Arg("by")?.Contains('.') == true ? Filled(store, route, resource, store.All(resource)) : store.All(resource);
-            return records.Where(d => keys.All(k => Selects(d, k.Key, k.Value))).ToList();
+            return records.Where(d => keys.All(k => Selects(d, k.Key, k.Value)) && Sees(context, store, resource, d)).ToList();
         }
 
         /// <summary>

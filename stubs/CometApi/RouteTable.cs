@@ -225,9 +225,11 @@ namespace CometApi
             // An update takes the fields of the investigation's update model; the others (its audit, reviews, what reads derive) are the server's.
             "PUT investigation/{id:guid} Set only=InvestigationUpdateModel",
             "POST investigation/CometLite Create Status=ACT stamp=created,modified only=InvestigationCometLiteUpdateModel",
-            "POST investigation/dashboard Page",
-            "POST investigation/dashboard/fields Fields",
-            "GET investigation/dashboardreport List store=dashboardcategory",
+            // The dashboard's rows (here and its unassigned ones) as it shows them (InvestigationTableRowModel), filtered, searched and
+            // sorted so; its chart counts per status the investigations of its active table.
+            "POST investigation/dashboard Page with=@location:location,@user:user row=InvestigationTableRowModel",
+            "POST investigation/dashboard/fields Fields with=@location:location,@user:user row=InvestigationTableRowModel",
+            "GET investigation/dashboardreport Tally by=Status Archived=false IsDeleted=false",
             "GET investigation/document/type/{id} FileType",
             "GET investigation/document/{id} Download",
             // Findings sent for analysis make a draft COMET Lite investigation of the audit (as the investigation dialog forces one from
@@ -239,8 +241,8 @@ namespace CometApi
             "GET investigation/report/{id} Report",
             "GET investigation/restore/{id} Set Archived=false IsDeleted=false",
             "GET investigation/summaryreport/{id} Report",
-            "POST investigation/unassigned Page UserId=null",
-            "POST investigation/unassigned/fields Fields UserId=null",
+            "POST investigation/unassigned Page UserId=null with=@location:location row=InvestigationTableRowModel",
+            "POST investigation/unassigned/fields Fields UserId=null with=@location:location row=InvestigationTableRowModel",
             "POST investigation/uploadfile/{id} UploadOnto key=InvestigationFileId",
             "POST investigationaction Create action=action",
             "GET investigationaction/{id:guid} Compose with=@actionentity:actionEntity",
@@ -428,7 +430,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done", "row" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 
