@@ -17,10 +17,10 @@ namespace Comet.Tests.Infrastructure
         /// <summary>
         /// A new investigation made as a user makes one, signed in: the Investigate dashboard's "Create investigation" dialog
         /// filled in (its name, a location set up as the Locations page sets one up, a type, the format, the lead if another than the
-        /// dialog's choice of the signed-in user) and saved. The dialog goes on to the investigation's first page, whose address
-        /// names it; what was rendered for it is disposed, so the test renders its own pages.
+        /// dialog's choice of the signed-in user, the privileged box if asked) and saved. The dialog goes on to the investigation's
+        /// first page, whose address names it; what was rendered for it is disposed, so the test renders its own pages.
         /// </summary>
-        protected async Task<Guid> CreateInvestigationThroughDialogAsync(string name, string format = "COM", string lead = null)
+        protected async Task<Guid> CreateInvestigationThroughDialogAsync(string name, string format = "COM", string lead = null, bool privileged = false)
         {
             var location = $"{name} site {Guid.NewGuid():N}";
             await this.Services.GetRequiredService<Comet.RestServices.Interfaces.ILocationRestService>().PostAsync(new Comet.Model.Location.LocationUpdateModel { Name = location });
@@ -40,7 +40,24 @@ namespace Comet.Tests.Infrastructure
                 await PickInFieldAsync(host, InvestigationResources.LeadInvestigator, lead);
             }
 
+            if (privileged)
+            {
+                await host.InvokeAsync(() => host.Find(".privileged-checkbox-container input[type='checkbox']").Change(true));
+            }
+
             await ClickAsync(host, InvestigationResources.Create);
+            if (privileged)
+            {
+                // A privileged investigation's dialog closes without going on to its page; it is found by its name.
+                for (var until = DateTime.UtcNow + DialogWait; !this.Api.Store.All("investigation").Any(i => i["name"]?.ToString() == name); await Task.Delay(20))
+                {
+                    Assert.True(DateTime.UtcNow < until, $"No investigation {name} was made.");
+                }
+
+                await this.DisposeComponentsAsync();
+                return CometApi.DocumentStore.IdOf("investigation", this.Api.Store.All("investigation").Last(i => i["name"]?.ToString() == name)).Value;
+            }
+
             await this.WaitForAddressAsync(uri => uri != before && System.Text.RegularExpressions.Regex.IsMatch(uri, "/[0-9a-f-]{36}$"));
             await this.DisposeComponentsAsync();
             return Guid.Parse(navigation.Uri[^36..]);

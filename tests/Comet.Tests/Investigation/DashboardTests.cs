@@ -1,6 +1,10 @@
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Dashboard;
+using Comet.Application.Dashboard.InvestigationTable;
+using Comet.Common.Permissions;
+using Comet.Model.InvestigationUser;
+using Comet.Model.Models.Paging;
 using Comet.Model.Resources.ValidationMessages;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
@@ -13,8 +17,8 @@ using Xunit;
 namespace Comet.Tests.Investigation
 {
     /// <summary>
-    /// /investigate: the investigations listed, a new investigation refused while a required field
-    /// is empty and created once it is filled in, and an unassigned investigation given to a user.
+    /// /investigate: the investigations listed (a privileged one only to those it may be shown to), a new investigation refused
+    /// while a required field is empty and created once it is filled in, and an unassigned investigation given to a user.
     /// </summary>
     public class DashboardTests : InvestigationPageTests
     {
@@ -113,6 +117,51 @@ namespace Comet.Tests.Investigation
 
             await this.WaitForApiAsync("investigation", all => all.Any(i =>
                 Text(i, "investigationId") == investigationId.ToString() && Text(i, "userId") == userId.ToString()));
+        }
+
+        /// <summary>
+        /// A privileged investigation made by the administrator is not listed for a user made on the Users page who is not on its
+        /// team, and is listed for them once they are added to its team.
+        /// </summary>
+        [Fact]
+        public async Task PrivilegedInvestigation_IsListedForAnotherUser_OnceOnItsTeam()
+        {
+            await this.SignInAsync();
+            await this.CreateInvestigationThroughDialogAsync("Forklift near miss");
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Privileged gas leak", privileged: true);
+            var ann = await this.CreateUserAsync("Ann", "Moss", $"ann.{Guid.NewGuid():N}@comet.local", (PermissionSet)InvestigatePermissions.CanCreateInvestigation);
+
+            await this.SignInAsAsync(ann);
+            var page = this.RenderWithHost<Dashboard>();
+            page.WaitForAssertion(() => Assert.Contains("Forklift near miss", page.Markup), Wait);
+            Assert.DoesNotContain("Privileged gas leak", page.Markup);
+            await this.DisposeComponentsAsync();
+
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
+                new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = ann.UserId } }, investigationId);
+            await this.SignInAsAsync(ann);
+            page = this.RenderWithHost<Dashboard>();
+            page.WaitForAssertion(() => Assert.Contains("Privileged gas leak", page.Markup), Wait);
+        }
+
+        /// <summary>
+        /// A privileged investigation led by another, without the administrator on its team, is listed for the System Admin only
+        /// while the setting for legally privileged access is on.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task PrivilegedInvestigation_OfAnotherLead_IsListedForTheSystemAdminOnlyWithTheSetting(bool access)
+        {
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["SystemAdminAccessToLp"] = access.ToString() });
+            var lead = await this.CreateUserAsync("Ivy", "Lane", $"ivy.{Guid.NewGuid():N}@comet.local", new PermissionSet());
+            var investigationId = await this.CreateInvestigationThroughDialogAsync($"Privileged spill {access}", lead: lead.Fullname, privileged: true);
+
+            var rows = await this.Services.GetRequiredService<InvestigationTableViewModel>().GetPagedInvestigations(new PagedRequestModel());
+
+            Assert.Equal(access, rows.Items.Any(i => i.InvestigationId == investigationId));
         }
 
         private static AngleSharp.Dom.IElement AssignButton(IRenderedComponent<Dashboard> page) =>

@@ -1,10 +1,17 @@
 using System.Net.Http.Json;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Bunit;
+using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Application.Investigation.Summary;
 using Comet.DialogSystem;
+using Comet.Model.InvestigationUser;
+using Comet.Model.Models.AutoSaveTextField;
+using Comet.Services.Interface;
 using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Comet.Tests.Investigation
@@ -69,6 +76,29 @@ namespace Comet.Tests.Investigation
             investigationEvent["isCometFactor"] = true;
             var assessed = await (await this.Http.PutAsJsonAsync($"investigationevent/{Text(investigationEvent, "investigationEventId")}", investigationEvent)).Content.ReadFromJsonAsync<JsonObject>();
             return (investigationId, Guid.Parse(Text(assessed, "investigationCometFactorId")));
+        }
+
+        /// <summary>
+        /// An investigation whose checklist is met (its incident, its comet factor opted out with a justification, its team and
+        /// summary fields), closed from its summary by its lead, with the approval workflow off; the summary stays rendered.
+        /// </summary>
+        protected async Task<(Guid InvestigationId, IRenderedComponent<Summary> Summary)> CloseFromTheSummaryAsync(string name)
+        {
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync(name);
+            await this.CreateAsync("investigationevent", new { investigationId, description = "The incident", isIncident = true, order = 1 });
+            var lead = Text(this.Api.Store.Get("investigation", investigationId), "userId");
+            await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
+                new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = Guid.Parse(lead) } }, investigationId);
+            await this.Services.GetRequiredService<IInvestigationCometFactorUiService>().ToggleThirdPartyOptOut(cometFactorId, investigationId, "A contractor's work.");
+            foreach (var (field, value) in new (string, object)[] { ("BackgroundInfo", "Day shift."), ("Summary", "What happened."), ("CompletionDate", (DateTime?)DateTime.Today) })
+            {
+                await this.Services.GetRequiredService<IInvestigationUiService>().UpdateInvestigationByFieldAsync(investigationId, new AutoSaveFieldModel { FieldName = field, FieldValue = JsonSerializer.Serialize(value) });
+            }
+
+            var page = this.RenderPage<Summary>(investigationId);
+            await ClickAsync(page, "Close investigation");
+            await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, "status") == "CLS"));
+            return (investigationId, page);
         }
     }
 }

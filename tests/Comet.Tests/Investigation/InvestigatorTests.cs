@@ -1,14 +1,10 @@
-using System.Text.Json;
 using Bunit;
 using Comet.Application.Dashboard;
 using Comet.Application.Investigation.HumanFactorsAnalysis;
 using Comet.Services.Interface;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Investigation.SidGrid;
-using Comet.Application.Investigation.Summary;
 using Comet.Common.Settings;
-using Comet.Model.InvestigationUser;
-using Comet.Model.Models.AutoSaveTextField;
 using Comet.Tests.Infrastructure;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
@@ -101,21 +97,9 @@ namespace Comet.Tests.Investigation
         [Fact]
         public async Task ChecklistMet_ClosesFromTheSummary_ReopensAndStaysListed()
         {
-            var admin = await this.SignInAsync();
-            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Trench collapse");
-            await this.CreateAsync("investigationevent", new { investigationId, description = "Trench wall fell", isIncident = true, order = 1 });
-            await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
-                new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = admin.UserId } }, investigationId);
-            await this.Services.GetRequiredService<IInvestigationCometFactorUiService>().ToggleThirdPartyOptOut(cometFactorId, investigationId, "A contractor's digger.");
-            foreach (var (field, value) in new (string, object)[] { ("BackgroundInfo", "Day shift."), ("Summary", "The wall fell in."), ("CompletionDate", (DateTime?)DateTime.Today) })
-            {
-                await this.Services.GetRequiredService<IInvestigationUiService>().UpdateInvestigationByFieldAsync(investigationId, new AutoSaveFieldModel { FieldName = field, FieldValue = JsonSerializer.Serialize(value) });
-            }
-
-            var page = this.RenderPage<Summary>(investigationId);
+            await this.SignInAsync();
+            var (investigationId, page) = await this.CloseFromTheSummaryAsync("Trench collapse");
             var investigations = this.Services.GetRequiredService<IInvestigationRestService>();
-            await ClickAsync(page, "Close investigation");
-            await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, "status") == "CLS"));
             Assert.Contains(await investigations.GetAllClosedAsync(), i => i.InvestigationId == investigationId);
             await ClickAsync(page, "Re open investigation");
             await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, "status") == "ACT"));
