@@ -1,6 +1,7 @@
 // Stand-in for the COMET REST API server: its rules for audits and cases that the route table's kinds don't express.
 using System.Globalization;
 using System.Text.Json.Nodes;
+using static Comet.Common.Enums.RecurrenceEnum;
 
 namespace CometApi
 {
@@ -10,7 +11,8 @@ namespace CometApi
         /// "AuditRead": the audit of the id, or without one the audits of the line's filter, composed by "with=" and carrying what
         /// the server takes from each audit's template and references: the template (its approval and review flags), its name, its
         /// question and audit scoring sets and the scores of its finding scoring set; the names of the location, lead auditor and
-        /// function; and the planned end, the planned duration's days after the planned start.
+        /// function; the planned end, the planned duration's days after the planned start; and whether it is a parent (of recurring
+        /// audits), or its parent's task number.
         /// </summary>
         private static Task<IResult> AuditReadAsync(HttpContext context, DocumentStore store, Route route, Guid id)
         {
@@ -32,9 +34,54 @@ namespace CometApi
                 {
                     DocumentStore.Set(audit, "plannedEndDate", start.AddDays((int?)DocumentStore.Find(audit, "plannedDuration") ?? 0));
                 }
+
+                var auditId = DocumentStore.IdOf(route.Store, audit)?.ToString();
+                DocumentStore.Set(audit, "isParent", store.All(route.Store).Any(a => DocumentStore.Find(a, "parentId")?.ToString() == auditId));
+                DocumentStore.Set(audit, "parentTaskId", Field(Linked(store, audit, route.Store, "parentId"), "taskId"));
             }
 
             return Task.FromResult(id == Guid.Empty ? Results.Json(audits, Json) : audits.Count == 1 ? Results.Json(audits[0], Json) : Results.NotFound());
+        }
+
+        /// <summary>
+        /// "Recurring": the audit made as "Create" makes it; one with a recurrence and its end date is the parent of an audit for each
+        /// full period from its start up to that end, each a copy of it planned that many periods on, numbered after it, with its
+        /// template's sections and questions.
+        /// </summary>
+        private static async Task<IResult> RecurringAsync(HttpContext context, DocumentStore store, Route route, Guid id)
+        {
+            var answer = await HandleAsync(context, store, route with { Kind = "Create" });
+            if ((answer as IValueHttpResult)?.Value is not JsonObject parent
+                || !Enum.TryParse<Recurrence>(DocumentStore.Find(parent, "recurrence")?.ToString(), out var recurrence) || recurrence == Recurrence.None
+                || !DateTime.TryParse(DocumentStore.Find(parent, "plannedStartDate")?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var start)
+                || !DateTime.TryParse(DocumentStore.Find(parent, "recurrenceEndDate")?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var end))
+            {
+                return answer;
+            }
+
+            DateTime Period(int n) => recurrence switch
+            {
+                Recurrence.Daily => start.AddDays(n),
+                Recurrence.Weekly => start.AddDays(7 * n),
+                Recurrence.Monthly => start.AddMonths(n),
+                Recurrence.Quarterly => start.AddMonths(3 * n),
+                Recurrence.HalfYearly => start.AddMonths(6 * n),
+                _ => start.AddYears(n),
+            };
+
+            var copy = route.Arg("copy").Split('>');
+            var template = Guid.TryParse(DocumentStore.Find(parent, DocumentStore.IdName(copy[0]))?.ToString(), out var templateId) ? templateId : Guid.Empty;
+            for (var n = 0; Period(n + 1).Date <= end.Date; n++)
+            {
+                var child = (JsonObject)parent.DeepClone();
+                DocumentStore.Set(child, "plannedStartDate", Period(n));
+                DocumentStore.Set(child, "parentId", DocumentStore.IdOf(route.Store, parent)?.ToString());
+                DocumentStore.Set(child, "taskId", (int?)DocumentStore.Find(parent, "taskId") + n + 1);
+                var childId = DocumentStore.IdOf(route.Store, store.Save(route.Store, child, Guid.NewGuid())).Value;
+                Copy(store, copy[0], template, route.Store, childId, copy[1..]);
+            }
+
+            return answer;
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace CometApi
             // An update sets the fields of the action itself, not what it belongs to.
             "PUT actionentity/{id:guid} Set done=completionDate only=ActionUpdateModel",
             "GET actionauditlog/action/{entityId} ListBy",
-            "POST audit Create copy=audittemplate>audittemplatesection:auditsection>audittemplatesectionquestion:auditsectionquestion",
+            "POST audit Recurring copy=audittemplate>audittemplatesection:auditsection>audittemplatesectionquestion:auditsectionquestion last=taskId",
             "GET audit/archive/{id} Set Archived=!",
             "GET audit/{id:guid} AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions>auditsectionquestionfinding:auditSectionQuestionFindings>assuredaction:assuredActions>@actionentity:actionEntity,auditreview:reviewAndApprovals:entityId:review",
             "GET audit/archived AuditRead Archived=true with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions",

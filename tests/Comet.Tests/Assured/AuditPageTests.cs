@@ -85,9 +85,10 @@ namespace Comet.Tests.Assured
 
         /// <summary>
         /// An audit made on the dashboard's Create Audit dialog from the template (at a location, of a type and function the
-        /// administrator set up), planned to start some days from today for some days, and started from the dialog or saved; its id.
+        /// administrator set up), planned to start some days from today for some days, recurring (to an end some days from today)
+        /// when asked, and started from the dialog or saved; its id.
         /// </summary>
-        protected async Task<Guid> CreateAuditAsync(string title, string templateName, int startDays = 0, int duration = 1, bool start = true)
+        protected async Task<Guid> CreateAuditAsync(string title, string templateName, int startDays = 0, int duration = 1, bool start = true, (string Every, int EndDays)? recurrence = null)
         {
             await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = title + " site" });
             await this.Service<IAuditTypeRestService>().PostAsync(new AuditTypeModel { Name = "Internal" });
@@ -107,6 +108,12 @@ namespace Comet.Tests.Assured
             this.Dialogs.Find("#TeamSelect").FocusOut();
             this.Dialogs.Find(".e-dialog input[type=date]").Change(DateTime.Today.AddDays(startDays).ToString("yyyy-MM-dd"));
             this.Dialogs.Find(".e-dialog input[type=number]").Change(duration.ToString());
+            if (recurrence is { } recurs)
+            {
+                this.PickInDialog(7, recurs.Every);
+                this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll(".e-dialog input[type=date]")[1].Change(DateTime.Today.AddDays(recurs.EndDays).ToString("yyyy-MM-dd")), Wait);
+            }
+
             if (start)
             {
                 this.ClickInDialog("Start");
@@ -120,7 +127,7 @@ namespace Comet.Tests.Assured
 
             this.WaitForDialogsClosed();
             await this.WaitForStoreAsync("audit", audits => audits.Any(a => !before.Contains(Text(a, "auditId")) && (a["startDate"] != null) == start));
-            var auditId = Id(this.Api.Store.All("audit").Single(a => !before.Contains(Text(a, "auditId"))), "auditId");
+            var auditId = Id(this.Api.Store.All("audit").Single(a => !before.Contains(Text(a, "auditId")) && a["parentId"] is null), "auditId");
             await this.DisposeComponentsAsync();
             return auditId;
         }

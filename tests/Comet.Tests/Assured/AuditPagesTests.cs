@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using Bunit;
@@ -8,6 +9,7 @@ using Comet.Application.Assured.Schedule;
 using Comet.Application.Assured.Summary;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
+using Comet.Common.Constants;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
 using Comet.Shared;
@@ -96,6 +98,27 @@ namespace Comet.Tests.Assured
             var page = this.RenderPage<Schedule>();
 
             page.WaitForAssertion(() => Assert.Contains("Hull survey", page.Markup), Wait);
+        }
+
+        /// <summary>
+        /// An audit made to recur weekly to an end three weeks on is the parent of an audit for each week, which the schedule shows
+        /// under it, and its bar's tooltip gives the recurrence.
+        /// </summary>
+        [Fact]
+        public async Task Schedule_ShowsAWeeklyAuditWithAChildAuditForEachWeek()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Fire drill template", false, Array.Empty<string>(), ("Muster", "Roll call", "Is everyone accounted for?"));
+            await this.CreateAuditAsync("Fire drill", "Fire drill template", start: false, recurrence: ("Weekly", 21));
+
+            var page = this.RenderPage<Schedule>();
+
+            string Day(int days) => DateTime.Today.AddDays(days).ToString(FormatConstants.DateFormat, CultureInfo.CurrentCulture);
+            page.WaitForAssertion(() => Assert.Equal(new[] { ("4px", Day(0)), ("20px", Day(0)), ("20px", Day(7)), ("20px", Day(14)) },
+                page.FindAll(".e-gantt tbody tr").Where(r => r.TextContent.Contains("Fire drill"))
+                    .Select(r => (r.QuerySelector("td").GetAttribute("style").Split("padding-left: ")[1].TrimEnd(';', ' '), r.QuerySelectorAll("td")[3].TextContent.Trim()))), Wait);
+            page.FindAll(".e-gantt tbody tr").First(r => r.TextContent.Contains("Fire drill")).QuerySelector(".e-gantt-taskbar").MouseOver();
+            page.WaitForAssertion(() => Assert.Contains("Recurrence: Weekly", page.Find(".e-gantt-tooltip").TextContent), Wait);
         }
 
         [Fact]
