@@ -23,6 +23,7 @@ using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.IncidentManagement;
 using Comet.Tests.Infrastructure;
+using Microsoft.AspNetCore.Components.Web;
 using Xunit;
 using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
 using InvestigateDashboard = Comet.Application.Dashboard.Dashboard;
@@ -160,7 +161,7 @@ namespace Comet.Tests.Shared
         }
 
         [Fact]
-        public async Task Case_OffersTheRamUpdateOnceAScoreOfTheMatrixIsEdited()
+        public async Task Case_OffersTheRamUpdateOnceAScoreOfTheMatrixIsEdited_AndItsDialogShowsTheMatrixItWillApply()
         {
             await this.SignInAsync();
             var scoreId = await this.SetUpRiskMatrixAsync();
@@ -175,6 +176,11 @@ namespace Comet.Tests.Shared
             var page = this.RenderCase<CaseDetails>(caseId);
 
             page.WaitForAssertion(() => Assert.False(page.FindAll("button").Single(b => b.TextContent.Trim() == "Update RAM").HasAttribute("disabled")), Wait);
+            ClickInPage(page, "Update RAM");
+
+            // The dialog draws the matrix as it now stands: its cell's tooltip gives the edited score.
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll(".update-modal span.e-tooltip").First(t => t.QuerySelector(".cell-score") != null).TriggerEvent("onmouseenter", new MouseEventArgs()), Wait);
+            this.Dialogs.WaitForAssertion(() => Assert.Contains("Score: Very high", this.Dialogs.Find(".update-modal .e-tip-content").TextContent), Wait);
         }
 
         /// <summary>
