@@ -48,6 +48,8 @@ namespace Comet.Tests.IncidentManagement
             ClickInPage(page, "Add Question");
             page.FindAll("[placeholder='Question']")[0].Change("Was a vehicle involved?");
             page.FindAll("[placeholder='Question']")[1].Change("Who was driving?");
+            AnswerToggle(page, 0, "Any vehicle on site");
+            AnswerToggle(page, 1, "The driver's name");
             page.FindAll(".dragdrop-item")[1].DragStart();
             page.FindAll(".dragdrop-item")[0].Drop();
             ClickInPage(page, "Save");
@@ -61,6 +63,40 @@ namespace Comet.Tests.IncidentManagement
             await this.WaitForStoreAsync("questionset", q => q.Any(r => Text(r, "name") == "Vehicle and plant incidents"));
             var stored = Assert.Single(this.Records("questionset"), q => Text(q, "name").EndsWith("incidents"));
             Assert.Equal(new[] { "Who was driving?", "Was a vehicle involved?" }, stored["questions"].AsArray().OrderBy(q => (int)q["order"]).Select(q => Text(q, "name")));
+        }
+
+        [Fact]
+        public async Task QuestionSet_SavedWithoutAName_ShowsTheRequiredMessageAndStoresNothing_ThenSavesNamed()
+        {
+            await this.SignInAsync();
+            var page = this.RenderPage<QuestionSet>();
+
+            ClickInPage(page, "Add Question");
+            page.WaitForAssertion(() => page.Find("[placeholder='Question']").Change("Was anyone hurt?"), Wait);
+            AnswerToggle(page, 0, "Any injury, however slight");
+            // A report and an event type, as the Question Sets list that other tests here render reads each set's.
+            for (var list = 0; list < 2; list++)
+            {
+                page.FindAll(".e-multiselect div.e-input")[list].Click();
+                page.WaitForAssertion(() => page.FindAll(".e-multiselect")[list].QuerySelector("li.e-list-item").Click(), Wait);
+            }
+
+            ClickInPage(page, "Save");
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { "The Name field is required." }, page.FindAll(".validation-message").Select(m => m.TextContent.Trim())), Wait);
+            Assert.DoesNotContain(this.Records("questionset"), q => q.ToJsonString().Contains("Was anyone hurt?"));
+            page.Find("input[placeholder='Name']").Change("Injuries");
+            ClickInPage(page, "Save");
+
+            await this.WaitForStoreAsync("questionset", q => q.Any(r => Text(r, "name") == "Injuries"));
+        }
+
+        /// <summary>Fills the guidance of the question set's question at that place, and its toggle's two answers.</summary>
+        private static void AnswerToggle(IRenderedComponent<QuestionSet> page, int question, string guidance)
+        {
+            page.FindAll("[placeholder='Guidance']")[question].Change(guidance);
+            page.FindAll(".dragdrop-item")[question].QuerySelectorAll("input[type=text]")[0].Change("Yes");
+            page.FindAll(".dragdrop-item")[question].QuerySelectorAll("input[type=text]")[1].Change("No");
         }
 
         [Fact]
