@@ -1,6 +1,12 @@
 // Stand-in for the COMET REST API server: its rules for audits and cases that the route table's kinds don't express.
 using System.Globalization;
+using System.Text.Json;
 using System.Text.Json.Nodes;
+using Comet.Common.Enums;
+using Comet.Model.Models.DataSet;
+using Comet.Model.Models.QuestionSet;
+using Comet.Model.QuestionSet;
+using Json.Patch;
 
 namespace CometApi
 {
@@ -63,6 +69,52 @@ namespace CometApi
             DocumentStore.Set(rating, "created", DateTime.UtcNow);
             DocumentStore.Set(rated, "riskMatrixScoreLocation", rating);
             return Results.Json(store.Save(route.Store, rated, id), Json);
+        }
+
+        /// <summary>
+        /// "rule=InvestigatedCase": an investigation made from a case (naming its caseId) is the case's: the case takes its id and
+        /// format, and the status Investigation.
+        /// </summary>
+        private static void InvestigatedCase(DocumentStore store, JsonObject investigation, JsonNode sent)
+        {
+            if (Held(store, "case", investigation) is JsonObject investigated)
+            {
+                DocumentStore.Set(investigated, "investigationId", DocumentStore.IdOf("investigation", investigation)?.ToString());
+                DocumentStore.Set(investigated, "investigationFormat", Field(investigation, "format"));
+                DocumentStore.Set(investigated, "status", (int)CaseStatusEnum.Status.Investigation);
+                store.Save("case", investigated, DocumentStore.IdOf("case", investigated));
+            }
+        }
+
+        /// <summary>
+        /// "rule=AdditionalDetails": a new case gets the snapshot of its additional details: the question sets switched on for its report
+        /// type and event type (a set naming no report type, or no event type, is for all of them) and the data sets, with their values,
+        /// that their questions use, written as the client's models write it (the patches of its answers name its properties so).
+        /// </summary>
+        private static void AdditionalDetails(DocumentStore store, JsonObject record, JsonNode sent)
+        {
+            bool For(JsonObject set, string types, string type) => DocumentStore.Find(set, types) is not JsonArray { Count: > 0 } codes || DocumentStore.Holds(codes, TextOf(record, type));
+            var questionSets = store.All("questionset").Where(s => TextOf(s, "isActive") == "true" && For(s, "questionSetReportTypes", "caseType") && For(s, "questionSetIncidentTypes", "incidentType"))
+                .Select(s => s.Deserialize<QuestionSetModel>(Json)).ToList();
+            var dataSets = questionSets.SelectMany(s => s.Questions).OfType<DropdownQuestionModel>().Select(q => store.Get("dataset", q.DataSetId)).Where(d => d is not null).DistinctBy(d => DocumentStore.IdOf("dataset", d)).ToList();
+            dataSets.ForEach(d => Compose(store, d, "dataset", DocumentStore.IdOf("dataset", d).Value, new[] { new[] { "datasetvalue", "dataSetValues" } }));
+            var snapshot = new AdditionalDetailsSnapshotModel { QuestionSets = questionSets, DataSets = dataSets.Select(d => d.Deserialize<DataSetModel>(Json)).ToList() };
+            var caseId = DocumentStore.IdOf("case", record).Value;
+            store.Save("additionaldetails", new JsonObject { ["caseId"] = caseId.ToString(), ["snapshotJson"] = JsonSerializer.Serialize(snapshot) }, caseId);
+        }
+
+        /// <summary>
+        /// "rule=PatchedAdditionalDetails": the JSON Patch of the case's additional details that an update sends is applied to their snapshot.
+        /// </summary>
+        private static void PatchedAdditionalDetails(DocumentStore store, JsonObject record, JsonNode sent)
+        {
+            var caseId = DocumentStore.IdOf("case", record).Value;
+            if (sent is JsonObject update && DocumentStore.Find(update, "additionalDetailsPatch") is JsonArray patch && store.Get("additionaldetails", caseId) is JsonObject details
+                && patch.Deserialize<JsonPatch>().Apply(JsonNode.Parse(TextOf(details, "snapshotJson"))) is { IsSuccess: true } patched)
+            {
+                DocumentStore.Set(details, "snapshotJson", patched.Result.ToJsonString());
+                store.Save("additionaldetails", details, caseId);
+            }
         }
 
         /// <summary>

@@ -172,6 +172,7 @@ namespace CometApi
                         store.Save(oneStore, Owned(store, owns, oneStore, one, oneId), oneId);
                     }
 
+                    Ruled(route, store, saved1, createBody);
                     return Results.Json(saved1, Json);
                 case "Update":
                     var before = store.Get(resource, id);
@@ -227,6 +228,7 @@ namespace CometApi
                     }
 
                     var saved = store.Save(resource, Tracked(store, route, current, id), id);
+                    Ruled(route, store, saved, body);
                     // "tree=property": the records under the record (each naming its parent in that property) take the same values.
                     if (route.Arg("tree") is string treeKey)
                     {
@@ -855,6 +857,18 @@ namespace CometApi
             }
 
             return record;
+        }
+
+        /// <summary>
+        /// "rule=Name": a rule of the server that the options don't express, run on the record saved with the body sent: the method
+        /// of that name in a file of its own (Handlers.&lt;Area&gt;.cs), as for a kind.
+        /// </summary>
+        private static void Ruled(Route route, DocumentStore store, JsonObject record, JsonNode body)
+        {
+            if (route.Arg("rule") is string rule)
+            {
+                typeof(Handlers).GetMethod(rule, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { store, record, body });
+            }
         }
 
         /// <summary>

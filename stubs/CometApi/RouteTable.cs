@@ -16,7 +16,7 @@ namespace CometApi
             "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGCUD",
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
-            "audittype LGCUD", "auditvendor LGCUD", "case D", "caseattachment CUD", "casecomment LGC",
+            "audittype LGCUD", "auditvendor LGCUD", "caseattachment CUD", "casecomment LG",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGCU", "investigationcomment LGCU",
@@ -150,10 +150,12 @@ namespace CometApi
             "GET audittype/get-for-dashboard/{id} Get",
             "GET case/additional-details/{id} Get store=additionaldetails",
             // A new case is dated and numbered next (the code names no format for a case number, so it is the plain number), and keeps
-            // the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update.
-            $"POST case Create stamp=createdOnDateTime last=caseNumberString:text IsArchived=false IsDeleted=false {RiskMatrixSnapshot}",
-            // An update sends the case's fields; its number, rating and snapshot are the server's to keep.
-            "PUT case/{id:guid} Set",
+            // the risk matrix as it stands: its rating reads it, and a later change of the matrix is an update. It gets its additional details.
+            $"POST case Create stamp=createdOnDateTime last=caseNumberString:text IsArchived=false IsDeleted=false {RiskMatrixSnapshot} rule=AdditionalDetails",
+            // An update sends the case's fields; its number, rating and snapshot are the server's to keep. The patch of its additional details is applied.
+            "PUT case/{id:guid} Set rule=PatchedAdditionalDetails",
+            // A delete is undone by another: the case is marked deleted, or no longer.
+            "DELETE case/{id:guid} Set IsDeleted=!",
             "GET case/{id:guid} Compose with=casereview:caseReviews:entityId:review",
             "GET case/archive/{id} Set IsArchived=!",
             "POST case/auditlog/{entityId} Page store=auditlog",
@@ -178,6 +180,8 @@ namespace CometApi
             "PUT casecategoryclassification/clearpotentialrisk/{caseId} SaveBy PotentialRiskRiskMatrixImpactId=null",
             "PUT casecategoryclassification/{caseId} SaveBy",
             "GET casecomment/get-by-case/{caseId} ListBy",
+            // A chat message is dated and signed by its writer.
+            "POST casecomment Create stamp=created author=createdBy",
             "POST caseuser/add Create",
             "POST caseuser/delete RemoveMatch",
             "GET caseuser/{caseId} ListBy",
@@ -220,8 +224,8 @@ namespace CometApi
             "POST investigation/byfield/{id} ByField value=json",
             "PUT investigation/close/{id} Set Status=CLS only=InvestigationUpdateModel",
             "GET investigation/closed List Status=CLS",
-            // A new investigation is open, dated; its lead is the one the dialog picked.
-            "POST investigation Create investigationReviews=[] Status=ACT stamp=created,modified only=InvestigationUpdateModel one=Format=C60:investigationevent",
+            // A new investigation is open, dated; its lead is the one the dialog picked. One made from a case is the case's.
+            "POST investigation Create investigationReviews=[] Status=ACT stamp=created,modified only=InvestigationUpdateModel one=Format=C60:investigationevent rule=InvestigatedCase",
             // An update takes the fields of the investigation's update model; the others (its audit, reviews, what reads derive) are the server's.
             "PUT investigation/{id:guid} Set only=InvestigationUpdateModel",
             "POST investigation/CometLite Create Status=ACT stamp=created,modified only=InvestigationCometLiteUpdateModel",
@@ -428,7 +432,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done", "rule" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

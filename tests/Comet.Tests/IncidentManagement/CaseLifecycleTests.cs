@@ -1,18 +1,22 @@
+using System.Globalization;
 using Bunit;
 using Comet.Application.ActionTracker;
 using Comet.Application.IncidentManagement.Dashboard;
 using Comet.Application.IncidentManagement.Dashboard.CasesTable;
 using Comet.Application.IncidentManagement.Workflow;
+using Comet.Application.IncidentManagement.Workflow.Step1;
 using Comet.Application.IncidentManagement.Workflow.Step2;
 using Comet.Application.IncidentManagement.Workflow.Step3;
 using Comet.Application.IncidentManagement.Workflow.Step4;
 using Comet.Application.IncidentManagement.Workflow.Step5;
 using Comet.Common.Permissions;
 using Comet.DialogSystem;
+using Comet.Common.Constants;
 using Comet.Common.Enums;
 using Comet.Model.Category;
 using Comet.Model.Location;
 using Comet.Model.Models.Paging;
+using Comet.Model.Models.QuestionSet;
 using Comet.Model.RiskMatrix;
 using Comet.Model.RiskMatrixCategory;
 using Comet.Model.RiskMatrixImpact;
@@ -23,8 +27,10 @@ using Comet.Model.RiskMatrixSeverity;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Comet.UiServices.Interface;
 using Microsoft.AspNetCore.Components;
 using Xunit;
+using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
 
 namespace Comet.Tests.IncidentManagement
 {
@@ -92,6 +98,115 @@ namespace Comet.Tests.IncidentManagement
         }
 
         /// <summary>
+        /// A case whose rating asks for an investigation, sent from its summary for a COMET Lite one made on the dialog it opens, is
+        /// linked to it: the summary offers "View Investigation", which opens it, and the dashboard lists the case as sent for it.
+        /// </summary>
+        [Fact]
+        public async Task Summary_CaseSentForCometLite_OffersItsInvestigation()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Dropped load", "Slips and trips", "North site");
+            var summary = await this.RateAndRemarkAsync(caseId, "High", "Likely");
+
+            ClickInPage(summary, "Send for Investigation");
+            this.ClickInDialog("COMET Lite Investigation");
+            await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Dropped load investigation"));
+            await ClickAsync(this.Dialogs, InvestigationResources.Create);
+            ClickInPage(summary, "View Investigation");
+
+            var investigationId = Text(this.Records("investigation").Single(i => Text(i, "name") == "Dropped load investigation"), "investigationId");
+            summary.WaitForAssertion(() => Assert.Contains(this.JSInterop.Invocations, i => i.Identifier == "open" && (string)i.Arguments[0] == $"/discover-and-analyse/{investigationId}"), Wait);
+            Assert.DoesNotContain(summary.FindAll("button"), b => b.TextContent.Trim() == "Send for Investigation");
+            Assert.Contains(CaseStatusEnum.GetDescription(CaseStatusEnum.Status.Investigation), SearchCases(this.RenderPage<CaseDashboard>(), "Dropped load", "Dropped load").Single());
+        }
+
+        /// <summary>Two messages written in a case's chat are listed, each with its writer's name and the time it was written.</summary>
+        [Fact]
+        public async Task Chatbox_ListsEachMessageWithItsWriterAndTime()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Blocked fire exit", "Slips and trips", "North site");
+            var page = this.RenderCase<CaseActions>(caseId);
+            this.OpenCaseMenu(page, "Chatbox");
+
+            foreach (var (message, count) in new[] { ("Exit cleared", 1), ("Signs put up", 2) })
+            {
+                this.Dialogs.WaitForAssertion(() => this.Dialogs.Find("textarea[placeholder='Comment']").Change(message), Wait);
+                this.ClickInDialog("Add");
+                this.Dialogs.WaitForAssertion(() => Assert.Equal(count, this.Dialogs.FindAll("tr.e-row").Count), Wait);
+            }
+
+            foreach (var row in this.Dialogs.FindAll("tr.e-row").Select(r => r.QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToList()))
+            {
+                Assert.Equal("Admin User", row[1]);
+                Assert.Equal(DateTime.Now, DateTime.ParseExact(row[2], FormatConstants.ExactDateTimeFormat, CultureInfo.InvariantCulture), TimeSpan.FromMinutes(1));
+            }
+        }
+
+        /// <summary>
+        /// A case deleted from its toolbar's menu leaves the dashboard's All Cases for its Deleted Cases; opened from there and
+        /// restored the same way, it is back in All Cases.
+        /// </summary>
+        [Fact]
+        public async Task Dashboard_DeletedCaseIsListedUnderDeletedCases_UntilRestored()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Scaffold kept", "Slips and trips", "North site");
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Scaffold reported twice", "Slips and trips", "North site");
+
+            this.OpenCaseMenu(this.RenderCase<CaseActions>(caseId), "Delete case");
+            this.ClickInDialog("Yes");
+            await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "isDeleted") == "true");
+            var dashboard = this.RenderPage<CaseDashboard>();
+            Assert.DoesNotContain(SearchCases(dashboard, "Scaffold", "Scaffold kept"), r => r.Contains("Scaffold reported twice"));
+            dashboard.FindAll("[role=tab]").Single(t => t.TextContent.Trim() == "Deleted Cases").Click();
+            dashboard.WaitForAssertion(() => Assert.Equal("true", dashboard.FindAll("[role=tab]").Single(t => t.TextContent.Trim() == "Deleted Cases").GetAttribute("aria-selected")), Wait);
+            SearchCases(dashboard, "Scaffold", "Scaffold reported twice");
+
+            // The dashboard opens a case in a tab of its own, which reads the case as it stands.
+            await this.Service<ICaseStateUiService>().LoadCurrentCase(caseId);
+            this.OpenCaseMenu(this.RenderCase<CaseActions>(caseId), "Restore Case");
+            this.ClickInDialog("Yes");
+            await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == caseId.ToString()), "isDeleted") == "false");
+            SearchCases(this.RenderPage<CaseDashboard>(), "Scaffold", "Scaffold reported twice");
+        }
+
+        /// <summary>
+        /// The question sets switched on for a new case's report and event types (a set naming none is for all), made on
+        /// Administration, are asked on its first step, and no others; the answer saved there is read back when the step is opened again.
+        /// </summary>
+        [Fact]
+        public async Task Details_AskTheCasesQuestionSets_AndKeepTheAnswer()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            foreach (var (question, active, eventTypes) in new[] { ("What was on the stairs?", true, new List<string> { "SAF" }), ("Who saw it?", true, new List<string>()),
+                ("What was spilt?", true, new List<string> { "ENV" }), ("Was it switched off?", false, new List<string> { "SAF" }) })
+            {
+                await this.Service<IQuestionSetUiSerivce>().UpsertQuestionSet(new QuestionSetModel
+                {
+                    Name = question, IsActive = active, QuestionSetReportTypes = new() { "OBS" }, QuestionSetIncidentTypes = eventTypes,
+                    Questions = new() { new TextQuestionModel { Name = question, Description = "Guidance", Type = "TXT" } },
+                });
+            }
+
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Slip on wet stairs", "Slips and trips", "North site");
+
+            var details = this.RenderCase<CaseDetails>(caseId);
+            details.WaitForAssertion(() => Assert.Equal(new[] { "What was on the stairs?", "Who saw it?" }, details.FindAll(".ad-question-container label").Select(l => l.TextContent.Trim())), Wait);
+            details.WaitForAssertion(() => details.Find(".ad-question-container input").Change("Water"), Wait);
+            ClickInPage(details, "Save");
+            await this.WaitForStoreAsync("additionaldetails", d => d.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "snapshotJson").Contains("Water")));
+            await this.DisposeComponentsAsync();
+
+            details = this.RenderCase<CaseDetails>(caseId);
+            details.WaitForAssertion(() => Assert.Equal("Water", details.Find(".ad-question-container input").GetAttribute("value")), Wait);
+        }
+
+        /// <summary>
         /// With case approval on, a rated case with its closing remarks is sent for approval from its review-and-approval step
         /// to a user made on the Users page; that user, signed in, approves it ("Approve and close", the last approver), and
         /// the case reads closed.
@@ -142,6 +257,20 @@ namespace Comet.Tests.IncidentManagement
 
             Assert.Contains(cases.Items, c => c.Name == "Open case");
             Assert.DoesNotContain(cases.Items, c => c.Name == "Archived case");
+        }
+
+        /// <summary>
+        /// Searches the dashboard's open table of cases for the word; the texts of its rows once they are those found, the given case among them.
+        /// </summary>
+        private static List<string> SearchCases(IRenderedComponent<CaseDashboard> dashboard, string word, string shown)
+        {
+            // A search before the table's first load is answered would be overwritten by that answer.
+            dashboard.WaitForAssertion(() => Assert.NotEmpty(Rows()), Wait);
+            dashboard.Find("input[placeholder='Search']").Change(word);
+            dashboard.WaitForAssertion(() => Assert.True(Rows().All(r => r.Contains(word)) && Rows().Any(r => r.Contains(shown))), Wait);
+            return Rows();
+
+            List<string> Rows() => dashboard.FindAll("#CaseTableGrid tr.e-row").Select(r => r.TextContent).ToList();
         }
 
         /// <summary>

@@ -92,11 +92,5 @@ namespace Comet.Tests.IncidentManagement
 
             page.WaitForAssertion(() => Assert.Equal("https://reports.example/incidents", page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")), Wait);
         }
-
-        private void OpenCaseMenu(IRenderedComponent<Comet.Application.IncidentManagement.Workflow.CaseLayout> page, string item)
-        {
-            page.WaitForAssertion(() => page.Find(".e-dropdown-btn").Click(), Wait);
-            page.WaitForAssertion(() => page.FindAll("li.e-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
-        }
     }
 }

@@ -112,6 +112,13 @@ namespace Comet.Tests.IncidentManagement
             return layout;
         }
 
+        /// <summary>Picks the item of the case toolbar's menu.</summary>
+        protected void OpenCaseMenu(IRenderedComponent<CaseLayout> page, string item)
+        {
+            page.WaitForAssertion(() => page.Find(".e-dropdown-btn").Click(), Wait);
+            page.WaitForAssertion(() => page.FindAll("li.e-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
+        }
+
         /// <summary>
         /// Reports a case on the case dashboard's "Create Case" dialog, with the event category and location given (set up
         /// before) and each text field given its own label's words; its id.
