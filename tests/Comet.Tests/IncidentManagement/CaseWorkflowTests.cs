@@ -92,11 +92,5 @@ namespace Comet.Tests.IncidentManagement
             page.WaitForAssertion(() => Assert.NotNull(page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")), Wait);
             Assert.Contains("<h1>IncidentManagementReport</h1>", await this.Http.GetStringAsync(page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")));
         }
-
-        private void OpenCaseMenu(IRenderedComponent<Comet.Application.IncidentManagement.Workflow.CaseLayout> page, string item)
-        {
-            page.WaitForAssertion(() => page.Find(".e-dropdown-btn").Click(), Wait);
-            page.WaitForAssertion(() => page.FindAll("li.e-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
-        }
     }
 }
