@@ -60,6 +60,7 @@ namespace Comet.Tests.IncidentManagement
 
             var number = int.Parse(Text(this.Api.Store.Get("case", first), "caseNumberString"));
             Assert.Equal((number + 1).ToString(), Text(this.Api.Store.Get("case", second), "caseNumberString"));
+            SearchCases(page, "cable", "Trip over a cable");
             page.WaitForAssertion(() => Assert.Equal(new[] { (number + 1).ToString(), "Trip over a cable" },
                 page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Trip over a cable")).QuerySelectorAll("td").Take(2).Select(c => c.TextContent.Trim())), Wait);
             page.WaitForAssertion(() => Assert.Contains(CaseStatusEnum.GetDescription(CaseStatusEnum.Status.New), page.Find(".e-accumulationchart").TextContent), Wait);
@@ -79,6 +80,7 @@ namespace Comet.Tests.IncidentManagement
             await this.DisposeComponentsAsync();
 
             var page = this.RenderPage<CaseDashboard>();
+            SearchCases(page, "kettle", "Scald from a kettle");
 
             page.WaitForAssertion(() => Assert.Superset(new HashSet<string> { "Admin User", "North site" },
                 page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Scald from a kettle")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToHashSet()), Wait);
