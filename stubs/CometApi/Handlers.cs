@@ -192,6 +192,11 @@ namespace CometApi
                     return Results.Json(store.Save(resource, updated, id), Json);
                 case "UpdateBody":
                     var sent = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    foreach (var value in route.Values.Where(v => DocumentStore.Find(sent, v.Key) is null))
+                    {
+                        DocumentStore.Set(sent, value.Key, Value(null, value.Value, context));
+                    }
+
                     return Results.Json(store.Save(resource, sent, DocumentStore.IdOf(resource, sent) ?? Guid.NewGuid()), Json);
                 case "PutOne":
                     // The one record takes the properties sent, named as sent (settings are read back by name), and keeps the others.

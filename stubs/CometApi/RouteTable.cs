@@ -349,7 +349,8 @@ namespace CometApi
             // Power BI is an outside service: a report's token gives it an embed address on the stand-in, whose page names it.
             "GET powerbi/token EmbedToken store=powerbireport",
             "GET powerbi/embed EmbedPage store=powerbireport",
-            "POST questionset UpdateBody",
+            // A set for every report or event type is stored with no types, as the Question Sets list reads it.
+            "POST questionset UpdateBody QuestionSetReportTypes=[] QuestionSetIncidentTypes=[]",
             $"POST questionset/fields Fields {QuestionSetCategoriesAndCount}",
             $"POST questionset/paged Page {QuestionSetCategoriesAndCount}",
             "PUT questionset/{id}/status/{status} Set IsActive={status}",

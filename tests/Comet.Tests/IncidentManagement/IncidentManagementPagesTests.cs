@@ -63,6 +63,10 @@ namespace Comet.Tests.IncidentManagement
             await this.WaitForStoreAsync("questionset", q => q.Any(r => Text(r, "name") == "Vehicle and plant incidents"));
             var stored = Assert.Single(this.Records("questionset"), q => Text(q, "name").EndsWith("incidents"));
             Assert.Equal(new[] { "Who was driving?", "Was a vehicle involved?" }, stored["questions"].AsArray().OrderBy(q => (int)q["order"]).Select(q => Text(q, "name")));
+
+            // A set for all report and event types is listed.
+            var list = this.RenderPage<QuestionSetAdmin>();
+            list.WaitForAssertion(() => Assert.Contains("Vehicle and plant incidents", list.Find(".e-grid").TextContent), Wait);
         }
 
         [Fact]
@@ -74,13 +78,6 @@ namespace Comet.Tests.IncidentManagement
             ClickInPage(page, "Add Question");
             page.WaitForAssertion(() => page.Find("[placeholder='Question']").Change("Was anyone hurt?"), Wait);
             AnswerToggle(page, 0, "Any injury, however slight");
-            // A report and an event type, as the Question Sets list that other tests here render reads each set's.
-            for (var list = 0; list < 2; list++)
-            {
-                page.FindAll(".e-multiselect div.e-input")[list].Click();
-                page.WaitForAssertion(() => page.FindAll(".e-multiselect")[list].QuerySelector("li.e-list-item").Click(), Wait);
-            }
-
             ClickInPage(page, "Save");
 
             page.WaitForAssertion(() => Assert.Equal(new[] { "The Name field is required." }, page.FindAll(".validation-message").Select(m => m.TextContent.Trim())), Wait);
