@@ -818,6 +818,20 @@ namespace CometApi
                 records.ForEach(d => DocumentStore.Set(d, counted, (DocumentStore.Find(d, list) as JsonArray)?.Count ?? 0));
             }
 
+            // "model=Model": the model's read-only properties (a case's descriptions of its codes) as it computes them from the record.
+            if (route.Arg("model") is string model)
+            {
+                var type = typeof(TokenModel).Assembly.GetTypes().First(t => t.Name == model);
+                var computed = type.GetProperties().Where(p => p.SetMethod is null).Select(p => p.Name).ToList();
+                foreach (var record in records)
+                {
+                    foreach (var property in JsonSerializer.SerializeToNode(record.Deserialize(type, Json), type, Json).AsObject().Where(p => computed.Contains(p.Key, StringComparer.OrdinalIgnoreCase)).ToList())
+                    {
+                        DocumentStore.Set(record, property.Key, property.Value?.DeepClone());
+                    }
+                }
+            }
+
             return route.Arg("sort") is string sort ? records.OrderBy(d => (int?)DocumentStore.Find(d, sort) ?? 0).ToList() : records;
         }
 

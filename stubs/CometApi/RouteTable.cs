@@ -159,8 +159,8 @@ namespace CometApi
             "POST case/auditlog/{entityId} Page store=auditlog",
             "POST case/byfield/{id} ByField",
             "GET case/cases List",
-            "POST case/fields Fields",
-            "POST case/paged Page",
+            "POST case/fields Fields model=CaseModel",
+            "POST case/paged Page model=CaseModel",
             "GET case/ramauditlog Latest by=created store=ramauditlog",
             "GET case/report/{id} Report",
             $"GET case/risk-matrix-update Snapshot {RiskMatrixSnapshot}",
@@ -428,7 +428,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done", "model" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

@@ -1,14 +1,17 @@
 namespace Comet.Common.Constants
 {
     /// <summary>
-    /// Case (report) type codes. The code base names only OBS and gives no text for it, so a
-    /// code's description is the code itself.
+    /// Case (report) type codes, described by the report type texts the case dashboard's filter
+    /// (CasesTable.CaseFilterHandler) names. The code names only OBS, so Incident and Near Miss
+    /// take codes of the same kind (the first three letters).
     /// </summary>
     public static class CaseTypeConstants
     {
         private static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>
         {
-            { "OBS", "OBS" }
+            { "INC", "Incident" },
+            { "NEA", "Near Miss" },
+            { "OBS", "Observation" }
         };
 
         public static string GetDescription(string type) =>

@@ -3,8 +3,8 @@ using Comet.Common.Permissions;
 namespace Comet.Common.Constants
 {
     /// <summary>
-    /// Incident (investigation) type codes. The code base names the codes but gives no text for
-    /// them, so a code's description is the code itself.
+    /// Incident (investigation) type codes, described by the event type texts the case dashboard's
+    /// filter (CasesTable.CaseFilterHandler) names.
     /// </summary>
     public static class IncidentTypeConstant
     {
@@ -21,12 +21,12 @@ namespace Comet.Common.Constants
 
         private static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>
         {
-            { "SAF", "SAF" },
-            { "ENV", "ENV" },
-            { "EQU", "EQU" },
-            { "QUA", "QUA" },
-            { "BUS", "BUS" },
-            { "SEC", "SEC" }
+            { "SAF", "Safety" },
+            { "ENV", "Environmental" },
+            { "EQU", "Equipment" },
+            { "QUA", "Quality" },
+            { "BUS", "Business" },
+            { "SEC", "Security" }
         };
 
         public static IEnumerable<IncidentType> GetValuesAndDescriptionsToList =>

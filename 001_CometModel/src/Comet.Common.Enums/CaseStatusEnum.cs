@@ -1,19 +1,26 @@
+using System.ComponentModel;
+
 namespace Comet.Common.Enums
 {
     /// <summary>
     /// Case states, in workflow order. CLOSED is another name for Closed, Completed and
-    /// CaseCompleted for Complete.
+    /// CaseCompleted for Complete. The states the case dashboard's filter
+    /// (CasesTable.CaseFilterHandler) names carry its texts; a reported case starts New.
     /// </summary>
     public static class CaseStatusEnum
     {
         public enum Status
         {
+            [Description("Uploaded")]
             New,
             ManagerReview,
+            [Description("In Progress")]
             ApprovedInProgress,
             Step3,
+            [Description("Sent for Investigation")]
             Investigation,
             Escalated,
+            [Description("Complete")]
             Complete,
             Completed = Complete,
             CaseCompleted = Complete,

@@ -26,16 +26,16 @@ namespace Comet.Tests.Administration
             this.ClickInDialog("Save");
             this.WaitForDialogText("This field is required");
 
-            Pick(this.Dialogs, "Incident types*", "SAF");
+            Pick(this.Dialogs, "Incident types*", "Safety");
             // The list stays open after a pick: the second is picked in it, and taken on leaving the list.
-            this.Dialogs.FindAll(".e-multiselect li.e-list-item").First(li => li.TextContent.Trim() == "ENV").Click();
+            this.Dialogs.FindAll(".e-multiselect li.e-list-item").First(li => li.TextContent.Trim() == "Environmental").Click();
             this.Dialogs.Find(".e-multiselect").FocusOut();
             this.DialogInput("Hazard name*").Change("Falling objects");
             this.ClickInDialog("Save");
 
             this.WaitForDialogsClosed();
             await this.WaitForApiAsync("hazard", hazards => hazards.Any(h => Text(h, "name") == "Falling objects" && Text(h, "type") == "SAF,ENV"));
-            page.WaitForAssertion(() => Assert.Equal("SAF, ENV", page.FindAll("tr").First(r => r.TextContent.Contains("Falling objects")).QuerySelector("td").TextContent.Trim()), Wait);
+            page.WaitForAssertion(() => Assert.Equal("Safety, Environmental", page.FindAll("tr").First(r => r.TextContent.Contains("Falling objects")).QuerySelector("td").TextContent.Trim()), Wait);
         }
 
         [Fact]

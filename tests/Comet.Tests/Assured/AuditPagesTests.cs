@@ -235,7 +235,7 @@ namespace Comet.Tests.Assured
             await ClickAsync(page, "Create Investigation");
             await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Mooring lines"));
             await PickInFieldAsync(this.Dialogs, InvestigationResources.LocationReq, "Mooring deck");
-            await PickInFieldAsync(this.Dialogs, InvestigationResources.TypeReq, "SAF");
+            await PickInFieldAsync(this.Dialogs, InvestigationResources.TypeReq, "Safety");
             await ClickAsync(this.Dialogs, "Save");
             await ClickAsync(this.Dialogs, "OK");
 

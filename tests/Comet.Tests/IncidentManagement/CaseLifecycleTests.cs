@@ -60,6 +60,67 @@ namespace Comet.Tests.IncidentManagement
         }
 
         /// <summary>
+        /// On the dashboard with an Environmental incident just reported and a Safety observation closed, a click on a point of
+        /// each chart (event type, report type, status) lists only the cases of that point, and the chart's Clear Filters lists
+        /// both again.
+        /// </summary>
+        [Fact]
+        public async Task Dashboard_AChartPointClicked_ListsItsCases_UntilCleared()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            await this.Service<ICategoryRestService>().PostAsync(new CategoryUpdateModel { Name = "Spills", IncidentTypes = new List<string> { "ENV" } });
+            // Closed without approval.
+            await this.Service<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["CaseApproval"] = "False" });
+            var reporting = this.RenderPage<CaseDashboard>();
+            await this.ReportCaseAsync(reporting, "Gantry spill", "Spills", "North site", "Incident", "Environmental");
+            var slip = await this.ReportCaseAsync(reporting, "Gantry slip", "Slips and trips", "North site");
+            ClickInPage(await this.RateAndRemarkAsync(slip, "Low", "Rare"), "Close Case");
+            await this.WaitForStoreAsync("case", c => Text(c.Single(r => Text(r, "caseId") == slip.ToString()), "status") == ((int)CaseStatusEnum.Status.Closed).ToString());
+            await this.DisposeComponentsAsync();
+
+            var page = this.RenderPage<CaseDashboard>();
+            // After the list's first load, the search keeps it to this test's cases.
+            page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("#CaseTableGrid tr.e-row")), Wait);
+            await page.InvokeAsync(() => page.Find("#CaseTableGrid input[placeholder='Search']").Change("Gantry"));
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Gantry spill", "Gantry slip" }, Listed()), Wait);
+            foreach (var (chart, point, listed) in new[] { ("Case Event Type", "Environmental", "Gantry spill"), ("Case Report Type", "Observation", "Gantry slip"), ("Case Status", "Uploaded", "Gantry spill") })
+            {
+                await page.InvokeAsync(() => page.FindAll("[role='tab']").First(t => t.TextContent.Trim() == chart).Click());
+                // A chart draws its points' slices in the order of its legend.
+                page.WaitForAssertion(() => Assert.Contains(point, page.FindAll(".e-accumulationchart-legend li").Select(li => li.TextContent.Trim())), Wait);
+                await page.InvokeAsync(() => page.FindAll(".e-accumulationchart path")[page.FindAll(".e-accumulationchart-legend li").Select(li => li.TextContent.Trim()).ToList().IndexOf(point)].Click());
+                page.WaitForAssertion(() => Assert.Equal(new[] { listed }, Listed()), Wait);
+
+                await page.InvokeAsync(() => page.Find("button.filter-button").Click());
+                page.WaitForAssertion(() => Assert.Equal(new[] { "Gantry spill", "Gantry slip" }, Listed()), Wait);
+            }
+
+            IEnumerable<string> Listed() => page.FindAll("#CaseTableGrid tr.e-row").Select(r => r.QuerySelectorAll("td")[1].TextContent.Trim());
+        }
+
+        /// <summary>
+        /// A case reported as an Incident and marked legally privileged on the dashboard's dialog offers its Case Team, whose
+        /// dialog adds the user chosen.
+        /// </summary>
+        [Fact]
+        public async Task CaseTeam_OfAnIncidentReportedLegallyPrivileged_AddsTheChosenUser()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Crane overload", "Slips and trips", "North site", "Incident", privileged: true);
+            var page = this.RenderCase<CaseActions>(caseId);
+
+            this.OpenCaseMenu(page, "Case Team");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".e-ddl div.e-input").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("li.e-list-item").First(li => li.TextContent.Contains(AdminEmail)).Click(), Wait);
+            this.ClickInDialog("Add");
+
+            var adminId = Text(this.Records("user").Single(u => Text(u, "emailAddress") == AdminEmail), "userId");
+            await this.WaitForStoreAsync("caseuser", u => u.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "userId") == adminId));
+        }
+
+        /// <summary>
         /// A case rated on its classification step (a category's likelihood, then the case's rating picked on the matrix) shows
         /// the score there and on its summary; with closing remarks typed there, a Low rating closes it (case approval off), a
         /// High one asks for a COMET Lite investigation.
@@ -142,6 +203,12 @@ namespace Comet.Tests.IncidentManagement
 
             Assert.Contains(cases.Items, c => c.Name == "Open case");
             Assert.DoesNotContain(cases.Items, c => c.Name == "Archived case");
+        }
+
+        private void OpenCaseMenu(IRenderedComponent<CaseLayout> page, string item)
+        {
+            page.WaitForAssertion(() => page.Find(".e-dropdown-btn").Click(), Wait);
+            page.WaitForAssertion(() => page.FindAll("li.e-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
         }
 
         /// <summary>

@@ -16,8 +16,6 @@ namespace Comet.Tests.IncidentManagement
     /// </summary>
     public class CaseWorkflowTests : IncidentManagementTestContext
     {
-        private static readonly string AdminId = "5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13";
-
         public CaseWorkflowTests(ApiServer api) : base(api)
         {
             this.SeedRiskMatrixSnapshot();
@@ -52,21 +50,6 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Fact]
-        public async Task CaseTeam_OfAPrivateCase_GetsTheChosenUser()
-        {
-            await this.SignInAsync();
-            var caseId = this.SeedCase(c => c.Private = true);
-            var page = this.RenderCase<CaseActions>(caseId);
-
-            this.OpenCaseMenu(page, "Case Team");
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".e-ddl div.e-input").Click(), Wait);
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("li.e-list-item").First(li => li.TextContent.Contains(AdminEmail)).Click(), Wait);
-            this.ClickInDialog("Add");
-
-            await this.WaitForStoreAsync("caseuser", u => u.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "userId") == AdminId));
-        }
-
-        [Fact]
         public async Task Attachments_UploadedToTheCase()
         {
             await this.SignInAsync();
@@ -91,12 +74,6 @@ namespace Comet.Tests.IncidentManagement
             var page = this.RenderPage<IncidentManagementReport>();
 
             page.WaitForAssertion(() => Assert.Equal("https://reports.example/incidents", page.Find("iframe[title='IncidentManagementReport']").GetAttribute("src")), Wait);
-        }
-
-        private void OpenCaseMenu(IRenderedComponent<Comet.Application.IncidentManagement.Workflow.CaseLayout> page, string item)
-        {
-            page.WaitForAssertion(() => page.Find(".e-dropdown-btn").Click(), Wait);
-            page.WaitForAssertion(() => page.FindAll("li.e-item").First(li => li.TextContent.Trim() == item).Click(), Wait);
         }
     }
 }

@@ -79,7 +79,7 @@ namespace Comet.Tests.IncidentManagement
             // A row names the set's categories and counts its questions.
             page.WaitForAssertion(() => Assert.Equal(new[] { "Vehicle checks", "1", "Road traffic" }, page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Vehicle checks")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).Where((_, i) => i is 0 or 1 or 4)), Wait);
 
-            Pick(page, "Event Type", "ENV");
+            Pick(page, "Event Type", "Environmental");
 
             page.WaitForAssertion(() => Assert.DoesNotContain("Vehicle checks", page.Find(".e-grid").TextContent), Wait);
             Assert.Contains("Spill response", page.Find(".e-grid").TextContent);
@@ -105,8 +105,8 @@ namespace Comet.Tests.IncidentManagement
             await this.SignInAsync();
             var page = this.RenderPage<DataSets>();
 
-            page.WaitForAssertion(() => page.FindAll(".e-acrdn-header").First(h => h.TextContent.Trim() == "SAF").Click(), Wait);
-            var panel = page.FindAll(".e-acrdn-item").First(i => i.QuerySelector(".e-acrdn-header").TextContent.Trim() == "SAF");
+            page.WaitForAssertion(() => page.FindAll(".e-acrdn-header").First(h => h.TextContent.Trim() == "Safety").Click(), Wait);
+            var panel = page.FindAll(".e-acrdn-item").First(i => i.QuerySelector(".e-acrdn-header").TextContent.Trim() == "Safety");
             panel.QuerySelector(".new-data-set-row-button").Click();
             page.WaitForAssertion(() => page.Find(".edit-name-input input").Change("Vehicle types"), Wait);
             page.Find(".data-set-row-action-buttons i.fa-check").Click();

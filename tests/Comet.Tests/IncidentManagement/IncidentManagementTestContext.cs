@@ -114,14 +114,16 @@ namespace Comet.Tests.IncidentManagement
 
         /// <summary>
         /// Reports a case on the case dashboard's "Create Case" dialog, with the event category and location given (set up
-        /// before) and each text field given its own label's words; its id.
+        /// before), its report and event types by their texts, marked legally privileged if asked, and each text field given its
+        /// own label's words; its id.
         /// </summary>
-        protected async Task<Guid> ReportCaseAsync(IRenderedComponent<CaseDashboard> page, string name, string category, string location)
+        protected async Task<Guid> ReportCaseAsync(IRenderedComponent<CaseDashboard> page, string name, string category, string location,
+            string reportType = "Observation", string eventType = "Safety", bool privileged = false)
         {
             ClickInPage(page, "Create Case");
             this.WaitForDialogText("Work activity being undertaken*");
             CaseField("Name*").QuerySelector("input").Change(name);
-            foreach (var (field, item) in new[] { ("Report Type*", "OBS"), ("Event Type*", "SAF"), ("Event Categories*", category), ("Location*", location), ("Affected Parties*", "Employee") })
+            foreach (var (field, item) in new[] { ("Report Type*", reportType), ("Event Type*", eventType), ("Event Categories*", category), ("Location*", location), ("Affected Parties*", "Employee") })
             {
                 this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", CaseField(field).QuerySelector(".e-input-group").ClassName), Wait);
                 CaseField(field).QuerySelector("div.e-input").Click();
@@ -130,6 +132,11 @@ namespace Comet.Tests.IncidentManagement
                 {
                     multiSelect.FocusOut();
                 }
+            }
+
+            if (privileged)
+            {
+                this.Dialogs.WaitForAssertion(() => CaseField("Legally Privileged?").QuerySelector("input").Change(true), Wait);
             }
 
             foreach (var field in new[] { "Description of event*", "Work activity being undertaken*", "Immediate action taken*" })

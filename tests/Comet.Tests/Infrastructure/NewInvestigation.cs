@@ -33,7 +33,7 @@ namespace Comet.Tests.Infrastructure
 
             await InFieldAsync(host, InvestigationResources.InvestigationNameReq, "input", input => input.Change(name));
             await PickInFieldAsync(host, InvestigationResources.LocationReq, location);
-            await PickInFieldAsync(host, InvestigationResources.TypeReq, "SAF");
+            await PickInFieldAsync(host, InvestigationResources.TypeReq, "Safety");
             await InFieldAsync(host, InvestigationResources.InvestigationFormatReq, $"input[value='{format}']", radio => radio.Change(format));
             if (lead is not null)
             {

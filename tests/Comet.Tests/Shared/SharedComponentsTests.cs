@@ -162,7 +162,7 @@ namespace Comet.Tests.Shared
             page.WaitForAssertion(() => Assert.Contains("General questions", page.Markup), Wait);
 
             await ActAsync(page, ".e-multiselect", m => m.TextContent.Contains("Report Type"), m => m.QuerySelector(".e-input").Click());
-            await ActAsync(page, "li.e-list-item", li => li.TextContent.Trim() == "OBS", li => li.Click());
+            await ActAsync(page, "li.e-list-item", li => li.TextContent.Trim() == "Observation", li => li.Click());
 
             page.WaitForAssertion(() =>
             {
