@@ -1,13 +1,23 @@
 using System.Text.Json.Nodes;
 using Bunit;
+using Comet.Application.Assured.AssuredLite;
 using Comet.Application.Assured.AssuredLite.ActionTracker;
 using Comet.Application.Assured.AssuredLite.AssuredLiteReviewAndApproval;
 using Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse;
 using Comet.Application.Assured.AssuredLite.ReviewAndAction;
+using Comet.Application.CometLite.Models;
+using Comet.Application.CometLite.Services.Interfaces;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Common.Permissions;
+using Comet.Model.InvestigationRootCause;
+using Comet.Model.InvestigationUser;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
+using Comet.UiServices.Interface;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.Extensions.DependencyInjection;
+using SummaryLite = Comet.Resources.InvestigateModule.Investigation.SummaryLite.SummaryLite;
 
 namespace Comet.Tests.Assured
 {
@@ -98,6 +108,84 @@ namespace Comet.Tests.Assured
 
             var detail = this.RenderPage<AssuredLiteReviewAndApprovalDetail>(p => p.Add(c => c.InvestigationId, investigationId).Add(c => c.ReviewId, review));
             detail.WaitForAssertion(() => Assert.Contains("Approve the gangway findings", detail.Markup), Wait);
+        }
+
+        /// <summary>
+        /// The lite investigation of the audit's finding, its discovery done and its team set through the services its screens
+        /// save them with, reaches its Summary step from the stepper (the address the step links to opens the summary in the
+        /// lite layout); its background, incident findings and completion date saved there, approval is requested, from the
+        /// stepper's approval step, of the approver chosen, who gives it.
+        /// </summary>
+        [Fact]
+        public async Task Summary_ReachedFromTheStepper_TakesTheFindingsAndCompletionDate_ThenApprovalIsRequestedAndGiven()
+        {
+            var investigationId = await this.SeedLiteInvestigationAsync();
+            await this.Service<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["InvestigationApproval"] = "True" });
+            var approver = await this.CreateUserAsync("Ann", "Lee", "ann.lee@comet.local", (PermissionSet)InvestigatePermissions.Approve);
+            var investigationEvent = (await this.ListAsync($"investigationevent/byinvestigation/{investigationId}")).Single();
+            await this.Service<ICometLiteNotepadUiService>().AddCometLiteNote(new CometLiteNoteEditModel
+            {
+                InvestigationEventId = Id(investigationEvent, "investigationEventId"), NotepadRootMapId = this.LibraryId("notepadrootmap", "C1"), Evidence = "Rail bolts missing",
+            });
+            var rootCause = await this.Service<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel { InvestigationCometFactorId = Id(investigationEvent, "investigationCometFactorId"), RootMapId = this.LibraryId("rootmap", "C1") });
+            rootCause.Details = "No inspection routine";
+            await this.Service<IRootCauseUiService>().UpdateRootCauseAsync(rootCause);
+            await this.Service<IInvestigationActionUiService>().AddAction(investigationId, "Inspect the rails weekly", rootCause.InvestigationRootCauseId);
+            await this.Service<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = approver.UserId } }, investigationId);
+
+            // The lite layout around the pages the router finds for its address, as the running program shows them.
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            var navigation = this.Service<NavigationManager>();
+            navigation.NavigateTo($"assured-lite-discover-and-analyse/{investigationId}");
+            var page = this.RenderPage<AssuredLiteLayout>(p => p.Add(l => l.Body, b =>
+            {
+                b.OpenComponent<Router>(0);
+                b.AddComponentParameter(1, nameof(Router.AppAssembly), typeof(App).Assembly);
+                b.AddComponentParameter(2, nameof(Router.Found), (RenderFragment<RouteData>)(route => found =>
+                {
+                    found.OpenComponent(0, route.PageType);
+                    found.AddMultipleAttributes(1, route.RouteValues);
+                    found.CloseComponent();
+                }));
+                b.CloseComponent();
+            }));
+            FollowStep("Summary");
+
+            // The summary's rich text cards: background, incident findings, latent issues; each is saved on leaving it.
+            page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("textarea.e-rte-content:not([readonly])").Count), Wait);
+            foreach (var (card, text) in new[] { (0, "Found on the gangway audit."), (1, "The rail's bolts had worked loose.") })
+            {
+                await page.InvokeAsync(() => page.FindAll("textarea.e-rte-content")[card].Input(text));
+                await page.InvokeAsync(() => page.FindAll("textarea.e-rte-content")[card].Change(text));
+            }
+
+            await page.InvokeAsync(() => page.Find($"input[placeholder='{SummaryLite.CompletionDateReq}']").Change(DateTime.Today.ToString("yyyy-MM-dd")));
+            await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString()
+                && Text(i, "backgroundInfo") == "Found on the gangway audit." && Text(i, "summary") == "The rail's bolts had worked loose." && Text(i, "completionDate") is not null));
+
+            FollowStep("Approval");
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Request Approval" && !b.HasAttribute("disabled")), Wait);
+            ClickInPage(page, "Request Approval");
+            Pick(this.Dialogs, "Approvers*", "Ann Lee (ann.lee@comet.local)");
+            await this.Dialogs.InvokeAsync(() => this.Dialogs.Find(".e-multiselect").FocusOut());
+            this.Dialogs.Find("textarea[placeholder='Details*']").Change("Ready for sign-off.");
+            this.ClickInDialog("Send");
+            await this.WaitForStoreAsync("investigationreview", all => all.Any(r => Text(r, "entityId") == investigationId.ToString()));
+            var reviewId = Id(this.Api.Store.All("investigationreview").Single(r => Text(r, "entityId") == investigationId.ToString()), "reviewId");
+            await this.DisposeComponentsAsync();
+
+            await this.SignInAsAsync(approver);
+            var detail = this.RenderPage<AssuredLiteReviewAndApprovalDetail>(p => p.Add(c => c.InvestigationId, investigationId).Add(c => c.ReviewId, reviewId));
+            detail.WaitForAssertion(() => detail.Find("textarea").Input("All in order."), Wait);
+            ClickInPage(detail, "Approve and close");
+            await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, "status") == "CLS"));
+
+            // A browser follows the step's link to its address.
+            void FollowStep(string step)
+            {
+                page.WaitForAssertion(() => Assert.Contains(page.FindAll(".stepper a"), a => a.TextContent.Contains(step)), Wait);
+                navigation.NavigateTo(page.FindAll(".stepper a").First(a => a.TextContent.Contains(step)).GetAttribute("href"));
+            }
         }
 
         /// <summary>The lite investigation of the audit's finding, sent for analysis as the audit's review page sends it.</summary>

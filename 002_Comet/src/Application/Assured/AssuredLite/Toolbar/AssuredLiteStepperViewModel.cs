@@ -90,8 +90,8 @@ public class AssuredLiteStepperViewModel : ViewModelBase, IDisposable
 
     private void PopulateLinks()
     {
-        // The same list instance is cleared and refilled, then assigned again so SetValue raises a
-        // change notification.
+        // The same list instance is cleared and refilled, then its change is raised (SetValue raises
+        // none for the same instance).
         links.Clear();
         links.Add(new StepperLink($"assured-lite-discover-and-analyse/{InvestigationId}", InvestigationResource.DiscoverAnalyse, false));
         links.Add(new StepperLink($"assured-lite-review-and-action/{InvestigationId}", InvestigationResource.ReviewAction, false));
@@ -110,7 +110,7 @@ public class AssuredLiteStepperViewModel : ViewModelBase, IDisposable
             links.Add(new StepperLink($"assured-review-and-approval-lite/{InvestigationId}", GetReviewAndOrApprovalStageName(), false));
         }
 
-        Links = links;
+        OnPropertyChanged(nameof(Links));
     }
 
     private String GetReviewAndOrApprovalStageName()
