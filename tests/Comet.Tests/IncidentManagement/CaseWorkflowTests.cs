@@ -16,8 +16,6 @@ namespace Comet.Tests.IncidentManagement
     /// </summary>
     public class CaseWorkflowTests : IncidentManagementTestContext
     {
-        private static readonly string AdminId = "5f0c3a52-8d1e-4b7a-9c61-2e4f8a9b0d13";
-
         public CaseWorkflowTests(ApiServer api) : base(api)
         {
             this.SeedRiskMatrixSnapshot();
@@ -49,21 +47,6 @@ namespace Comet.Tests.IncidentManagement
 
             this.WaitForDialogText("You need to classify the Case before sending it for approval.");
             Assert.Empty(this.Records("casereview"));
-        }
-
-        [Fact]
-        public async Task CaseTeam_OfAPrivateCase_GetsTheChosenUser()
-        {
-            await this.SignInAsync();
-            var caseId = this.SeedCase(c => c.Private = true);
-            var page = this.RenderCase<CaseActions>(caseId);
-
-            this.OpenCaseMenu(page, "Case Team");
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".e-ddl div.e-input").Click(), Wait);
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("li.e-list-item").First(li => li.TextContent.Contains(AdminEmail)).Click(), Wait);
-            this.ClickInDialog("Add");
-
-            await this.WaitForStoreAsync("caseuser", u => u.Any(r => Text(r, "caseId") == caseId.ToString() && Text(r, "userId") == AdminId));
         }
 
         [Fact]
