@@ -826,7 +826,8 @@ namespace CometApi
             }
 
             // "row=Model": each record also holds what that model of the model library works out from it and the record lacks (a
-            // dashboard row's status, type and format texts, its location's and lead's names), so reads filter and sort on them.
+            // dashboard row's status, type and format texts, its location's and lead's names; a case's descriptions of its codes), so
+            // reads filter and sort on them.
             if (typeof(TokenModel).Assembly.GetTypes().FirstOrDefault(t => t.Name == route.Arg("row")) is Type row)
             {
                 records.ForEach(d =>
@@ -841,20 +842,6 @@ namespace CometApi
             if (route.Arg("count")?.Split(':') is [var list, var counted])
             {
                 records.ForEach(d => DocumentStore.Set(d, counted, (DocumentStore.Find(d, list) as JsonArray)?.Count ?? 0));
-            }
-
-            // "model=Model": the model's read-only properties (a case's descriptions of its codes) as it computes them from the record.
-            if (route.Arg("model") is string model)
-            {
-                var type = typeof(TokenModel).Assembly.GetTypes().First(t => t.Name == model);
-                var computed = type.GetProperties().Where(p => p.SetMethod is null).Select(p => p.Name).ToList();
-                foreach (var record in records)
-                {
-                    foreach (var property in JsonSerializer.SerializeToNode(record.Deserialize(type, Json), type, Json).AsObject().Where(p => computed.Contains(p.Key, StringComparer.OrdinalIgnoreCase)).ToList())
-                    {
-                        DocumentStore.Set(record, property.Key, property.Value?.DeepClone());
-                    }
-                }
             }
 
             return route.Arg("sort") is string sort ? records.OrderBy(d => (int?)DocumentStore.Find(d, sort) ?? 0).ToList() : records;

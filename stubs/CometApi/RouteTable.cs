@@ -168,8 +168,8 @@ namespace CometApi
             "POST case/auditlog/{entityId} Page store=auditlog",
             "POST case/byfield/{id} ByField",
             "GET case/cases List with=@location:locationName:name",
-            "POST case/fields Fields with=@location:locationName:name model=CaseModel",
-            "POST case/paged Page with=@location:locationName:name model=CaseModel",
+            "POST case/fields Fields with=@location:locationName:name row=CaseModel",
+            "POST case/paged Page with=@location:locationName:name row=CaseModel",
             "GET case/ramauditlog Latest by=created store=ramauditlog",
             "GET case/report/{id} Report",
             $"GET case/risk-matrix-update Snapshot {RiskMatrixSnapshot}",
@@ -447,7 +447,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "keep", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done", "row", "rule", "model" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "keep", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done", "row", "rule" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 
