@@ -12,7 +12,7 @@ namespace CometApi
     {
         public static readonly string[] Crud =
         {
-            "audit LUD", "auditfunction LGCUD", "auditreferencefile LGCUD", "auditsection LGCU",
+            "audit LU", "auditfunction LGCUD", "auditreferencefile LGCUD", "auditsection LGCU",
             "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGD",
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
@@ -93,6 +93,8 @@ namespace CometApi
             "GET audit/gantt AuditRead",
             "GET audit/isparent/{parentId} Exists",
             "GET audit/parentcandelete/{id} ChildrenNotStarted",
+            // A parent audit may be deleted while none of its child audits has started; the planned ones go with it.
+            "DELETE audit/{id:guid} Remove tree=parentId",
             "GET audit/report/tor/{id} Report",
             "GET audit/report/{id} Report",
             "GET audit/reset/{id} Get",

@@ -109,7 +109,7 @@ namespace Comet.Tests.Assured
         {
             await this.SignInAsync();
             await this.CreateTemplateAsync("Fire drill template", false, Array.Empty<string>(), ("Muster", "Roll call", "Is everyone accounted for?"));
-            await this.CreateAuditAsync("Fire drill", "Fire drill template", start: false, recurrence: ("Weekly", 21));
+            var parentId = await this.CreateAuditAsync("Fire drill", "Fire drill template", start: false, recurrence: ("Weekly", 21));
 
             var page = this.RenderPage<Schedule>();
 
@@ -119,6 +119,10 @@ namespace Comet.Tests.Assured
                     .Select(r => (r.QuerySelector("td").GetAttribute("style").Split("padding-left: ")[1].TrimEnd(';', ' '), r.QuerySelectorAll("td")[3].TextContent.Trim()))), Wait);
             page.FindAll(".e-gantt tbody tr").First(r => r.TextContent.Contains("Fire drill")).QuerySelector(".e-gantt-taskbar").MouseOver();
             page.WaitForAssertion(() => Assert.Contains("Recurrence: Weekly", page.Find(".e-gantt-tooltip").TextContent), Wait);
+
+            // Deleted while none has started, the parent takes its planned child audits with it.
+            Assert.True(await this.Service<IAuditUiService>().DeleteAuditAsync(parentId));
+            page.WaitForAssertion(() => Assert.DoesNotContain("Fire drill", page.Find(".e-gantt").TextContent), Wait);
         }
 
         [Fact]
