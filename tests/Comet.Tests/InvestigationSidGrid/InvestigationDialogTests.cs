@@ -26,48 +26,32 @@ namespace Comet.Tests.InvestigationSidGrid
 
         private ICometModalUiService Modals => this.Services.GetRequiredService<ICometModalUiService>();
 
+        /// <summary>A user made on the Users page and the seeded administrator, added with a role on the Investigators dialog, join the team.</summary>
         [Fact]
-        public async Task Team_MemberAddedWithARole_IsStoredForTheInvestigation()
+        public async Task Team_MembersAddedWithARole_AreStoredForTheInvestigation()
         {
             await this.SignInAsync();
             var investigationId = await this.CreateInvestigationThroughDialogAsync("Gas leak");
             var user = await this.CreateAsync("user", new { firstname = "Rita", lastname = "Shaw", emailAddress = "rita@site.local", userLocations = Array.Empty<object>(), userRoles = Array.Empty<object>() });
+            var admin = this.Api.Store.All("user").Single(u => Text(u, "emailAddress") == "admin@comet.local");
             var role = await this.CreateAsync("investigationuserrole", new { roleName = "Scribe", isLead = false });
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
             this.Host = this.Render<ModalDialogHost>();
 
             _ = this.Modals.ShowInvestigationTeamsConfirmationModal(investigationId);
-            Pick(this.Host, "User", "Rita Shaw (rita@site.local)");
-            Pick(this.Host, "Investigation team role", "Scribe");
-            this.ClickInHost("Add");
-            this.WaitForHostText("Rita Shaw");
+            foreach (var (member, added) in new[] { ("Rita Shaw (rita@site.local)", 1), ("Admin User (admin@comet.local)", 2) })
+            {
+                Pick(this.Host, "User", member);
+                Pick(this.Host, "Investigation team role", "Scribe");
+                this.ClickInHost("Add");
+                this.Host.WaitForAssertion(() => Assert.Equal(added, this.Host.FindAll(".delete-icon").Count), Wait);
+            }
+
             this.ClickInHost("Save");
 
-            await this.WaitForStoreAsync("investigationuser", members => members.Any(m =>
-                Text(m, "investigationId") == investigationId.ToString() && Text(m, "userId") == Text(user, "userId")
-                && Text(m, "investigationUserRoleId") == Text(role, "investigationUserRoleId")));
-        }
-
-        [Fact]
-        public async Task Team_SeededAdministratorAdded_IsStoredForTheInvestigation()
-        {
-            await this.SignInAsync();
-            var investigationId = await this.CreateInvestigationThroughDialogAsync("Boiler trip");
-            var role = await this.CreateAsync("investigationuserrole", new { roleName = "Adviser", isLead = false });
-            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
-            this.Host = this.Render<ModalDialogHost>();
-
-            _ = this.Modals.ShowInvestigationTeamsConfirmationModal(investigationId);
-            Pick(this.Host, "User", "Admin User (admin@comet.local)");
-            Pick(this.Host, "Investigation team role", "Adviser");
-            this.ClickInHost("Add");
-            this.Host.WaitForAssertion(() => this.Host.Find(".delete-icon"), Wait);
-            this.ClickInHost("Save");
-
-            var admin = this.Api.Store.All("user").Single(u => Text(u, "emailAddress") == "admin@comet.local");
-            await this.WaitForStoreAsync("investigationuser", members => members.Any(m =>
-                Text(m, "investigationId") == investigationId.ToString() && Text(m, "userId") == Text(admin, "userId")
-                && Text(m, "investigationUserRoleId") == Text(role, "investigationUserRoleId")));
+            await this.WaitForStoreAsync("investigationuser", members => new[] { user, admin }.All(u => members.Any(m =>
+                Text(m, "investigationId") == investigationId.ToString() && Text(m, "userId") == Text(u, "userId")
+                && Text(m, "investigationUserRoleId") == Text(role, "investigationUserRoleId"))));
         }
 
         [Theory]
