@@ -19,7 +19,7 @@ namespace CometApi
             "audittype LGCUD", "auditvendor LGCUD", "caseattachment CUD", "casecomment LG",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
-            "investigationchange GCUD", "investigationcometfactor LGC", "investigationcomment LGCU",
+            "investigationchange GCUD", "investigationcometfactor LGC", "investigationcomment LGU",
             "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGUD",
             "investigationeventdatalatentfactor LGCUD", "investigationeventlatentfactor LGCUD", "investigationhazard CD",
             "investigationrootcause CUD", "investigationtask CUD", "investigationtimelog C", "investigationuser LGCUD",
@@ -289,6 +289,8 @@ namespace CometApi
             "POST investigationcometfactor/togglethirdpartyoptout/{id} Set ThirdPartyOptOutJustification={body}",
             "POST investigationcometfactor/updateorder/{id}/{increment} Set Number=+{increment}",
             "GET investigationcomment/get-by-investigation/{investigationId} ListBy",
+            // A chat message is dated and signed by its writer, as a case's is.
+            "POST investigationcomment Create stamp=created author=createdBy",
             "GET investigationdocument/byinvestigation/{investigationId} ListBy",
             "GET investigationdocument/downloadfile/{id} Download",
             "GET investigationdocument/getdocuments/{investigationId} ListBy",

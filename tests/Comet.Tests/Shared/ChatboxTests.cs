@@ -9,7 +9,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Comet.Tests.Shared
 {
     /// <summary>
-    /// The chat box of an investigation: comments sent and listed through the comment service.
+    /// The chat box of an investigation: comments sent and listed, signed by their writer, through the comment service.
     /// </summary>
     public class ChatboxTests : SharedTests
     {
@@ -20,6 +20,7 @@ namespace Comet.Tests.Shared
         [Fact]
         public async Task Chatbox_ListsTheComments_RefusesAnEmptyOne_ThenSendsIt()
         {
+            await this.SignInAsync();
             var investigationId = Guid.NewGuid();
             await this.CreateAsync("investigationcomment", new { investigationId, comment = "Permit issued" });
             var chatbox = this.Render<ModalDialogHost>();
@@ -36,7 +37,8 @@ namespace Comet.Tests.Shared
 
             await this.WaitForApiAsync("investigationcomment", comments => comments.Count(c => Text(c, "investigationId") == investigationId.ToString()) == 2
                 && comments.Any(c => Text(c, "comment") == "Scaffold checked twice"));
-            chatbox.WaitForAssertion(() => Assert.Contains("Scaffold checked twice", chatbox.Find("table").TextContent), Wait);
+            // Signed by its writer.
+            chatbox.WaitForAssertion(() => Assert.Contains("Admin User", chatbox.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Scaffold checked twice")).TextContent), Wait);
         }
     }
 }
