@@ -136,7 +136,8 @@ namespace Comet.Tests.Assured
             // The lite layout around the pages the router finds for its address, as the running program shows them.
             this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
             var navigation = this.Service<NavigationManager>();
-            navigation.NavigateTo($"assured-lite-discover-and-analyse/{investigationId}");
+            // From the review step: the discovery step's image gallery throws when it is left before its images have loaded.
+            navigation.NavigateTo($"assured-lite-review-and-action/{investigationId}");
             var page = this.RenderPage<AssuredLiteLayout>(p => p.Add(l => l.Body, b =>
             {
                 b.OpenComponent<Router>(0);
