@@ -154,10 +154,14 @@ namespace Comet.Tests.Assured
 
             // The summary's rich text cards: background, incident findings, latent issues; each is saved on leaving it.
             page.WaitForAssertion(() => Assert.Equal(3, page.FindAll("textarea.e-rte-content:not([readonly])").Count), Wait);
-            foreach (var (card, text) in new[] { (0, "Found on the gangway audit."), (1, "The rail's bolts had worked loose.") })
+            // Typed in once the page has loaded (its header's spinner gone), as a user does: a load answered later resets the cards.
+            page.WaitForAssertion(() => Assert.Empty(page.FindAll(".comet-inline-spinner")), Wait);
+            foreach (var (card, field, text) in new[] { (0, "backgroundInfo", "Found on the gangway audit."), (1, "summary", "The rail's bolts had worked loose.") })
             {
                 await page.InvokeAsync(() => page.FindAll("textarea.e-rte-content")[card].Input(text));
                 await page.InvokeAsync(() => page.FindAll("textarea.e-rte-content")[card].Change(text));
+                // Saved before the next card is typed in, as a user goes from one to the next.
+                await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "investigationId") == investigationId.ToString() && Text(i, field) == text));
             }
 
             await page.InvokeAsync(() => page.Find($"input[placeholder='{SummaryLite.CompletionDateReq}']").Change(DateTime.Today.ToString("yyyy-MM-dd")));
