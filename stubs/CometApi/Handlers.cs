@@ -100,11 +100,7 @@ namespace CometApi
                         DocumentStore.Set(created, key.Key, key.Value);
                     }
 
-                    // "Property=value" pairs of the line are what a new record starts with where the client sent none.
-                    foreach (var value in route.Values.Where(v => DocumentStore.Find(created, v.Key) is null))
-                    {
-                        DocumentStore.Set(created, value.Key, Value(null, value.Value, context));
-                    }
+                    Unsent(route, created, context);
 
                     // "last=Order": the new record goes after the others (of its parent), numbered from 1; "last=Field:text" holds the
                     // number as text (a case's number).
@@ -192,11 +188,7 @@ namespace CometApi
                     return Results.Json(store.Save(resource, updated, id), Json);
                 case "UpdateBody":
                     var sent = await BodyAsync(context) as JsonObject ?? new JsonObject();
-                    foreach (var value in route.Values.Where(v => DocumentStore.Find(sent, v.Key) is null))
-                    {
-                        DocumentStore.Set(sent, value.Key, Value(null, value.Value, context));
-                    }
-
+                    Unsent(route, sent, context);
                     return Results.Json(store.Save(resource, sent, DocumentStore.IdOf(resource, sent) ?? Guid.NewGuid()), Json);
                 case "PutOne":
                     // The one record takes the properties sent, named as sent (settings are read back by name), and keeps the others.
@@ -881,6 +873,17 @@ namespace CometApi
             }
 
             return record;
+        }
+
+        /// <summary>
+        /// "Property=value" pairs of the line are what a record saved whole starts with where the client sent none.
+        /// </summary>
+        private static void Unsent(Route route, JsonObject record, HttpContext context)
+        {
+            foreach (var value in route.Values.Where(v => DocumentStore.Find(record, v.Key) is null))
+            {
+                DocumentStore.Set(record, value.Key, Value(null, value.Value, context));
+            }
         }
 
         /// <summary>
