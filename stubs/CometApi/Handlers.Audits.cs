@@ -144,11 +144,17 @@ namespace CometApi
             var questionSets = store.All("questionset").Where(s => TextOf(s, "isActive") == "true" && For(s, "questionSetReportTypes", "caseType") && For(s, "questionSetIncidentTypes", "incidentType"))
                 .Select(s => s.Deserialize<QuestionSetModel>(Json)).ToList();
             var dataSets = questionSets.SelectMany(s => s.Questions).OfType<DropdownQuestionModel>().Select(q => store.Get("dataset", q.DataSetId)).Where(d => d is not null).DistinctBy(d => DocumentStore.IdOf("dataset", d)).ToList();
-            dataSets.ForEach(d => Compose(store, d, "dataset", DocumentStore.IdOf("dataset", d).Value, new[] { new[] { "datasetvalue", "dataSetValues" } }));
+            dataSets.ForEach(d => DeriveDataSet(d, null, store));
             var snapshot = new AdditionalDetailsSnapshotModel { QuestionSets = questionSets, DataSets = dataSets.Select(d => d.Deserialize<DataSetModel>(Json)).ToList() };
             var caseId = DocumentStore.IdOf("case", record).Value;
             store.Save("additionaldetails", new JsonObject { ["caseId"] = caseId.ToString(), ["snapshotJson"] = JsonSerializer.Serialize(snapshot) }, caseId);
         }
+
+        /// <summary>
+        /// A data set as the server answers it: its values are the datasetvalue records naming it, in place of any the data set was sent with.
+        /// </summary>
+        private static void DeriveDataSet(JsonObject dataSet, JsonObject user, DocumentStore store) =>
+            DocumentStore.Set(dataSet, "dataSetValues", new JsonArray(Children(store, "datasetvalue", "dataset", DocumentStore.IdOf("dataset", dataSet).Value).ToArray<JsonNode>()));
 
         /// <summary>
         /// "rule=PatchedAdditionalDetails": the JSON Patch of the case's additional details that an update sends is applied to their snapshot.

@@ -1,3 +1,4 @@
+using AngleSharp.Dom;
 using Bunit;
 using Xunit;
 using Comet.Application.IncidentManagement.Admin.DataSets;
@@ -145,6 +146,41 @@ namespace Comet.Tests.IncidentManagement
             page.Find(".data-set-row-action-buttons i.fa-check").Click();
 
             await this.WaitForStoreAsync("dataset", d => d.Any(r => Text(r, "name") == "Vehicle types" && Text(r, "incidentType") == "SAF"));
+        }
+
+        [Fact]
+        public async Task DataSet_ItsValuesAreListedWhenThePageIsOpenedAgain()
+        {
+            await this.SignInAsync();
+            var page = this.RenderPage<DataSets>();
+            page.WaitForAssertion(() => page.FindAll(".e-acrdn-header").First(h => h.TextContent.Trim() == "Safety").Click(), Wait);
+            page.FindAll(".e-acrdn-item").First(i => i.QuerySelector(".e-acrdn-header").TextContent.Trim() == "Safety").QuerySelector(".new-data-set-row-button").Click();
+            page.WaitForAssertion(() => page.Find(".edit-name-input input").Change("PPE worn"), Wait);
+            page.Find(".data-set-row-action-buttons i.fa-check").Click();
+            var dataSet = OpenDataSet(page, "PPE worn");
+            foreach (var value in new[] { "Hard hat", "Safety boots" })
+            {
+                page.WaitForAssertion(() => dataSet().QuerySelector(".new-data-set-value-row").Click(), Wait);
+                page.WaitForAssertion(() => dataSet().QuerySelector(".edit-name-input input").Change(value), Wait);
+                dataSet().QuerySelector(".data-set-value-row-action-buttons i.fa-check").Click();
+                page.WaitForAssertion(() => Assert.Contains(value, dataSet().TextContent), Wait);
+            }
+
+            var again = this.RenderPage<DataSets>();
+            again.WaitForAssertion(() => again.FindAll(".e-acrdn-header").First(h => h.TextContent.Trim() == "Safety").Click(), Wait);
+            var listed = OpenDataSet(again, "PPE worn");
+
+            Assert.Equal(new[] { "Hard hat", "Safety boots" }, listed().QuerySelectorAll(".data-set-value-name").Select(n => n.TextContent));
+            Assert.Single(listed().QuerySelectorAll(".new-data-set-value-row"));
+        }
+
+        /// <summary>Opens the panel of the data set of that name once it is drawn; gives its row as it stands.</summary>
+        private static Func<IElement> OpenDataSet(IRenderedComponent<DataSets> page, string name)
+        {
+            IElement Row() => page.FindAll(".data-set-row").First(r => r.QuerySelector(".data-set-name")?.TextContent == name);
+            page.WaitForAssertion(() => Row().QuerySelector(".e-acrdn-header").Click(), Wait);
+            page.WaitForAssertion(() => Assert.NotNull(Row().QuerySelector(".new-data-set-value-row")), Wait);
+            return Row;
         }
 
         [Fact]
