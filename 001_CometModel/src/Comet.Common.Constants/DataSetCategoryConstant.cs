@@ -1,14 +1,10 @@
 namespace Comet.Common.Constants
 {
     /// <summary>
-    /// The data set category (incident type) codes. The code base names none of them and gives no text for them, so a code's
-    /// description is the code itself.
+    /// The data set category (incident type) codes: a code's description is the incident type's text for it.
     /// </summary>
     public static class DataSetCategoryConstant
     {
-        private static readonly Dictionary<string, string> ValuesAndDescriptions = new Dictionary<string, string>();
-
-        public static string GetDescription(string category) =>
-            category != null && ValuesAndDescriptions.TryGetValue(category, out var description) ? description : category;
+        public static string GetDescription(string category) => IncidentTypeConstant.GetDescription(category);
     }
 }
