@@ -65,6 +65,34 @@ namespace CometApi
         }
 
         /// <summary>
+        /// "Swap by=Number of=Group": the record trades its number with the record of its group just before it (an "Up" increment in the
+        /// route) or just after it ("Down"); at either end it stays where it is.
+        /// </summary>
+        private static Task<IResult> SwapAsync(HttpContext context, DocumentStore store, Route route, Guid id)
+        {
+            var moved = store.Get(route.Store, id);
+            if (moved is null)
+            {
+                return Task.FromResult(Results.NotFound());
+            }
+
+            int Number(JsonObject record) => (int?)DocumentStore.Find(record, route.Arg("by")) ?? 0;
+            var group = store.All(route.Store).Where(d => TextOf(d, route.Arg("of")) == TextOf(moved, route.Arg("of")) && DocumentStore.IdOf(route.Store, d) != id).ToList();
+            var other = context.Request.RouteValues["increment"]?.ToString() == IncrementConstant.Up
+                ? group.Where(d => Number(d) < Number(moved)).MaxBy(Number) : group.Where(d => Number(d) > Number(moved)).MinBy(Number);
+            if (other is not null)
+            {
+                var number = Number(moved);
+                DocumentStore.Set(moved, route.Arg("by"), Number(other));
+                DocumentStore.Set(other, route.Arg("by"), number);
+                store.Save(route.Store, other, DocumentStore.IdOf(route.Store, other));
+                moved = store.Save(route.Store, moved, id);
+            }
+
+            return Task.FromResult(Results.Json(moved, Json));
+        }
+
+        /// <summary>
         /// Derives the store's fields in the records an answer holds: one, a list, or a page's items.
         /// </summary>
         private static async ValueTask<object> DeriveAsync(EndpointFilterInvocationContext invocation, EndpointFilterDelegate next, string resource)

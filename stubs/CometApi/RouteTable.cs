@@ -281,13 +281,15 @@ namespace CometApi
             "GET investigationchange/getbyinvestigation/{investigationId} ListBy",
             "GET investigationchange/isinvestigationchangeassigned/{id} Referenced",
             "PUT investigationchange/update-description/{id} Set",
-            // Each comet factor is answered with the event, or event data, it was raised on, as the comet factors page draws its tile.
-            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,@investigationevent:event,@investigationeventdata:eventData",
+            // Each comet factor is answered with the event, or event data, it was raised on, as the comet factors page draws its tile,
+            // in the order of their numbers.
+            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,@investigationevent:event,@investigationeventdata:eventData sort=number",
             // An update takes the factor's own fields; the event it was raised on, and what reads put in, are the server's.
             "PUT investigationcometfactor/{id:guid} Set only=InvestigationCometFactorUpdateModel",
             "GET investigationcometfactor/nav-model-by-id/{id} Compose with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity",
             "POST investigationcometfactor/togglethirdpartyoptout/{id} Set ThirdPartyOptOutJustification={body}",
-            "POST investigationcometfactor/updateorder/{id}/{increment} Set Number=+{increment}",
+            // "Up" or "Down": the factor trades numbers with its investigation's factor just before or just after it.
+            "POST investigationcometfactor/updateorder/{id}/{increment} Swap by=number of=investigationId",
             "GET investigationcomment/get-by-investigation/{investigationId} ListBy",
             // A chat message is dated and signed by its writer, as a case's is.
             "POST investigationcomment Create stamp=created author=createdBy",

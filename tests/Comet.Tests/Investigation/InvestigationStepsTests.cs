@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Investigation.Services.Interfaces;
@@ -82,6 +83,32 @@ namespace Comet.Tests.Investigation
             var page = this.RenderPage<CometFactors>(investigationId);
 
             page.WaitForAssertion(() => Assert.Contains("Load slipped", page.Find($".cf[class~='{cometFactorId}']").TextContent), Wait);
+        }
+
+        /// <summary>
+        /// On /comet-factors of an investigation with four events, two raised as comet factors, "Up" on the second factor's tile makes
+        /// it the first, and "Down" on it then puts it back; the tiles follow.
+        /// </summary>
+        [Fact]
+        public async Task CometFactors_UpOnTheSecondFactor_MakesItFirst_AndDownPutsItBack()
+        {
+            await this.SignInAsync();
+            var (investigationId, _) = await this.CreateInvestigationAsync("Barge collision");
+            // Each assessed on the grid: two not comet factors, one raised as one.
+            await this.CreateAsync("investigationevent", new { investigationId, description = "Tug lost power", order = 1, isCometFactor = false });
+            var drifted = await this.CreateAsync("investigationevent", new { investigationId, description = "Barge drifted", order = 2 });
+            await this.CreateAsync("investigationevent", new { investigationId, description = "Fender gave way", order = 3, isCometFactor = false });
+            drifted["isCometFactor"] = true;
+            (await this.Http.PutAsJsonAsync($"investigationevent/{Text(drifted, "investigationEventId")}", drifted)).EnsureSuccessStatusCode();
+
+            var page = this.RenderPage<CometFactors>(investigationId);
+            string[] Tiles() => page.FindAll(".investigation-event-tile.cf .event-description").Select(p => p.TextContent).ToArray();
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Load slipped", "Barge drifted" }, Tiles()), Wait);
+            await page.InvokeAsync(() => page.FindAll(".icons .e-chevron-up-double")[1].Click());
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Barge drifted", "Load slipped" }, Tiles()), Wait);
+            await page.InvokeAsync(() => page.FindAll(".icons .e-chevron-down-double")[0].Click());
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Load slipped", "Barge drifted" }, Tiles()), Wait);
         }
 
         /// <summary>
