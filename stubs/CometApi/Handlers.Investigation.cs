@@ -12,6 +12,7 @@ namespace CometApi
         private static readonly Dictionary<string, Action<JsonObject, JsonObject, DocumentStore>> Derived = new(StringComparer.OrdinalIgnoreCase)
         {
             ["investigation"] = DeriveInvestigation,
+            ["investigationcometfactor"] = DeriveCometFactor,
         };
 
         /// <summary>
@@ -62,6 +63,41 @@ namespace CometApi
             DocumentStore.Set(investigation, "categories", new JsonArray(store.GetMany("category", DocumentStore.Find(investigation, "categoryIds")).ToArray<JsonNode>()));
             DocumentStore.Set(investigation, "userName", lead is null ? null : FullName(lead));
             DocumentStore.Set(investigation, "user", lead);
+            // Its events and event data raised as comet factors are read with those factors, as it reads them.
+            var factors = (DocumentStore.Find(investigation, "investigationCometFactors") as JsonArray)?.OfType<JsonObject>().ToList() ?? new List<JsonObject>();
+            foreach (var raised in (DocumentStore.Find(investigation, "investigationEvents") as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            {
+                WithCometFactor(raised, factors);
+                foreach (var data in (DocumentStore.Find(raised, "investigationEventDatas") as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                {
+                    WithCometFactor(data, factors);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A comet factor as the server answers it: the event or event data it was raised on (where the read puts it in) is read with it.
+        /// </summary>
+        private static void DeriveCometFactor(JsonObject factor, JsonObject user, DocumentStore store)
+        {
+            foreach (var raised in new[] { "event", "eventData" }.Select(p => DocumentStore.Find(factor, p)).OfType<JsonObject>())
+            {
+                WithCometFactor(raised, new[] { factor });
+            }
+        }
+
+        /// <summary>
+        /// An event or event data raised as a comet factor is read with that factor, as the read gives it (its tile not put in again).
+        /// </summary>
+        private static void WithCometFactor(JsonObject raised, IEnumerable<JsonObject> factors)
+        {
+            if (factors.FirstOrDefault(f => TextOf(f, "investigationCometFactorId") == TextOf(raised, "investigationCometFactorId")) is JsonObject factor)
+            {
+                var read = (JsonObject)factor.DeepClone();
+                read.Remove("event");
+                read.Remove("eventData");
+                DocumentStore.Set(raised, "investigationCometFactor", read);
+            }
         }
 
         /// <summary>

@@ -112,6 +112,35 @@ namespace Comet.Tests.Investigation
         }
 
         /// <summary>
+        /// With the third-party opt-out on in the settings, "Cf opt out" in a factor's tile menu opens its dialog, whose justification
+        /// opts the factor out; on the page loaded again its tile shows it opted out and its menu offers "Cf opt in", which opts it back in.
+        /// </summary>
+        [Fact]
+        public async Task CometFactors_CfOptOutFromTheTileMenu_OptsTheFactorOut_AndAfterAReloadCfOptInOptsItBackIn()
+        {
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["ThirdPartyCometFactorOptOut"] = "True" });
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Scaffold struck");
+            // At the page's address, which its warnings read (an opted-out factor is still listed here).
+            this.Services.GetRequiredService<NavigationManager>().NavigateTo($"comet-factors/{investigationId}");
+            var page = this.RenderPage<CometFactors>(investigationId);
+            ChooseFromTileMenu(page, "Cf opt out");
+            this.Host.WaitForAssertion(() => this.Host.Find("textarea").Change("The scaffolder's own crew."), Wait);
+            this.ClickInHost("Save");
+            await this.WaitForStoreAsync("investigationcometfactor", all => all.Any(c =>
+                Text(c, "investigationCometFactorId") == cometFactorId.ToString() && Text(c, "thirdPartyOptOutJustification") == "The scaffolder's own crew."));
+            await this.DisposeComponentsAsync();
+
+            page = this.RenderPage<CometFactors>(investigationId);
+            page.WaitForAssertion(() => Assert.Equal("The scaffolder's own crew.", page.Find(".cf img[alt='Cf opt out']").GetAttribute("title")), Wait);
+            ChooseFromTileMenu(page, "Cf opt in");
+            this.ClickInHost("OK");
+
+            await this.WaitForStoreAsync("investigationcometfactor", all => all.Any(c =>
+                Text(c, "investigationCometFactorId") == cometFactorId.ToString() && Text(c, "thirdPartyOptOutJustification") == null));
+        }
+
+        /// <summary>
         /// /root-cause-analysis lists the root-map library the stand-in holds from its start: a comet factor's category and
         /// sub-category answered Yes, a root map ticked is a root cause of the factor; unticked, it goes.
         /// </summary>
@@ -365,6 +394,14 @@ namespace Comet.Tests.Investigation
             page.FindAll("button").First(b => b.TextContent.Trim() == "Back to step 1").Click();
 
             page.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
+        }
+
+        /// <summary>Opens the factor's tile menu and picks its opt-out item, once it reads the given text.</summary>
+        private static void ChooseFromTileMenu(IRenderedComponent<CometFactors> page, string text)
+        {
+            page.WaitForAssertion(() => page.Find("button.e-contextmenu-toggle").Click(), Wait);
+            page.WaitForAssertion(() => Assert.Equal(text, page.Find("li#thirdpartyoptout").TextContent.Trim()), Wait);
+            page.Find("li#thirdpartyoptout").Click();
         }
 
         /// <summary>
