@@ -80,7 +80,7 @@ namespace CometApi
             for (var n = 0; Period(n + 1).Date <= end.Date; n++)
             {
                 var child = (JsonObject)parent.DeepClone();
-                DocumentStore.Set(child, "plannedStartDate", Period(n));
+                DocumentStore.Set(child, "plannedStartDate", Period(n).ToString("o", CultureInfo.InvariantCulture));
                 DocumentStore.Set(child, "parentId", DocumentStore.IdOf(route.Store, parent)?.ToString());
                 DocumentStore.Set(child, "taskId", (int?)DocumentStore.Find(parent, "taskId") + n + 1);
                 var childId = DocumentStore.IdOf(route.Store, store.Save(route.Store, child, Guid.NewGuid())).Value;

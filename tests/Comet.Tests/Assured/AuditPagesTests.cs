@@ -10,6 +10,8 @@ using Comet.Application.Assured.Summary;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
+using Comet.Common.Enums;
+using Comet.Model.Audit;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
 using Comet.Shared;
@@ -123,6 +125,26 @@ namespace Comet.Tests.Assured
             // Deleted while none has started, the parent takes its planned child audits with it.
             Assert.True(await this.Service<IAuditUiService>().DeleteAuditAsync(parentId));
             page.WaitForAssertion(() => Assert.DoesNotContain("Fire drill", page.Find(".e-gantt").TextContent), Wait);
+        }
+
+        /// <summary>
+        /// The child audits of a weekly audit are read with their planned end, after their start, so none planned ahead is overdue.
+        /// </summary>
+        [Fact]
+        public async Task Schedule_TheChildAuditsOfAWeeklyAudit_EndAfterTheyStart_AndAreNotOverdue()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Boat drill template", false, Array.Empty<string>(), ("Boats", "Davits", "Do the davits swing out?"));
+            var parentId = await this.CreateAuditAsync("Boat drill", "Boat drill template", startDays: 1, duration: 2, start: false, recurrence: ("Weekly", 22));
+            List<AuditGanttModel> audits = null;
+            using var _ = this.Service<IAuditUiService>().AuditsForSchedule.Subscribe(a => audits = a);
+
+            await this.Service<IAuditUiService>().LoadAuditsForSchedule();
+
+            var children = audits.Where(a => a.ParentId == parentId).OrderBy(a => a.PlannedStartDate).ToList();
+            Assert.Equal(new[] { 1, 8, 15 }, children.Select(a => (a.PlannedStartDate.Date - DateTime.Today).Days));
+            Assert.All(children, a => Assert.Equal(a.PlannedStartDate.AddDays(2), a.PlannedEndDate));
+            Assert.DoesNotContain(children, a => a.DisplayStatus == AuditStatusEnum.Status.Overdue);
         }
 
         [Fact]
