@@ -91,6 +91,35 @@ namespace CometApi
         }
 
         /// <summary>
+        /// "FindingDetails": a finding's details as texts: its audit's template name, reference number and lead auditor's name, the names
+        /// of its finding type and score, its question's text, audit sample and evidence (the auditors' commentary, as the finding dialog
+        /// shows it), and its description (the issue identified).
+        /// </summary>
+        private static Task<IResult> FindingDetailsAsync(HttpContext context, DocumentStore store, Route route, Guid id)
+        {
+            var finding = store.Get(route.Store, id);
+            if (finding is null)
+            {
+                return Task.FromResult(Results.NotFound());
+            }
+
+            var question = Held(store, "auditsectionquestion", finding) ?? new JsonObject();
+            var audit = Held(store, "audit", Held(store, "auditsection", question) ?? new JsonObject()) ?? new JsonObject();
+            return Task.FromResult(Results.Json(new JsonObject
+            {
+                ["auditTemplateName"] = Field(Held(store, "audittemplate", audit), "name"),
+                ["auditReferenceNumber"] = Field(audit, "referenceNo"),
+                ["leadAuditor"] = Held(store, "user", audit) is JsonObject lead ? FullName(lead) : null,
+                ["findingType"] = Field(Linked(store, finding, "auditfindingtype", "findingTypeId"), "name"),
+                ["findingScoreName"] = Field(Held(store, "score", finding), "name"),
+                ["question"] = Field(question, "question"),
+                ["auditSample"] = Field(question, "auditSample"),
+                ["auditorsCommentary"] = Field(question, "evidence"),
+                ["issueIdentified"] = Field(finding, "description"),
+            }, Json));
+        }
+
+        /// <summary>
         /// "ChildrenNotStarted": true while no child audit of the audit (one naming it its parent) has started (has a start date); so for a new audit.
         /// </summary>
         private static Task<IResult> ChildrenNotStartedAsync(HttpContext context, DocumentStore store, Route route, Guid id) =>

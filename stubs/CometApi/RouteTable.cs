@@ -124,8 +124,8 @@ namespace CometApi
             // A new finding is dated (its question lists its findings by that date); an update takes the update model's fields, so keeps it.
             "POST auditsectionquestionfinding Create stamp=created",
             "PUT auditsectionquestionfinding/{id:guid} Set only=AuditSectionQuestionFindingUpdateModel",
-            // The finding with its question's text and sample, as the finding's details show them.
-            "GET auditsectionquestionfinding/findingdetails/{id} Compose with=@auditsectionquestion:question:question,@auditsectionquestion:auditSample:auditSample",
+            // The finding's details as the texts its tab shows, from its audit, type, score and question.
+            "GET auditsectionquestionfinding/findingdetails/{id} FindingDetails",
             "GET auditsectionquestionfinding/removefinding/{id} Remove",
             "GET auditsectionquestionfindingdocument/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy",
             "GET auditsectionquestionfindingdocument/byfinding/{auditSectionQuestionFindingId} ListBy",

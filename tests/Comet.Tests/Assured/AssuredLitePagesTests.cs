@@ -5,12 +5,15 @@ using Comet.Application.Assured.AssuredLite.ActionTracker;
 using Comet.Application.Assured.AssuredLite.AssuredLiteReviewAndApproval;
 using Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse;
 using Comet.Application.Assured.AssuredLite.ReviewAndAction;
+using Comet.Application.Assured.AuditFindings;
 using Comet.Application.CometLite.Models;
 using Comet.Application.CometLite.Services.Interfaces;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Common.Permissions;
+using Comet.Model.AuditFindingType;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.InvestigationUser;
+using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Comet.UiServices.Interface;
@@ -44,6 +47,33 @@ namespace Comet.Tests.Assured
 
             page.WaitForAssertion(() => Assert.Contains("Are the guard rails fitted?", page.Markup), Wait);
             Assert.Contains("Rails of the main deck", page.Markup);
+        }
+
+        /// <summary>
+        /// The Audit Finding Details tab of a scored, typed finding sent for analysis shows each of its texts: its audit's reference
+        /// number and lead auditor, its type and score, its question, the question's sample and commentary, and the issue it found.
+        /// </summary>
+        [Fact]
+        public async Task FindingsSentForAnalysis_TheirDetailsTabShowsEachText()
+        {
+            await this.SignInAsync();
+            await this.Service<IAuditFindingTypeRestService>().PostAsync(new AuditFindingTypeUpdateModel { Name = "Non-conformance" });
+            await this.CreateTemplateAsync("Gangway template", false, new[] { "Major" }, ("Main deck", "Guard rails", "Are the guard rails fitted?"));
+            var auditId = await this.CreateAuditAsync("Gangway audit", "Gangway template", reference: "AUD-042");
+            var questionId = Id(this.QuestionsOf(auditId).Single(), "auditSectionQuestionId");
+            var findings = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
+            this.AnswerQuestion(findings, questionId, "Rails of the main deck", "One rail is loose");
+            await this.WaitForStoreAsync("auditsectionquestion", q => q.Any(r => Text(r, "evidence") == "One rail is loose" && Text(r, "auditSectionQuestionId") == questionId.ToString()));
+            await this.AddFindingAsync(findings, questionId, "Loose rail", "Rail by the gangway is loose", score: "Major", type: "Non-conformance");
+            var findingId = Id(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "auditSectionQuestionId") == questionId.ToString()), "auditSectionQuestionFindingId");
+            var investigation = await this.Service<IInvestigationRestService>().FromFindingPostAsync(auditId, new List<Guid> { findingId });
+
+            var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigation.InvestigationId));
+
+            string Detail(string label) => page.FindAll(".root-map-card b").Single(b => b.TextContent == label).NextElementSibling.TextContent;
+            page.WaitForAssertion(() => Assert.Equal("Rail by the gangway is loose", Detail("Issue Identified")), Wait);
+            Assert.Equal(new[] { "AUD-042", "Admin User", "Non-conformance", "Major", "Are the guard rails fitted?", "Rails of the main deck", "One rail is loose" },
+                new[] { "Audit Reference Number", "Lead Auditor", "Finding Type", "Finding Score", "Question", "Audit Sample", "Auditors Commentary" }.Select(Detail));
         }
 
         /// <summary>

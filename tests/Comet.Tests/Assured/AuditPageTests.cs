@@ -89,9 +89,9 @@ namespace Comet.Tests.Assured
         /// <summary>
         /// An audit made on the dashboard's Create Audit dialog from the template (at a location, of a type and function the
         /// administrator set up), planned to start some days from today for some days, recurring (to an end some days from today)
-        /// when asked, and started from the dialog or saved; its id.
+        /// when asked, with its reference number if one is given, and started from the dialog or saved; its id.
         /// </summary>
-        protected async Task<Guid> CreateAuditAsync(string title, string templateName, int startDays = 0, int duration = 1, bool start = true, (string Every, int EndDays)? recurrence = null)
+        protected async Task<Guid> CreateAuditAsync(string title, string templateName, int startDays = 0, int duration = 1, bool start = true, (string Every, int EndDays)? recurrence = null, string reference = null)
         {
             await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = title + " site" });
             await this.Service<IAuditTypeRestService>().PostAsync(new AuditTypeModel { Name = "Internal" });
@@ -101,6 +101,11 @@ namespace Comet.Tests.Assured
 
             ClickInPage(page, "Create Audit");
             this.DialogInputs(2)[1].Change(title);
+            if (reference is not null)
+            {
+                this.DialogInputs(2)[0].Change(reference);
+            }
+
             foreach (var (dropDown, item) in new[] { (0, title + " site"), (1, templateName), (2, null), (3, null), (4, null), (5, null) })
             {
                 this.PickInDialog(dropDown, item);
@@ -157,10 +162,10 @@ namespace Comet.Tests.Assured
         }
 
         /// <summary>
-        /// Raises a finding on the answered question through the finding dialog, scored when a score is named, and saved again in
-        /// the dialog with a revised description when one is given.
+        /// Raises a finding on the answered question through the finding dialog, scored when a score is named, of the type named when
+        /// one is, and saved again in the dialog with a revised description when one is given.
         /// </summary>
-        protected async Task AddFindingAsync<TPage>(IRenderedComponent<TPage> page, Guid questionId, string name, string description, string score = null, string revised = null) where TPage : IComponent
+        protected async Task AddFindingAsync<TPage>(IRenderedComponent<TPage> page, Guid questionId, string name, string description, string score = null, string revised = null, string type = null) where TPage : IComponent
         {
             page.WaitForAssertion(() => page.Find($"[class*='{questionId}']").Closest(".question-container").QuerySelector(".outlined:not(.disabled-add-button)").Click(), Wait);
 
@@ -171,6 +176,11 @@ namespace Comet.Tests.Assured
             if (score != null)
             {
                 this.PickInDialog(1, score);
+            }
+
+            if (type != null)
+            {
+                this.PickInDialog(0, type);
             }
 
             await this.Dialogs.InvokeAsync(() =>
