@@ -13,6 +13,7 @@ namespace CometApi
         {
             ["investigation"] = DeriveInvestigation,
             ["dataset"] = DeriveDataSet,
+            ["investigationcometfactor"] = DeriveCometFactor,
         };
 
         /// <summary>
@@ -63,6 +64,69 @@ namespace CometApi
             DocumentStore.Set(investigation, "categories", new JsonArray(store.GetMany("category", DocumentStore.Find(investigation, "categoryIds")).ToArray<JsonNode>()));
             DocumentStore.Set(investigation, "userName", lead is null ? null : FullName(lead));
             DocumentStore.Set(investigation, "user", lead);
+            // Its events and event data raised as comet factors are read with those factors, as it reads them.
+            var factors = (DocumentStore.Find(investigation, "investigationCometFactors") as JsonArray)?.OfType<JsonObject>().ToList() ?? new List<JsonObject>();
+            foreach (var raised in (DocumentStore.Find(investigation, "investigationEvents") as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            {
+                WithCometFactor(raised, factors);
+                foreach (var data in (DocumentStore.Find(raised, "investigationEventDatas") as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                {
+                    WithCometFactor(data, factors);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A comet factor as the server answers it: the event or event data it was raised on (where the read puts it in) is read with it.
+        /// </summary>
+        private static void DeriveCometFactor(JsonObject factor, JsonObject user, DocumentStore store)
+        {
+            foreach (var raised in new[] { "event", "eventData" }.Select(p => DocumentStore.Find(factor, p)).OfType<JsonObject>())
+            {
+                WithCometFactor(raised, new[] { factor });
+            }
+        }
+
+        /// <summary>
+        /// An event or event data raised as a comet factor is read with that factor, as the read gives it (its tile not put in again).
+        /// </summary>
+        private static void WithCometFactor(JsonObject raised, IEnumerable<JsonObject> factors)
+        {
+            if (factors.FirstOrDefault(f => TextOf(f, "investigationCometFactorId") == TextOf(raised, "investigationCometFactorId")) is JsonObject factor)
+            {
+                var read = (JsonObject)factor.DeepClone();
+                read.Remove("event");
+                read.Remove("eventData");
+                DocumentStore.Set(raised, "investigationCometFactor", read);
+            }
+        }
+
+        /// <summary>
+        /// "Swap by=Number of=Group": the record trades its number with the record of its group just before it (an "Up" increment in the
+        /// route) or just after it ("Down"); at either end it stays where it is.
+        /// </summary>
+        private static Task<IResult> SwapAsync(HttpContext context, DocumentStore store, Route route, Guid id)
+        {
+            var moved = store.Get(route.Store, id);
+            if (moved is null)
+            {
+                return Task.FromResult(Results.NotFound());
+            }
+
+            int Number(JsonObject record) => (int?)DocumentStore.Find(record, route.Arg("by")) ?? 0;
+            var group = store.All(route.Store).Where(d => TextOf(d, route.Arg("of")) == TextOf(moved, route.Arg("of")) && DocumentStore.IdOf(route.Store, d) != id).ToList();
+            var other = context.Request.RouteValues["increment"]?.ToString() == IncrementConstant.Up
+                ? group.Where(d => Number(d) < Number(moved)).MaxBy(Number) : group.Where(d => Number(d) > Number(moved)).MinBy(Number);
+            if (other is not null)
+            {
+                var number = Number(moved);
+                DocumentStore.Set(moved, route.Arg("by"), Number(other));
+                DocumentStore.Set(other, route.Arg("by"), number);
+                store.Save(route.Store, other, DocumentStore.IdOf(route.Store, other));
+                moved = store.Save(route.Store, moved, id);
+            }
+
+            return Task.FromResult(Results.Json(moved, Json));
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Investigation.Services.Interfaces;
@@ -82,6 +83,61 @@ namespace Comet.Tests.Investigation
             var page = this.RenderPage<CometFactors>(investigationId);
 
             page.WaitForAssertion(() => Assert.Contains("Load slipped", page.Find($".cf[class~='{cometFactorId}']").TextContent), Wait);
+        }
+
+        /// <summary>
+        /// On /comet-factors of an investigation with four events, two raised as comet factors, "Up" on the second factor's tile makes
+        /// it the first, and "Down" on it then puts it back; the tiles follow.
+        /// </summary>
+        [Fact]
+        public async Task CometFactors_UpOnTheSecondFactor_MakesItFirst_AndDownPutsItBack()
+        {
+            await this.SignInAsync();
+            var (investigationId, _) = await this.CreateInvestigationAsync("Barge collision");
+            // Each assessed on the grid: two not comet factors, one raised as one.
+            await this.CreateAsync("investigationevent", new { investigationId, description = "Tug lost power", order = 1, isCometFactor = false });
+            var drifted = await this.CreateAsync("investigationevent", new { investigationId, description = "Barge drifted", order = 2 });
+            await this.CreateAsync("investigationevent", new { investigationId, description = "Fender gave way", order = 3, isCometFactor = false });
+            drifted["isCometFactor"] = true;
+            (await this.Http.PutAsJsonAsync($"investigationevent/{Text(drifted, "investigationEventId")}", drifted)).EnsureSuccessStatusCode();
+
+            var page = this.RenderPage<CometFactors>(investigationId);
+            string[] Tiles() => page.FindAll(".investigation-event-tile.cf .event-description").Select(p => p.TextContent).ToArray();
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Load slipped", "Barge drifted" }, Tiles()), Wait);
+            await page.InvokeAsync(() => page.FindAll(".icons .e-chevron-up-double")[1].Click());
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Barge drifted", "Load slipped" }, Tiles()), Wait);
+            await page.InvokeAsync(() => page.FindAll(".icons .e-chevron-down-double")[0].Click());
+            page.WaitForAssertion(() => Assert.Equal(new[] { "Load slipped", "Barge drifted" }, Tiles()), Wait);
+        }
+
+        /// <summary>
+        /// With the third-party opt-out on in the settings, "Cf opt out" in a factor's tile menu opens its dialog, whose justification
+        /// opts the factor out; on the page loaded again its tile shows it opted out and its menu offers "Cf opt in", which opts it back in.
+        /// </summary>
+        [Fact]
+        public async Task CometFactors_CfOptOutFromTheTileMenu_OptsTheFactorOut_AndAfterAReloadCfOptInOptsItBackIn()
+        {
+            await this.SignInAsync();
+            await this.Services.GetRequiredService<IPdfSettingsUiService>().UpdateValues(new Dictionary<string, string> { ["ThirdPartyCometFactorOptOut"] = "True" });
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Scaffold struck");
+            // At the page's address, which its warnings read (an opted-out factor is still listed here).
+            this.Services.GetRequiredService<NavigationManager>().NavigateTo($"comet-factors/{investigationId}");
+            var page = this.RenderPage<CometFactors>(investigationId);
+            ChooseFromTileMenu(page, "Cf opt out");
+            this.Host.WaitForAssertion(() => this.Host.Find("textarea").Change("The scaffolder's own crew."), Wait);
+            this.ClickInHost("Save");
+            await this.WaitForStoreAsync("investigationcometfactor", all => all.Any(c =>
+                Text(c, "investigationCometFactorId") == cometFactorId.ToString() && Text(c, "thirdPartyOptOutJustification") == "The scaffolder's own crew."));
+            await this.DisposeComponentsAsync();
+
+            page = this.RenderPage<CometFactors>(investigationId);
+            page.WaitForAssertion(() => Assert.Equal("The scaffolder's own crew.", page.Find(".cf img[alt='Cf opt out']").GetAttribute("title")), Wait);
+            ChooseFromTileMenu(page, "Cf opt in");
+            this.ClickInHost("OK");
+
+            await this.WaitForStoreAsync("investigationcometfactor", all => all.Any(c =>
+                Text(c, "investigationCometFactorId") == cometFactorId.ToString() && Text(c, "thirdPartyOptOutJustification") == null));
         }
 
         /// <summary>
@@ -338,6 +394,14 @@ namespace Comet.Tests.Investigation
             page.FindAll("button").First(b => b.TextContent.Trim() == "Back to step 1").Click();
 
             page.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
+        }
+
+        /// <summary>Opens the factor's tile menu and picks its opt-out item, once it reads the given text.</summary>
+        private static void ChooseFromTileMenu(IRenderedComponent<CometFactors> page, string text)
+        {
+            page.WaitForAssertion(() => page.Find("button.e-contextmenu-toggle").Click(), Wait);
+            page.WaitForAssertion(() => Assert.Equal(text, page.Find("li#thirdpartyoptout").TextContent.Trim()), Wait);
+            page.Find("li#thirdpartyoptout").Click();
         }
 
         /// <summary>
