@@ -10,13 +10,19 @@ namespace CometApi
         /// the server keeps and answers as the record's actionEntity. A new action gets one: named after its Field, open, dated,
         /// with what the dialog sent of the action (assignee, due date) and the names of the assignee and of what it belongs to.
         /// An action naming one (one linked to another root cause) keeps it, renamed when its Field changes.
-        /// "done=Field": an Action Tracker record whose status becomes CMP (closed) is dated in its Field.
+        /// "done=Field": an Action Tracker record whose status becomes CMP (closed) is dated in its Field. An Action Tracker record
+        /// saved names its assignee anew (the action dialog sends the name it read with a new assignee).
         /// </summary>
         private static JsonObject Tracked(DocumentStore store, Route route, JsonObject record, Guid id)
         {
             if (route.Arg("done") is string done && TextOf(record, "status") == "CMP" && TextOf(store.Get(route.Store, id) ?? new JsonObject(), "status") != "CMP")
             {
                 DocumentStore.Set(record, done, DateTime.UtcNow);
+            }
+
+            if (route.Store == "actionentity")
+            {
+                Assigned(store, record);
             }
 
             if (route.Arg("action") is not string field)
@@ -46,11 +52,7 @@ namespace CometApi
 
                 DocumentStore.Set(entity, "status", "OPE");
                 DocumentStore.Set(entity, "created", DateTime.UtcNow);
-                if (Linked(store, entity, "user", "assigneeId") is JsonObject assignee)
-                {
-                    DocumentStore.Set(entity, "assigneeName", FullName(assignee));
-                    DocumentStore.Set(entity, "assigneeEmailAddress", TextOf(assignee, "emailAddress"));
-                }
+                Assigned(store, entity);
 
                 if (Linked(store, entity, "investigation", "investigationId") is JsonObject investigation)
                 {
@@ -74,6 +76,16 @@ namespace CometApi
             DocumentStore.Set(record, "actionEntityId", DocumentStore.IdOf("actionentity", entity).ToString());
             DocumentStore.Set(record, "actionEntity", entity);
             return record;
+        }
+
+        /// <summary>
+        /// The Action Tracker record with its assignee's name and e-mail address (none while it has no assignee).
+        /// </summary>
+        private static void Assigned(DocumentStore store, JsonObject entity)
+        {
+            var assignee = Linked(store, entity, "user", "assigneeId");
+            DocumentStore.Set(entity, "assigneeName", assignee is null ? null : FullName(assignee));
+            DocumentStore.Set(entity, "assigneeEmailAddress", assignee is null ? null : TextOf(assignee, "emailAddress"));
         }
 
         private static string TextOf(JsonObject record, string property) => DocumentStore.Find(record, property)?.ToString();

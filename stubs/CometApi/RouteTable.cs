@@ -398,6 +398,8 @@ namespace CometApi
             $"PUT user/{{id:guid}} Update {UserHeld}",
             "GET user/notdeleted List Deleted=false",
             "GET user/case/{caseId} List Deleted=false",
+            // The users an action may be given: those the team pickers of its investigation, audit or case offer (every user not deleted).
+            "GET user/action/{actionEntityId} List Deleted=false",
             "POST user/filtered Permitted from=role key=RoleIds at=LocationIds",
             "GET user/investigationmodal/{locationId} List",
             "GET user/auditmodal/{locationId} List",
