@@ -193,7 +193,7 @@ namespace CometApi
             "POST casecomment Create stamp=created author=createdBy",
             "POST caseuser/add Create",
             "POST caseuser/delete RemoveMatch",
-            "GET caseuser/{caseId} ListBy",
+            "GET caseuser/{caseId} ListBy with=@user:user",
             "GET category List hide=Deleted:includeDeleted",
             "PUT category/delete/{id} Set Deleted=true",
             "GET change/essentials List",

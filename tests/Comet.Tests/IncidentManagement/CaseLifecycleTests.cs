@@ -148,6 +148,23 @@ namespace Comet.Tests.IncidentManagement
         }
 
         /// <summary>
+        /// The read-only Case Team (of a case the user may no longer edit) names the members added on its dialog.
+        /// </summary>
+        [Fact]
+        public async Task CaseTeam_ReadOnly_NamesItsMembers()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Hoist brake failure", "Slips and trips", "North site", "Incident", privileged: true);
+            var adminId = Guid.Parse(Text(this.Records("user").Single(u => Text(u, "emailAddress") == AdminEmail), "userId"));
+            await this.Service<ICaseUserUiService>().AddCaseTeamUserAsync(caseId, adminId);
+
+            _ = this.Dialogs.InvokeAsync(() => this.Service<IIncidentManagementModalUiService>().ShowCaseTeamModal(caseId, true));
+
+            this.Dialogs.WaitForAssertion(() => Assert.Contains("Admin User", this.Dialogs.Find("table").TextContent), Wait);
+        }
+
+        /// <summary>
         /// A case rated on its classification step (a category's likelihood, then the case's rating picked on the matrix) shows
         /// the score there and on its summary; with closing remarks typed there, a Low rating closes it (case approval off), a
         /// High one asks for a COMET Lite investigation.
