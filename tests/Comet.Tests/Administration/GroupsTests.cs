@@ -1,12 +1,15 @@
 using Bunit;
 using Xunit;
+using Comet.Model.User;
+using Comet.RestServices.Interfaces;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 using GroupsPage = Comet.Application.Administration.Groups.Groups;
 
 namespace Comet.Tests.Administration
 {
     /// <summary>
-    /// /admin/groups: the group list with its add, edit and delete dialogs.
+    /// /admin/groups: the group list, naming each group's users, with its add, edit and delete dialogs.
     /// </summary>
     public class GroupsTests : AdminPageTests
     {
@@ -44,6 +47,23 @@ namespace Comet.Tests.Administration
             this.ClickInDialog("Save");
 
             await this.WaitForApiAsync("group", groups => groups.Any(g => Text(g, "groupId") == Text(group, "groupId") && Text(g, "name") == "Early shift"));
+        }
+
+        [Fact]
+        public async Task List_NamesTheUsersGivenTheGroup()
+        {
+            var group = await this.CreateAsync("group", new { name = "Deck crew" });
+            foreach (var (firstname, lastname) in new[] { ("Ann", "Baker"), ("Bob", "Carter") })
+            {
+                await this.Services.GetRequiredService<IUserRestService>().PostAsync(new UserUpdateModel
+                {
+                    Firstname = firstname, Lastname = lastname, EmailAddress = $"{firstname}@deck.local", Enabled = true, RoleIds = new List<Guid>(), GroupId = Guid.Parse(Text(group, "groupId")),
+                });
+            }
+
+            var page = this.RenderPage<GroupsPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Ann Baker, Bob Carter", page.FindAll("tr").First(r => r.TextContent.Contains("Deck crew")).TextContent), Wait);
         }
 
         [Fact]
