@@ -12,6 +12,7 @@ namespace CometApi
         private static readonly Dictionary<string, Action<JsonObject, JsonObject, DocumentStore>> Derived = new(StringComparer.OrdinalIgnoreCase)
         {
             ["investigation"] = DeriveInvestigation,
+            ["user"] = DeriveUser,
             ["group"] = DeriveGroup,
         };
 

@@ -721,13 +721,15 @@ namespace CometApi
         private static void Compose(DocumentStore store, JsonObject owner, string resource, Guid id, string[][] levels)
         {
             // "@store:property": the one record whose id the owner holds in "<store>Id" (a root cause's root map), put
-            // into that property ("@store:property:field" that record's field, an impact's category name); the next levels go on
-            // filling the owner. One sent stays while no such record exists.
+            // into that property ("@store:property:field" that record's field, an impact's category name) as its store's answers
+            // derive it (a member's user with its group); the next levels go on filling the owner. One sent stays while no such
+            // record exists.
             if (levels[0][0].StartsWith('@'))
             {
                 var named = levels[0][0][1..];
                 if (Guid.TryParse(DocumentStore.Find(owner, DocumentStore.IdName(named))?.ToString(), out var namedId) && store.Get(named, namedId) is JsonObject one)
                 {
+                    Derived.GetValueOrDefault(named)?.Invoke(one, null, store);
                     DocumentStore.Set(owner, levels[0][1], levels[0].Length > 2 ? DocumentStore.Find(one, levels[0][2])?.DeepClone() : one);
                 }
 

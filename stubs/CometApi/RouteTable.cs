@@ -332,7 +332,7 @@ namespace CometApi
             "GET investigationtask/getbyinvestigation/{investigationId} ListBy",
             "GET investigationtimelog/{investigationId} GetBy",
             "PUT investigationtimelog/{investigationId} SaveBy",
-            "GET investigationuser/byinvestigation/{investigationId} ListBy",
+            "GET investigationuser/byinvestigation/{investigationId} ListBy with=@user:user",
             "POST investigationuser/overwriteInvestigationUsers ReplaceDocs",
             "GET location List hide=IsArchived:includeArchived",
             "POST location/archivelocationtree/{id} Set IsArchived=! tree=parentLocationId",

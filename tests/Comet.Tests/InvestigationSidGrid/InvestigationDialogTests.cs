@@ -6,6 +6,8 @@ using Comet.Common.Enums;
 using Comet.DialogSystem;
 using Comet.Model.AuditFindingNote;
 using Comet.Model.InvestigationEvent;
+using Comet.Model.User;
+using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Xunit;
@@ -52,6 +54,33 @@ namespace Comet.Tests.InvestigationSidGrid
             await this.WaitForStoreAsync("investigationuser", members => new[] { user, admin }.All(u => members.Any(m =>
                 Text(m, "investigationId") == investigationId.ToString() && Text(m, "userId") == Text(u, "userId")
                 && Text(m, "investigationUserRoleId") == Text(role, "investigationUserRoleId"))));
+        }
+
+        /// <summary>A member given a group on the Users page (once on the team) is listed in the team dialog with that group.</summary>
+        [Fact]
+        public async Task Team_Dialog_NamesEachMembersGroup()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Hatch left open");
+            var users = this.Services.GetRequiredService<IUserRestService>();
+            var member = new UserUpdateModel { Firstname = "Nell", Lastname = "Ward", EmailAddress = "nell@site.local", Enabled = true, RoleIds = new List<Guid>() };
+            var user = await users.PostAsync(member);
+            await this.CreateAsync("investigationuserrole", new { roleName = "Watchkeeper", isLead = false });
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+            _ = this.Modals.ShowInvestigationTeamsConfirmationModal(investigationId);
+            Pick(this.Host, "User", "Nell Ward (nell@site.local)");
+            Pick(this.Host, "Investigation team role", "Watchkeeper");
+            this.ClickInHost("Add");
+            this.Host.WaitForAssertion(() => Assert.Single(this.Host.FindAll(".delete-icon")), Wait);
+            this.ClickInHost("Save");
+            this.Host.WaitForAssertion(() => Assert.Empty(this.Host.FindAll(".e-dialog")), Wait);
+            member.GroupId = Guid.Parse(Text(await this.CreateAsync("group", new { name = "Night shift" }), "groupId"));
+            await users.PutAsync(user.UserId, member);
+
+            _ = this.Modals.ShowInvestigationTeamsModal(investigationId);
+
+            this.Host.WaitForAssertion(() => Assert.Contains("Night shift", this.Host.FindAll("tr").First(r => r.TextContent.Contains("Nell Ward")).TextContent), Wait);
         }
 
         [Theory]
