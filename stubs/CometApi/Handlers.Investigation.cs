@@ -14,6 +14,8 @@ namespace CometApi
             ["investigation"] = DeriveInvestigation,
             ["dataset"] = DeriveDataSet,
             ["investigationcometfactor"] = DeriveCometFactor,
+            ["user"] = DeriveUser,
+            ["group"] = DeriveGroup,
         };
 
         /// <summary>
