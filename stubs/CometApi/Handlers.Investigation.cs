@@ -1,4 +1,5 @@
-// Stand-in for the COMET REST API server: what it derives in the investigations it answers, and the incident types a user may pick.
+// Stand-in for the COMET REST API server: what it derives in the investigations it answers, what their tasks keep, and the incident
+// types a user may pick.
 using System.Text.Json.Nodes;
 using Comet.Common.Constants;
 
@@ -95,6 +96,15 @@ namespace CometApi
             && (route.Arg("only") is not string only
             || (typeof(Comet.Model.Auth.TokenModel).Assembly.GetTypes().FirstOrDefault(t => t.Name == only)?.GetProperties().Where(p => p.SetMethod is not null).Select(p => p.Name)
                 ?? only.Split(',')).Contains(property, StringComparer.OrdinalIgnoreCase));
+
+        /// <summary>
+        /// "rule=AssignedTo": a new task keeps the name of its assignee (the user its UserId names), as its tile and lists show it.
+        /// </summary>
+        private static void AssignedTo(DocumentStore store, JsonObject task, JsonNode sent)
+        {
+            DocumentStore.Set(task, "assignedTo", Held(store, "user", task) is JsonObject assignee ? FullName(assignee) : null);
+            store.Save("investigationtask", task, DocumentStore.IdOf("investigationtask", task));
+        }
 
         /// <summary>
         /// The incident types a user may investigate: those whose Investigate right the user's roles hold.

@@ -224,6 +224,7 @@ namespace CometApi
                         DocumentStore.Set(current, value.Key, value.Value == "{body}" ? body?.DeepClone() : Value(DocumentStore.Find(current, value.Key), value.Value, context));
                     }
 
+                    Stamp(route, context, store, current);
                     var saved = store.Save(resource, Tracked(store, route, current, id), id);
                     Ruled(route, store, saved, body);
                     // "tree=property": the records under the record (each naming its parent in that property) take the same values.
@@ -855,7 +856,7 @@ namespace CometApi
         }
 
         /// <summary>
-        /// A new record as the server makes it: "stamp=" names the properties it sets to the time of the request, and
+        /// A record as the server makes or changes it: "stamp=" names the properties it sets to the time of the request, and
         /// "author=Field:Field..." those of the signed-in user's id (a property ending in "Id") and name.
         /// </summary>
         private static JsonObject Stamp(Route route, HttpContext context, DocumentStore store, JsonObject record)

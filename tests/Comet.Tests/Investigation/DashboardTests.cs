@@ -3,6 +3,7 @@ using Bunit;
 using Comet.Application.Dashboard;
 using Comet.Application.Dashboard.InvestigationTable;
 using Comet.Common.Permissions;
+using Comet.Model.InvestigationTask;
 using Comet.Model.InvestigationUser;
 using Comet.Model.Models.Paging;
 using Comet.Model.Resources.ValidationMessages;
@@ -37,16 +38,20 @@ namespace Comet.Tests.Investigation
             page.WaitForAssertion(() => Assert.Contains("Scaffold collapse", page.Markup), Wait);
         }
 
+        /// <summary>A task added for an investigation, assigned to the administrator, is listed with its investigation's name and its assignee.</summary>
         [Fact]
-        public async Task Dashboard_ListsTheUpcomingTasks()
+        public async Task Dashboard_ListsTheUpcomingTasks_WithTheirInvestigationAndAssignee()
         {
             await this.SignInAsync();
             var (investigationId, _) = await this.CreateInvestigationAsync("Pallet collapse");
-            await this.CreateAsync("investigationtask", new { investigationId, task = "Collect the CCTV footage", completed = false });
+            var admin = Guid.Parse(Text(this.Api.Store.All("user").Single(u => Text(u, "emailAddress") == AdminEmail), "userId"));
+            await this.Services.GetRequiredService<IInvestigationTaskUiService>().CreateTaskAsync(
+                new InvestigationTaskUpdateModel { InvestigationId = investigationId, UserId = admin, Task = "Collect the CCTV footage", Date = DateTime.Now });
 
             var page = this.RenderWithHost<Dashboard>();
 
-            page.WaitForAssertion(() => Assert.Contains("Collect the CCTV footage", page.Markup), Wait);
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("tr"), r => r.TextContent.Contains("Collect the CCTV footage")
+                && r.TextContent.Contains("Pallet collapse") && r.TextContent.Contains("Admin User")), Wait);
         }
 
         [Fact]

@@ -2,10 +2,12 @@ using Bunit;
 using Comet.Application.Investigation.CometNotePad;
 using Comet.Application.Investigation.InvestigationTasks;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Application.Investigation.SidGrid;
 using Comet.Common.Enums;
 using Comet.DialogSystem;
 using Comet.Model.AuditFindingNote;
 using Comet.Model.InvestigationEvent;
+using Comet.Model.InvestigationUser;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Xunit;
@@ -110,6 +112,31 @@ namespace Comet.Tests.InvestigationSidGrid
 
             panel.WaitForAssertion(() => Assert.Contains("This field is required", panel.Markup), Wait);
             Assert.DoesNotContain(this.Api.Store.All("investigationtask"), t => Text(t, "investigationId") == investigationId.ToString());
+        }
+
+        /// <summary>A task added in a tile's editor shows in its Tasks panel with its assignee, and once completed with who completed it.</summary>
+        [Fact]
+        public async Task Task_AddedOnATile_ShowsInItsPanelWithItsAssigneeAndWhoCompletedIt()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Gland leak");
+            await this.CreateEventAsync(investigationId, "Valve gland weeping", 0);
+            var member = await this.CreateUserAsync("Omar", "Khan", $"omar.{Guid.NewGuid():N}@comet.local", new Comet.Common.Permissions.PermissionSet());
+            await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
+                new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = member.UserId, User = member } }, investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+            var grid = this.Render<SidGrid>(p => p.Add(c => c.InvestigationId, investigationId));
+
+            grid.WaitForAssertion(() => grid.Find(".investigation-event-tile").Click(), Wait);
+            this.ClickInHost("Tasks");
+            Pick(this.Host, "Assigned to req", "Omar Khan");
+            this.Host.Find(".investigation-tasks textarea").Change("Repack the gland");
+            this.ClickInHost("Add task");
+
+            this.Host.WaitForAssertion(() => Assert.Contains("Omar Khan", this.Host.Find(".task-list-item").TextContent), Wait);
+            grid.WaitForAssertion(() => grid.Find(".investigation-event-tile .fa-thumbtack"), Wait);
+            this.ClickInHost("Complete");
+            this.Host.WaitForAssertion(() => Assert.Contains("Completed by Admin User", this.Host.Find(".task-list-item").TextContent), Wait);
         }
 
         [Fact]
