@@ -1,5 +1,5 @@
-// Stand-in for the COMET REST API server: what it derives in the investigations it answers, what their tasks keep, and the incident
-// types a user may pick.
+// Stand-in for the COMET REST API server: what it derives in the investigations it answers, what their tasks and chosen performance
+// factors keep, and the incident types a user may pick.
 using System.Text.Json.Nodes;
 using Comet.Common.Constants;
 
@@ -104,6 +104,16 @@ namespace CometApi
         {
             DocumentStore.Set(task, "assignedTo", Held(store, "user", task) is JsonObject assignee ? FullName(assignee) : null);
             store.Save("investigationtask", task, DocumentStore.IdOf("investigationtask", task));
+        }
+
+        /// <summary>
+        /// "rule=ChosenPerformanceFactor": a performance factor chosen for a comet factor keeps the performance factor it names (its
+        /// code and description), as the comet factor's "High impact" lists show it.
+        /// </summary>
+        private static void ChosenPerformanceFactor(DocumentStore store, JsonObject chosen, JsonNode sent)
+        {
+            DocumentStore.Set(chosen, "performanceFactor", Held(store, "performancefactor", chosen));
+            store.Save("cometfactorperformancefactor", chosen, DocumentStore.IdOf("cometfactorperformancefactor", chosen));
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace CometApi
             "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
             "audittype LGCUD", "auditvendor LGCUD", "caseattachment CUD", "casecomment LG",
-            "category GCUX", "change LGCUD", "cometfactorperformancefactor CUD", "cometlitenote GD", "companyinfo LGCU",
+            "category GCUX", "change LGCUD", "cometfactorperformancefactor D", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGC", "investigationcomment LGU",
             "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGUD",
@@ -197,6 +197,9 @@ namespace CometApi
             "GET category List hide=Deleted:includeDeleted",
             "PUT category/delete/{id} Set Deleted=true",
             "GET change/essentials List",
+            // A performance factor chosen for a comet factor keeps the factor it names; a change of its level keeps the rest.
+            "POST cometfactorperformancefactor Create rule=ChosenPerformanceFactor",
+            "PUT cometfactorperformancefactor/{id:guid} Set only=CometFactorPerformanceFactorUpdateModel",
             "GET cometfactorperformancefactor/get-by-cf-pif/{investigationCometFactorId}/{performanceFactorId} GetBy",
             "GET cometlitenote/arerootmapsassignedtosubcategory/{investigationEventId}/{subCategoryCode} Exists",
             // A note keeps the code of its notepad entry, by which the notepad's rows find their notes; an update keeps it.
@@ -224,7 +227,7 @@ namespace CometApi
             "POST integration/runs Page store=integrationrun",
             "POST integration/runs/fields Fields store=integrationrun",
             "POST integration/runs/{integrationRunId}/repeat GetBy store=integrationrun",
-            "GET investigation/{id:guid} Compose with=investigationevent:investigationEvents>+cometlitenote:cometLiteNotes>+investigationtask:investigationTasks>investigationeventdata:investigationEventDatas>investigationtask:investigationTasks,investigationuser:investigationUsers,investigationcometfactor:investigationCometFactors>investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,investigationbarrier:investigationBarriers,investigationchange:investigationChanges,investigationdocument:investigationDocuments,investigationtask:investigationTasks,auditsectionquestionfinding:findings>@score:scoreName:name>@score:scoreColour:colour>assuredaction:assuredActions>@actionentity:actionEntity,investigationreview:investigationReviews:entityId:review",
+            "GET investigation/{id:guid} Compose with=investigationevent:investigationEvents>+cometlitenote:cometLiteNotes>+investigationtask:investigationTasks>investigationeventdata:investigationEventDatas>investigationtask:investigationTasks,investigationuser:investigationUsers,investigationcometfactor:investigationCometFactors>+cometfactorperformancefactor:cometFactorPerformanceFactors>investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,investigationbarrier:investigationBarriers,investigationchange:investigationChanges,investigationdocument:investigationDocuments,investigationtask:investigationTasks,auditsectionquestionfinding:findings>@score:scoreName:name>@score:scoreColour:colour>assuredaction:assuredActions>@actionentity:actionEntity,investigationreview:investigationReviews:entityId:review",
             "GET investigation/archive/{id} Set Archived=true",
             "GET investigation/archived List Archived=true",
             "GET investigation/assign/{id}/{userId} Set UserId={userId}",
@@ -282,10 +285,10 @@ namespace CometApi
             "GET investigationchange/isinvestigationchangeassigned/{id} Referenced",
             "PUT investigationchange/update-description/{id} Set",
             // Each comet factor is answered with the event, or event data, it was raised on, as the comet factors page draws its tile.
-            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,@investigationevent:event,@investigationeventdata:eventData",
+            "GET investigationcometfactor/byinvestigation/{investigationId} ListBy with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,@investigationevent:event,@investigationeventdata:eventData,cometfactorperformancefactor:cometFactorPerformanceFactors",
             // An update takes the factor's own fields; the event it was raised on, and what reads put in, are the server's.
             "PUT investigationcometfactor/{id:guid} Set only=InvestigationCometFactorUpdateModel",
-            "GET investigationcometfactor/nav-model-by-id/{id} Compose with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity",
+            "GET investigationcometfactor/nav-model-by-id/{id} Compose with=investigationrootcause:investigationRootCauses>@rootmap:rootMap>investigationaction:investigationActions>@actionentity:actionEntity,cometfactorperformancefactor:cometFactorPerformanceFactors",
             "POST investigationcometfactor/togglethirdpartyoptout/{id} Set ThirdPartyOptOutJustification={body}",
             "POST investigationcometfactor/updateorder/{id}/{increment} Set Number=+{increment}",
             "GET investigationcomment/get-by-investigation/{investigationId} ListBy",

@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Investigation.Services.Interfaces;
@@ -189,6 +190,39 @@ namespace Comet.Tests.Investigation
             Assert.Contains("Performance influencing factors", page.Markup);
             var saved = await this.Services.GetRequiredService<IInvestigationCometFactorUiService>().GetSingleCometFactor(cometFactorId);
             Assert.Equal("DECISION - Mistake", saved.FailureIdentificationDesc);
+        }
+
+        /// <summary>
+        /// A performance factor chosen HIGH for a human factor whose failure stage is identified is listed under "High impact", and
+        /// still is when the page is shown again.
+        /// </summary>
+        [Fact]
+        public async Task HumanFactorsAnalysis_APerformanceFactorChosenHigh_IsListedUnderHighImpact()
+        {
+            this.Services.Configure<CometSettings>(settings => settings.HumanFactors = true);
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Wrong pump isolated");
+            // Its event assessed a human factor, as the comet factor dialog saves it, and its failure stage saved as the page saves it.
+            var assessed = this.Api.Store.All("investigationevent").Single(e => Text(e, "investigationId") == investigationId.ToString());
+            assessed["isHumanFactor"] = true;
+            (await this.Http.PutAsJsonAsync($"investigationevent/{Text(assessed, "investigationEventId")}", assessed)).EnsureSuccessStatusCode();
+            var cometFactors = this.Services.GetRequiredService<IInvestigationCometFactorUiService>();
+            var humanFactor = await cometFactors.GetSingleCometFactor(cometFactorId);
+            (humanFactor.FailureStageIdentification, humanFactor.FailureSubStageIdentification, humanFactor.FailureStageDecisionLogic) = ("DECISION", "MIS", "Chose the pump from an old drawing.");
+            await cometFactors.UpdateCometFactor(humanFactor);
+            var selections = 0;
+            this.Services.GetRequiredService<IHumanFactorAnalysisUiService>().CurrentHumanFactor.Subscribe(_ => selections++);
+
+            var page = this.RenderPage<HumanFactorsAnalysis>(investigationId);
+            page.WaitForAssertion(() => Assert.True(selections >= 2), Wait);
+            page.WaitForAssertion(() => page.FindAll(".pif-row").First(r => r.TextContent.Contains("Job factor")).QuerySelectorAll("button").First(b => b.TextContent.Trim() == "HIGH").Click(), Wait);
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("section li"), li => li.TextContent.Trim() == "Job factor"), Wait);
+
+            await this.DisposeComponentsAsync();
+            selections = 0;
+            page = this.RenderPage<HumanFactorsAnalysis>(investigationId);
+            page.WaitForAssertion(() => Assert.True(selections >= 2), Wait);
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("section li"), li => li.TextContent.Trim() == "Job factor"), Wait);
         }
 
         [Theory]
