@@ -30,7 +30,7 @@ namespace CometApi
             var app = builder.Build();
             // The records a first start of the server already holds: the company info, the built-in role, the release note of
             // the client's version, the one risk matrix, the affected parties, the root-map and notepad libraries, the
-            // performance influencing factors, one pdf setting per report type and the Power BI reports' settings.
+            // performance influencing factors, the Expert Extensions, one pdf setting per report type and the Power BI reports' settings.
             var seed = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")),
                 documentOptions: new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip });
             foreach (var records in seed["records"]?.AsObject() ?? new System.Text.Json.Nodes.JsonObject())

@@ -17,10 +17,10 @@ namespace Comet.Tests.Infrastructure
         /// <summary>
         /// A new investigation made as a user makes one, signed in: the Investigate dashboard's "Create investigation" dialog
         /// filled in (its name, a location set up as the Locations page sets one up, a type, the format, the lead if another than the
-        /// dialog's choice of the signed-in user, the privileged box if asked) and saved. The dialog goes on to the investigation's
+        /// dialog's choice of the signed-in user, the privileged box if asked, an expert extension and its investigation if given) and saved. The dialog goes on to the investigation's
         /// first page, whose address names it; what was rendered for it is disposed, so the test renders its own pages.
         /// </summary>
-        protected async Task<Guid> CreateInvestigationThroughDialogAsync(string name, string format = "COM", string lead = null, bool privileged = false)
+        protected async Task<Guid> CreateInvestigationThroughDialogAsync(string name, string format = "COM", string lead = null, bool privileged = false, string extension = null, string extensionInvestigation = null)
         {
             var location = $"{name} site {Guid.NewGuid():N}";
             await this.Services.GetRequiredService<Comet.RestServices.Interfaces.ILocationRestService>().PostAsync(new Comet.Model.Location.LocationUpdateModel { Name = location });
@@ -38,6 +38,12 @@ namespace Comet.Tests.Infrastructure
             if (lead is not null)
             {
                 await PickInFieldAsync(host, InvestigationResources.LeadInvestigator, lead);
+            }
+
+            if (extension is not null)
+            {
+                await PickInFieldAsync(host, InvestigationResources.ImportExpertExtensions, extension);
+                await PickInFieldAsync(host, InvestigationResources.SelectExpertExtensionsInvestigation, extensionInvestigation);
             }
 
             if (privileged)

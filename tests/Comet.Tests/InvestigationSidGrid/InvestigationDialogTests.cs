@@ -1,14 +1,17 @@
 using Bunit;
 using Comet.Application.Investigation.CometNotePad;
+using Comet.Application.Investigation.EeSidebar;
 using Comet.Application.Investigation.InvestigationTasks;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Investigation.SidGrid;
 using Comet.Common.Enums;
+using Comet.Common.Settings;
 using Comet.DialogSystem;
 using Comet.Model.AuditFindingNote;
 using Comet.Model.InvestigationEvent;
 using Comet.Model.InvestigationUser;
 using Comet.Services.Interface;
+using Comet.Shared;
 using Comet.Tests.Infrastructure;
 using Xunit;
 using Microsoft.Extensions.DependencyInjection;
@@ -16,7 +19,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Comet.Tests.InvestigationSidGrid
 {
     /// <summary>
-    /// The team, tasks and notepad that the investigation pages open, each through the
+    /// The team, tasks, notepad and Expert Extensions side bar that the investigation pages open, each through the
     /// program's services against the API stand-in. (Documents and comments: Shared/AttachmentsModalTests
     /// and Shared/ChatboxTests drive those dialogs with the investigation's own services.)
     /// </summary>
@@ -137,6 +140,37 @@ namespace Comet.Tests.InvestigationSidGrid
             grid.WaitForAssertion(() => grid.Find(".investigation-event-tile .fa-thumbtack"), Wait);
             this.ClickInHost("Complete");
             this.Host.WaitForAssertion(() => Assert.Contains("Completed by Admin User", this.Host.Find(".task-list-item").TextContent), Wait);
+        }
+
+        /// <summary>
+        /// An investigation made with an expert extension's investigation opens its side bar from the toolbar, naming both, with its
+        /// guidance questions; one ticked as considered is still ticked when the page is shown again and the side bar reopened.
+        /// </summary>
+        [Fact]
+        public async Task ExpertExtensions_OpenedFromTheToolbar_ListTheQuestionsAndKeepOneTickedAsConsidered()
+        {
+            this.Services.Configure<CometSettings>(settings => settings.ExpertExtensions = true);
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Roof fall", extension: "Expert extension", extensionInvestigation: "Expert extension investigation");
+            async Task<IRenderedComponent<EESidebar>> OpenSideBarAsync()
+            {
+                var toolbar = this.Render<InvestigationToolbar>();
+                var sideBar = this.Render<EESidebar>();
+                await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+                await ClickAsync(toolbar, "Expert extensions");
+                sideBar.WaitForAssertion(() => Assert.Contains("Expert extension - Expert extension investigation", sideBar.Find(".EE-header-container").TextContent), Wait);
+                sideBar.WaitForAssertion(() => Assert.Contains("Was the scene kept as found?", sideBar.Find(".e-content").TextContent), Wait);
+                return sideBar;
+            }
+
+            var sideBar = await OpenSideBarAsync();
+            await sideBar.InvokeAsync(() => sideBar.Find(".e-content label.e-checkbox-wrapper").Click());
+            sideBar.WaitForAssertion(() => Assert.True(sideBar.Find(".e-content input[type='checkbox']").HasAttribute("checked")), Wait);
+            await sideBar.InvokeAsync(() => sideBar.Find(".EE-header-container button").Click());
+            await this.DisposeComponentsAsync();
+
+            sideBar = await OpenSideBarAsync();
+            Assert.True(sideBar.Find(".e-content input[type='checkbox']").HasAttribute("checked"));
         }
 
         [Fact]

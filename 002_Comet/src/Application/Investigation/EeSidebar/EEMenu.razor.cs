@@ -34,9 +34,8 @@ namespace Comet.Application.Investigation.EeSidebar
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            // The header and tabs render only when IsLoading is true. Any other state shows the
-            // spinner instead.
-            if (ViewModel.IsLoading)
+            // The header and tabs render once loaded; while loading, the spinner shows instead.
+            if (!ViewModel.IsLoading)
             {
                 builder.OpenElement(0, "div");
                 builder.AddAttribute(1, "class", "EE-header-container");
