@@ -1,4 +1,5 @@
-// Stand-in for the COMET REST API server: what it derives in the investigations it answers, and the incident types a user may pick.
+// Stand-in for the COMET REST API server: what it derives in the investigations it answers, what their tasks and chosen performance
+// factors keep, and the incident types a user may pick.
 using System.Text.Json.Nodes;
 using Comet.Common.Constants;
 
@@ -162,6 +163,25 @@ namespace CometApi
             && (route.Arg("only") is not string only
             || (typeof(Comet.Model.Auth.TokenModel).Assembly.GetTypes().FirstOrDefault(t => t.Name == only)?.GetProperties().Where(p => p.SetMethod is not null).Select(p => p.Name)
                 ?? only.Split(',')).Contains(property, StringComparer.OrdinalIgnoreCase));
+
+        /// <summary>
+        /// "rule=AssignedTo": a new task keeps the name of its assignee (the user its UserId names), as its tile and lists show it.
+        /// </summary>
+        private static void AssignedTo(DocumentStore store, JsonObject task, JsonNode sent)
+        {
+            DocumentStore.Set(task, "assignedTo", Held(store, "user", task) is JsonObject assignee ? FullName(assignee) : null);
+            store.Save("investigationtask", task, DocumentStore.IdOf("investigationtask", task));
+        }
+
+        /// <summary>
+        /// "rule=ChosenPerformanceFactor": a performance factor chosen for a comet factor keeps the performance factor it names (its
+        /// code and description), as the comet factor's "High impact" lists show it.
+        /// </summary>
+        private static void ChosenPerformanceFactor(DocumentStore store, JsonObject chosen, JsonNode sent)
+        {
+            DocumentStore.Set(chosen, "performanceFactor", Held(store, "performancefactor", chosen));
+            store.Save("cometfactorperformancefactor", chosen, DocumentStore.IdOf("cometfactorperformancefactor", chosen));
+        }
 
         /// <summary>
         /// The incident types a user may investigate: those whose Investigate right the user's roles hold.

@@ -1,14 +1,19 @@
 using Bunit;
 using Comet.Application.Investigation.CometNotePad;
+using Comet.Application.Investigation.EeSidebar;
 using Comet.Application.Investigation.InvestigationTasks;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Application.Investigation.SidGrid;
 using Comet.Common.Enums;
+using Comet.Common.Settings;
 using Comet.DialogSystem;
 using Comet.Model.AuditFindingNote;
 using Comet.Model.InvestigationEvent;
+using Comet.Model.InvestigationUser;
 using Comet.Model.User;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
+using Comet.Shared;
 using Comet.Tests.Infrastructure;
 using Xunit;
 using Microsoft.Extensions.DependencyInjection;
@@ -16,7 +21,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Comet.Tests.InvestigationSidGrid
 {
     /// <summary>
-    /// The team, tasks and notepad that the investigation pages open, each through the
+    /// The team, tasks, notepad and Expert Extensions side bar that the investigation pages open, each through the
     /// program's services against the API stand-in. (Documents and comments: Shared/AttachmentsModalTests
     /// and Shared/ChatboxTests drive those dialogs with the investigation's own services.)
     /// </summary>
@@ -139,6 +144,62 @@ namespace Comet.Tests.InvestigationSidGrid
 
             panel.WaitForAssertion(() => Assert.Contains("This field is required", panel.Markup), Wait);
             Assert.DoesNotContain(this.Api.Store.All("investigationtask"), t => Text(t, "investigationId") == investigationId.ToString());
+        }
+
+        /// <summary>A task added in a tile's editor shows in its Tasks panel with its assignee, and once completed with who completed it.</summary>
+        [Fact]
+        public async Task Task_AddedOnATile_ShowsInItsPanelWithItsAssigneeAndWhoCompletedIt()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Gland leak");
+            await this.CreateEventAsync(investigationId, "Valve gland weeping", 0);
+            var member = await this.CreateUserAsync("Omar", "Khan", $"omar.{Guid.NewGuid():N}@comet.local", new Comet.Common.Permissions.PermissionSet());
+            await this.Services.GetRequiredService<IInvestigationToolbarUiService>().OverwriteInvestigationMembersAsync(
+                new List<InvestigationUserModel> { new() { InvestigationId = investigationId, UserId = member.UserId, User = member } }, investigationId);
+            this.Host = this.Render<ModalDialogHost>();
+            var grid = this.Render<SidGrid>(p => p.Add(c => c.InvestigationId, investigationId));
+
+            grid.WaitForAssertion(() => grid.Find(".investigation-event-tile").Click(), Wait);
+            this.ClickInHost("Tasks");
+            Pick(this.Host, "Assigned to req", "Omar Khan");
+            this.Host.Find(".investigation-tasks textarea").Change("Repack the gland");
+            this.ClickInHost("Add task");
+
+            this.Host.WaitForAssertion(() => Assert.Contains("Omar Khan", this.Host.Find(".task-list-item").TextContent), Wait);
+            grid.WaitForAssertion(() => grid.Find(".investigation-event-tile .fa-thumbtack"), Wait);
+            this.ClickInHost("Complete");
+            this.Host.WaitForAssertion(() => Assert.Contains("Completed by Admin User", this.Host.Find(".task-list-item").TextContent), Wait);
+        }
+
+        /// <summary>
+        /// An investigation made with an expert extension's investigation opens its side bar from the toolbar, naming both, with its
+        /// guidance questions; one ticked as considered is still ticked when the page is shown again and the side bar reopened.
+        /// </summary>
+        [Fact]
+        public async Task ExpertExtensions_OpenedFromTheToolbar_ListTheQuestionsAndKeepOneTickedAsConsidered()
+        {
+            this.Services.Configure<CometSettings>(settings => settings.ExpertExtensions = true);
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Roof fall", extension: "Expert extension", extensionInvestigation: "Expert extension investigation");
+            async Task<IRenderedComponent<EESidebar>> OpenSideBarAsync()
+            {
+                var toolbar = this.Render<InvestigationToolbar>();
+                var sideBar = this.Render<EESidebar>();
+                await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+                await ClickAsync(toolbar, "Expert extensions");
+                sideBar.WaitForAssertion(() => Assert.Contains("Expert extension - Expert extension investigation", sideBar.Find(".EE-header-container").TextContent), Wait);
+                sideBar.WaitForAssertion(() => Assert.Contains("Was the scene kept as found?", sideBar.Find(".e-content").TextContent), Wait);
+                return sideBar;
+            }
+
+            var sideBar = await OpenSideBarAsync();
+            await sideBar.InvokeAsync(() => sideBar.Find(".e-content label.e-checkbox-wrapper").Click());
+            sideBar.WaitForAssertion(() => Assert.True(sideBar.Find(".e-content input[type='checkbox']").HasAttribute("checked")), Wait);
+            await sideBar.InvokeAsync(() => sideBar.Find(".EE-header-container button").Click());
+            await this.DisposeComponentsAsync();
+
+            sideBar = await OpenSideBarAsync();
+            Assert.True(sideBar.Find(".e-content input[type='checkbox']").HasAttribute("checked"));
         }
 
         [Fact]
