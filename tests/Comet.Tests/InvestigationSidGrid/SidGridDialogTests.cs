@@ -142,6 +142,40 @@ namespace Comet.Tests.InvestigationSidGrid
             Assert.Single(this.Api.Store.All("investigationtimelog"), l => Text(l, "investigationId") == investigationId.ToString());
         }
 
+        /// <summary>
+        /// After one investigation's log was saved, another's, which has none, opens empty (and is saved so), and the first's
+        /// opens again with its own text.
+        /// </summary>
+        [Fact]
+        public async Task TimeLog_OfAnotherInvestigationWithNone_OpensEmpty_WhileTheFirstKeepsItsText()
+        {
+            await this.SignInAsync();
+            var first = await this.CreateInvestigationThroughDialogAsync("Day shift");
+            var second = await this.CreateInvestigationThroughDialogAsync("Late shift");
+            this.Host = this.Render<ModalDialogHost>();
+            var modals = this.Services.GetRequiredService<ICometModalUiService>();
+            var loads = 0;
+            using var loaded = this.Services.GetRequiredService<IInvestigationTimeLogUiService>().TimeLog.Subscribe(_ => loads++);
+
+            foreach (var (investigationId, shown, typed) in new[] { (first, "", "06:00 took over the shift"), (second, "", null), (first, "06:00 took over the shift", null) })
+            {
+                var loadsBefore = loads;
+                var dialog = modals.ShowInvestigationTimeLogModal(investigationId);
+                this.Host.WaitForAssertion(() => Assert.True(loads > loadsBefore), Wait);
+                this.Host.WaitForAssertion(() => Assert.Equal(shown, this.Host.Find("textarea.time-log-input").GetAttribute("value") ?? string.Empty), Wait);
+                if (typed != null)
+                {
+                    this.Host.Find("textarea.time-log-input").Change(typed);
+                }
+
+                this.ClickInHost("Save");
+                await dialog;
+                await this.WaitForStoreAsync("investigationtimelog", logs => logs.Any(l => Text(l, "investigationId") == investigationId.ToString()));
+            }
+
+            Assert.True(string.IsNullOrEmpty(Text(this.Api.Store.All("investigationtimelog").Single(l => Text(l, "investigationId") == second.ToString()), "content")));
+        }
+
         [Fact]
         public async Task Constraint_BetweenTwoSupportingData_IsStored()
         {

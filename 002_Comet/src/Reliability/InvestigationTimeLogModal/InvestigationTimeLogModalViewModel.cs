@@ -69,11 +69,9 @@ public class InvestigationTimeLogModalViewModel : ViewModelBase, IDisposable
 
     private void OnNextTimeLog(InvestigationTimeLogModel timeLog)
     {
-        // With no stored log, a new one tied to this investigation is made so Save can create it;
-        // the typed content is left as it is.
+        // With no stored log, a new one tied to this investigation is made so Save can create it,
+        // and the box is emptied.
         this.timeLog = timeLog ?? new InvestigationTimeLogModel { InvestigationId = investigationId };
-
-        if (timeLog != null)
-            TimeLogContent = timeLog.Content;
+        TimeLogContent = timeLog?.Content;
     }
 }
