@@ -1,3 +1,5 @@
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Text.Json.Nodes;
 using Bunit;
 using Comet.Application.Assured.AssuredLite;
@@ -8,6 +10,7 @@ using Comet.Application.Assured.AssuredLite.ReviewAndAction;
 using Comet.Application.CometLite.Models;
 using Comet.Application.CometLite.Services.Interfaces;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Application.Investigation.SidGrid;
 using Comet.Common.Permissions;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.InvestigationUser;
@@ -190,6 +193,37 @@ namespace Comet.Tests.Assured
             {
                 page.WaitForAssertion(() => Assert.Contains(page.FindAll(".stepper a"), a => a.TextContent.Contains(step)), Wait);
                 navigation.NavigateTo(page.FindAll(".stepper a").First(a => a.TextContent.Contains(step)).GetAttribute("href"));
+            }
+        }
+
+        /// <summary>
+        /// After a full investigation's SID grid was open, the lite investigation's action tracker and review and approval pages,
+        /// opened at their addresses, stay there once they have loaded it.
+        /// </summary>
+        [Fact]
+        public async Task ActionTrackerAndReviewAndApproval_OpenedAfterASidGrid_StayWhereTheyWereOpened()
+        {
+            var investigationId = await this.SeedLiteInvestigationAsync();
+            var fullId = await this.CreateInvestigationThroughDialogAsync("Winch failure");
+            var grid = this.RenderPage<SidGrid>(p => p.Add(c => c.InvestigationId, fullId));
+            grid.WaitForAssertion(() => Assert.Contains(grid.FindAll("button"), b => b.TextContent.Trim() == "Add new"), Wait);
+            await this.DisposeComponentsAsync();
+            var navigation = this.Services.GetRequiredService<NavigationManager>();
+            var state = this.Services.GetRequiredService<IInvestigationStateUiService>();
+
+            foreach (var (address, page) in new[] { ("assured-lite-action-tracker", typeof(ActionTracker)), ("assured-review-and-approval-lite", typeof(AssuredLiteReviewAndApproval)) })
+            {
+                navigation.NavigateTo($"/{address}/{investigationId}");
+                var read = state.CurrentInvestigation.FirstAsync(i => i?.InvestigationId == investigationId).Timeout(Wait).ToTask();
+                this.Render(b =>
+                {
+                    b.OpenComponent(0, page);
+                    b.AddAttribute(1, "InvestigationId", investigationId);
+                    b.CloseComponent();
+                });
+                await read;
+                Assert.EndsWith($"/{address}/{investigationId}", navigation.Uri);
+                await this.DisposeComponentsAsync();
             }
         }
 

@@ -15,7 +15,7 @@ namespace Comet.Application.Investigation.SidGrid;
 [Layout(typeof(InvestigationLayout.InvestigationLayout))]
 [Route("/sid-grid/{InvestigationId:guid}")]
 [HasInvestigationPermissions]
-public partial class SidGrid : ComponentBase
+public partial class SidGrid : ComponentBase, IDisposable
 {
     #region Public Properties
 
@@ -56,6 +56,11 @@ public partial class SidGrid : ComponentBase
     {
         SidGridContainerRef = sidGridContainerRef;
     }
+
+    /// <summary>
+    /// Disposing the view model ends its subscriptions when the page goes away.
+    /// </summary>
+    public void Dispose() => ViewModel.Dispose();
 
     #endregion
 
