@@ -118,22 +118,7 @@ namespace CometApi
                         created[kept.Key] = kept.Value?.DeepClone();
                     }
 
-                    // "derive=property:store>store": the property as held by the record reached through the stores'
-                    // ids, each held by the record before it (an action's auditId from its finding's question's section).
-                    if (route.Arg("derive")?.Split(':') is [var derived, var chain])
-                    {
-                        var link = created;
-                        foreach (var step in chain.Split('>'))
-                        {
-                            link = link is not null && Guid.TryParse(DocumentStore.Find(link, DocumentStore.IdName(step))?.ToString(), out var linkId) ? store.Get(step, linkId) : null;
-                        }
-
-                        if (link is not null && DocumentStore.Find(link, derived) is JsonNode held)
-                        {
-                            DocumentStore.Set(created, derived, held.DeepClone());
-                        }
-                    }
-
+                    Derive(route, store, created);
                     var saved1 = store.Save(resource, Tracked(store, route, Joined(store, route, created), Guid.Empty), Guid.NewGuid());
                     // "copy=owner>from:to>from:to...": the records of "from" that belong to the owner the new record names
                     // (an audit's template) become records of "to" belonging to the new record, and so on down (the
@@ -618,6 +603,8 @@ namespace CometApi
                             DocumentStore.Set(document, value.Key, value.Value?.ToString());
                         }
 
+                        Stamp(route, context, store, document);
+                        Derive(route, store, document);
                         return Results.Json(store.Save(resource, document, fileId), Json);
                     }
 
@@ -876,6 +863,27 @@ namespace CometApi
         }
 
         /// <summary>
+        /// "derive=property:store>store": the property as held by the record reached through the stores' ids, each held by the record
+        /// before it (an action's auditId from its finding's question's section).
+        /// </summary>
+        private static void Derive(Route route, DocumentStore store, JsonObject record)
+        {
+            if (route.Arg("derive")?.Split(':') is [var derived, var chain])
+            {
+                var link = record;
+                foreach (var step in chain.Split('>'))
+                {
+                    link = link is not null && Guid.TryParse(DocumentStore.Find(link, DocumentStore.IdName(step))?.ToString(), out var linkId) ? store.Get(step, linkId) : null;
+                }
+
+                if (link is not null && DocumentStore.Find(link, derived) is JsonNode held)
+                {
+                    DocumentStore.Set(record, derived, held.DeepClone());
+                }
+            }
+        }
+
+        /// <summary>
         /// "Property=value" pairs of the line are what a record saved whole starts with where the client sent none.
         /// </summary>
         private static void Unsent(Route route, JsonObject record, HttpContext context)
@@ -1015,6 +1023,12 @@ namespace CometApi
 
             // A key or grouping that reads a record "with=" puts in ("RootMap.Category": a root cause's root map) reads it put in.
             var records = keys.Any(k => k.Key.Contains('.')) || route.Arg("by")?.Contains('.') == true ? Filled(store, route, resource, store.All(resource)) : store.All(resource);
+            // "images=name": the route value of that name, true or false, selects the records of an image's type ("image/png"), or the others.
+            if (route.Arg("images") is string images && bool.TryParse(context.Request.RouteValues[images]?.ToString(), out var imagesOnly))
+            {
+                records = records.Where(d => (DocumentStore.Find(d, "type")?.ToString() ?? "").StartsWith("image", StringComparison.Ordinal) == imagesOnly).ToList();
+            }
+
             return records.Where(d => keys.All(k => Selects(d, k.Key, k.Value)) && Sees(context, store, resource, d)).ToList();
         }
 

@@ -32,6 +32,7 @@ namespace CometApi
             "actionentity LG", "actionattachment D",
             "dataset LGCUD", "datasetvalue CUD",
             "auditcriteria LGCUD", "auditfindingtype LGCUD",
+            "auditattachment UD",
         };
 
         /// <summary>
@@ -99,6 +100,11 @@ namespace CometApi
             "GET audit/report/{id} Report",
             "GET audit/reset/{id} Get",
             "GET audit/toggledeleted/{id} Set IsDeleted=!",
+            // An audit's own attachments, listed as images or as the other files; a file or link is dated and signed by its maker.
+            "POST auditattachment Create stamp=created author=createdBy",
+            "GET auditattachment/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy images=imagesOnly",
+            "GET auditattachment/downloadfile/{id} Download",
+            "POST auditattachment/uploadfile/{auditId} Upload author=createdBy",
             "POST auditreferencefile/addlink Create",
             "GET auditreferencefile/byaudit/{auditId} ListBy via=audit:AuditTemplateId",
             "GET auditreferencefile/bytemplate/{auditTemplateId} ListBy",
@@ -117,20 +123,20 @@ namespace CometApi
             "POST auditsectionquestion/order Bulk",
             "GET auditsectionquestion/section/{auditSectionId} ListBy",
             "GET auditsectionquestion/validate/{id} Exists",
-            "GET auditsectionquestionattachment/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy",
+            "GET auditsectionquestionattachment/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy images=imagesOnly",
             "GET auditsectionquestionattachment/byquestion/{auditSectionQuestionId} ListBy",
             "GET auditsectionquestionattachment/downloadfile/{id} Download",
-            "POST auditsectionquestionattachment/uploadfile/{auditSectionQuestionId} Upload",
+            "POST auditsectionquestionattachment/uploadfile/{auditSectionQuestionId} Upload derive=auditId:auditsectionquestion>auditsection author=createdBy",
             // A new finding is dated (its question lists its findings by that date); an update takes the update model's fields, so keeps it.
             "POST auditsectionquestionfinding Create stamp=created",
             "PUT auditsectionquestionfinding/{id:guid} Set only=AuditSectionQuestionFindingUpdateModel",
             // The finding with its question's text and sample, as the finding's details show them.
             "GET auditsectionquestionfinding/findingdetails/{id} Compose with=@auditsectionquestion:question:question,@auditsectionquestion:auditSample:auditSample",
             "GET auditsectionquestionfinding/removefinding/{id} Remove",
-            "GET auditsectionquestionfindingdocument/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy",
+            "GET auditsectionquestionfindingdocument/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy images=imagesOnly",
             "GET auditsectionquestionfindingdocument/byfinding/{auditSectionQuestionFindingId} ListBy",
             "GET auditsectionquestionfindingdocument/downloadfile/{id} Download",
-            "POST auditsectionquestionfindingdocument/uploadfile/{auditSectionQuestionFindingId} Upload",
+            "POST auditsectionquestionfindingdocument/uploadfile/{auditSectionQuestionFindingId} Upload derive=auditId:auditsectionquestionfinding>auditsectionquestion>auditsection author=createdBy",
             "GET auditteammember/auditteammember/{auditId} ListBy",
             "POST auditteammember/updateteam/{auditId} Replace item=UserId",
             "POST auditteammember/{auditId} Replace item=UserId",
@@ -451,7 +457,7 @@ namespace CometApi
             return new Route(parts[0], parts[1], parts[2], store, args);
         }
 
-        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "keep", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done", "row", "rule" };
+        private static readonly string[] Options = { "then", "key", "from", "via", "match", "item", "value", "by", "sub", "into", "hide", "only", "derive", "copy", "join", "at", "tree", "held", "with", "last", "stamp", "author", "keep", "names", "count", "sort", "list", "of", "as", "sum", "flag", "one", "owns", "link", "action", "done", "row", "rule", "images" };
 
         public string Arg(string name) => this.Args.GetValueOrDefault(name);
 

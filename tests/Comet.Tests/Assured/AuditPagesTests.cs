@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Text.Json;
 using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
@@ -201,6 +202,70 @@ namespace Comet.Tests.Assured
             await this.WaitForApiAsync("auditsectionquestionfindingdocument", documents => documents.Any(d => Text(d, "auditSectionQuestionFindingId") == findingId && Text(d, "fileName") == "fender.txt"));
         }
 
+        /// <summary>
+        /// The toolbar's "View Attachments" lists the question's and the finding's attachments beside the audit's own: a picture
+        /// uploaded there is shown among the images only, downloaded back as sent, marked featured and deleted; a link added is
+        /// listed among the files and deleted.
+        /// </summary>
+        [Fact]
+        public async Task Audit_ViewAttachments_ListsTheQuestionsAndFindingsBesideItsOwn_UploadedLinkedFeaturedAndDeleted()
+        {
+            await this.SeedAuditAsync("Berth audit");
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            var page = this.RenderPage<AuditLayout>();
+            page.Render(p => p.Add(l => l.Body, b =>
+            {
+                b.OpenComponent<AuditFindings>(0);
+                b.AddAttribute(1, "AuditId", this.AuditId);
+                b.CloseComponent();
+            }));
+            page.WaitForAssertion(() => page.Find($"[class*='{this.QuestionId}'] .e-card").Click(), Wait);
+            this.ClickInDialog("Attachments");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Rail bolts", "rail.txt", contentType: "text/plain"));
+            await this.WaitForStoreAsync("auditsectionquestionattachment", a => a.Any(d => Text(d, "auditSectionQuestionId") == this.QuestionId.ToString()));
+            this.ClickInDialog("Close");
+            this.WaitForDialogsClosed();
+            page.WaitForAssertion(() => page.Find(".finding-card").Click(), Wait);
+            this.ClickInDialog("Attachments");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Rail gap", "gap.txt", contentType: "text/plain"));
+            await this.WaitForStoreAsync("auditsectionquestionfindingdocument", a => a.Any(d => Text(d, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
+            this.ClickInDialog("Close");
+            this.WaitForDialogsClosed();
+
+            page.WaitForAssertion(() => page.Find("#auditdropdown").Click(), Wait);
+            page.WaitForAssertion(() => page.Find("li#attachments").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => Assert.Contains("rail.txt", this.Dialogs.Find(".e-grid").TextContent), Wait);
+            Assert.Contains("gap.txt", this.Dialogs.Find(".e-grid").TextContent);
+            var picture = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 1, 2, 3 };
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "mooring.png", contentType: "image/png"));
+            this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "mooring.png" }, this.Dialogs.FindAll(".image-name").Select(n => n.TextContent)), Wait);
+            Assert.DoesNotContain("mooring.png", this.Dialogs.Find(".e-grid").TextContent);
+
+            this.PickInImageMenu("download");
+            // The browser is handed the bytes (waited for on the renderer, which records the calls as it makes them).
+            this.Dialogs.WaitForAssertion(() => Assert.Single(this.JSInterop.Invocations["downloadFromByteArray"]), Wait);
+            var download = JsonSerializer.SerializeToNode(this.JSInterop.Invocations["downloadFromByteArray"].Single().Arguments[0], JsonSerializerOptions.Web);
+            Assert.Equal(Convert.ToBase64String(picture), download["byteArray"]?.ToString());
+            this.PickInImageMenu("toggleFeatured");
+            await this.WaitForStoreAsync("auditattachment", a => a.Any(d => Text(d, "auditId") == this.AuditId.ToString() && Text(d, "featured") == "true"));
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".image-featured"), Wait);
+            this.PickInImageMenu("delete");
+            this.ClickInDialog("Yes");
+            this.Dialogs.WaitForAssertion(() => Assert.Empty(this.Dialogs.FindAll(".image-name")), Wait);
+
+            this.DialogInput("Display name").Change("Mooring plan");
+            this.DialogInput("Paste link").Change("https://files.example/mooring");
+            this.Dialogs.Find("input[placeholder='Paste link']").Closest("form").Submit();
+            this.Dialogs.WaitForAssertion(() => Assert.Contains("Mooring plan", this.Dialogs.Find(".e-grid").TextContent), Wait);
+            ClickInRow(this.Dialogs, "Mooring plan", "Delete");
+            this.ClickInDialog("Yes");
+            this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("Mooring plan", this.Dialogs.Find(".e-grid").TextContent), Wait);
+            Assert.Contains("rail.txt", this.Dialogs.Find(".e-grid").TextContent);
+            Assert.DoesNotContain(this.Api.Store.All("auditattachment"), d => Text(d, "auditId") == this.AuditId.ToString());
+        }
+
         [Fact]
         public async Task Audit_AFindingsAttachmentAndNote_AreStored()
         {
@@ -317,5 +382,20 @@ namespace Comet.Tests.Assured
             page.WaitForAssertion(() => Assert.NotNull(page.Find("iframe[title='AssuredReport']").GetAttribute("src")), Wait);
             Assert.Contains("<h1>AssuredReport</h1>", await this.Http.GetStringAsync(page.Find("iframe[title='AssuredReport']").GetAttribute("src")));
         }
+
+        /// <summary>
+        /// Picks the item of the one image's menu in the attachments dialog; the menu is opened again while the gallery, drawn anew
+        /// as a save reloads it, has closed it.
+        /// </summary>
+        private void PickInImageMenu(string itemId) =>
+            this.Dialogs.WaitForAssertion(() =>
+            {
+                if (this.Dialogs.FindAll($".image-menu li#{itemId}").Count == 0)
+                {
+                    this.Dialogs.Find(".image-menu button.e-dropdown-btn").Click();
+                }
+
+                this.Dialogs.Find($".image-menu li#{itemId}").Click();
+            }, Wait);
     }
 }
