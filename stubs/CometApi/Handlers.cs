@@ -1135,8 +1135,8 @@ namespace CometApi
         }
 
         /// <summary>
-        /// The value a Set line gives: "!" flips a flag, "{name}" takes a route value (True or False as a flag), "+{name}" adds a
-        /// route value to a number, anything else is read as JSON (true, false, null, numbers) or text.
+        /// The value a Set line gives: "!" flips a flag, "{name}" takes a route value (True or False as a flag), anything else is
+        /// read as JSON (true, false, null, numbers) or text.
         /// </summary>
         private static JsonNode Value(JsonNode current, string text, HttpContext context)
         {
@@ -1145,16 +1145,9 @@ namespace CometApi
                 return !(current?.GetValue<bool>() ?? false);
             }
 
-            var adds = text.StartsWith('+');
-            var name = text.TrimStart('+');
-            if (name.StartsWith('{'))
+            if (text.StartsWith('{'))
             {
-                var routeValue = context.Request.RouteValues[name.Trim('{', '}')]?.ToString();
-                if (adds)
-                {
-                    return (int.TryParse(current?.ToString(), out var number) ? number : 0) + int.Parse(routeValue, CultureInfo.InvariantCulture);
-                }
-
+                var routeValue = context.Request.RouteValues[text.Trim('{', '}')]?.ToString();
                 return bool.TryParse(routeValue, out var flag) ? flag : routeValue;
             }
 
