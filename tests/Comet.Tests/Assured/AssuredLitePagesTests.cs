@@ -5,9 +5,11 @@ using Comet.Application.Assured.AssuredLite.ActionTracker;
 using Comet.Application.Assured.AssuredLite.AssuredLiteReviewAndApproval;
 using Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse;
 using Comet.Application.Assured.AssuredLite.ReviewAndAction;
+using Comet.Application.Assured.AuditFindings;
 using Comet.Application.CometLite.Models;
 using Comet.Application.CometLite.Services.Interfaces;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Common.Enums;
 using Comet.Common.Permissions;
 using Comet.Model.InvestigationRootCause;
 using Comet.Model.InvestigationUser;
@@ -61,6 +63,27 @@ namespace Comet.Tests.Assured
             // Found and clicked on the renderer's dispatcher: the page renders again as it loads, and a tab's click handler with it.
             await page.InvokeAsync(() => page.FindAll(".comet-lite-notepad-card .tab-container .tab")[1].Click());
             page.WaitForAssertion(() => Assert.Equal(new[] { "Operating Environment Individual", "Operating Environment Organisational" }, page.FindAll("h6.sub-category").Select(h => h.TextContent)), Wait);
+        }
+
+        /// <summary>
+        /// A finding noted in its dialog's COMET Notepad ("Negatively" on Communication Written) shows its notes badge once its audit is
+        /// read again (its question completed), and once sent for analysis, its note on that entry's Audit Notepad row of Discover and Analyse.
+        /// </summary>
+        [Fact]
+        public async Task ANotedFinding_ShowsItsNotesOnItsCard_AndOnDiscoverAndAnalyse()
+        {
+            await this.SeedAuditAsync("Bridge audit");
+            var audit = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            await this.AddFindingAsync(audit, this.QuestionId, "Wet deck", "Water on the bridge deck", noted: true);
+            await this.CompleteQuestionAsync(audit, this.QuestionId);
+
+            audit.WaitForAssertion(() => Assert.Equal(new[] { false, true }, audit.FindAll(".finding-card").Select(c => c.QuerySelector(".notes") is not null)), Wait);
+            var noted = Id(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "name") == "Wet deck"), "auditSectionQuestionFindingId");
+            var investigation = await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { noted });
+            await this.DisposeComponentsAsync();
+            var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigation.InvestigationId));
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { InfluenceEnum.Influence.Negative.ToString(), "None" }, page.FindAll(".note-influence-text").Select(t => t.TextContent.Trim())), Wait);
         }
 
         [Fact]

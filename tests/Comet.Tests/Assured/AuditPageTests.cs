@@ -157,10 +157,10 @@ namespace Comet.Tests.Assured
         }
 
         /// <summary>
-        /// Raises a finding on the answered question through the finding dialog, scored when a score is named, and saved again in
-        /// the dialog with a revised description when one is given.
+        /// Raises a finding on the answered question through the finding dialog, scored when a score is named, saved again in the
+        /// dialog with a revised description when one is given, and noted when asked ("Negatively" on the first entry of its COMET Notepad).
         /// </summary>
-        protected async Task AddFindingAsync<TPage>(IRenderedComponent<TPage> page, Guid questionId, string name, string description, string score = null, string revised = null) where TPage : IComponent
+        protected async Task AddFindingAsync<TPage>(IRenderedComponent<TPage> page, Guid questionId, string name, string description, string score = null, string revised = null, bool noted = false) where TPage : IComponent
         {
             page.WaitForAssertion(() => page.Find($"[class*='{questionId}']").Closest(".question-container").QuerySelector(".outlined:not(.disabled-add-button)").Click(), Wait);
 
@@ -192,6 +192,14 @@ namespace Comet.Tests.Assured
                     this.Dialogs.FindAll("button").First(b => b.TextContent.Trim() == "Save").Click();
                 });
                 await updated;
+            }
+
+            if (noted)
+            {
+                await this.Dialogs.InvokeAsync(() => this.Dialogs.FindAll("[role='tab']").First(t => t.TextContent.Contains("COMET Notepad")).Click());
+                await ClickAsync(this.Dialogs, "Negatively");
+                await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "code") == "C1"
+                    && Text(this.Api.Store.Get("auditsectionquestionfinding", Id(n, "auditSectionQuestionFindingId")), "name") == name));
             }
 
             this.ClickInDialog("Close");
