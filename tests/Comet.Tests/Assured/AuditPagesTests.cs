@@ -7,6 +7,7 @@ using Comet.Application.Assured.Reporting;
 using Comet.Application.Assured.ReviewAndSelect;
 using Comet.Application.Assured.Schedule;
 using Comet.Application.Assured.Summary;
+using Comet.Application.Investigation.InvestigationLayout;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
@@ -19,6 +20,7 @@ using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.I
 using Microsoft.AspNetCore.Components.Forms;
 using AnalysisPage = Comet.Application.Assured.Analysis.Analysis;
 using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
+using InvestigationSummary = Comet.Application.Investigation.Summary.Summary;
 
 namespace Comet.Tests.Assured
 {
@@ -304,6 +306,68 @@ namespace Comet.Tests.Assured
             Assert.Contains("Investigator: Admin User", page.Find(".audit-question-card").TextContent);
             var investigation = (await this.Services.GetRequiredService<IInvestigationRestService>().GetByAuditId(this.AuditId)).Single();
             Assert.Equal(("Mooring lines", true, false), (investigation.Name, investigation.IsInvestigator, investigation.IsClosed));
+        }
+
+        /// <summary>
+        /// A full investigation made of a finding sent for analysis (its Create Investigation dialog set to the COMET format) opens its
+        /// Audit Findings side bar from its toolbar, with the finding's question, and the note and attachment given in its dialog.
+        /// </summary>
+        [Fact]
+        public async Task Analysis_AFullInvestigationOfAFinding_OpensItsAuditFindingsSideBar()
+        {
+            await this.SeedAuditAsync("Winch audit");
+            await this.CreateAsync("location", new { name = "Winch deck" });
+            var findings = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            findings.WaitForAssertion(() => findings.Find(".finding-card").Click(), Wait);
+            this.ClickInDialog("Attachments");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Photo of the rail", "rail.txt", contentType: "text/plain"));
+            await this.WaitForApiAsync("auditsectionquestionfindingdocument", documents => documents.Any(d => Text(d, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("[role='tab']").First(t => t.TextContent.Contains("COMET Notepad")).Click(), Wait);
+            await ClickAsync(this.Dialogs, "Negatively");
+            await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
+            this.ClickInDialog("Close");
+            this.WaitForDialogsClosed();
+            await this.CompleteQuestionAsync(findings, this.QuestionId);
+            await this.DisposeComponentsAsync();
+            await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { this.FindingId });
+            var analysis = this.RenderPage<AnalysisPage>(p => p.Add(c => c.AuditId, this.AuditId));
+            await ClickAsync(analysis, "Create Investigation");
+            await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Loose rails"));
+            await PickInFieldAsync(this.Dialogs, InvestigationResources.LocationReq, "Winch deck");
+            await PickInFieldAsync(this.Dialogs, InvestigationResources.TypeReq, "Safety");
+            await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationFormatReq, "input[value='COM']", radio => radio.Change("COM"));
+            foreach (var date in new[] { InvestigationResources.IncidentDateReq, InvestigationResources.InvestigationStartDateReq })
+            {
+                await InFieldAsync(this.Dialogs, date, "input[type=date]", input => input.Change(DateTime.Today.ToString("yyyy-MM-dd")));
+            }
+
+            await ClickAsync(this.Dialogs, "Save");
+            // Promoted to a full investigation, at the location picked.
+            await ClickAsync(this.Dialogs, "OK");
+            await ClickAsync(this.Dialogs, "OK");
+            await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "name") == "Loose rails" && Text(i, "format") == "COM"));
+            var investigationId = Id(this.Api.Store.All("investigation").Single(i => Text(i, "name") == "Loose rails"), "investigationId");
+            await this.DisposeComponentsAsync();
+
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            var page = this.RenderPage<InvestigationLayout>();
+            page.Render(p => p.Add(l => l.Body, b =>
+            {
+                b.OpenComponent<InvestigationSummary>(0);
+                b.AddAttribute(1, "InvestigationId", investigationId);
+                b.CloseComponent();
+            }));
+            await ClickAsync(page, InvestigationResources.AuditFindings);
+
+            page.WaitForAssertion(() =>
+            {
+                var sideBar = page.Find("#finding-side-bar").TextContent;
+                Assert.Contains("Are the guard rails fitted?", sideBar);
+                Assert.Contains("Communication Written", sideBar);
+                Assert.Contains(InvestigationResources.Negatively, sideBar);
+                Assert.Contains("rail.txt", sideBar);
+            }, Wait);
         }
 
         [Fact]

@@ -1,17 +1,39 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Comet.Application.Assured.QuestionFindingSideBar;
 using Comet.Application.Investigation.EeSidebar;
 using Comet.Application.Investigation.Spinner;
+using Comet.Services.Interface;
 using Comet.Shared;
 namespace Comet.Application.Investigation.InvestigationLayout
 {
     /// <summary>
     /// Shell layout for the investigation pages: a spinner, then the investigation toolbar, the
-    /// stepper header, the sidebar and the page body. It is itself nested in MainLayout.
+    /// stepper header, the sidebars (expert extensions, audit findings) and the page body. It is
+    /// itself nested in MainLayout.
     /// </summary>
     [Layout(typeof(MainLayout))]
-    public class InvestigationLayout : LayoutComponentBase
+    public class InvestigationLayout : LayoutComponentBase, IDisposable
     {
+        private IDisposable findingSidebarSubscription;
+        private bool findingSidebarOpen;
+
+        [Inject]
+        private IInvestigationToolbarUiService InvestigationToolbarUiService { get; set; }
+
+        /// <summary>
+        /// The audit findings side bar takes the toolbar's toggle without drawing itself again, so it is
+        /// drawn afresh (keyed by the toggle) as the toolbar opens or closes it.
+        /// </summary>
+        protected override void OnInitialized() =>
+            findingSidebarSubscription = InvestigationToolbarUiService.FindingSidebarOpen.Subscribe(open =>
+            {
+                findingSidebarOpen = open;
+                InvokeAsync(StateHasChanged);
+            });
+
+        public void Dispose() => findingSidebarSubscription?.Dispose();
+
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<InvestigationSpinner>(0);
@@ -31,9 +53,13 @@ namespace Comet.Application.Investigation.InvestigationLayout
             builder.OpenComponent<EESidebar>(6);
             builder.CloseComponent();
 
-            builder.OpenElement(7, "div");
-            builder.AddAttribute(8, "class", "main");
-            builder.AddContent(9, Body);
+            builder.OpenComponent<QuestionFindingSidebar>(7);
+            builder.SetKey(findingSidebarOpen);
+            builder.CloseComponent();
+
+            builder.OpenElement(8, "div");
+            builder.AddAttribute(9, "class", "main");
+            builder.AddContent(10, Body);
             builder.CloseElement();
 
             builder.CloseElement();
