@@ -255,6 +255,31 @@ namespace Comet.Tests.Assured
             Assert.InRange(findings.Single(f => f.Name == "Loose rail").Created, start, findings.Single(f => f.Name == "Wet hold").Created);
         }
 
+        /// <summary>A reference file added to the template in its editor is listed by "View Reference Files" of its audit's question.</summary>
+        [Fact]
+        public async Task Audit_AQuestionsReferenceFiles_AreTheTemplatesFiles()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Rail template", false, Array.Empty<string>(), ("Main deck", "Guard rails", "Are the guard rails fitted?"));
+            var templateId = Id((await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Rail template"), "auditTemplateId");
+            var editor = this.RenderPage<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, templateId));
+            editor.WaitForAssertion(() => editor.FindAll("button").First(b => b.TextContent.Trim().StartsWith("Reference Files")).Click(), Wait);
+            this.DialogInput("Display Name").Change("Rail standard");
+            this.DialogInput("Paste link here").Change("https://example.com/rail-standard");
+            this.ClickInDialog("Add");
+            this.WaitForDialogText("Rail standard");
+            this.ClickInDialog("Close");
+            await this.DisposeComponentsAsync();
+            var auditId = await this.CreateAuditAsync("Rail audit", "Rail template");
+            var questionId = Id(this.QuestionsOf(auditId).Single(), "auditSectionQuestionId");
+
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
+            page.WaitForAssertion(() => page.Find($"[class*='{questionId}'] .e-card").Click(), Wait);
+            this.ClickInDialog("View Reference Files");
+
+            this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "Rail standard" }, this.Dialogs.FindAll(".document-list-item p").Select(p => p.TextContent.Trim())), Wait);
+        }
+
         [Fact]
         public async Task Review_SelectingAFinding_SendsItForInvestigation()
         {
