@@ -15,8 +15,8 @@ namespace CometApi
     {
         /// <summary>
         /// "AuditRead": the audit of the id, or without one the audits of the line's filter, composed by "with=" and carrying what
-        /// the server takes from each audit's template and references: the template (its approval and review flags), its name, its
-        /// reference files, its question and audit scoring sets and the scores of its finding scoring set; the names of the location, lead auditor and
+        /// the server takes from each audit's template and references: the template (its approval and review flags), its name, whether
+        /// it allows editing, its reference files, its question and audit scoring sets and the scores of its finding scoring set; the names of the location, lead auditor and
         /// function; the planned end, the planned duration's days after the planned start; and whether it is a parent (of recurring
         /// audits), or its parent's task number.
         /// </summary>
@@ -29,6 +29,7 @@ namespace CometApi
                 var template = Held(store, "audittemplate", audit);
                 DocumentStore.Set(audit, "auditTemplate", template);
                 DocumentStore.Set(audit, "auditTemplateName", Field(template, "name"));
+                DocumentStore.Set(audit, "auditTemplateCanEdit", Field(template, "canEdit") ?? false);
                 DocumentStore.Set(audit, "auditTemplateAuditReferenceFiles", new JsonArray(Children(store, "auditreferencefile", "audittemplate", DocumentStore.IdOf("audittemplate", audit) ?? Guid.Empty).ToArray<JsonNode>()));
                 DocumentStore.Set(audit, "auditTemplateQuestionScoringSetId", Field(template, "questionScoringSetId"));
                 DocumentStore.Set(audit, "auditTemplateAuditScoringSetId", Field(template, "auditScoringSetId"));

@@ -11,6 +11,7 @@ using Comet.Application.Investigation.InvestigationLayout;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
+using Comet.Model.AuditTemplateSection;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
 using Comet.Shared;
@@ -158,7 +159,7 @@ namespace Comet.Tests.Assured
             form.WaitForAssertion(() => form.Find("input[placeholder='Name*']").Change("Harbour template"), Wait);
             Pick(form, "Select Type*", "Audit");
             Pick(form, "Finding*", "Severity");
-            form.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Require approval prior to closure?")).Click();
+            form.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Require approval prior to closure?")).QuerySelector("input").Change(true);
             ClickInPage(form, "Save");
             await this.WaitForApiAsync("audittemplate/unarchived", templates => templates.Any(t => Text(t, "name") == "Harbour template"));
             var templateId = Id((await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Harbour template"), "auditTemplateId");
@@ -278,6 +279,29 @@ namespace Comet.Tests.Assured
             this.ClickInDialog("View Reference Files");
 
             this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "Rail standard" }, this.Dialogs.FindAll(".document-list-item p").Select(p => p.TextContent.Trim())), Wait);
+        }
+
+        /// <summary>A template saved on its form with "Allow editing during audit/inspection?" ticked offers "Add New" on its audits' sections.</summary>
+        [Fact]
+        public async Task Audit_FromATemplateAllowingEdits_OffersAddNew()
+        {
+            await this.SignInAsync();
+            await this.Service<IScoringSetRestService>().PostAsync(new ScoringSetModel { Name = "Winch scores" });
+            var form = this.RenderPage<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, (Guid?)null));
+            form.WaitForAssertion(() => form.Find("input[placeholder='Name*']").Change("Winch template"), Wait);
+            Pick(form, "Select Type*", "Audit");
+            Pick(form, "Finding*", "Winch scores");
+            form.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Allow editing during audit/inspection?")).QuerySelector("input").Change(true);
+            ClickInPage(form, "Save");
+            await this.WaitForApiAsync("audittemplate/unarchived", templates => templates.Any(t => Text(t, "name") == "Winch template"));
+            var templateId = Id((await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Winch template"), "auditTemplateId");
+            await this.Service<IAuditTemplateSectionRestService>().PostAsync(new AuditTemplateSectionModel { AuditTemplateId = templateId, Name = "Winch", Order = 1 });
+            await this.DisposeComponentsAsync();
+            var auditId = await this.CreateAuditAsync("Winch audit", "Winch template");
+
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
+
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Add New"), Wait);
         }
 
         [Fact]

@@ -47,7 +47,7 @@ namespace Comet.Tests.Assured.Admin
             var page = this.RenderTemplate(templateId);
             page.WaitForAssertion(() => Assert.True(CheckBox(page, "Require review prior to approval?").IsChecked), Wait);
 
-            page.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Require approval prior to closure?")).Click();
+            CheckBox(page, "Require approval prior to closure?").Change(false);
 
             page.WaitForAssertion(() =>
             {
