@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Comet.Common.Enums;
+using Comet.Common.Permissions;
 using Comet.Model.Models.DataSet;
 using Comet.Model.Models.QuestionSet;
 using Comet.Model.QuestionSet;
@@ -16,14 +17,17 @@ namespace CometApi
         /// <summary>
         /// "AuditRead": the audit of the id, or without one the audits of the line's filter, composed by "with=" and carrying what
         /// the server takes from each audit's template and references: the template (its approval and review flags), its name, whether
-        /// it allows editing, its reference files, its question and audit scoring sets and the scores of its finding scoring set; the names of the location, lead auditor and
-        /// function; the planned end, the planned duration's days after the planned start; and whether it is a parent (of recurring
-        /// audits), or its parent's task number.
+        /// it allows editing, its reference files, its question and audit scoring sets and the scores of its finding scoring set; the
+        /// names of the location, lead auditor and function; the planned end, the planned duration's days after the planned start;
+        /// whether it is a parent (of recurring audits), or its parent's task number; and whether the reader may delete and restore it
+        /// (their roles hold the right to manage audits).
         /// </summary>
         private static Task<IResult> AuditReadAsync(HttpContext context, DocumentStore store, Route route, Guid id)
         {
             var audits = id == Guid.Empty ? Where(store.All(route.Store), Fixed(route, context)) : new[] { store.Get(route.Store, id) }.Where(a => a is not null).ToList();
             audits = Filled(store, route, route.Store, audits);
+            var rights = store.GetMany("role", DocumentStore.Find(CurrentUser(context, store) ?? new JsonObject(), "roleIds"))
+                .Aggregate(0L, (held, role) => held | Flags(DocumentStore.Find(role, "assuredPermission")));
             foreach (var audit in audits)
             {
                 var template = Held(store, "audittemplate", audit);
@@ -46,6 +50,7 @@ namespace CometApi
                 var auditId = DocumentStore.IdOf(route.Store, audit)?.ToString();
                 DocumentStore.Set(audit, "isParent", store.All(route.Store).Any(a => DocumentStore.Find(a, "parentId")?.ToString() == auditId));
                 DocumentStore.Set(audit, "parentTaskId", Field(Linked(store, audit, route.Store, "parentId"), "taskId"));
+                DocumentStore.Set(audit, "canDeleteRestore", (rights & (long)AssuredPermissions.ManageAudits) != 0);
             }
 
             return Task.FromResult(id == Guid.Empty ? Results.Json(audits, Json) : audits.Count == 1 ? Results.Json(audits[0], Json) : Results.NotFound());

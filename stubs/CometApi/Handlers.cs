@@ -241,6 +241,12 @@ namespace CometApi
                         }
                     }
 
+                    // "then=read": the record as the resource's read by id answers it (an audit deleted or restored, with what that read derives).
+                    if (route.Arg("then") == "read")
+                    {
+                        return await HandleAsync(context, store, RouteTable.All().First(r => r.Verb == "GET" && r.Template == $"{resource}/{{id:guid}}"));
+                    }
+
                     return route.Arg("then") == "list" ? Results.Json(store.All(resource), Json)
                         : route.Arg("then") == "former" ? Results.Json(Where(store.All(resource), former), Json) : Results.Json(saved, Json);
                 case "SaveBy":

@@ -98,7 +98,8 @@ namespace CometApi
             "GET audit/report/tor/{id} Report",
             "GET audit/report/{id} Report",
             "GET audit/reset/{id} Get",
-            "GET audit/toggledeleted/{id} Set IsDeleted=!",
+            // A delete of an audit is undone by another; the audit is answered as its read answers it (the toolbar offers the restore).
+            "GET audit/toggledeleted/{id} Set IsDeleted=! then=read",
             "POST auditreferencefile/addlink Create",
             "GET auditreferencefile/byaudit/{auditId} ListBy via=audit:AuditTemplateId",
             "GET auditreferencefile/bytemplate/{auditTemplateId} ListBy",

@@ -1,4 +1,6 @@
 using System.Globalization;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
@@ -14,6 +16,7 @@ using Comet.Common.Constants;
 using Comet.Model.AuditTemplateSection;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
+using Comet.Services.Interface;
 using Comet.Shared;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
@@ -302,6 +305,34 @@ namespace Comet.Tests.Assured
             var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
 
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Add New"), Wait);
+        }
+
+        /// <summary>The administrator deletes the audit from its toolbar's menu, and restores it from there when it is opened again.</summary>
+        [Fact]
+        public async Task Audit_TheAdministrator_DeletesAndRestoresItFromItsToolbar()
+        {
+            await this.SeedAuditAsync("Gangway audit");
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            foreach (var (item, done, deleted) in new[] { ("Delete Audit", "deleted", "true"), ("Restore Audit", "restored", "false") })
+            {
+                var page = this.RenderPage<AuditLayout>();
+                page.Render(p => p.Add(l => l.Body, b =>
+                {
+                    b.OpenComponent<AuditFindings>(0);
+                    b.AddAttribute(1, "AuditId", this.AuditId);
+                    b.CloseComponent();
+                }));
+                page.WaitForAssertion(() => Assert.Equal("Gangway audit", page.Find("header h1").TextContent.Trim()), Wait);
+                await page.InvokeAsync(() => page.Find("#auditdropdown").Click());
+
+                page.WaitForAssertion(() => Assert.Equal((item, false), (page.Find("li#delete").TextContent.Trim(), page.Find("li#delete").ClassList.Contains("e-disabled"))), Wait);
+                var toast = this.Service<IToastUiService>().Toasts.FirstAsync(t => t.Content == $"The audit was {done} successfully").Timeout(Wait).ToTask();
+                await page.InvokeAsync(() => page.Find("li#delete").Click());
+                this.ClickInDialog("Yes");
+                await toast;
+                Assert.Equal(deleted, Text(this.Api.Store.Get("audit", this.AuditId), "isDeleted"));
+                await this.DisposeComponentsAsync();
+            }
         }
 
         [Fact]
