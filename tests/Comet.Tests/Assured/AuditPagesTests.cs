@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.Text.Json;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
@@ -8,13 +10,16 @@ using Comet.Application.Assured.Reporting;
 using Comet.Application.Assured.ReviewAndSelect;
 using Comet.Application.Assured.Schedule;
 using Comet.Application.Assured.Summary;
+using Comet.Application.Investigation.InvestigationLayout;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
 using Comet.Common.Enums;
 using Comet.Model.Audit;
+using Comet.Model.AuditTemplateSection;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
+using Comet.Services.Interface;
 using Comet.Shared;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
@@ -22,6 +27,7 @@ using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.I
 using Microsoft.AspNetCore.Components.Forms;
 using AnalysisPage = Comet.Application.Assured.Analysis.Analysis;
 using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
+using InvestigationSummary = Comet.Application.Investigation.Summary.Summary;
 
 namespace Comet.Tests.Assured
 {
@@ -179,7 +185,7 @@ namespace Comet.Tests.Assured
             form.WaitForAssertion(() => form.Find("input[placeholder='Name*']").Change("Harbour template"), Wait);
             Pick(form, "Select Type*", "Audit");
             Pick(form, "Finding*", "Severity");
-            form.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Require approval prior to closure?")).Click();
+            form.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Require approval prior to closure?")).QuerySelector("input").Change(true);
             ClickInPage(form, "Save");
             await this.WaitForApiAsync("audittemplate/unarchived", templates => templates.Any(t => Text(t, "name") == "Harbour template"));
             var templateId = Id((await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Harbour template"), "auditTemplateId");
@@ -340,6 +346,82 @@ namespace Comet.Tests.Assured
             Assert.InRange(findings.Single(f => f.Name == "Loose rail").Created, start, findings.Single(f => f.Name == "Wet hold").Created);
         }
 
+        /// <summary>A reference file added to the template in its editor is listed by "View Reference Files" of its audit's question.</summary>
+        [Fact]
+        public async Task Audit_AQuestionsReferenceFiles_AreTheTemplatesFiles()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Rail template", false, Array.Empty<string>(), ("Main deck", "Guard rails", "Are the guard rails fitted?"));
+            var templateId = Id((await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Rail template"), "auditTemplateId");
+            var editor = this.RenderPage<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, templateId));
+            editor.WaitForAssertion(() => editor.FindAll("button").First(b => b.TextContent.Trim().StartsWith("Reference Files")).Click(), Wait);
+            this.DialogInput("Display Name").Change("Rail standard");
+            this.DialogInput("Paste link here").Change("https://example.com/rail-standard");
+            this.ClickInDialog("Add");
+            this.WaitForDialogText("Rail standard");
+            this.ClickInDialog("Close");
+            await this.DisposeComponentsAsync();
+            var auditId = await this.CreateAuditAsync("Rail audit", "Rail template");
+            var questionId = Id(this.QuestionsOf(auditId).Single(), "auditSectionQuestionId");
+
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
+            page.WaitForAssertion(() => page.Find($"[class*='{questionId}'] .e-card").Click(), Wait);
+            this.ClickInDialog("View Reference Files");
+
+            this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "Rail standard" }, this.Dialogs.FindAll(".document-list-item p").Select(p => p.TextContent.Trim())), Wait);
+        }
+
+        /// <summary>A template saved on its form with "Allow editing during audit/inspection?" ticked offers "Add New" on its audits' sections.</summary>
+        [Fact]
+        public async Task Audit_FromATemplateAllowingEdits_OffersAddNew()
+        {
+            await this.SignInAsync();
+            await this.Service<IScoringSetRestService>().PostAsync(new ScoringSetModel { Name = "Winch scores" });
+            var form = this.RenderPage<AuditTemplate>(p => p.Add(t => t.AuditTemplateId, (Guid?)null));
+            form.WaitForAssertion(() => form.Find("input[placeholder='Name*']").Change("Winch template"), Wait);
+            Pick(form, "Select Type*", "Audit");
+            Pick(form, "Finding*", "Winch scores");
+            form.FindAll("label.e-checkbox-wrapper").Single(l => l.TextContent.Contains("Allow editing during audit/inspection?")).QuerySelector("input").Change(true);
+            ClickInPage(form, "Save");
+            await this.WaitForApiAsync("audittemplate/unarchived", templates => templates.Any(t => Text(t, "name") == "Winch template"));
+            var templateId = Id((await this.ListAsync("audittemplate/unarchived")).Single(t => Text(t, "name") == "Winch template"), "auditTemplateId");
+            await this.Service<IAuditTemplateSectionRestService>().PostAsync(new AuditTemplateSectionModel { AuditTemplateId = templateId, Name = "Winch", Order = 1 });
+            await this.DisposeComponentsAsync();
+            var auditId = await this.CreateAuditAsync("Winch audit", "Winch template");
+
+            var page = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
+
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent.Trim() == "Add New"), Wait);
+        }
+
+        /// <summary>The administrator deletes the audit from its toolbar's menu, and restores it from there when it is opened again.</summary>
+        [Fact]
+        public async Task Audit_TheAdministrator_DeletesAndRestoresItFromItsToolbar()
+        {
+            await this.SeedAuditAsync("Gangway audit");
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            foreach (var (item, done, deleted) in new[] { ("Delete Audit", "deleted", "true"), ("Restore Audit", "restored", "false") })
+            {
+                var page = this.RenderPage<AuditLayout>();
+                page.Render(p => p.Add(l => l.Body, b =>
+                {
+                    b.OpenComponent<AuditFindings>(0);
+                    b.AddAttribute(1, "AuditId", this.AuditId);
+                    b.CloseComponent();
+                }));
+                page.WaitForAssertion(() => Assert.Equal("Gangway audit", page.Find("header h1").TextContent.Trim()), Wait);
+                await page.InvokeAsync(() => page.Find("#auditdropdown").Click());
+
+                page.WaitForAssertion(() => Assert.Equal((item, false), (page.Find("li#delete").TextContent.Trim(), page.Find("li#delete").ClassList.Contains("e-disabled"))), Wait);
+                var toast = this.Service<IToastUiService>().Toasts.FirstAsync(t => t.Content == $"The audit was {done} successfully").Timeout(Wait).ToTask();
+                await page.InvokeAsync(() => page.Find("li#delete").Click());
+                this.ClickInDialog("Yes");
+                await toast;
+                Assert.Equal(deleted, Text(this.Api.Store.Get("audit", this.AuditId), "isDeleted"));
+                await this.DisposeComponentsAsync();
+            }
+        }
+
         [Fact]
         public async Task Review_SelectingAFinding_SendsItForInvestigation()
         {
@@ -391,6 +473,68 @@ namespace Comet.Tests.Assured
             Assert.Contains("Investigator: Admin User", page.Find(".audit-question-card").TextContent);
             var investigation = (await this.Services.GetRequiredService<IInvestigationRestService>().GetByAuditId(this.AuditId)).Single();
             Assert.Equal(("Mooring lines", true, false), (investigation.Name, investigation.IsInvestigator, investigation.IsClosed));
+        }
+
+        /// <summary>
+        /// A full investigation made of a finding sent for analysis (its Create Investigation dialog set to the COMET format) opens its
+        /// Audit Findings side bar from its toolbar, with the finding's question, and the note and attachment given in its dialog.
+        /// </summary>
+        [Fact]
+        public async Task Analysis_AFullInvestigationOfAFinding_OpensItsAuditFindingsSideBar()
+        {
+            await this.SeedAuditAsync("Winch audit");
+            await this.CreateAsync("location", new { name = "Winch deck" });
+            var findings = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            findings.WaitForAssertion(() => findings.Find(".finding-card").Click(), Wait);
+            this.ClickInDialog("Attachments");
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Photo of the rail", "rail.txt", contentType: "text/plain"));
+            await this.WaitForApiAsync("auditsectionquestionfindingdocument", documents => documents.Any(d => Text(d, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll("[role='tab']").First(t => t.TextContent.Contains("COMET Notepad")).Click(), Wait);
+            await ClickAsync(this.Dialogs, "Negatively");
+            await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString()));
+            this.ClickInDialog("Close");
+            this.WaitForDialogsClosed();
+            await this.CompleteQuestionAsync(findings, this.QuestionId);
+            await this.DisposeComponentsAsync();
+            await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { this.FindingId });
+            var analysis = this.RenderPage<AnalysisPage>(p => p.Add(c => c.AuditId, this.AuditId));
+            await ClickAsync(analysis, "Create Investigation");
+            await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Loose rails"));
+            await PickInFieldAsync(this.Dialogs, InvestigationResources.LocationReq, "Winch deck");
+            await PickInFieldAsync(this.Dialogs, InvestigationResources.TypeReq, "Safety");
+            await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationFormatReq, "input[value='COM']", radio => radio.Change("COM"));
+            foreach (var date in new[] { InvestigationResources.IncidentDateReq, InvestigationResources.InvestigationStartDateReq })
+            {
+                await InFieldAsync(this.Dialogs, date, "input[type=date]", input => input.Change(DateTime.Today.ToString("yyyy-MM-dd")));
+            }
+
+            await ClickAsync(this.Dialogs, "Save");
+            // Promoted to a full investigation, at the location picked.
+            await ClickAsync(this.Dialogs, "OK");
+            await ClickAsync(this.Dialogs, "OK");
+            await this.WaitForStoreAsync("investigation", all => all.Any(i => Text(i, "name") == "Loose rails" && Text(i, "format") == "COM"));
+            var investigationId = Id(this.Api.Store.All("investigation").Single(i => Text(i, "name") == "Loose rails"), "investigationId");
+            await this.DisposeComponentsAsync();
+
+            this.JSInterop.Setup<double>("getContainerChildrenTotalWidth", _ => true).SetResult(600);
+            var page = this.RenderPage<InvestigationLayout>();
+            page.Render(p => p.Add(l => l.Body, b =>
+            {
+                b.OpenComponent<InvestigationSummary>(0);
+                b.AddAttribute(1, "InvestigationId", investigationId);
+                b.CloseComponent();
+            }));
+            await ClickAsync(page, InvestigationResources.AuditFindings);
+
+            page.WaitForAssertion(() =>
+            {
+                var sideBar = page.Find("#finding-side-bar").TextContent;
+                Assert.Contains("Are the guard rails fitted?", sideBar);
+                Assert.Contains("Communication Written", sideBar);
+                Assert.Contains(InvestigationResources.Negatively, sideBar);
+                Assert.Contains("rail.txt", sideBar);
+            }, Wait);
         }
 
         [Fact]
