@@ -51,8 +51,8 @@ namespace Comet.Application.Assured.QuestionFindingSideBar
         public bool HasFindings
         {
             get => hasFindings;
-            // HasFindings, InvestigationName and Visible raise no change; their updates show only
-            // when Findings changes or the view re-renders for another reason.
+            // HasFindings and InvestigationName raise no change; their updates show only when
+            // Findings changes or the view re-renders for another reason.
             set => SetValue(ref hasFindings, value, raisePropertyChanged: false);
         }
 
@@ -65,7 +65,7 @@ namespace Comet.Application.Assured.QuestionFindingSideBar
         public bool Visible
         {
             get => visible;
-            set => SetValue(ref visible, value, raisePropertyChanged: false);
+            set => SetValue(ref visible, value);
         }
        
         /// <summary>

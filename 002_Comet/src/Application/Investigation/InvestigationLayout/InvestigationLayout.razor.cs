@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Comet.Application.Assured.QuestionFindingSideBar;
 using Comet.Application.Investigation.EeSidebar;
 using Comet.Application.Investigation.Spinner;
-using Comet.Services.Interface;
 using Comet.Shared;
 namespace Comet.Application.Investigation.InvestigationLayout
 {
@@ -13,27 +12,8 @@ namespace Comet.Application.Investigation.InvestigationLayout
     /// itself nested in MainLayout.
     /// </summary>
     [Layout(typeof(MainLayout))]
-    public class InvestigationLayout : LayoutComponentBase, IDisposable
+    public class InvestigationLayout : LayoutComponentBase
     {
-        private IDisposable findingSidebarSubscription;
-        private bool findingSidebarOpen;
-
-        [Inject]
-        private IInvestigationToolbarUiService InvestigationToolbarUiService { get; set; }
-
-        /// <summary>
-        /// The audit findings side bar takes the toolbar's toggle without drawing itself again, so it is
-        /// drawn afresh (keyed by the toggle) as the toolbar opens or closes it.
-        /// </summary>
-        protected override void OnInitialized() =>
-            findingSidebarSubscription = InvestigationToolbarUiService.FindingSidebarOpen.Subscribe(open =>
-            {
-                findingSidebarOpen = open;
-                InvokeAsync(StateHasChanged);
-            });
-
-        public void Dispose() => findingSidebarSubscription?.Dispose();
-
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<InvestigationSpinner>(0);
@@ -54,7 +34,6 @@ namespace Comet.Application.Investigation.InvestigationLayout
             builder.CloseComponent();
 
             builder.OpenComponent<QuestionFindingSidebar>(7);
-            builder.SetKey(findingSidebarOpen);
             builder.CloseComponent();
 
             builder.OpenElement(8, "div");
