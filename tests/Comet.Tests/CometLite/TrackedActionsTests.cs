@@ -69,8 +69,9 @@ namespace Comet.Tests.CometLite
         {
         }
 
+        /// <summary>Listed with its audit, it opens in its action dialog, which offers the users as its assignee; the one picked is kept.</summary>
         [Fact]
-        public async Task FindingAction_IsListedInTheActionTracker_WithItsAudit_AndOpens()
+        public async Task FindingAction_IsListedInTheActionTracker_WithItsAudit_AndOpens_AndIsGivenTheAssigneePicked()
         {
             await this.SeedAuditAsync("Lifeboat audit", completed: true);
             this.RenderPage<AuditActions>(p => p.Add(c => c.AuditId, this.AuditId));
@@ -87,28 +88,13 @@ namespace Comet.Tests.CometLite
             Assert.Contains("OPE", row.TextContent);
             _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Replace the davit wire").Click());
             this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Replace the davit wire"), Wait);
-        }
-
-        /// <summary>Its action dialog offers the users as its assignee, and the one picked is kept: the tracker names them.</summary>
-        [Fact]
-        public async Task FindingAction_OpenedInTheActionTracker_IsGivenTheAssigneePicked()
-        {
-            await this.SeedAuditAsync("Hatch audit", completed: true);
-            this.RenderPage<AuditActions>(p => p.Add(c => c.AuditId, this.AuditId));
-            _ = this.Dialogs.InvokeAsync(() => this.Services.GetRequiredService<IAssuredModalUiService>().ShowRemedialActionModal(this.FindingId));
-            this.DialogInput("Action*").Change("Grease the hatch hinges");
-            this.ClickInDialog("Save");
-            this.WaitForDialogsClosed();
-            var tracker = this.Render<ActionsDashboard>();
-            tracker.WaitForAssertion(() => Assert.Contains(tracker.FindAll("button"), b => b.TextContent.Trim() == "Grease the hatch hinges"), Wait);
-            _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Grease the hatch hinges").Click());
 
             Pick(this.Dialogs, "Assignee", "Admin User");
             this.ClickInDialog("Save");
             this.WaitForDialogsClosed();
 
             var reloaded = this.Render<ActionsDashboard>();
-            reloaded.WaitForAssertion(() => Assert.Contains("Admin User", reloaded.FindAll("tr").First(r => r.TextContent.Contains("Grease the hatch hinges")).TextContent), Wait);
+            reloaded.WaitForAssertion(() => Assert.Contains("Admin User", reloaded.FindAll("tr").First(r => r.TextContent.Contains("Replace the davit wire")).TextContent), Wait);
         }
     }
 }

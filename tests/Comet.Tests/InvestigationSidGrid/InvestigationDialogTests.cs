@@ -193,7 +193,7 @@ namespace Comet.Tests.InvestigationSidGrid
             }
 
             var sideBar = await OpenSideBarAsync();
-            await sideBar.InvokeAsync(() => sideBar.Find(".e-content label.e-checkbox-wrapper").Click());
+            await sideBar.InvokeAsync(() => sideBar.Find(".e-content input[type='checkbox']").Change(true));
             sideBar.WaitForAssertion(() => Assert.True(sideBar.Find(".e-content input[type='checkbox']").HasAttribute("checked")), Wait);
             await sideBar.InvokeAsync(() => sideBar.Find(".EE-header-container button").Click());
             await this.DisposeComponentsAsync();
