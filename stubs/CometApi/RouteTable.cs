@@ -13,8 +13,8 @@ namespace CometApi
         public static readonly string[] Crud =
         {
             "audit LU", "auditfunction LGCUD", "auditreferencefile LGCUD", "auditsection LGCU",
-            "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCUD", "auditsectionquestionfinding LGD",
-            "auditsectionquestionfindingdocument LGCUD", "auditteammember LGUD", "audittemplate U",
+            "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCD", "auditsectionquestionfinding LGD",
+            "auditsectionquestionfindingdocument LGCD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
             "audittype LGCUD", "auditvendor LGCUD", "caseattachment CUD", "casecomment LG",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor D", "cometlitenote GD", "companyinfo LGCU",
@@ -106,7 +106,7 @@ namespace CometApi
             "GET auditattachment/attachmentsbyauditid/{auditId}/{imagesOnly} ListBy images=imagesOnly",
             "GET auditattachment/downloadfile/{id} Download",
             "POST auditattachment/uploadfile/{auditId} Upload author=createdBy",
-            "POST auditreferencefile/addlink Create",
+            "POST auditreferencefile/addlink Create stamp=created",
             "GET auditreferencefile/byaudit/{auditId} ListBy via=audit:AuditTemplateId",
             "GET auditreferencefile/bytemplate/{auditTemplateId} ListBy",
             "GET auditreferencefile/downloadfile/{id} Download",
@@ -128,6 +128,8 @@ namespace CometApi
             "GET auditsectionquestionattachment/byquestion/{auditSectionQuestionId} ListBy",
             "GET auditsectionquestionattachment/downloadfile/{id} Download",
             "POST auditsectionquestionattachment/uploadfile/{auditSectionQuestionId} Upload derive=auditId:auditsectionquestion>auditsection author=createdBy",
+            // An update (marked featured, its note) keeps the audit id its upload was given: the client's model has none.
+            "PUT auditsectionquestionattachment/{id:guid} Set keep=auditId",
             // A new finding is dated (its question lists its findings by that date); an update takes the update model's fields, so keeps it.
             "POST auditsectionquestionfinding Create stamp=created",
             "PUT auditsectionquestionfinding/{id:guid} Set only=AuditSectionQuestionFindingUpdateModel",
@@ -138,6 +140,7 @@ namespace CometApi
             "GET auditsectionquestionfindingdocument/byfinding/{auditSectionQuestionFindingId} ListBy",
             "GET auditsectionquestionfindingdocument/downloadfile/{id} Download",
             "POST auditsectionquestionfindingdocument/uploadfile/{auditSectionQuestionFindingId} Upload derive=auditId:auditsectionquestionfinding>auditsectionquestion>auditsection author=createdBy",
+            "PUT auditsectionquestionfindingdocument/{id:guid} Set keep=auditId",
             "GET auditteammember/auditteammember/{auditId} ListBy",
             "POST auditteammember/updateteam/{auditId} Replace item=UserId",
             "POST auditteammember/{auditId} Replace item=UserId",

@@ -12,6 +12,7 @@ using Comet.Application.Assured.Schedule;
 using Comet.Application.Assured.Summary;
 using Comet.Application.Investigation.InvestigationLayout;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Assured.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
 using Comet.Common.Enums;
@@ -21,6 +22,7 @@ using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Shared;
+using Comet.Shared.AttachmentsModal;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
 using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
@@ -294,6 +296,28 @@ namespace Comet.Tests.Assured
             Assert.DoesNotContain(this.Api.Store.All("auditattachment"), d => Text(d, "auditId") == this.AuditId.ToString());
         }
 
+        /// <summary>
+        /// A question's and a finding's picture marked featured in View Attachments stay listed by their audit, featured, when
+        /// the dialog is opened again.
+        /// </summary>
+        [Fact]
+        public async Task Audit_AQuestionsAndAFindingsPictureMarkedFeatured_StayListedFeaturedInViewAttachments()
+        {
+            await this.SeedAuditAsync("Ramp audit");
+            await this.Service<IQuestionUiService>().UploadDocumentAsync(Picture("ramp.png"), this.QuestionId);
+            await this.Service<IFindingUiService>().UploadFileAsync(this.FindingId, Picture("crack.png"));
+            var dialog = this.Service<AttachmentsModalViewModel>();
+            await dialog.InitAsync(this.AuditId, this.Service<IAuditAttachmentsUiService>(), false);
+            foreach (var image in dialog.Images.ToList())
+            {
+                await dialog.ToggleFeatured(image);
+            }
+
+            var reopened = this.Service<AttachmentsModalViewModel>();
+            await reopened.InitAsync(this.AuditId, this.Service<IAuditAttachmentsUiService>(), false);
+            Assert.Equal(new[] { "crack.png True", "ramp.png True" }, reopened.Images.Select(i => $"{i.Name} {i.Featured}"));
+        }
+
         [Fact]
         public async Task Audit_AFindingsAttachmentAndNote_AreStored()
         {
@@ -563,5 +587,13 @@ namespace Comet.Tests.Assured
 
                 this.Dialogs.Find($".image-menu li#{itemId}").Click();
             }, Wait);
+
+        /// <summary>A one-pixel PNG picture as the uploader sends it.</summary>
+        private static MultipartFormDataContent Picture(string fileName)
+        {
+            var picture = new ByteArrayContent(Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg=="));
+            picture.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
+            return new MultipartFormDataContent { { picture, "file", fileName } };
+        }
     }
 }

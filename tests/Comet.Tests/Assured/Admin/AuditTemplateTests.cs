@@ -1,9 +1,13 @@
 using Bunit;
 using Comet.Application.Assured.Admin.AuditTemplates;
+using Comet.Application.Assured.Admin.AuditTemplates.SupportingAttachments;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.DialogSystem;
+using Comet.Model.AuditTemplate;
+using Comet.RestServices.Interfaces;
 using Comet.Tests.Administration;
 using Comet.Tests.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.Assured.Admin
 {
@@ -127,10 +131,26 @@ namespace Comet.Tests.Assured.Admin
 
             this.DialogInput("Paste link here").Change("https://example.com/procedure");
             this.ClickInDialog("Add");
-            await this.WaitForApiAsync(resource, documents => documents.Count == 1 && Text(documents[0], owner) == ownerId.ToString() && Text(documents[0], "hyperlink") == "https://example.com/procedure");
+            await this.WaitForApiAsync(resource, documents => documents.Where(d => Text(d, owner) == ownerId.ToString()).ToList() is [var link] && Text(link, "hyperlink") == "https://example.com/procedure");
             this.WaitForDialogText("Procedure");
             this.ClickInDialog("Close");
             page.WaitForAssertion(() => Assert.Equal("1", page.FindAll("button").First(b => b.TextContent.Trim().StartsWith(button)).QuerySelector(".count-badge").TextContent.Trim()), Wait);
+        }
+
+        /// <summary>A reference link added to a template is dated the day it is added, as an uploaded reference file is.</summary>
+        [Fact]
+        public async Task ReferenceLink_IsDatedTheDayItIsAdded()
+        {
+            await this.SignInAsync();
+            var template = await this.Services.GetRequiredService<IAuditTemplateRestService>().PostAsync(new AuditTemplateModel { Name = "Dock audit", InspectionType = "AUD" });
+            var attachments = this.Services.GetRequiredService<ISupportingAttachmentsModalViewModel>();
+            await attachments.InitAsync(template.AuditTemplateId);
+
+            attachments.LinkName = "Procedure";
+            attachments.HyperLink = "https://example.com/procedure";
+            await attachments.OnLinkAdd();
+
+            Assert.Equal(DateTime.UtcNow.Date, attachments.AuditReferenceFiles.Single().Created.Date);
         }
 
         /// <summary>The template page with its dialog host beside it, for a stored template or (null) a new one.</summary>
