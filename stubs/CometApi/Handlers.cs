@@ -163,6 +163,8 @@ namespace CometApi
                     }
 
                     var updated = Joined(store, route, await BodyAsync(context) as JsonObject ?? new JsonObject());
+                    // A picture sent back as read is not kept: each read draws it from its file (see Filled).
+                    updated.Remove("image");
                     if (route.Arg("owns") is string owned)
                     {
                         // The record owned stays with the record: the id the store keeps is not lost by a save that sends none.
@@ -830,6 +832,16 @@ namespace CometApi
             if (route.Arg("count")?.Split(':') is [var list, var counted])
             {
                 records.ForEach(d => DocumentStore.Set(d, counted, (DocumentStore.Find(d, list) as JsonArray)?.Count ?? 0));
+            }
+
+            // A record an upload made (its id its file's) of a picture is read with its "image", a data: address of the file's bytes
+            // that the attachment lists and galleries draw; it is drawn anew at each read, never kept.
+            foreach (var record in records)
+            {
+                if (store.GetFile(DocumentStore.IdOf(resource, record) ?? Guid.Empty) is { } file && file.ContentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase))
+                {
+                    DocumentStore.Set(record, "image", $"data:{file.ContentType};base64,{Convert.ToBase64String(file.Bytes)}");
+                }
             }
 
             return route.Arg("sort") is string sort ? records.OrderBy(d => (int?)DocumentStore.Find(d, sort) ?? 0).ToList() : records;

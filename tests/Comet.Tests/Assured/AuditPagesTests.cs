@@ -13,6 +13,7 @@ using Comet.Application.Assured.Summary;
 using Comet.Application.Investigation.InvestigationLayout;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
+using Comet.Assured.Services.Interfaces;
 using Comet.Common.Constants;
 using Comet.Common.Enums;
 using Comet.Model.Audit;
@@ -292,6 +293,24 @@ namespace Comet.Tests.Assured
             this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("Mooring plan", this.Dialogs.Find(".e-grid").TextContent), Wait);
             Assert.Contains("rail.txt", this.Dialogs.Find(".e-grid").TextContent);
             Assert.DoesNotContain(this.Api.Store.All("auditattachment"), d => Text(d, "auditId") == this.AuditId.ToString());
+        }
+
+        /// <summary>A picture uploaded in the audit's "View Attachments" is drawn there from its own bytes.</summary>
+        [Fact]
+        public async Task Audit_ViewAttachments_DrawsAnUploadedPictureFromItsBytes()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Quay audit template", false, Array.Empty<string>(), ("Quay", "Bollards", "Are the bollards sound?"));
+            var auditId = await this.CreateAuditAsync("Quay audit", "Quay audit template");
+            var picture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+            this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
+
+            // Opened as the audit's toolbar opens it.
+            await this.Dialogs.InvokeAsync(() => { _ = this.Service<IAssuredModalUiService>().ShowAuditAttachmentsModal(auditId, this.Service<IAuditAttachmentsUiService>(), false); });
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "bollard.png", contentType: "image/png"));
+
+            this.Dialogs.WaitForAssertion(() => Assert.Equal("data:image/png;base64," + Convert.ToBase64String(picture), this.Dialogs.Find(".image-container img").GetAttribute("src")), Wait);
         }
 
         [Fact]

@@ -2,8 +2,10 @@ using Bunit;
 using Comet.Application.CometLite.CometLiteBarriersContainer;
 using Comet.Application.CometLite.CometLiteImageGallery;
 using Comet.Application.Investigation.Services.Interfaces;
+using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Xunit;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Comet.Tests.CometLite
@@ -54,6 +56,28 @@ namespace Comet.Tests.CometLite
             page.Find(".right-arrow").Click();
 
             page.WaitForAssertion(() => Assert.Equal("(2/2)", page.Find(".count").TextContent), Wait);
+        }
+
+        /// <summary>A picture uploaded in the investigation's attachments is drawn from its own bytes in the gallery, its preview and its lightbox.</summary>
+        [Fact]
+        public async Task ImageGallery_DrawsAnUploadedPictureFromItsBytes()
+        {
+            await this.SignInAsync();
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Crane fall");
+            var picture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+            var drawn = "data:image/png;base64," + Convert.ToBase64String(picture);
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var page = this.RenderPage<CometLiteImageGallery>(p => p.Add(c => c.IsEdit, true));
+
+            await this.Dialogs.InvokeAsync(() => { _ = this.Services.GetRequiredService<ICometModalUiService>().ShowInvestigationAttachmentsModal(investigationId, this.Services.GetRequiredService<IInvestigationDocumentUiService>(), false); });
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "crane.png", contentType: "image/png"));
+            this.ClickInDialog("Close");
+
+            page.WaitForAssertion(() => Assert.Equal(drawn, page.Find(".main-image").GetAttribute("src")), Wait);
+            Assert.Equal(drawn, page.Find(".preview-image").GetAttribute("src"));
+            page.Find(".main-image").Click();
+            this.Dialogs.WaitForAssertion(() => Assert.Equal(drawn, this.Dialogs.Find(".image-container img").GetAttribute("src")), Wait);
         }
     }
 }
