@@ -1032,8 +1032,8 @@ namespace CometApi
 
             // A key or grouping that reads a record "with=" puts in ("RootMap.Category": a root cause's root map) reads it put in.
             var records = keys.Any(k => k.Key.Contains('.')) || route.Arg("by")?.Contains('.') == true ? Filled(store, route, resource, store.All(resource)) : store.All(resource);
-            // "images=name": the route value of that name, true or false, selects the records of an image's type ("image/png"), or the others.
-            if (route.Arg("images") is string images && bool.TryParse(context.Request.RouteValues[images]?.ToString(), out var imagesOnly))
+            // "images=name": the route value of that name (or the value itself, "images=true"), true or false, selects the records of an image's type ("image/png"), or the others.
+            if (route.Arg("images") is string images && bool.TryParse(context.Request.RouteValues[images]?.ToString() ?? images, out var imagesOnly))
             {
                 records = records.Where(d => (DocumentStore.Find(d, "type")?.ToString() ?? "").StartsWith("image", StringComparison.Ordinal) == imagesOnly).ToList();
             }

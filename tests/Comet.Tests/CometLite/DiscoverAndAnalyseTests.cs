@@ -45,8 +45,8 @@ namespace Comet.Tests.CometLite
         {
             await this.SignInAsync();
             var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Scaffold collapse");
-            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "north.jpg", image = "data:image/jpeg;base64,AA==" });
-            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "south.jpg", image = "data:image/jpeg;base64,AQ==" });
+            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "north.jpg", type = "image/jpeg", image = "data:image/jpeg;base64,AA==" });
+            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "south.jpg", type = "image/jpeg", image = "data:image/jpeg;base64,AQ==" });
 
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
             var page = this.Render<CometLiteImageGallery>(p => p.Add(c => c.IsEdit, true));

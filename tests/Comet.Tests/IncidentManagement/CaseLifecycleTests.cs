@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Reactive.Linq;
 using Bunit;
 using Comet.Application.ActionTracker;
 using Comet.Application.IncidentManagement.Dashboard;
@@ -428,6 +429,28 @@ namespace Comet.Tests.IncidentManagement
             Assert.Contains("OPE", row.TextContent);
             _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Mark the crossing").Click());
             this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll("input"), i => i.GetAttribute("value") == "Mark the crossing"), Wait);
+        }
+
+        /// <summary>
+        /// A picture and a text file uploaded to a case through its attachments service: Images lists only the picture and Files only
+        /// the text file, each naming who uploaded it.
+        /// </summary>
+        [Fact]
+        public async Task Attachments_ListImagesApartFromFiles_EachWithItsUploader()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Wet floor by the door", "Slips and trips", "North site");
+            var attachments = this.Service<ICaseAttachmentsUiService>();
+            foreach (var (name, type, bytes) in new[] { ("floor.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==")), ("notes.txt", "text/plain", "Mop left out"u8.ToArray()) })
+            {
+                await attachments.UploadAttachmentAsync(caseId, new MultipartFormDataContent { { new ByteArrayContent(bytes) { Headers = { ContentType = new(type) } }, "file", name } });
+            }
+
+            await attachments.LoadAllImagesAsync(caseId);
+            await attachments.LoadAllDocumentsAsync(caseId);
+            Assert.Equal(new[] { ("floor.png", "Admin User") }, (await attachments.Images.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
+            Assert.Equal(new[] { ("notes.txt", "Admin User") }, (await attachments.Documents.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Reactive.Linq;
 using Bunit;
 using Xunit;
 using Comet.DialogSystem;
@@ -66,6 +67,27 @@ namespace Comet.Tests.Shared
 
             modal.WaitForAssertion(() => Assert.Contains("Link is not a valid URL (https://www.example.com)", modal.Markup), Wait);
             Assert.DoesNotContain(await this.ListAsync("investigationdocument"), d => Text(d, "investigationId") == investigationId.ToString());
+        }
+
+        /// <summary>
+        /// A picture and a text file uploaded to an investigation made on its dialog, through its attachments service: Images lists only
+        /// the picture and Files only the text file, each naming who uploaded it.
+        /// </summary>
+        [Fact]
+        public async Task Attachments_ListImagesApartFromFiles_EachWithItsUploader()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Boiler leak");
+            var attachments = this.Services.GetRequiredService<IInvestigationDocumentUiService>();
+            foreach (var (name, type, bytes) in new[] { ("gauge.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==")), ("readings.txt", "text/plain", "Gauge readings"u8.ToArray()) })
+            {
+                await attachments.UploadAttachmentAsync(investigationId, new MultipartFormDataContent { { new ByteArrayContent(bytes) { Headers = { ContentType = new(type) } }, "file", name } });
+            }
+
+            await attachments.LoadAllImagesAsync(investigationId);
+            await attachments.LoadAllDocumentsAsync(investigationId);
+            Assert.Equal(new[] { ("gauge.png", "Admin User") }, (await attachments.Images.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
+            Assert.Equal(new[] { ("readings.txt", "Admin User") }, (await attachments.Documents.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
         }
 
         /// <summary>Opens the dialog as an investigation's toolbar does, through the modal service.</summary>
