@@ -163,6 +163,7 @@ namespace CometApi
                     }
 
                     var updated = Joined(store, route, await BodyAsync(context) as JsonObject ?? new JsonObject());
+                    Derive(route, store, updated);
                     if (route.Arg("owns") is string owned)
                     {
                         // The record owned stays with the record: the id the store keeps is not lost by a save that sends none.

@@ -20,7 +20,7 @@ namespace CometApi
             "category GCUX", "change LGCUD", "cometfactorperformancefactor D", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGC", "investigationcomment LGU",
-            "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGUD",
+            "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGD",
             "investigationeventdatalatentfactor LGCUD", "investigationeventlatentfactor LGCUD", "investigationhazard CD",
             "investigationrootcause CUD", "investigationtask UD", "investigationtimelog C", "investigationuser LGCUD",
             "investigationuserrole LGCUD", "location GCU", "pdfsetting L", "performancefactor L", "questionset GD",
@@ -322,6 +322,8 @@ namespace CometApi
             "PUT investigationeventbarrier Unassign from=investigationevent item=investigationbarrier into=InvestigationBarriers",
             "POST investigationeventchange Assign from=investigationevent item=investigationchange into=InvestigationChanges",
             "PUT investigationeventchange Unassign from=investigationevent item=investigationchange into=InvestigationChanges",
+            // Event data raised as a comet factor owns one as an event does, of its event's investigation.
+            "PUT investigationeventdata/{id:guid} Update derive=investigationId:investigationevent owns=IsCometFactor:investigationcometfactor:investigationId:description,isHumanFactor",
             "POST investigationeventdata Create investigationTasks=[] investigationDocuments=[] investigationBarriers=[] investigationChanges=[] stamp=created,modified author=createdBy:modifiedBy",
             "GET investigationeventdata/byevent/{investigationEventId} ListBy",
             "PUT investigationeventdata/order/{id} Set",

@@ -112,6 +112,35 @@ namespace Comet.Tests.Investigation
         }
 
         /// <summary>
+        /// On the SID grid, an event and its event data raised as comet factors through their dialog (answered "Yes", "Equipment system
+        /// process", "Directly lead incident text") are both listed on /comet-factors, the event data's numbered next and read with its
+        /// tile; answered "No" again and removed, the event data's factor goes.
+        /// </summary>
+        [Fact]
+        public async Task CometFactors_EventDataRaisedInItsDialog_IsListedNextToTheEvents_AndGoesWhenAnsweredNo()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Pump restarted");
+            var state = this.Services.GetRequiredService<IInvestigationStateUiService>();
+            await state.InitAsync(investigationId);
+            var opened = await this.Services.GetRequiredService<IInvestigationEventUiService>().CreateAsync(new() { InvestigationId = investigationId, Description = "Valve opened" });
+            var tagMissing = await this.Services.GetRequiredService<IInvestigationEventDataUiService>().CreateAsync(new() { InvestigationEventId = opened.InvestigationEventId, Description = "Isolation tag missing" });
+            this.RenderHost();
+            state.SetSelectedEvent(opened);
+            await this.AnswerCometFactorDialogAsync(false, "2", "2", "1");
+            state.SetSelectedEventData(tagMissing);
+            await this.AnswerCometFactorDialogAsync(true, "2", "2", "1");
+
+            var viewModel = this.Services.GetRequiredService<CometFactorsViewModel>();
+            await viewModel.InitAsync(investigationId);
+            Assert.Equal(new (int, string, string)[] { (1, "Valve opened", null), (2, null, "Isolation tag missing") }, viewModel.CometFactors.Select(f => (f.Number, f.Event?.Description, f.EventData?.Description)));
+
+            await this.AnswerCometFactorDialogAsync(true, "1");
+            await viewModel.InitAsync(investigationId);
+            Assert.Equal(new[] { "Valve opened" }, viewModel.CometFactors.Select(f => f.Event?.Description));
+        }
+
+        /// <summary>
         /// With the third-party opt-out on in the settings, "Cf opt out" in a factor's tile menu opens its dialog, whose justification
         /// opts the factor out; on the page loaded again its tile shows it opted out and its menu offers "Cf opt in", which opts it back in.
         /// </summary>
@@ -427,6 +456,27 @@ namespace Comet.Tests.Investigation
             page.FindAll("button").First(b => b.TextContent.Trim() == "Back to step 1").Click();
 
             page.WaitForAssertion(() => Assert.EndsWith($"sid-grid/{investigationId}", this.Services.GetRequiredService<NavigationManager>().Uri), Wait);
+        }
+
+        /// <summary>
+        /// Opens the comet factor dialog on the selected event or event data, as its tile does, and answers its questions in turn; a
+        /// factor answered "No" is removed.
+        /// </summary>
+        private async Task AnswerCometFactorDialogAsync(bool eventDataMode, params string[] answers)
+        {
+            var answering = this.Host.InvokeAsync(() => this.Services.GetRequiredService<ICometModalUiService>().ShowCometFactorEventModal(eventDataMode));
+            foreach (var (answer, question) in answers.Select((a, i) => (a, i + 1)))
+            {
+                this.Host.WaitForAssertion(() => Assert.NotNull(this.Host.Find($"input[name='cfQuestion{question}'][value='{answer}']")), Wait);
+                await this.Host.InvokeAsync(() => this.Host.Find($"input[name='cfQuestion{question}'][value='{answer}']").Change(answer));
+            }
+
+            if (answers is ["1"])
+            {
+                this.ClickInHost("Remove");
+            }
+
+            await answering;
         }
 
         /// <summary>Opens the factor's tile menu and picks its opt-out item, once it reads the given text.</summary>
