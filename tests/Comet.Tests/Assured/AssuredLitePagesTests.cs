@@ -279,6 +279,26 @@ namespace Comet.Tests.Assured
             }
         }
 
+        /// <summary>
+        /// A full investigation's SID grid, opened after the lite investigation's Discover and Analyse page, holds its own investigation
+        /// and does not send the lite one, still kept from that page, to root cause analysis.
+        /// </summary>
+        [Fact]
+        public async Task SidGrid_OpenedAfterALitePage_HoldsItsOwnInvestigation()
+        {
+            var liteId = await this.SeedLiteInvestigationAsync();
+            var fullId = await this.CreateInvestigationThroughDialogAsync("Winch failure");
+            var lite = this.Service<DiscoverAndAnalyseViewModel>();
+            await lite.InitAsync(liteId);
+            lite.Dispose();
+            var grid = this.Service<SidGridViewModel>();
+
+            await grid.InitAsync(fullId);
+
+            Assert.DoesNotContain($"/root-cause-analysis/{liteId}", this.Service<NavigationManager>().Uri);
+            Assert.Equal("Winch failure", grid.InvestigationName);
+        }
+
         /// <summary>The lite investigation of the audit's finding, sent for analysis as the audit's review page sends it.</summary>
         private async Task<Guid> SeedLiteInvestigationAsync()
         {

@@ -154,6 +154,27 @@ namespace Comet.Tests.Assured
             Assert.DoesNotContain(children, a => a.DisplayStatus == AuditStatusEnum.Status.Overdue);
         }
 
+        /// <summary>
+        /// With "Fire muster" (weekly, from today) and "Boat muster" (weekly, from two days on) on the schedule, each parent row starts
+        /// as its own first child audit does.
+        /// </summary>
+        [Fact]
+        public async Task Schedule_EachWeeklyAuditsParentRow_StartsWithItsOwnChildren()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Drill template", false, Array.Empty<string>(), ("Muster", "Roll call", "Is everyone accounted for?"));
+            var parentIds = new[] { await this.CreateAuditAsync("Fire muster", "Drill template", start: false, recurrence: ("Weekly", 21)),
+                await this.CreateAuditAsync("Boat muster", "Drill template", startDays: 2, start: false, recurrence: ("Weekly", 23)) };
+            var schedule = this.Service<ScheduleViewModel>();
+
+            schedule.Init();
+            await this.Service<IAuditUiService>().LoadAuditsForSchedule();
+
+            Assert.Equal(new[] { (0, 0), (2, 2) }, parentIds.Select(id => (
+                (schedule.Audits.Single(a => a.AuditId == id).DisplayStartDate.Date - DateTime.Today).Days,
+                (schedule.Audits.Where(a => a.ParentId == id).Min(a => a.DisplayStartDate).Date - DateTime.Today).Days)));
+        }
+
         [Fact]
         public async Task Audit_AnsweringAQuestion_StoresTheAnswer()
         {

@@ -170,9 +170,9 @@ namespace Comet.Application.Assured.Schedule
             {
                 if (!visibleAudits.All(x => x.ParentId != parent.AuditId))
                 {
-                    // Copies dates from the first visible audit, which may not be a child of this
-                    // parent, and changes the parent in the unfiltered list too.
-                    var temp = visibleAudits[0];
+                    // Copies dates from its first visible child, and changes the parent in the
+                    // unfiltered list too.
+                    var temp = visibleAudits.First(x => x.ParentId == parent.AuditId);
                     parent.StartDate = temp.StartDate;
                     parent.PlannedStartDate = temp.PlannedStartDate;
 

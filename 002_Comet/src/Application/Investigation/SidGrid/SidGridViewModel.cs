@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Common.Constants;
@@ -247,7 +248,7 @@ public class SidGridViewModel : ViewModelBase, IDisposable
     /// </summary>
     public async Task InitAsync(Guid investigationId)
     {
-        subscriptionSink.Add(investigationStateUiService.CurrentInvestigation.Subscribe(OnNextInvestigation));
+        subscriptionSink.Add(investigationStateUiService.CurrentInvestigation.Where(i => i?.InvestigationId == investigationId).Subscribe(OnNextInvestigation));
         subscriptionSink.Add(investigationStateUiService.IsEvidenceMode.Subscribe(OnNextEvidenceMode));
         
         await investigationStateUiService.InitAsync(investigationId);
