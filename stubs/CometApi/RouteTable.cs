@@ -157,7 +157,7 @@ namespace CometApi
             "POST audittemplatesection/order Bulk",
             "POST audittemplatesectionquestion/order Bulk",
             "GET audittemplatesectionquestion/{id:guid} Compose with=audittemplatesectionquestiondocument:auditTemplateSectionQuestionDocuments",
-            "POST audittemplatesectionquestiondocument/addlink Create",
+            "POST audittemplatesectionquestiondocument/addlink Create stamp=created",
             "GET audittemplatesectionquestiondocument/byquestion/{auditTemplateSectionQuestionId} ListBy",
             "GET audittemplatesectionquestiondocument/byquestion/{auditTemplateSectionQuestionId}/count Count",
             "GET audittemplatesectionquestiondocument/downloadfile/{id} Download",

@@ -290,7 +290,7 @@ namespace Comet.Tests.Assured
             this.Dialogs.WaitForAssertion(() => Assert.Contains("rail.txt", this.Dialogs.Find(".e-grid").TextContent), Wait);
             Assert.Contains("gap.txt", this.Dialogs.Find(".e-grid").TextContent);
             var picture = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 1, 2, 3 };
-            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "mooring.png", contentType: "image/png"));
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, "mooring.png", contentType: "image/png"));
             this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "mooring.png" }, this.Dialogs.FindAll(".image-name").Select(n => n.TextContent)), Wait);
             Assert.DoesNotContain("mooring.png", this.Dialogs.Find(".e-grid").TextContent);
 
@@ -298,7 +298,7 @@ namespace Comet.Tests.Assured
             // The browser is handed the bytes (waited for on the renderer, which records the calls as it makes them).
             this.Dialogs.WaitForAssertion(() => Assert.Single(this.JSInterop.Invocations["downloadFromByteArray"]), Wait);
             var download = JsonSerializer.SerializeToNode(this.JSInterop.Invocations["downloadFromByteArray"].Single().Arguments[0], JsonSerializerOptions.Web);
-            Assert.Equal(Convert.ToBase64String(picture), download["byteArray"]?.ToString());
+            Assert.Equal(Convert.ToBase64String(Png), download["byteArray"]?.ToString());
             this.PickInImageMenu("toggleFeatured");
             await this.WaitForStoreAsync("auditattachment", a => a.Any(d => Text(d, "auditId") == this.AuditId.ToString() && Text(d, "featured") == "true"));
             this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".image-featured"), Wait);
@@ -346,15 +346,14 @@ namespace Comet.Tests.Assured
             await this.SignInAsync();
             await this.CreateTemplateAsync("Quay audit template", false, Array.Empty<string>(), ("Quay", "Bollards", "Are the bollards sound?"));
             var auditId = await this.CreateAuditAsync("Quay audit", "Quay audit template");
-            var picture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
             this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, auditId));
 
             // Opened as the audit's toolbar opens it.
             await this.Dialogs.InvokeAsync(() => { _ = this.Service<IAssuredModalUiService>().ShowAuditAttachmentsModal(auditId, this.Service<IAuditAttachmentsUiService>(), false); });
             this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
-            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "bollard.png", contentType: "image/png"));
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, "bollard.png", contentType: "image/png"));
 
-            this.Dialogs.WaitForAssertion(() => Assert.Equal("data:image/png;base64," + Convert.ToBase64String(picture), this.Dialogs.Find(".image-container img").GetAttribute("src")), Wait);
+            this.Dialogs.WaitForAssertion(() => Assert.Equal("data:image/png;base64," + Convert.ToBase64String(Png), this.Dialogs.Find(".image-container img").GetAttribute("src")), Wait);
         }
 
         [Fact]
@@ -630,7 +629,7 @@ namespace Comet.Tests.Assured
         /// <summary>A one-pixel PNG picture as the uploader sends it.</summary>
         private static MultipartFormDataContent Picture(string fileName)
         {
-            var picture = new ByteArrayContent(Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg=="));
+            var picture = new ByteArrayContent(Png);
             picture.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
             return new MultipartFormDataContent { { picture, "file", fileName } };
         }

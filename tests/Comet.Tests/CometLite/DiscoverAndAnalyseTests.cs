@@ -42,40 +42,33 @@ namespace Comet.Tests.CometLite
             page.WaitForAssertion(() => Assert.Contains("Edge protection", page.Find(".comet-lite-barrier-rows-containter").TextContent), Wait);
         }
 
+        /// <summary>
+        /// Pictures uploaded in the investigation's attachments are drawn from their own bytes in the gallery, its preview and
+        /// its lightbox, and paged through.
+        /// </summary>
         [Fact]
-        public async Task ImageGallery_ShowsTheInvestigationsImages_AndPagesThroughThem()
-        {
-            await this.SignInAsync();
-            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Scaffold collapse");
-            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "north.jpg", type = "image/jpeg", image = "data:image/jpeg;base64,AA==" });
-            this.Seed("investigationdocument", new { investigationDocumentId = Guid.NewGuid(), investigationId, name = "south.jpg", type = "image/jpeg", image = "data:image/jpeg;base64,AQ==" });
-
-            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
-            var page = this.Render<CometLiteImageGallery>(p => p.Add(c => c.IsEdit, true));
-            page.WaitForAssertion(() => Assert.Equal("(1/2)", page.Find(".count").TextContent), Wait);
-            page.Find(".right-arrow").Click();
-
-            page.WaitForAssertion(() => Assert.Equal("(2/2)", page.Find(".count").TextContent), Wait);
-        }
-
-        /// <summary>A picture uploaded in the investigation's attachments is drawn from its own bytes in the gallery, its preview and its lightbox.</summary>
-        [Fact]
-        public async Task ImageGallery_DrawsAnUploadedPictureFromItsBytes()
+        public async Task ImageGallery_DrawsUploadedPicturesFromTheirBytes_AndPagesThroughThem()
         {
             await this.SignInAsync();
             var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Crane fall");
-            var picture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
-            var drawn = "data:image/png;base64," + Convert.ToBase64String(picture);
+            var drawn = "data:image/png;base64," + Convert.ToBase64String(Png);
             await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
             var page = this.RenderPage<CometLiteImageGallery>(p => p.Add(c => c.IsEdit, true));
 
             await this.Dialogs.InvokeAsync(() => { _ = this.Services.GetRequiredService<ICometModalUiService>().ShowInvestigationAttachmentsModal(investigationId, this.Services.GetRequiredService<IInvestigationDocumentUiService>(), false); });
             this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
-            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "crane.png", contentType: "image/png"));
+            foreach (var name in new[] { "crane.png", "hook.png" })
+            {
+                this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, name, contentType: "image/png"));
+            }
+
             this.ClickInDialog("Close");
 
-            page.WaitForAssertion(() => Assert.Equal(drawn, page.Find(".main-image").GetAttribute("src")), Wait);
+            page.WaitForAssertion(() => Assert.Equal("(1/2)", page.Find(".count").TextContent), Wait);
+            Assert.Equal(drawn, page.Find(".main-image").GetAttribute("src"));
             Assert.Equal(drawn, page.Find(".preview-image").GetAttribute("src"));
+            page.Find(".right-arrow").Click();
+            page.WaitForAssertion(() => Assert.Equal("(2/2)", page.Find(".count").TextContent), Wait);
             page.Find(".main-image").Click();
             this.Dialogs.WaitForAssertion(() => Assert.Equal(drawn, this.Dialogs.Find(".image-container img").GetAttribute("src")), Wait);
         }

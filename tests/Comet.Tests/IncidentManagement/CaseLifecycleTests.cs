@@ -442,7 +442,7 @@ namespace Comet.Tests.IncidentManagement
             await this.SetUpRiskMatrixAsync();
             var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Wet floor by the door", "Slips and trips", "North site");
             var attachments = this.Service<ICaseAttachmentsUiService>();
-            foreach (var (name, type, bytes) in new[] { ("floor.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==")), ("notes.txt", "text/plain", "Mop left out"u8.ToArray()) })
+            foreach (var (name, type, bytes) in new[] { ("floor.png", "image/png", Png), ("notes.txt", "text/plain", "Mop left out"u8.ToArray()) })
             {
                 await attachments.UploadAttachmentAsync(caseId, new MultipartFormDataContent { { new ByteArrayContent(bytes) { Headers = { ContentType = new(type) } }, "file", name } });
             }

@@ -22,6 +22,9 @@ namespace Comet.Tests.Infrastructure
         public const string AdminEmail = "admin@comet.local";
         public const string AdminPassword = "Comet-Admin-1";
 
+        /// <summary>A one-pixel PNG picture, uploaded as a user uploads one.</summary>
+        protected static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+
         protected CometTestContext(ApiServer api)
         {
             this.Api = api;

@@ -79,7 +79,7 @@ namespace Comet.Tests.Shared
             await this.SignInAsync();
             var investigationId = await this.CreateInvestigationThroughDialogAsync("Boiler leak");
             var attachments = this.Services.GetRequiredService<IInvestigationDocumentUiService>();
-            foreach (var (name, type, bytes) in new[] { ("gauge.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==")), ("readings.txt", "text/plain", "Gauge readings"u8.ToArray()) })
+            foreach (var (name, type, bytes) in new[] { ("gauge.png", "image/png", Png), ("readings.txt", "text/plain", "Gauge readings"u8.ToArray()) })
             {
                 await attachments.UploadAttachmentAsync(investigationId, new MultipartFormDataContent { { new ByteArrayContent(bytes) { Headers = { ContentType = new(type) } }, "file", name } });
             }
