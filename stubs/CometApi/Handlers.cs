@@ -163,8 +163,6 @@ namespace CometApi
                     }
 
                     var updated = Joined(store, route, await BodyAsync(context) as JsonObject ?? new JsonObject());
-                    // A picture sent back as read is not kept: each read draws it from its file (see Filled).
-                    updated.Remove("image");
                     Derive(route, store, updated);
                     if (route.Arg("owns") is string owned)
                     {
@@ -836,7 +834,7 @@ namespace CometApi
             }
 
             // A record an upload made (its id its file's) of a picture is read with its "image", a data: address of the file's bytes
-            // that the attachment lists and galleries draw; it is drawn anew at each read, never kept.
+            // that the attachment lists and galleries draw; it is drawn anew from the file at each read.
             foreach (var record in records)
             {
                 if (store.GetFile(DocumentStore.IdOf(resource, record) ?? Guid.Empty) is { } file && file.ContentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase))

@@ -290,7 +290,7 @@ namespace Comet.Tests.Assured
             this.Dialogs.WaitForAssertion(() => Assert.Contains("rail.txt", this.Dialogs.Find(".e-grid").TextContent), Wait);
             Assert.Contains("gap.txt", this.Dialogs.Find(".e-grid").TextContent);
             var picture = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 1, 2, 3 };
-            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, "mooring.png", contentType: "image/png"));
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "mooring.png", contentType: "image/png"));
             this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "mooring.png" }, this.Dialogs.FindAll(".image-name").Select(n => n.TextContent)), Wait);
             Assert.DoesNotContain("mooring.png", this.Dialogs.Find(".e-grid").TextContent);
 
@@ -298,7 +298,7 @@ namespace Comet.Tests.Assured
             // The browser is handed the bytes (waited for on the renderer, which records the calls as it makes them).
             this.Dialogs.WaitForAssertion(() => Assert.Single(this.JSInterop.Invocations["downloadFromByteArray"]), Wait);
             var download = JsonSerializer.SerializeToNode(this.JSInterop.Invocations["downloadFromByteArray"].Single().Arguments[0], JsonSerializerOptions.Web);
-            Assert.Equal(Convert.ToBase64String(Png), download["byteArray"]?.ToString());
+            Assert.Equal(Convert.ToBase64String(picture), download["byteArray"]?.ToString());
             this.PickInImageMenu("toggleFeatured");
             await this.WaitForStoreAsync("auditattachment", a => a.Any(d => Text(d, "auditId") == this.AuditId.ToString() && Text(d, "featured") == "true"));
             this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".image-featured"), Wait);
@@ -325,8 +325,8 @@ namespace Comet.Tests.Assured
         public async Task Audit_AQuestionsAndAFindingsPictureMarkedFeatured_StayListedFeaturedInViewAttachments()
         {
             await this.SeedAuditAsync("Ramp audit");
-            await this.Service<IQuestionUiService>().UploadDocumentAsync(Picture("ramp.png"), this.QuestionId);
-            await this.Service<IFindingUiService>().UploadFileAsync(this.FindingId, Picture("crack.png"));
+            await this.Service<IQuestionUiService>().UploadDocumentAsync(FileForm("ramp.png", "image/png", Png), this.QuestionId);
+            await this.Service<IFindingUiService>().UploadFileAsync(this.FindingId, FileForm("crack.png", "image/png", Png));
             var dialog = this.Service<AttachmentsModalViewModel>();
             await dialog.InitAsync(this.AuditId, this.Service<IAuditAttachmentsUiService>(), false);
             foreach (var image in dialog.Images.ToList())
@@ -625,13 +625,5 @@ namespace Comet.Tests.Assured
 
                 this.Dialogs.Find($".image-menu li#{itemId}").Click();
             }, Wait);
-
-        /// <summary>A one-pixel PNG picture as the uploader sends it.</summary>
-        private static MultipartFormDataContent Picture(string fileName)
-        {
-            var picture = new ByteArrayContent(Png);
-            picture.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
-            return new MultipartFormDataContent { { picture, "file", fileName } };
-        }
     }
 }

@@ -444,7 +444,7 @@ namespace Comet.Tests.IncidentManagement
             var attachments = this.Service<ICaseAttachmentsUiService>();
             foreach (var (name, type, bytes) in new[] { ("floor.png", "image/png", Png), ("notes.txt", "text/plain", "Mop left out"u8.ToArray()) })
             {
-                await attachments.UploadAttachmentAsync(caseId, new MultipartFormDataContent { { new ByteArrayContent(bytes) { Headers = { ContentType = new(type) } }, "file", name } });
+                await attachments.UploadAttachmentAsync(caseId, FileForm(name, type, bytes));
             }
 
             await attachments.LoadAllImagesAsync(caseId);

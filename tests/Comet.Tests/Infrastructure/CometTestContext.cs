@@ -37,6 +37,10 @@ namespace Comet.Tests.Infrastructure
 
         protected ApiServer Api { get; }
 
+        /// <summary>A file of the given type as the program's uploader sends it.</summary>
+        protected static MultipartFormDataContent FileForm(string fileName, string contentType, byte[] bytes) =>
+            new() { { new ByteArrayContent(bytes) { Headers = { ContentType = new(contentType) } }, "file", fileName } };
+
         Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
 
         /// <summary>

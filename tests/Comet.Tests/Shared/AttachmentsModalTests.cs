@@ -81,7 +81,7 @@ namespace Comet.Tests.Shared
             var attachments = this.Services.GetRequiredService<IInvestigationDocumentUiService>();
             foreach (var (name, type, bytes) in new[] { ("gauge.png", "image/png", Png), ("readings.txt", "text/plain", "Gauge readings"u8.ToArray()) })
             {
-                await attachments.UploadAttachmentAsync(investigationId, new MultipartFormDataContent { { new ByteArrayContent(bytes) { Headers = { ContentType = new(type) } }, "file", name } });
+                await attachments.UploadAttachmentAsync(investigationId, FileForm(name, type, bytes));
             }
 
             await attachments.LoadAllImagesAsync(investigationId);
