@@ -78,6 +78,6 @@ window.removeElementResizeListener = (element) => {
     resizeObservers.delete(element);
 };
 window.listenToElementScroll = (element) => element?.addEventListener('scroll', onElementScroll);
-window.removeElementScrollListener = (element) => element?.removeEventListener('scroll', onElementScroll);
+window.removeElementScrollListener = (element) => element instanceof Element && element.removeEventListener('scroll', onElementScroll);
 window.listenToMouseUp = () => document.addEventListener('mouseup', onMouseUp);
 window.removeMouseUpListener = () => document.removeEventListener('mouseup', onMouseUp);
