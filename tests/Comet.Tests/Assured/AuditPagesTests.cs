@@ -177,6 +177,46 @@ namespace Comet.Tests.Assured
                 (schedule.Audits.Where(a => a.ParentId == id).Min(a => a.DisplayStartDate).Date - DateTime.Today).Days)));
         }
 
+        /// <summary>
+        /// While no audit has started, "All" lists a weekly audit planned from yesterday: its parent row and every child audit, yesterday's too.
+        /// </summary>
+        [Fact]
+        public async Task Schedule_All_WithNoAuditStarted_ListsEveryAuditAndParentRow()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Hose drill template", false, Array.Empty<string>(), ("Hoses", "Hydrants", "Do the hydrants run?"));
+            await this.CreateAuditAsync("Hose drill", "Hose drill template", startDays: -1, start: false, recurrence: ("Weekly", 20));
+            var page = this.RenderPage<Schedule>();
+            page.WaitForAssertion(() => Assert.Contains("Hose drill", page.Find(".e-gantt").TextContent), Wait);
+
+            ClickInPage(page, "All");
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { -1, -1, 6, 13 }, this.ScheduleRowStarts(page, "Hose drill")), Wait);
+        }
+
+        /// <summary>
+        /// With one audit started (at its time today), "All" still lists the audits planned earlier: a weekly audit's child planned for today at 00:00.
+        /// </summary>
+        [Fact]
+        public async Task Schedule_All_WithOneAuditStarted_ListsTodaysUnstartedAuditsToo()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Pump template", false, Array.Empty<string>(), ("Pumps", "Bilge", "Does the bilge pump run?"));
+            await this.CreateAuditAsync("Pump check", "Pump template");
+            await this.CreateAuditAsync("Pump drill", "Pump template", start: false, recurrence: ("Weekly", 14));
+            var page = this.RenderPage<Schedule>();
+            page.WaitForAssertion(() => Assert.Contains("Pump drill", page.Find(".e-gantt").TextContent), Wait);
+
+            ClickInPage(page, "All");
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { 0, 0, 7 }, this.ScheduleRowStarts(page, "Pump drill")), Wait);
+        }
+
+        /// <summary>The days from today on which the schedule's rows of the audit (its parent row first) start.</summary>
+        private IEnumerable<int> ScheduleRowStarts(IRenderedComponent<Schedule> page, string title) =>
+            page.FindAll(".e-gantt tbody tr").Where(r => r.TextContent.Contains(title))
+                .Select(r => (DateTime.ParseExact(r.QuerySelectorAll("td")[3].TextContent.Trim(), FormatConstants.DateFormat, CultureInfo.CurrentCulture) - DateTime.Today).Days);
+
         [Fact]
         public async Task Audit_AnsweringAQuestion_StoresTheAnswer()
         {

@@ -198,9 +198,9 @@ namespace Comet.Application.Assured.Schedule
 
         public void ShowAll()
         {
-            // Starts from the earliest StartDate, or today when there are no audits, and clears
-            // the end so nothing is cut off at the end.
-            this.StartValue = unFilteredAudits.Any() ? unFilteredAudits.Min(e => e.StartDate)
+            // Starts from the earliest DisplayStartDate (the actual start, else the planned one),
+            // or today when there are no audits, and clears the end so nothing is cut off at the end.
+            this.StartValue = unFilteredAudits.Any() ? unFilteredAudits.Min(e => e.DisplayStartDate)
                 : DateTime.UtcNow.Date;
             this.EndValue = null;
             this.OnDateChange();
