@@ -376,6 +376,13 @@ namespace CometApi
 
                     return Results.Json(everyRecord, Json);
                 case "Delete":
+                    // A record of a store whose routes name "owns=" takes the record it owns with it (a SID tile its comet factor).
+                    if (RouteTable.All().Select(r => r.Store == resource ? r.Arg("owns") : null).FirstOrDefault(o => o is not null) is string deletedOwns && store.Get(resource, id) is JsonObject deleted)
+                    {
+                        DocumentStore.Set(deleted, deletedOwns.Split(':')[0], false);
+                        Owned(store, deletedOwns, resource, deleted, id);
+                    }
+
                     return store.Remove(resource, id) ? Results.Json(id, Json) : Results.NotFound();
                 case "DeleteUnused":
                     if (InUse(store, route, resource, id))
@@ -929,7 +936,7 @@ namespace CometApi
         /// <summary>
         /// "owns=Flag:store:Group:Field,...": while the record's Flag is true it owns one record of the store, which names the record
         /// and holds its Group and Fields, numbered next among the store's records of that Group, the record naming it in turn; when
-        /// the flag is cleared that record goes (a SID tile marked a comet factor is its investigation's next comet factor).
+        /// the flag is cleared, or the record deleted, that record goes (a SID tile marked a comet factor is its investigation's next comet factor).
         /// </summary>
         private static JsonObject Owned(DocumentStore store, string owns, string resource, JsonObject record, Guid id)
         {

@@ -16,11 +16,11 @@ namespace CometApi
             "auditsectionquestion LGCUD", "auditsectionquestionattachment LGCD", "auditsectionquestionfinding LGD",
             "auditsectionquestionfindingdocument LGCD", "auditteammember LGUD", "audittemplate U",
             "audittemplatesection LGCUD", "audittemplatesectionquestion LCUD", "audittemplatesectionquestiondocument LGCUD",
-            "audittype LGCUD", "auditvendor LGCUD", "caseattachment CUD", "casecomment LG",
+            "audittype LGCUD", "auditvendor LGCUD", "caseattachment UD", "casecomment LG",
             "category GCUX", "change LGCUD", "cometfactorperformancefactor D", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGC", "investigationcomment LGU",
-            "investigationdocument LGCUD", "investigationevent LGD", "investigationeventdata LGD",
+            "investigationdocument LGUD", "investigationevent LGD", "investigationeventdata LGD",
             "investigationeventdatalatentfactor LGCUD", "investigationeventlatentfactor LGCUD", "investigationhazard CD",
             "investigationrootcause CUD", "investigationtask UD", "investigationtimelog C", "investigationuser LGCUD",
             "investigationuserrole LGCUD", "location GCU", "pdfsetting L", "performancefactor L", "questionset GD",
@@ -192,6 +192,8 @@ namespace CometApi
             "POST caseaction/caseactions Page store=actionentity CaseId=!null",
             "POST caseaction/caseactions/fields Fields store=actionentity CaseId=!null",
             "GET caseaction/getbycaseactiontracker/{caseId} ListBy store=actionentity",
+            // A case's attachments as the audit's: a link added is dated and signed by its maker, as a file uploaded is signed.
+            "POST caseattachment Create stamp=created author=createdBy",
             "GET caseattachment/attachmentsbycaseid/{caseId}/{imagesOnly} ListBy images=imagesOnly",
             "GET caseattachment/downloadfile/{id} Download",
             "POST caseattachment/uploadfile/{caseId} Upload author=createdBy",
@@ -310,6 +312,8 @@ namespace CometApi
             "GET investigationcomment/get-by-investigation/{investigationId} ListBy",
             // A chat message is dated and signed by its writer, as a case's is.
             "POST investigationcomment Create stamp=created author=createdBy",
+            // An investigation's attachments as the audit's: a link added is dated and signed by its maker, as a file uploaded is signed.
+            "POST investigationdocument Create stamp=created author=createdBy",
             "GET investigationdocument/byinvestigation/{investigationId} ListBy",
             "GET investigationdocument/downloadfile/{id} Download",
             "GET investigationdocument/getdocuments/{investigationId} ListBy images=false",

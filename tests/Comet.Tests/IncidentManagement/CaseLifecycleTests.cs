@@ -433,7 +433,8 @@ namespace Comet.Tests.IncidentManagement
 
         /// <summary>
         /// A picture and a text file uploaded to a case through its attachments service: Images lists only the picture and Files only
-        /// the text file, each naming who uploaded it.
+        /// the text file, each naming who uploaded it; a link added on the attachments dialog of its toolbar reads the day it was added
+        /// and its maker.
         /// </summary>
         [Fact]
         public async Task Attachments_ListImagesApartFromFiles_EachWithItsUploader()
@@ -451,6 +452,13 @@ namespace Comet.Tests.IncidentManagement
             await attachments.LoadAllDocumentsAsync(caseId);
             Assert.Equal(new[] { ("floor.png", "Admin User") }, (await attachments.Images.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
             Assert.Equal(new[] { ("notes.txt", "Admin User") }, (await attachments.Documents.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
+
+            ClickInPage(this.RenderCase<CaseActions>(caseId), "Attachments");
+            this.DialogInput("Display name").Change("Cleaning rota");
+            this.DialogInput("Paste link").Change("https://files.example/rota");
+            await this.Dialogs.InvokeAsync(() => this.Dialogs.Find(".e-dialog form").Submit());
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll(".e-grid tr"), r => r.TextContent.Contains("Cleaning rota")
+                && r.TextContent.Contains("Admin User") && r.TextContent.Contains(DateTime.UtcNow.ToString(FormatConstants.DateFormat))), Wait);
         }
 
         /// <summary>

@@ -141,6 +141,47 @@ namespace Comet.Tests.Investigation
         }
 
         /// <summary>
+        /// On the SID grid, an event and an event data raised as comet factors through their dialog, beside two other events so raised,
+        /// and then deleted as their tiles delete them, take their factors with them: /comet-factors and /root-cause-analysis list only
+        /// the other two, in their order and numbers.
+        /// </summary>
+        [Fact]
+        public async Task CometFactors_ADeletedEventsAndEventDatasFactors_GoWithThem_AndTheOthersKeepTheirOrder()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Tank overfilled");
+            var state = this.Services.GetRequiredService<IInvestigationStateUiService>();
+            await state.InitAsync(investigationId);
+            var events = this.Services.GetRequiredService<IInvestigationEventUiService>();
+            var eventDatas = this.Services.GetRequiredService<IInvestigationEventDataUiService>();
+            var gauge = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Gauge stuck" });
+            var alarm = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Alarm ignored" });
+            var reading = await eventDatas.CreateAsync(new() { InvestigationEventId = alarm.InvestigationEventId, Description = "High level reading" });
+            var valve = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Valve left open" });
+            this.RenderHost();
+            foreach (var raised in new[] { gauge, alarm })
+            {
+                state.SetSelectedEvent(raised);
+                await this.AnswerCometFactorDialogAsync(false, "2", "2", "1");
+            }
+
+            state.SetSelectedEventData(reading);
+            await this.AnswerCometFactorDialogAsync(true, "2", "2", "1");
+            state.SetSelectedEvent(valve);
+            await this.AnswerCometFactorDialogAsync(false, "2", "2", "1");
+
+            await events.DeleteAsync(gauge.InvestigationEventId);
+            await eventDatas.DeleteAsync(reading.InvestigationEventDataId);
+
+            var cometFactors = this.Services.GetRequiredService<CometFactorsViewModel>();
+            await cometFactors.InitAsync(investigationId);
+            Assert.Equal(new[] { (2, "Alarm ignored"), (4, "Valve left open") }, cometFactors.CometFactors.Select(f => (f.Number, f.Event?.Description)));
+            var rootCauseAnalysis = this.Services.GetRequiredService<RootCauseAnalysisViewModel>();
+            await rootCauseAnalysis.InitAsync(investigationId);
+            Assert.Equal(new[] { (2, "Alarm ignored"), (4, "Valve left open") }, rootCauseAnalysis.CometFactors.Select(f => (f.Number, f.Event?.Description)));
+        }
+
+        /// <summary>
         /// With the third-party opt-out on in the settings, "Cf opt out" in a factor's tile menu opens its dialog, whose justification
         /// opts the factor out; on the page loaded again its tile shows it opted out and its menu offers "Cf opt in", which opts it back in.
         /// </summary>

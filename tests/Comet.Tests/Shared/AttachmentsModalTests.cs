@@ -1,6 +1,7 @@
 using System.Reactive.Linq;
 using Bunit;
 using Xunit;
+using Comet.Common.Constants;
 using Comet.DialogSystem;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
@@ -71,7 +72,8 @@ namespace Comet.Tests.Shared
 
         /// <summary>
         /// A picture and a text file uploaded to an investigation made on its dialog, through its attachments service: Images lists only
-        /// the picture and Files only the text file, each naming who uploaded it.
+        /// the picture and Files only the text file, each naming who uploaded it; a link added on its attachments dialog reads the day
+        /// it was added and its maker.
         /// </summary>
         [Fact]
         public async Task Attachments_ListImagesApartFromFiles_EachWithItsUploader()
@@ -88,6 +90,13 @@ namespace Comet.Tests.Shared
             await attachments.LoadAllDocumentsAsync(investigationId);
             Assert.Equal(new[] { ("gauge.png", "Admin User") }, (await attachments.Images.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
             Assert.Equal(new[] { ("readings.txt", "Admin User") }, (await attachments.Documents.FirstAsync()).Select(a => (a.Name, a.CreatedBy)));
+
+            var modal = await this.OpenAttachmentsAsync(investigationId);
+            await ActAsync(modal, "input[placeholder='Display name']", _ => true, i => i.Change("Boiler drawings"));
+            await ActAsync(modal, "input[placeholder='Paste link']", _ => true, i => i.Change("https://files.example/boiler"));
+            await ActAsync(modal, "form", _ => true, f => f.Submit());
+            modal.WaitForAssertion(() => Assert.Contains(modal.FindAll(".e-grid tr"), r => r.TextContent.Contains("Boiler drawings")
+                && r.TextContent.Contains("Admin User") && r.TextContent.Contains(DateTime.UtcNow.ToString(FormatConstants.DateFormat))), Wait);
         }
 
         /// <summary>Opens the dialog as an investigation's toolbar does, through the modal service.</summary>
