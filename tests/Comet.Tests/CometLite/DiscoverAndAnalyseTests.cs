@@ -72,5 +72,29 @@ namespace Comet.Tests.CometLite
             page.Find(".main-image").Click();
             this.Dialogs.WaitForAssertion(() => Assert.Equal(drawn, this.Dialogs.Find(".image-container img").GetAttribute("src")), Wait);
         }
+
+        /// <summary>
+        /// The attachments dialog over the gallery draws a picture uploaded in it once the list reaches it again from outside the
+        /// upload, as the gallery reloads it when the investigation is refreshed, and is not left showing the images spinner.
+        /// </summary>
+        [Fact]
+        public async Task AttachmentsDialog_DrawsItsPictures_WhenTheListArrivesOutsideTheUpload()
+        {
+            await this.SignInAsync();
+            var (investigationId, _, _) = await this.CreateLiteInvestigationAsync("Hoist fall");
+            var attachments = this.Services.GetRequiredService<IInvestigationDocumentUiService>();
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            this.RenderPage<CometLiteImageGallery>(p => p.Add(c => c.IsEdit, true));
+            await this.Dialogs.InvokeAsync(() => { _ = this.Services.GetRequiredService<ICometModalUiService>().ShowInvestigationAttachmentsModal(investigationId, attachments, false); });
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, "hoist.png", contentType: "image/png"));
+            this.Dialogs.WaitForAssertion(() => Assert.Single(this.Dialogs.FindAll(".image-gallery .image-container")), Wait);
+
+            // The gallery's reload, awaited here so that its list has arrived.
+            await attachments.LoadAllImagesAsync(investigationId);
+
+            this.Dialogs.WaitForAssertion(() => Assert.Empty(this.Dialogs.FindAll(".image-gallery-spinner")), Wait);
+            Assert.Single(this.Dialogs.FindAll(".image-gallery .image-container"));
+        }
     }
 }

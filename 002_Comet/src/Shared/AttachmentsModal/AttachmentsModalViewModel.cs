@@ -100,11 +100,10 @@ namespace Comet.Shared.AttachmentsModal
 
         public void OnNextImages(List<AttachmentModelBase> images)
         {
-            // ImagesLoading is raised and cleared around the swap; SetValue is called with false
-            // for it, and the shown code does not say what that argument controls.
-            ImagesLoading = true;
-            Images = images;
+            // ImagesLoading raises no change notice, so it is cleared before Images, whose notice
+            // draws the dialog: a list arriving outside the upload's handler is drawn, not a spinner.
             ImagesLoading = false;
+            Images = images;
         }
 
         public void Dispose()
