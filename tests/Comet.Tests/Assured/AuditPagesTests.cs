@@ -528,6 +528,7 @@ namespace Comet.Tests.Assured
             await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Mooring lines"));
             await PickInFieldAsync(this.Dialogs, InvestigationResources.LocationReq, "Mooring deck");
             await PickInFieldAsync(this.Dialogs, InvestigationResources.TypeReq, "Safety");
+            WaitForLead(this.Dialogs);
             await ClickAsync(this.Dialogs, "Save");
             await ClickAsync(this.Dialogs, "OK");
 
@@ -571,6 +572,7 @@ namespace Comet.Tests.Assured
                 await InFieldAsync(this.Dialogs, date, "input[type=date]", input => input.Change(DateTime.Today.ToString("yyyy-MM-dd")));
             }
 
+            WaitForLead(this.Dialogs);
             await ClickAsync(this.Dialogs, "Save");
             // Promoted to a full investigation, at the location picked.
             await ClickAsync(this.Dialogs, "OK");

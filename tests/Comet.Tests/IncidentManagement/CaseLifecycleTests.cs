@@ -61,6 +61,10 @@ namespace Comet.Tests.IncidentManagement
 
             var number = int.Parse(Text(this.Api.Store.Get("case", first), "caseNumberString"));
             Assert.Equal((number + 1).ToString(), Text(this.Api.Store.Get("case", second), "caseNumberString"));
+            // The dashboard that reported them reloads its table once the dialog has closed; a search made before that load is
+            // answered would be overwritten by it, so the cases are searched for on the dashboard opened again.
+            await this.DisposeComponentsAsync();
+            page = this.RenderPage<CaseDashboard>();
             SearchCases(page, "cable", "Trip over a cable");
             page.WaitForAssertion(() => Assert.Equal(new[] { (number + 1).ToString(), "Trip over a cable" },
                 page.FindAll("tr.e-row").Single(r => r.TextContent.Contains("Trip over a cable")).QuerySelectorAll("td").Take(2).Select(c => c.TextContent.Trim())), Wait);

@@ -35,6 +35,7 @@ namespace Comet.Tests.Infrastructure
             await PickInFieldAsync(host, InvestigationResources.LocationReq, location);
             await PickInFieldAsync(host, InvestigationResources.TypeReq, "Safety");
             await InFieldAsync(host, InvestigationResources.InvestigationFormatReq, $"input[value='{format}']", radio => radio.Change(format));
+            WaitForLead(host);
             if (lead is not null)
             {
                 await PickInFieldAsync(host, InvestigationResources.LeadInvestigator, lead);
@@ -80,6 +81,12 @@ namespace Comet.Tests.Infrastructure
                 Assert.True(DateTime.UtcNow < until, $"The address stayed {navigation.Uri}.");
             }
         }
+
+        /// <summary>
+        /// Waits until the investigation dialog shows a lead: the signed-in user, once its lookup of the users for the location and type is answered.
+        /// </summary>
+        protected static void WaitForLead<T>(IRenderedComponent<T> root) where T : IComponent =>
+            root.WaitForAssertion(() => Assert.NotEmpty(Field(root, InvestigationResources.LeadInvestigator).QuerySelector("[role='combobox']").TextContent.Trim()), DialogWait);
 
         /// <summary>The dialog's form column that holds the field with the given label.</summary>
         protected static IElement Field<T>(IRenderedComponent<T> root, string label) where T : IComponent =>

@@ -85,6 +85,7 @@ namespace Comet.Tests.Investigation
             await InFieldAsync(this.Host, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Crane toppled"));
             await PickInFieldAsync(this.Host, InvestigationResources.LocationReq, "North yard");
             await PickInFieldAsync(this.Host, InvestigationResources.TypeReq, "Safety");
+            WaitForLead(this.Host);
             this.ClickInHost(InvestigationResources.Create);
 
             await this.WaitForApiAsync("investigation", all => all.Any(i => Text(i, "name") == "Crane toppled"));
