@@ -205,7 +205,7 @@ namespace Comet.Tests.IncidentManagement
 
         /// <summary>
         /// A case whose rating asks for an investigation, sent from its summary for a COMET Lite one made on the dialog it opens, is
-        /// linked to it: the summary offers "View Investigation", which opens it, and the dashboard lists the case as sent for it.
+        /// linked to it and led by its maker: the summary offers "View Investigation", which opens it, and the dashboard lists the case as sent for it.
         /// </summary>
         [Fact]
         public async Task Summary_CaseSentForCometLite_OffersItsInvestigation()
@@ -218,6 +218,7 @@ namespace Comet.Tests.IncidentManagement
             ClickInPage(summary, "Send for Investigation");
             this.ClickInDialog("COMET Lite Investigation");
             await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Dropped load investigation"));
+            WaitForLead(this.Dialogs);
             await ClickAsync(this.Dialogs, InvestigationResources.Create);
             ClickInPage(summary, "View Investigation");
 

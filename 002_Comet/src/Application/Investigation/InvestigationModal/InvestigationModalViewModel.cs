@@ -783,8 +783,8 @@ public class InvestigationModalViewModel : ViewModelBase, IDisposable
         InvestigationUpdateModel.LocationId = value;
 
         // The field change is raised so location validation messages update immediately, before
-        // the lead investigator lookup runs.
-        EditContext.NotifyFieldChanged(EditContext.Field(nameof(InvestigationUpdateModel.LocationId)));
+        // the lead investigator lookup runs; a case's location is copied in before the form exists.
+        EditContext?.NotifyFieldChanged(EditContext.Field(nameof(InvestigationUpdateModel.LocationId)));
         return FilterLookupsAndAssignLeadInvestigatorIfPossible();
     }
 
