@@ -760,10 +760,8 @@ namespace CometApi
                 children = children.Select(c => new JsonObject { [DocumentStore.IdName(childStore)] = DocumentStore.IdOf(childStore, c)?.ToString(), [levels[0][2]] = id.ToString(), [levels[0][3]] = c }).ToList();
             }
 
-            if (children.Count > 0 || DocumentStore.Find(owner, levels[0][1]) is not JsonArray)
-            {
-                DocumentStore.Set(owner, levels[0][1], new JsonArray(children.ToArray<JsonNode>()));
-            }
+            // The list is the store's: a copy that a save sent back is not kept (a tile deleted since would come back).
+            DocumentStore.Set(owner, levels[0][1], new JsonArray(children.ToArray<JsonNode>()));
 
             if (beside && levels.Length > 1)
             {

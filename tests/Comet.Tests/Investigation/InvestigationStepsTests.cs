@@ -143,7 +143,7 @@ namespace Comet.Tests.Investigation
         /// <summary>
         /// On the SID grid, an event and an event data raised as comet factors through their dialog, beside two other events so raised,
         /// and then deleted as their tiles delete them, take their factors with them: /comet-factors and /root-cause-analysis list only
-        /// the other two, in their order and numbers.
+        /// the other two, in their order and numbers, and the grid's read no longer holds the deleted data tile.
         /// </summary>
         [Fact]
         public async Task CometFactors_ADeletedEventsAndEventDatasFactors_GoWithThem_AndTheOthersKeepTheirOrder()
@@ -158,6 +158,9 @@ namespace Comet.Tests.Investigation
             var alarm = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Alarm ignored" });
             var reading = await eventDatas.CreateAsync(new() { InvestigationEventId = alarm.InvestigationEventId, Description = "High level reading" });
             var valve = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Valve left open" });
+            // As the grid holds it, read with its data tile, which its save sends back.
+            await state.RefreshInvestigationAsync();
+            alarm = state.Investigation.InvestigationEvents.Single(e => e.Description == "Alarm ignored");
             this.RenderHost();
             foreach (var raised in new[] { gauge, alarm })
             {
@@ -179,6 +182,8 @@ namespace Comet.Tests.Investigation
             var rootCauseAnalysis = this.Services.GetRequiredService<RootCauseAnalysisViewModel>();
             await rootCauseAnalysis.InitAsync(investigationId);
             Assert.Equal(new[] { (2, "Alarm ignored"), (4, "Valve left open") }, rootCauseAnalysis.CometFactors.Select(f => (f.Number, f.Event?.Description)));
+            await state.RefreshInvestigationAsync();
+            Assert.Empty(state.Investigation.InvestigationEvents.Single(e => e.Description == "Alarm ignored").InvestigationEventDatas);
         }
 
         /// <summary>
