@@ -145,7 +145,7 @@ namespace CometApi
                     if (route.Arg("one")?.Split(':') is [var oneWhen, var oneStore] && oneWhen.Split('=') is [var oneField, var oneValue]
                         && DocumentStore.Find(saved1, oneField)?.ToString() == oneValue)
                     {
-                        var owns = RouteTable.All().Select(r => r.Store == oneStore ? r.Arg("owns") : null).First(o => o is not null);
+                        var owns = OwnsOf(oneStore);
                         var one = new JsonObject { ["description"] = DocumentStore.Find(saved1, "name")?.DeepClone() };
                         DocumentStore.Set(one, owns.Split(':')[0], true);
                         DocumentStore.Set(one, DocumentStore.IdName(resource), DocumentStore.IdOf(resource, saved1).ToString());
@@ -377,7 +377,7 @@ namespace CometApi
                     return Results.Json(everyRecord, Json);
                 case "Delete":
                     // A record of a store whose routes name "owns=" takes the record it owns with it (a SID tile its comet factor).
-                    if (RouteTable.All().Select(r => r.Store == resource ? r.Arg("owns") : null).FirstOrDefault(o => o is not null) is string deletedOwns && store.Get(resource, id) is JsonObject deleted)
+                    if (OwnsOf(resource) is string deletedOwns && store.Get(resource, id) is JsonObject deleted)
                     {
                         DocumentStore.Set(deleted, deletedOwns.Split(':')[0], false);
                         Owned(store, deletedOwns, resource, deleted, id);
@@ -930,6 +930,11 @@ namespace CometApi
                 typeof(Handlers).GetMethod(rule, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { store, record, body });
             }
         }
+
+        /// <summary>
+        /// The "owns=" option that a route of the store names, or null.
+        /// </summary>
+        private static string OwnsOf(string resource) => RouteTable.All().Select(r => r.Store == resource ? r.Arg("owns") : null).FirstOrDefault(o => o is not null);
 
         /// <summary>
         /// "owns=Flag:store:Group:Field,...": while the record's Flag is true it owns one record of the store, which names the record
