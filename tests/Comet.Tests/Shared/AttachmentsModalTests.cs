@@ -99,6 +99,32 @@ namespace Comet.Tests.Shared
                 && r.TextContent.Contains("Admin User") && r.TextContent.Contains(DateTime.UtcNow.ToString(FormatConstants.DateFormat))), Wait);
         }
 
+        /// <summary>
+        /// Three pictures uploaded in the dialog, the middle one deleted through its tile's menu: the other two stay drawn, each tile
+        /// its own picture, and no spinner is left.
+        /// </summary>
+        [Fact]
+        public async Task Attachments_DeletingTheMiddleOfThreePictures_DrawsTheOtherTwo()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Crane tip");
+            var modal = await this.OpenAttachmentsAsync(investigationId);
+            string[] Drawn() => modal.FindAll(".image-container .image-name").Select(n => n.TextContent).ToArray();
+            foreach (var name in new[] { "gap.png", "rail.png", "hoist.png" })
+            {
+                modal.WaitForAssertion(() => modal.FindComponent<InputFile>(), Wait);
+                modal.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, name, contentType: "image/png"));
+                modal.WaitForAssertion(() => Assert.Contains(name, Drawn()), Wait);
+            }
+
+            await ActAsync(modal, ".image-container", c => c.TextContent.Contains("rail.png"), c => c.QuerySelector(".image-menu button").Click());
+            await ActAsync(modal, ".image-menu li#delete", _ => true, li => li.Click());
+            await ClickAsync(modal, "Yes");
+
+            modal.WaitForAssertion(() => Assert.Equal(new[] { "gap.png", "hoist.png" }, Drawn()), Wait);
+            Assert.Empty(modal.FindAll(".image-gallery-spinner"));
+        }
+
         /// <summary>Opens the dialog as an investigation's toolbar does, through the modal service.</summary>
         private async Task<IRenderedComponent<ModalDialogHost>> OpenAttachmentsAsync(Guid investigationId)
         {
