@@ -24,7 +24,12 @@ window.downloadFromByteArray = (options, fileName, contentType) => {
     setTimeout(() => URL.revokeObjectURL(url), 10000);
 };
 
-window.focus = (id) => document.getElementById(id)?.focus();
+// A box is often asked for focus as it is set to show, before the render that draws it: it is looked for again for a few frames.
+window.focus = (id, frames = 10) => {
+    const element = document.getElementById(id);
+    if (element) element.focus();
+    else if (frames > 0) requestAnimationFrame(() => window.focus(id, frames - 1));
+};
 window.blur = (id) => document.getElementById(id)?.blur();
 
 window.scrollLeft = (id) => document.getElementById(id)?.scrollBy({ left: -200, behavior: 'smooth' });

@@ -142,8 +142,8 @@ public class InvestigationEventTileCreate : ComponentBase, IDisposable
     public async Task AddNew()
     {
         ViewModel.AddNew();
-        // The input only exists once IsAddingNew is true, so focusing straight after AddNew relies
-        // on the element being rendered by the time the JavaScript call runs.
+        // The input only exists once IsAddingNew is true; the JavaScript focus waits for the render
+        // that draws it.
         await Focus();
     }
 
