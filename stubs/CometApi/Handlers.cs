@@ -376,14 +376,13 @@ namespace CometApi
 
                     return Results.Json(everyRecord, Json);
                 case "Delete":
-                    // A record of a store whose routes name "owns=" takes the record it owns with it (a SID tile its comet factor).
-                    if (OwnsOf(resource) is string deletedOwns && store.Get(resource, id) is JsonObject deleted)
+                    // "with=store": the store's records that belong to the record go with it, each taking what it owns (an event's data tiles).
+                    foreach (var child in route.Arg("with") is string withStore ? Children(store, withStore, resource, id) : new List<JsonObject>())
                     {
-                        DocumentStore.Set(deleted, deletedOwns.Split(':')[0], false);
-                        Owned(store, deletedOwns, resource, deleted, id);
+                        Deleted(store, route.Arg("with"), DocumentStore.IdOf(route.Arg("with"), child).Value);
                     }
 
-                    return store.Remove(resource, id) ? Results.Json(id, Json) : Results.NotFound();
+                    return Deleted(store, resource, id) ? Results.Json(id, Json) : Results.NotFound();
                 case "DeleteUnused":
                     if (InUse(store, route, resource, id))
                     {
@@ -929,6 +928,20 @@ namespace CometApi
             {
                 typeof(Handlers).GetMethod(rule, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { store, record, body });
             }
+        }
+
+        /// <summary>
+        /// Removes the record; one of a store whose routes name "owns=" takes the record it owns with it (a SID tile its comet factor).
+        /// </summary>
+        private static bool Deleted(DocumentStore store, string resource, Guid id)
+        {
+            if (OwnsOf(resource) is string owns && store.Get(resource, id) is JsonObject deleted)
+            {
+                DocumentStore.Set(deleted, owns.Split(':')[0], false);
+                Owned(store, owns, resource, deleted, id);
+            }
+
+            return store.Remove(resource, id);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace CometApi
             "category GCUX", "change LGCUD", "cometfactorperformancefactor D", "cometlitenote GD", "companyinfo LGCU",
             "hoursworked CU", "investigation LD", "investigationaction D", "investigationbarrier GCUD",
             "investigationchange GCUD", "investigationcometfactor LGC", "investigationcomment LGU",
-            "investigationdocument LGUD", "investigationevent LGD", "investigationeventdata LGD",
+            "investigationdocument LGUD", "investigationevent LG", "investigationeventdata LGD",
             "investigationeventdatalatentfactor LGCUD", "investigationeventlatentfactor LGCUD", "investigationhazard CD",
             "investigationrootcause CUD", "investigationtask UD", "investigationtimelog C", "investigationuser LGCUD",
             "investigationuserrole LGCUD", "location GCU", "pdfsetting L", "performancefactor L", "questionset GD",
@@ -320,6 +320,7 @@ namespace CometApi
             "GET investigationdocument/getimages/{investigationId} ListBy images=true",
             "POST investigationdocument/uploadfile/{investigationId} Upload author=createdBy",
             "GET investigationevent/byinvestigation/{investigationId} ListBy",
+            "DELETE investigationevent/{id:guid} Delete with=investigationeventdata",
             "PUT investigationevent/{id:guid} Update owns=IsCometFactor:investigationcometfactor:investigationId:description,isHumanFactor",
             // A new event or supporting data is dated and signed by its maker, as its editor requires.
             "POST investigationevent Create investigationEventDatas=[] investigationTasks=[] investigationDocuments=[] investigationBarriers=[] investigationChanges=[] stamp=created,modified author=createdBy:modifiedBy",

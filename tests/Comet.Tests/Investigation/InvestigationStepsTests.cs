@@ -142,8 +142,9 @@ namespace Comet.Tests.Investigation
 
         /// <summary>
         /// On the SID grid, an event and an event data raised as comet factors through their dialog, beside two other events so raised,
-        /// and then deleted as their tiles delete them, take their factors with them: /comet-factors and /root-cause-analysis list only
-        /// the other two, in their order and numbers, and the grid's read no longer holds the deleted data tile.
+        /// and then deleted as their tiles delete them, take their factors with them, the event its two data tiles and the factor one
+        /// of them owns: /comet-factors and /root-cause-analysis list only the other two, in their order and numbers, the next factor
+        /// numbered after them, and the grid's read no longer holds the deleted data tiles.
         /// </summary>
         [Fact]
         public async Task CometFactors_ADeletedEventsAndEventDatasFactors_GoWithThem_AndTheOthersKeepTheirOrder()
@@ -155,6 +156,8 @@ namespace Comet.Tests.Investigation
             var events = this.Services.GetRequiredService<IInvestigationEventUiService>();
             var eventDatas = this.Services.GetRequiredService<IInvestigationEventDataUiService>();
             var gauge = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Gauge stuck" });
+            var needle = await eventDatas.CreateAsync(new() { InvestigationEventId = gauge.InvestigationEventId, Description = "Needle frozen" });
+            await eventDatas.CreateAsync(new() { InvestigationEventId = gauge.InvestigationEventId, Description = "Glass fogged" });
             var alarm = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Alarm ignored" });
             var reading = await eventDatas.CreateAsync(new() { InvestigationEventId = alarm.InvestigationEventId, Description = "High level reading" });
             var valve = await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Valve left open" });
@@ -172,18 +175,22 @@ namespace Comet.Tests.Investigation
             await this.AnswerCometFactorDialogAsync(true, "2", "2", "1");
             state.SetSelectedEvent(valve);
             await this.AnswerCometFactorDialogAsync(false, "2", "2", "1");
+            state.SetSelectedEventData(needle);
+            await this.AnswerCometFactorDialogAsync(true, "2", "2", "1");
 
             await events.DeleteAsync(gauge.InvestigationEventId);
             await eventDatas.DeleteAsync(reading.InvestigationEventDataId);
+            state.SetSelectedEvent(await events.CreateAsync(new() { InvestigationId = investigationId, Description = "Level unchecked" }));
+            await this.AnswerCometFactorDialogAsync(false, "2", "2", "1");
 
             var cometFactors = this.Services.GetRequiredService<CometFactorsViewModel>();
             await cometFactors.InitAsync(investigationId);
-            Assert.Equal(new[] { (2, "Alarm ignored"), (4, "Valve left open") }, cometFactors.CometFactors.Select(f => (f.Number, f.Event?.Description)));
+            Assert.Equal(new[] { (2, "Alarm ignored"), (4, "Valve left open"), (5, "Level unchecked") }, cometFactors.CometFactors.Select(f => (f.Number, f.Event?.Description)));
             var rootCauseAnalysis = this.Services.GetRequiredService<RootCauseAnalysisViewModel>();
             await rootCauseAnalysis.InitAsync(investigationId);
-            Assert.Equal(new[] { (2, "Alarm ignored"), (4, "Valve left open") }, rootCauseAnalysis.CometFactors.Select(f => (f.Number, f.Event?.Description)));
+            Assert.Equal(new[] { (2, "Alarm ignored"), (4, "Valve left open"), (5, "Level unchecked") }, rootCauseAnalysis.CometFactors.Select(f => (f.Number, f.Event?.Description)));
             await state.RefreshInvestigationAsync();
-            Assert.Empty(state.Investigation.InvestigationEvents.Single(e => e.Description == "Alarm ignored").InvestigationEventDatas);
+            Assert.Empty(state.Investigation.InvestigationEvents.SelectMany(e => e.InvestigationEventDatas));
         }
 
         /// <summary>
