@@ -237,8 +237,25 @@ namespace CometApi
                     return route.Arg("then") == "list" ? Results.Json(store.All(resource), Json)
                         : route.Arg("then") == "former" ? Results.Json(Where(store.All(resource), former), Json) : Results.Json(saved, Json);
                 case "SaveBy":
-                    var existing = Select(store, resource, keys, route, context).FirstOrDefault();
                     var replacement = await BodyAsync(context) as JsonObject ?? new JsonObject();
+                    // "by=Property": the record is the one that also holds the body's value of that property (a case's classification of
+                    // a category), and it takes the values the body carries, keeping the others.
+                    if (route.Arg("by") is string by)
+                    {
+                        keys.Add(new(by, DocumentStore.Find(replacement, by)?.ToString()));
+                    }
+
+                    var existing = Select(store, resource, keys, route, context).FirstOrDefault();
+                    if (route.Arg("by") is not null && existing is not null)
+                    {
+                        foreach (var carried in replacement.Where(p => p.Value is not null).ToList())
+                        {
+                            DocumentStore.Set(existing, carried.Key, carried.Value.DeepClone());
+                        }
+
+                        replacement = existing;
+                    }
+
                     foreach (var key in keys)
                     {
                         DocumentStore.Set(replacement, key.Key, key.Value);

@@ -204,6 +204,30 @@ namespace Comet.Tests.IncidentManagement
         }
 
         /// <summary>
+        /// A category's actual severity, potential risk and likelihood, each picked on the classification step in that order, are
+        /// all read back with the score they meet.
+        /// </summary>
+        [Fact]
+        public async Task Classification_KeepsEachChoiceOfACategory()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Slip by the loading bay", "Slips and trips", "North site");
+            var viewModel = this.Service<CaseClassificationViewModel>();
+            await viewModel.InitAsync(caseId);
+            var (firstAid, lostTime) = (viewModel.FilteredImpacts.Single(i => i.Impact == "First aid"), viewModel.FilteredImpacts.Single(i => i.Impact == "Lost time injury"));
+            var likely = viewModel.CaseSnapshot.RiskMatrixLikelihoods.Single(l => l.Name == "Likely").RiskMatrixLikelihoodId;
+
+            await viewModel.UpdateActualSeverity(firstAid);
+            await viewModel.UpdatePotentialRisk(lostTime);
+            await viewModel.UpdateLikelihood(lostTime, likely);
+
+            var read = viewModel.CategoryClassification;
+            Assert.Equal((firstAid.RiskMatrixImpactId, lostTime.RiskMatrixImpactId, likely), (read.ActualSeverityRiskMatrixImpactId, read.PotentialRiskRiskMatrixImpactId, read.RiskMatrixLikelihoodId));
+            Assert.Equal("High", viewModel.CaseSnapshot.RiskMatrixScores.Single(s => s.RiskMatrixScoreId == read.RiskMatrixScoreLocation.RiskMatrixScoreId).Name);
+        }
+
+        /// <summary>
         /// A case whose rating asks for an investigation, sent from its summary for a COMET Lite one made on the dialog it opens, is
         /// linked to it and led by its maker: the summary offers "View Investigation", which opens it, and the dashboard lists the case as sent for it.
         /// </summary>
