@@ -11,7 +11,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Comet.Tests.Shared
 {
     /// <summary>
-    /// The attachments dialog over an investigation's documents: a link added, listed, opened and
+    /// The attachments dialog over an investigation's documents: a link added (a click on Add submits its form), listed, opened and
     /// removed.
     /// </summary>
     public class AttachmentsModalTests : SharedTests
@@ -21,14 +21,14 @@ namespace Comet.Tests.Shared
         }
 
         [Fact]
-        public async Task Attachments_AddsALink_ListsAndOpensIt_ThenRemovesItAfterYes()
+        public async Task Attachments_AddsALinkOnAClickOnAdd_ListsAndOpensIt_ThenRemovesItAfterYes()
         {
             var investigationId = Guid.NewGuid();
             var modal = await this.OpenAttachmentsAsync(investigationId);
 
             await ActAsync(modal, "input[placeholder='Display name']", _ => true, i => i.Change("Site photos"));
             await ActAsync(modal, "input[placeholder='Paste link']", _ => true, i => i.Change("https://files.example/site"));
-            await ActAsync(modal, "form", _ => true, f => f.Submit());
+            await ClickAsync(modal, "Add");
 
             await this.WaitForApiAsync("investigationdocument", documents => documents.Any(d =>
                 Text(d, "investigationId") == investigationId.ToString() && Text(d, "hyperlink") == "https://files.example/site"));
