@@ -30,6 +30,7 @@ using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Comet.UiServices.Interface;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
 
@@ -205,11 +206,14 @@ namespace Comet.Tests.IncidentManagement
 
         /// <summary>
         /// A case whose rating asks for an investigation, sent from its summary for a COMET Lite one made on the dialog it opens, is
-        /// linked to it and led by its maker: the summary offers "View Investigation", which opens it, and the dashboard lists the case as sent for it.
+        /// linked to it and led by its maker, shown as Lead though the lead's lookup answers after the dialog is drawn: the summary offers
+        /// "View Investigation", which opens it, and the dashboard lists the case as sent for it.
         /// </summary>
         [Fact]
         public async Task Summary_CaseSentForCometLite_OffersItsInvestigation()
         {
+            var leadLookup = new HeldRequests("/user/investigationmodal/");
+            this.Services.AddScoped(_ => new HttpClient(leadLookup) { BaseAddress = this.Api.BaseAddress });
             await this.SignInAsync();
             await this.SetUpRiskMatrixAsync();
             var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Dropped load", "Slips and trips", "North site");
@@ -218,6 +222,7 @@ namespace Comet.Tests.IncidentManagement
             ClickInPage(summary, "Send for Investigation");
             this.ClickInDialog("COMET Lite Investigation");
             await InFieldAsync(this.Dialogs, InvestigationResources.InvestigationNameReq, "input", input => input.Change("Dropped load investigation"));
+            leadLookup.Release();
             WaitForLead(this.Dialogs);
             await ClickAsync(this.Dialogs, InvestigationResources.Create);
             ClickInPage(summary, "View Investigation");
@@ -464,6 +469,24 @@ namespace Comet.Tests.IncidentManagement
             await this.Dialogs.InvokeAsync(() => this.Dialogs.Find(".e-dialog form").Submit());
             this.Dialogs.WaitForAssertion(() => Assert.Contains(this.Dialogs.FindAll(".e-grid tr"), r => r.TextContent.Contains("Cleaning rota")
                 && r.TextContent.Contains("Admin User") && r.TextContent.Contains(DateTime.UtcNow.ToString(FormatConstants.DateFormat))), Wait);
+        }
+
+        /// <summary>Holds the requests whose path starts with the given one until released.</summary>
+        private sealed class HeldRequests(string path) : DelegatingHandler(new HttpClientHandler())
+        {
+            private readonly TaskCompletionSource released = new(TaskCreationOptions.RunContinuationsAsynchronously);
+
+            public void Release() => this.released.SetResult();
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                if (request.RequestUri.AbsolutePath.StartsWith(path, StringComparison.OrdinalIgnoreCase))
+                {
+                    await this.released.Task;
+                }
+
+                return await base.SendAsync(request, cancellationToken);
+            }
         }
 
         /// <summary>

@@ -690,8 +690,9 @@ public class InvestigationModalViewModel : ViewModelBase, IDisposable
     private async Task GetLocationAndTypeUsersAsync()
     {
         // This asks for users eligible for the selected location and incident type. The Value
-        // access relies on the caller having checked that LocationId is not null.
-        Users = await lookupUiService.GetInvestigationModalUsersAsync(
+        // access relies on the caller having checked that LocationId is not null. The list is
+        // drawn once the lead below is chosen, so the dialog shows the lead it holds.
+        users = await lookupUiService.GetInvestigationModalUsersAsync(
             locationId: InvestigationUpdateModel.LocationId.Value,
             incidentType: InvestigationUpdateModel.Type,
             investigationId: investigationId);
@@ -714,6 +715,8 @@ public class InvestigationModalViewModel : ViewModelBase, IDisposable
         {
             InvestigationUpdateModel.UserId = null;
         }
+
+        OnPropertyChanged(nameof(Users));
     }
 
     #endregion
