@@ -394,9 +394,12 @@ namespace CometApi
                     return Results.Json(everyRecord, Json);
                 case "Delete":
                     // "with=store": the store's records that belong to the record go with it, each taking what it owns (an event's data tiles).
-                    foreach (var child in route.Arg("with") is string withStore ? Children(store, withStore, resource, id) : new List<JsonObject>())
+                    if (route.Arg("with") is string withStore)
                     {
-                        Deleted(store, route.Arg("with"), DocumentStore.IdOf(route.Arg("with"), child).Value);
+                        foreach (var child in Children(store, withStore, resource, id))
+                        {
+                            Deleted(store, withStore, DocumentStore.IdOf(withStore, child).Value);
+                        }
                     }
 
                     return Deleted(store, resource, id) ? Results.Json(id, Json) : Results.NotFound();
