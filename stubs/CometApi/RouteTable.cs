@@ -198,8 +198,9 @@ namespace CometApi
             "GET caseattachment/downloadfile/{id} Download",
             "POST caseattachment/uploadfile/{caseId} Upload author=createdBy",
             "GET casecategoryclassification/bycase/{caseId} ListBy",
-            // A case's classification of a category takes each choice sent onto those before it; only the clear route clears the potential risk.
-            "PUT casecategoryclassification/clearpotentialrisk/{caseId} SaveBy by=RiskMatrixCategoryId PotentialRiskRiskMatrixImpactId=null",
+            // A case's classification of a category takes each choice sent onto those before it; only the clear route clears the potential risk,
+            // and with it the likelihood and the rating (the score location) chosen with it.
+            "PUT casecategoryclassification/clearpotentialrisk/{caseId} SaveBy by=RiskMatrixCategoryId PotentialRiskRiskMatrixImpactId=null RiskMatrixLikelihoodId=null RiskMatrixScoreLocation=null",
             "PUT casecategoryclassification/{caseId} SaveBy by=RiskMatrixCategoryId",
             "GET casecomment/get-by-case/{caseId} ListBy",
             // A chat message is dated and signed by its writer.

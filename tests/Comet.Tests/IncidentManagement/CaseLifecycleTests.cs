@@ -229,6 +229,30 @@ namespace Comet.Tests.IncidentManagement
         }
 
         /// <summary>
+        /// A category's potential risk, cleared by an actual severity picked above it, takes the likelihood and the rating chosen with
+        /// it: the category is read back with its actual severity alone.
+        /// </summary>
+        [Fact]
+        public async Task Classification_ClearedPotentialRiskTakesItsLikelihoodAndRating()
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Slip by the canteen", "Slips and trips", "North site");
+            var viewModel = this.Service<CaseClassificationViewModel>();
+            await viewModel.InitAsync(caseId);
+            var (firstAid, lostTime) = (viewModel.FilteredImpacts.Single(i => i.Impact == "First aid"), viewModel.FilteredImpacts.Single(i => i.Impact == "Lost time injury"));
+            var likely = viewModel.CaseSnapshot.RiskMatrixLikelihoods.Single(l => l.Name == "Likely").RiskMatrixLikelihoodId;
+
+            await viewModel.UpdatePotentialRisk(firstAid);
+            await viewModel.UpdateLikelihood(firstAid, likely);
+            await viewModel.UpdateActualSeverity(lostTime);
+
+            var read = viewModel.CategoryClassification;
+            Assert.Equal((lostTime.RiskMatrixImpactId, (Guid?)null, (Guid?)null), (read.ActualSeverityRiskMatrixImpactId, read.PotentialRiskRiskMatrixImpactId, read.RiskMatrixLikelihoodId));
+            Assert.Null(read.RiskMatrixScoreLocation);
+        }
+
+        /// <summary>
         /// A case whose rating asks for an investigation, sent from its summary for a COMET Lite one made on the dialog it opens, is
         /// linked to it and led by its maker, shown as Lead though the lead's lookup answers after the dialog is drawn: the summary offers
         /// "View Investigation", which opens it, and the dashboard lists the case as sent for it.
