@@ -26,6 +26,13 @@ namespace Syncfusion.Blazor.Buttons
         public static string Classes(params string[] classes) =>
             string.Join(" ", classes.Where(c => !string.IsNullOrWhiteSpace(c)));
 
+        // A drop-down's box, drawn as a div, has the look of the browser's own text box (the SfTextBox stand-in's input),
+        // greyed when disabled, and the height of a line: one with no placeholder and nothing picked is still seen and clicked.
+        public static string InputBoxStyle(bool enabled) =>
+            "min-height: 1.5em; padding: 1px 2px; " + (enabled
+                ? "border: 2px inset rgb(118, 118, 118); background-color: #fff;"
+                : "border: 2px inset rgba(118, 118, 118, 0.3); background-color: rgba(239, 239, 239, 0.3);");
+
         // A raw onchange handler given to a component runs too, after the bound value is set (Blazor does not bubble
         // the input's change up to the wrapper that carries it).
         public static Task RaiseOnChangeAsync(IReadOnlyDictionary<string, object> attributes, ChangeEventArgs args) =>
