@@ -211,13 +211,7 @@ namespace Comet.Tests.IncidentManagement
         [Fact]
         public async Task Classification_KeepsEachChoiceOfACategory()
         {
-            await this.SignInAsync();
-            await this.SetUpRiskMatrixAsync();
-            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Slip by the loading bay", "Slips and trips", "North site");
-            var viewModel = this.Service<CaseClassificationViewModel>();
-            await viewModel.InitAsync(caseId);
-            var (firstAid, lostTime) = (viewModel.FilteredImpacts.Single(i => i.Impact == "First aid"), viewModel.FilteredImpacts.Single(i => i.Impact == "Lost time injury"));
-            var likely = viewModel.CaseSnapshot.RiskMatrixLikelihoods.Single(l => l.Name == "Likely").RiskMatrixLikelihoodId;
+            var (viewModel, firstAid, lostTime, likely) = await this.ClassifyReportedCaseAsync("Slip by the loading bay");
 
             await viewModel.UpdateActualSeverity(firstAid);
             await viewModel.UpdatePotentialRisk(lostTime);
@@ -235,13 +229,7 @@ namespace Comet.Tests.IncidentManagement
         [Fact]
         public async Task Classification_ClearedPotentialRiskTakesItsLikelihoodAndRating()
         {
-            await this.SignInAsync();
-            await this.SetUpRiskMatrixAsync();
-            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), "Slip by the canteen", "Slips and trips", "North site");
-            var viewModel = this.Service<CaseClassificationViewModel>();
-            await viewModel.InitAsync(caseId);
-            var (firstAid, lostTime) = (viewModel.FilteredImpacts.Single(i => i.Impact == "First aid"), viewModel.FilteredImpacts.Single(i => i.Impact == "Lost time injury"));
-            var likely = viewModel.CaseSnapshot.RiskMatrixLikelihoods.Single(l => l.Name == "Likely").RiskMatrixLikelihoodId;
+            var (viewModel, firstAid, lostTime, likely) = await this.ClassifyReportedCaseAsync("Slip by the canteen");
 
             await viewModel.UpdatePotentialRisk(firstAid);
             await viewModel.UpdateLikelihood(firstAid, likely);
@@ -431,6 +419,19 @@ namespace Comet.Tests.IncidentManagement
             return Rows();
 
             List<string> Rows() => dashboard.FindAll("#CaseTableGrid tr.e-row").Select(r => r.TextContent).ToList();
+        }
+
+        // Signed in, with the risk matrix set up, a case reported on the dashboard opened on its classification step: its view model,
+        // the People category's two impacts and the Likely likelihood.
+        private async Task<(CaseClassificationViewModel, RiskMatrixImpactModel, RiskMatrixImpactModel, Guid)> ClassifyReportedCaseAsync(string name)
+        {
+            await this.SignInAsync();
+            await this.SetUpRiskMatrixAsync();
+            var caseId = await this.ReportCaseAsync(this.RenderPage<CaseDashboard>(), name, "Slips and trips", "North site");
+            var viewModel = this.Service<CaseClassificationViewModel>();
+            await viewModel.InitAsync(caseId);
+            return (viewModel, viewModel.FilteredImpacts.Single(i => i.Impact == "First aid"), viewModel.FilteredImpacts.Single(i => i.Impact == "Lost time injury"),
+                viewModel.CaseSnapshot.RiskMatrixLikelihoods.Single(l => l.Name == "Likely").RiskMatrixLikelihoodId);
         }
 
         /// <summary>
