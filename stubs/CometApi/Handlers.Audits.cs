@@ -19,8 +19,8 @@ namespace CometApi
         /// the server takes from each audit's template and references: the template (its approval and review flags), its name, whether
         /// it allows editing, its reference files, its question and audit scoring sets and the scores of its finding scoring set; the
         /// names of the location, lead auditor and function; the planned end, the planned duration's days after the planned start;
-        /// whether it is a parent (of recurring audits), or its parent's task number; and whether the reader may delete and restore it
-        /// (their roles hold the right to manage audits).
+        /// whether it is a parent (of recurring audits), or its parent's task number; whether the reader may delete and restore it
+        /// (their roles hold the right to manage audits); and the ids of its criteria, as its criteria selection holds them.
         /// </summary>
         private static Task<IResult> AuditReadAsync(HttpContext context, DocumentStore store, Route route, Guid id)
         {
@@ -51,6 +51,7 @@ namespace CometApi
                 DocumentStore.Set(audit, "isParent", store.All(route.Store).Any(a => DocumentStore.Find(a, "parentId")?.ToString() == auditId));
                 DocumentStore.Set(audit, "parentTaskId", Field(Linked(store, audit, route.Store, "parentId"), "taskId"));
                 DocumentStore.Set(audit, "canDeleteRestore", (rights & (long)AssuredPermissions.ManageAudits) != 0);
+                DocumentStore.Set(audit, "auditCriteriaIds", new JsonArray(Children(store, "auditcriteriaselection", route.Store, DocumentStore.IdOf(route.Store, audit).Value).Select(c => Field(c, "auditCriteriaId")).ToArray()));
             }
 
             return Task.FromResult(id == Guid.Empty ? Results.Json(audits, Json) : audits.Count == 1 ? Results.Json(audits[0], Json) : Results.NotFound());

@@ -484,7 +484,7 @@ namespace CometApi
                         store.Remove(resource, DocumentStore.IdOf(resource, old).Value);
                     }
 
-                    return Results.Json(items.Select(item =>
+                    var replaced = items.Select(item =>
                     {
                         var child = new JsonObject();
                         foreach (var key in keys)
@@ -494,7 +494,9 @@ namespace CometApi
 
                         DocumentStore.Set(child, route.Arg("item"), item?.DeepClone());
                         return store.Save(resource, child, Guid.NewGuid());
-                    }).ToList(), Json);
+                    }).ToList();
+                    // "then=sent" answers the items sent (an audit's criteria ids), not the records made of them.
+                    return route.Arg("then") == "sent" ? Results.Json(items, Json) : Results.Json(replaced, Json);
                 case "ReplaceDocs":
                     var documents = await BodyAsync(context) as JsonArray ?? new JsonArray();
                     foreach (var old in Select(store, resource, keys, route, context))

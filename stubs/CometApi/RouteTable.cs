@@ -114,7 +114,7 @@ namespace CometApi
             "POST auditreferencefile/uploadfile/{auditTemplateId} Upload",
             "GET auditcriteria/audit/{auditId} ListBy store=auditcriteriaselection",
             "POST auditcriteria/audit/{auditId} Replace item=AuditCriteriaId store=auditcriteriaselection",
-            "PUT auditcriteria/audit/{auditId} Replace item=AuditCriteriaId store=auditcriteriaselection",
+            "PUT auditcriteria/audit/{auditId} Replace item=AuditCriteriaId store=auditcriteriaselection then=sent",
             "POST auditfindingnote Create",
             "PUT auditfindingnote/{id} Update",
             "DELETE auditfindingnote/{id} Delete",

@@ -5,6 +5,8 @@ using System.Reactive.Threading.Tasks;
 using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
+using Comet.Application.Assured.AuditModal;
+using Comet.Application.Assured.QuestionModal;
 using Comet.Application.Assured.Services.Interfaces;
 using Comet.Application.Assured.Reporting;
 using Comet.Application.Assured.ReviewAndSelect;
@@ -17,7 +19,9 @@ using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
 using Comet.Common.Enums;
 using Comet.Model.Audit;
+using Comet.Model.AuditCriteria;
 using Comet.Model.AuditTemplateSection;
+using Comet.Model.Location;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
@@ -471,6 +475,34 @@ namespace Comet.Tests.Assured
             this.ClickInDialog("View Reference Files");
 
             this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "Rail standard" }, this.Dialogs.FindAll(".document-list-item p").Select(p => p.TextContent.Trim())), Wait);
+        }
+
+        /// <summary>An audit given two criteria on Create Audit offers both in its question's criteria box.</summary>
+        [Fact]
+        public async Task Audit_GivenTwoCriteriaOnCreate_OffersBothOnItsQuestion()
+        {
+            await this.SignInAsync();
+            foreach (var criterion in new[] { "Fire safety", "Working at height" })
+            {
+                await this.Service<IAuditCriteriaUiService>().PostAuditCriteriaAsync(new AuditCriteriaUpdateModel { Name = criterion });
+            }
+
+            await this.CreateTemplateAsync("Mast template", false, Array.Empty<string>(), ("Mast", "Ladders", "Are the mast ladders sound?"));
+            await this.Service<ILocationRestService>().PostAsync(new LocationUpdateModel { Name = "Mast site" });
+            var auditDialog = this.Service<AuditDialogViewModel>();
+            await auditDialog.InitAsync(Guid.Empty, null);
+            auditDialog.Audit.Title = "Mast audit";
+            auditDialog.Audit.LocationId = auditDialog.Locations.Single(l => l.Name == "Mast site").LocationId;
+            auditDialog.Audit.AuditTemplateId = auditDialog.AuditTemplates.Single(t => t.Name == "Mast template").AuditTemplateId;
+            auditDialog.SelectedAuditCriteria = auditDialog.AuditCriteria.Select(c => c.AuditCriteriaId).ToList();
+            await auditDialog.CreateAudit();
+            await this.Service<IAuditStateUiService>().InitAsync(auditDialog.Audit.AuditId);
+            var question = (await this.Service<IAuditRestService>().GetByIdAsync(auditDialog.Audit.AuditId)).AuditSections.Single().AuditSectionQuestions.Single();
+
+            var questionDialog = this.Service<QuestionDialogViewModel>();
+            await questionDialog.Init(null, question, false);
+
+            Assert.Equal(new[] { "Fire safety", "Working at height" }, questionDialog.AuditCriteria.Select(c => c.Name).Order());
         }
 
         /// <summary>A template saved on its form with "Allow editing during audit/inspection?" ticked offers "Add New" on its audits' sections.</summary>
