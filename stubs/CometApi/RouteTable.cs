@@ -88,10 +88,10 @@ namespace CometApi
             "GET audit/auditlog/{entityId} ListBy store=auditlog",
             "GET audit/by-finding/{auditSectionQuestionFindingId} GetBy",
             "POST audit/byfield/{id} ByField",
-            "GET audit/dashboard AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions",
+            "GET audit/dashboard AuditRead Archived=false IsDeleted=false with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions",
             "GET audit/deleted AuditRead IsDeleted=true with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions",
             "GET audit/forinvestigation/{id} AuditRead with=auditsection:auditSections>auditsectionquestion:auditSectionQuestions>auditsectionquestionfinding:auditSectionQuestionFindings>+auditfindingnote:auditFindingNotes>@score:scoreName:name>@score:scoreColour:colour>assuredaction:assuredActions>@actionentity:actionEntity",
-            "GET audit/gantt AuditRead",
+            "GET audit/gantt AuditRead Archived=false IsDeleted=false",
             "GET audit/isparent/{parentId} Exists",
             "GET audit/parentcandelete/{id} ChildrenNotStarted",
             // A parent audit may be deleted while none of its child audits has started; the planned ones go with it.

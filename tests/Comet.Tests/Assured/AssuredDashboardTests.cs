@@ -26,5 +26,19 @@ namespace Comet.Tests.Assured
             page.WaitForAssertion(() => Assert.Equal(new[] { "Requested", "0" },
                 page.FindAll("tr").Single(r => r.TextContent.Contains("Jetty inspection")).QuerySelectorAll("td").Skip(5).Take(2).Select(c => c.TextContent.Trim())), Wait);
         }
+
+        /// <summary>An audit archived from the Audits table leaves it.</summary>
+        [Fact]
+        public async Task Dashboard_AnArchivedAudit_LeavesTheAuditsTable()
+        {
+            await this.SignInAsync();
+            await this.CreateTemplateAsync("Pier template", false, Array.Empty<string>(), ("Pier", "Fenders", "Are the fenders sound?"));
+            await this.CreateAuditAsync("Pier inspection", "Pier template", start: false);
+            var page = this.RenderPage<AssuredDashboard>();
+
+            page.WaitForAssertion(() => page.FindAll("tr").Single(r => r.TextContent.Contains("Pier inspection")).QuerySelector("button[title=Archive]").Click(), Wait);
+
+            page.WaitForAssertion(() => Assert.DoesNotContain(page.FindAll("tr"), r => r.TextContent.Contains("Pier inspection")), Wait);
+        }
     }
 }
