@@ -21,6 +21,7 @@ namespace Syncfusion.Blazor.Grids
         private readonly Dictionary<string, WhereFilter> columnFilters = new();
         private readonly HashSet<object> expandedRows = new();
         private bool initialSortsTaken;
+        private bool rendered;
         private SfDataManager dataManager;
         private List<TValue> remoteRows = new();
         private int remoteCount;
@@ -195,7 +196,8 @@ namespace Syncfusion.Blazor.Grids
         void IDataManagerHost.SetDataManager(SfDataManager manager)
         {
             this.dataManager = manager;
-            if (this.IsRemote)
+            // A remote source is read once the grid is rendered, as the real grid does.
+            if (this.IsRemote && this.rendered)
             {
                 _ = this.InvokeAsync(this.ReloadAsync);
             }
@@ -219,7 +221,10 @@ namespace Syncfusion.Blazor.Grids
             this.sorts.Add((field, direction));
             if (this.IsRemote)
             {
-                _ = this.InvokeAsync(this.ReloadAsync);
+                if (this.rendered)
+                {
+                    _ = this.InvokeAsync(this.ReloadAsync);
+                }
             }
             else
             {
@@ -231,6 +236,14 @@ namespace Syncfusion.Blazor.Grids
         {
             // Sort tags count only while the grid is first built.
             this.initialSortsTaken = !firstRender;
+            if (firstRender)
+            {
+                this.rendered = true;
+                if (this.IsRemote)
+                {
+                    _ = this.InvokeAsync(this.ReloadAsync);
+                }
+            }
         }
 
         #endregion

@@ -170,6 +170,38 @@ namespace Comet.Tests.Investigation
             Assert.Equal(access, rows.Items.Any(i => i.InvestigationId == investigationId));
         }
 
+        /// <summary>An investigation archived on the dashboard is listed under Archived Investigations only, and back under Investigations once unarchived.</summary>
+        [Fact]
+        public async Task ArchivedInvestigation_IsListedUnderArchived_AndBackUnderInvestigationsAfterUnarchive()
+        {
+            await this.SignInAsync();
+            await this.CreateInvestigationThroughDialogAsync("Ladder slipped");
+            var page = this.RenderWithHost<Dashboard>();
+
+            await ClickRowButtonAsync(page, DashboardResources.Archive);
+            page.WaitForAssertion(() => Assert.Null(Row(page)), Wait);
+            await OpenTabAsync(page, DashboardResources.ArchivedInvestigations);
+            await ClickRowButtonAsync(page, DashboardResources.Unarchive);
+            page.WaitForAssertion(() => Assert.Null(Row(page)), Wait);
+            await OpenTabAsync(page, DashboardResources.Investigations);
+            page.WaitForAssertion(() => Assert.NotNull(Row(page)), Wait);
+        }
+
+        private static AngleSharp.Dom.IElement Row(IRenderedComponent<Dashboard> page) =>
+            page.FindAll("tr").FirstOrDefault(r => r.TextContent.Contains("Ladder slipped"));
+
+        private static async Task ClickRowButtonAsync(IRenderedComponent<Dashboard> page, string title)
+        {
+            page.WaitForAssertion(() => Assert.NotNull(Row(page)?.QuerySelector($"button[title='{title}']")), Wait);
+            await page.InvokeAsync(() => Row(page).QuerySelector($"button[title='{title}']").Click());
+        }
+
+        private static async Task OpenTabAsync(IRenderedComponent<Dashboard> page, string title)
+        {
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("[role='tab']"), t => t.TextContent.Trim() == title), Wait);
+            await page.InvokeAsync(() => page.FindAll("[role='tab']").First(t => t.TextContent.Trim() == title).Click());
+        }
+
         private static AngleSharp.Dom.IElement AssignButton(IRenderedComponent<Dashboard> page) =>
             page.FindAll("tr").Where(r => r.TextContent.Contains("Unowned near miss"))
                 .SelectMany(r => r.QuerySelectorAll($"button[title='{DashboardResources.AssignUser}']")).FirstOrDefault();
