@@ -333,6 +333,8 @@ namespace Comet.Tests.Assured
             page.WaitForAssertion(() => page.Find("li#attachments").Click(), Wait);
             this.Dialogs.WaitForAssertion(() => Assert.Contains("rail.txt", this.Dialogs.Find(".e-grid").TextContent), Wait);
             Assert.Contains("gap.txt", this.Dialogs.Find(".e-grid").TextContent);
+            // The images load after the files: the picture is uploaded once they are shown, as a user sees them.
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".image-gallery-empty"), Wait);
             var picture = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 1, 2, 3 };
             this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(picture, "mooring.png", contentType: "image/png"));
             this.Dialogs.WaitForAssertion(() => Assert.Equal(new[] { "mooring.png" }, this.Dialogs.FindAll(".image-name").Select(n => n.TextContent)), Wait);
@@ -394,7 +396,7 @@ namespace Comet.Tests.Assured
 
             // Opened as the audit's toolbar opens it.
             await this.Dialogs.InvokeAsync(() => { _ = this.Service<IAssuredModalUiService>().ShowAuditAttachmentsModal(auditId, this.Service<IAuditAttachmentsUiService>(), false); });
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".image-gallery-empty"), Wait);
             this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Png, "bollard.png", contentType: "image/png"));
 
             this.Dialogs.WaitForAssertion(() => Assert.Equal("data:image/png;base64," + Convert.ToBase64String(Png), this.Dialogs.Find(".image-container img").GetAttribute("src")), Wait);
