@@ -57,7 +57,7 @@ namespace Comet.Tests.IncidentManagement
             var page = this.RenderCase<CaseActions>(caseId);
 
             ClickInPage(page, "Attachments");
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.Find(".image-gallery-empty"), Wait);
             this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Photo of the stairs", "stairs.txt", contentType: "text/plain"));
 
             await this.WaitForStoreAsync("caseattachment", a => a.Any(r => Text(r, "caseId") == caseId.ToString()));
