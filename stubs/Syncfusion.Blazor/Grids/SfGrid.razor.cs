@@ -470,19 +470,16 @@ namespace Syncfusion.Blazor.Grids
                 return Task.CompletedTask;
             }
 
-            // Ascending, then descending, then unsorted.
-            var index = this.sorts.FindIndex(s => s.Field == column.Field);
-            if (index < 0)
+            // A plain click sorts by this column alone; its own turn (ascending, descending, unsorted) goes on while it sorts alone.
+            var current = this.sorts.Count == 1 ? this.SortOf(column) : null;
+            this.sorts.Clear();
+            if (current == null)
             {
                 this.sorts.Add((column.Field, SortDirection.Ascending));
             }
-            else if (this.sorts[index].Direction == SortDirection.Ascending)
+            else if (current == SortDirection.Ascending)
             {
-                this.sorts[index] = (column.Field, SortDirection.Descending);
-            }
-            else
-            {
-                this.sorts.RemoveAt(index);
+                this.sorts.Add((column.Field, SortDirection.Descending));
             }
 
             return this.ReloadAsync();
