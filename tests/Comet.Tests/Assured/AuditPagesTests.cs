@@ -316,7 +316,8 @@ namespace Comet.Tests.Assured
             }));
             page.WaitForAssertion(() => page.Find($"[class*='{this.QuestionId}'] .e-card").Click(), Wait);
             this.ClickInDialog("Attachments");
-            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindComponent<InputFile>(), Wait);
+            // The question's uploader is enabled once its attachments have been read, as a user sees it.
+            this.Dialogs.WaitForAssertion(() => Assert.DoesNotContain("e-disabled", this.Dialogs.Find(".e-upload").ClassName), Wait);
             this.Dialogs.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("Rail bolts", "rail.txt", contentType: "text/plain"));
             await this.WaitForStoreAsync("auditsectionquestionattachment", a => a.Any(d => Text(d, "auditSectionQuestionId") == this.QuestionId.ToString()));
             this.ClickInDialog("Close");
