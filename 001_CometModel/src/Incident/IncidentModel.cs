@@ -42,9 +42,9 @@ public class IncidentModel
     public string? CorrectiveActions { get; set; }
     public List<IncidentTagModel>? IncidentTags { get; set; }
     /// <summary>
-    /// This throws if IncidentTags is null, even though the list is declared nullable.
+    /// This returns an empty array if IncidentTags is null, since the list is declared nullable.
     /// </summary>
-    public Guid[] IncidentTagIds { get { return IncidentTags.Select(x => x.TagId).ToArray(); } }
+    public Guid[] IncidentTagIds { get { return IncidentTags?.Select(x => x.TagId).ToArray() ?? Array.Empty<Guid>(); } }
     public DateTime Created { get; set; }
     public Guid? CreatedBy { get; set; }
     public Guid? RiskMatrixSeverityId { get; set; }
