@@ -41,9 +41,9 @@ public class IncidentReportModel
     public string? CorrectiveActions { get; set; }
     public List<IncidentTagModel>? IncidentTags { get; set; }
     /// <summary>
-    /// This throws when IncidentTags is null.
+    /// This is empty when IncidentTags is null.
     /// </summary>
-    public Guid[] IncidentTagIds { get { return IncidentTags.Select(x => x.TagId).ToArray(); } }
+    public Guid[] IncidentTagIds { get { return IncidentTags?.Select(x => x.TagId).ToArray() ?? Array.Empty<Guid>(); } }
     public DateTime Created { get; set; }
     public Guid? CreatedBy { get; set; }
     public Guid? RiskMatrixSeverityId { get; set; }
