@@ -55,7 +55,7 @@ namespace Comet.Model.Models.Review
                     // move to REJ, and a PEN comment resets to pending.
                     foreach (var comment in Comments.OrderBy(c => c.CreatedAt))
                     {
-                        if (calcStatus == "PEN" && comment.Status != "PEN")
+                        if (calcStatus == "PEN" && comment.Status != null && comment.Status != "PEN")
                         {
                             calcStatus = comment.Status;
                         }
