@@ -7,6 +7,7 @@ using Comet.Shared.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Xml;
 
@@ -78,7 +79,7 @@ namespace Comet.Application.Administration.Integration
                 var doc = new XmlDocument();
                 doc.LoadXml("<html>" + formatted + "</html>");
 
-                foreach (XmlNode node in doc.SelectNodes("//span[@data-type]"))
+                foreach (XmlNode node in doc.SelectNodes("//span[@data-type]").Cast<XmlNode>().ToList())
                 {
                     var type = node.Attributes["data-type"].Value;
                     if (type == "datetime")
