@@ -287,9 +287,9 @@ public class SettingsViewModel : ViewModelBase, IDisposable, IPendingChangeSourc
     {
         Settings = incomingSettings;
 
-        // A new EditContext is built for each emission so validation follows the latest settings
-        // list; the form must re-bind to it.
-        EditContext = new EditContext(incomingSettings);
+        // A new EditContext is built for each non-null emission so validation follows the latest
+        // settings list; the form must re-bind to it.
+        EditContext = incomingSettings != null ? new EditContext(incomingSettings) : EditContext;
 
         // A null or empty list leaves every template-uploaded flag at its previous value, since
         // they are only recomputed when settings exist.
@@ -304,10 +304,6 @@ public class SettingsViewModel : ViewModelBase, IDisposable, IPendingChangeSourc
             AuditReportTemplateUploaded = incomingSettings.Any(x => x.ReportType == ReportTypeEnum.ReportType.AuditToolReport && x.HasValue);
             CaseReportTemplateUploaded = incomingSettings.Any(x => x.ReportType == ReportTypeEnum.ReportType.CaseReport && x.HasValue);
         }
-
-        // Each settings emission resets tracking, which also discards unsaved edits to tracked
-        // properties made before it arrived.
-        ResetChanges();
     }
 
     private void BindSettingValues(SettingCollection settings)
