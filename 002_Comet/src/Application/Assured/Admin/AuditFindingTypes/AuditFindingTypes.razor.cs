@@ -3,6 +3,7 @@ using Comet.Common.Permissions;
 using Comet.Shared;
 
 using Microsoft.AspNetCore.Components;
+using System.ComponentModel;
 
 
 namespace Comet.Application.Assured.Admin.AuditFindingTypes;
@@ -11,7 +12,7 @@ namespace Comet.Application.Assured.Admin.AuditFindingTypes;
 [Route("/assured/admin/auditfindingtype")]
 [Route("/admin/auditfindingtype")]
 
-public partial class AuditFindingTypes : ComponentBase
+public partial class AuditFindingTypes : ComponentBase, IDisposable
 {
     [Inject] AuditFindingTypesViewModel ViewModel { get; set; }
 
@@ -19,13 +20,20 @@ public partial class AuditFindingTypes : ComponentBase
     {
         // Pushed updates may arrive off the render thread, so rerendering goes through
         // InvokeAsync.
-        ViewModel.PropertyChanged += async (sender, e) =>
-        {
-            await InvokeAsync(StateHasChanged);
-        };
+        ViewModel.PropertyChanged += OnViewModelPropertyChanged;
 
-        // The view model is not disposed by this page, so its subscriptions outlive it.
         await ViewModel.InitAsync();
 
+    }
+
+    private async void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+        await InvokeAsync(StateHasChanged);
+    }
+
+    public void Dispose()
+    {
+        ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
+        ViewModel.Dispose();
     }
 }
