@@ -73,12 +73,17 @@ namespace Comet.Application.Assured.Admin.AuditFunctions
             }
         }
         /// <summary>
-        /// This is async void, so exceptions from lookup, dialog or delete are not returned to the
-        /// caller.
+        /// This is async void, so nothing may escape it: a function the lookup no longer finds
+        /// (read as null) is not offered for deletion.
         /// </summary>
         public async void ShowDeleteConfirmationDialogAsync(Guid auditFunctionId)
         {
             AuditFunctionUpdateModel updateModel = await this.auditFunctionsUiService.GetAuditFunctionById(auditFunctionId);
+            if (updateModel == null)
+            {
+                return;
+            }
+
             bool result = await this.cometModalUiService.ConfirmYesNoAsync("Delete " + updateModel.Name, "Are you sure that you want to Delete this Audit Function? This action cannot be undone.");
 
             if (result)
