@@ -69,7 +69,12 @@ public class AuditFindingDetailsViewModel : ViewModelBase, IDisposable
     {
         Finding = incomingCurrentFinding;
         // Assumes the incoming finding is not null, since its id is read directly.
-        FindingDetails = await findingUiService.GetCurrentFindingDetails(Finding.AuditSectionQuestionFindingId);
+        var details = await findingUiService.GetCurrentFindingDetails(Finding.AuditSectionQuestionFindingId);
+        if (!ReferenceEquals(Finding, incomingCurrentFinding))
+        {
+            return;
+        }
+        FindingDetails = details;
         // Details flag is set last, so the view shows nothing until both the finding and its
         // details are in place.
         HasFindingsDetails = FindingDetails is not null;
