@@ -297,9 +297,9 @@ namespace Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse.ReferenceFile
 
         public void OnNextReferenceFiles(List<AuditReferenceFileModel> models)
         {
-            // Null or empty results are ignored, so References keeps its last non-empty list, or
-            // null if none has arrived.
-            if (models?.Any() == true)
+            // Null results are ignored, so References keeps its last list, or null if none has
+            // arrived.
+            if (models != null)
             {
                 References = models;
             }
