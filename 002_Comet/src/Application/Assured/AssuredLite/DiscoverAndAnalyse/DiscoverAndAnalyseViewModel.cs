@@ -169,13 +169,12 @@ namespace Comet.Application.Assured.AssuredLite.DiscoverAndAnalyse
 
                 // Guid.Empty means no event, so nothing is pushed to the state service and
                 // DataLoaded stays false.
-                eventIdLoaded = EventId != Guid.Empty;
+                eventIdLoaded = investigation.InvestigationEvents?.Any() == true && EventId != Guid.Empty;
 
                 if (eventIdLoaded)
                 {
-                    // Indexing [0] is safe only when the Any() check above passed. Reaching here
-                    // with a non-empty EventId from an earlier model that now has no events would
-                    // throw.
+                    // Indexing [0] is safe because eventIdLoaded requires the current model to
+                    // have at least one event.
                     investigationStateUiService.SetSelectedEvent(investigation.InvestigationEvents[0]);
                 }
 
