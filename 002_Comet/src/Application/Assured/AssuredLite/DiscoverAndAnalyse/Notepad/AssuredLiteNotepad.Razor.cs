@@ -136,8 +136,7 @@ public class AssuredLiteNotepad : ComponentBase, IDisposable
     protected override async Task OnParametersSetAsync()
     {
         // Runs after initialisation and on every parameter change; it reloads root maps only when
-        // EventId differs and then recomputes DataLoaded, which is the only place DataLoaded is
-        // set.
+        // EventId differs and then recomputes DataLoaded.
         await ViewModel.ResetState(EventId);
         await base.OnParametersSetAsync();
     }

@@ -117,6 +117,7 @@ public class AssuredLiteNotepadViewModel : ViewModelBase, IDisposable
             : new List<NotepadRootMapModel>();
 
         rootMapCategoryLoaded = NotepadRootMapsCategory?.Any() == true;
+        DataLoaded = rootMapCategoryLoaded && eventIdLoaded && findingsLoaded;
     }
 
     public async Task InitAsync(Guid eventId)
@@ -169,9 +170,9 @@ public class AssuredLiteNotepadViewModel : ViewModelBase, IDisposable
     {
         CurrentFindings = incomingCurrentFindings;
         findingsLoaded = CurrentFindings?.Any() == true;
-        // Buttons show only with two or more findings. Count() is called on CurrentFindings
-        // directly, so a null list throws here even though the line above accepts null.
-        FindingButtonsVisible = CurrentFindings.Count() > 1;
+        // Buttons show only with two or more findings; a null list hides them.
+        FindingButtonsVisible = CurrentFindings?.Count() > 1;
+        DataLoaded = rootMapCategoryLoaded && eventIdLoaded && findingsLoaded;
     }
 
     public void OnNextCurrentFinding(AuditSectionQuestionFindingModel incomingCurrentFinding)
@@ -181,12 +182,13 @@ public class AssuredLiteNotepadViewModel : ViewModelBase, IDisposable
 
     public async Task ResetState(Guid eventId)
     {
-        // The new id is stored without changing eventIdLoaded, which InitAsync set from the first
-        // id.
+        // The new id is stored and eventIdLoaded is updated from it.
         if (eventId != this.eventId)
         {
             this.eventId = eventId;
+            eventIdLoaded = this.eventId != Guid.Empty;
             await LoadNotepadRootMaps();
+            FilterNotepadRootMaps();
         }
 
         DataLoaded = rootMapCategoryLoaded && eventIdLoaded && findingsLoaded;
