@@ -13,8 +13,9 @@ using Syncfusion.Blazor.Grids;
 
 [HasAssuredPermissions]
 [Layout(typeof(AuditLayout))]
-public class AuditActionTrackerTable : ComponentBase
+public class AuditActionTrackerTable : ComponentBase, IDisposable
 {
+    private System.ComponentModel.PropertyChangedEventHandler? propertyChangedHandler;
     [Parameter]
     public Guid AuditId { get; set; }
 
@@ -25,9 +26,16 @@ public class AuditActionTrackerTable : ComponentBase
     {
         // The handler is attached before InitAsync so that the admin flag and the first list are
         // rendered once they are set.
-        ViewModel.PropertyChanged += async (sender, e) => await InvokeAsync(StateHasChanged);
+        propertyChangedHandler = async (sender, e) => await InvokeAsync(StateHasChanged);
+        ViewModel.PropertyChanged += propertyChangedHandler;
 
         await ViewModel.InitAsync(AuditId);
+    }
+
+    public void Dispose()
+    {
+        ViewModel.PropertyChanged -= propertyChangedHandler;
+        ViewModel.Dispose();
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
