@@ -165,12 +165,17 @@ public class AuditSectionsViewModel : ViewModelBase
         }
 
         // In review mode a section with no findings cannot be shown, so the first section that has
-        // findings is selected instead. FindIndex returns -1 when no section has any, and
-        // SetCurrentAuditSection would then index with -1.
+        // findings is selected instead. FindIndex returns -1 when no section has any, and the
+        // current section is then kept.
         if (ReviewEnabled && CurrentSection!.Findings.Count == 0)
         {
-            SelectedSectionIndex = AuditSections!.FindIndex(x => x.Findings.Count > 0);
-            SetCurrentAuditSection();
+            var firstWithFindings = AuditSections!.FindIndex(x => x.Findings.Count > 0);
+
+            if (firstWithFindings > -1)
+            {
+                SelectedSectionIndex = firstWithFindings;
+                SetCurrentAuditSection();
+            }
         }
     }
 
@@ -203,6 +208,7 @@ public class AuditSectionsViewModel : ViewModelBase
         // The section and finding passed in are applied once per state service rather than once
         // per audit push, so later pushes of CurrentAudit keep the tab the user has chosen.
         if (auditStateUiService.AreOptionalParametersHandled) return;
+        if (!AuditHasSections) return;
         auditStateUiService.AreOptionalParametersHandled = true;
 
         if (sectionId.HasValue)
@@ -219,8 +225,9 @@ public class AuditSectionsViewModel : ViewModelBase
         if (findingId.HasValue)
         {
             // CurrentSection is the section chosen by sectionId when that matched, otherwise
-            // whatever was current before; the finding is looked for only in that section.
-            var finding = CurrentSection.AuditSectionQuestions
+            // whatever was current before; the finding is looked for only in that section, or in
+            // every section when none is current yet.
+            var finding = (CurrentSection?.AuditSectionQuestions ?? AuditSections!.SelectMany(s => s.AuditSectionQuestions))
                 .SelectMany(q => q.AuditSectionQuestionFindings)
                 .FirstOrDefault(f => f.AuditSectionQuestionFindingId == findingId);
 
