@@ -358,9 +358,9 @@ public class AuditDialogViewModel : ViewModelBase {
     }
 
     public async Task OnSelectedTemplateChanged(AuditTemplateModel? template) {
-        // A null template gives a null Id, which is not Guid.Empty, so TemplateSelected becomes
-        // true when the selection is cleared.
-        TemplateSelected = template?.AuditTemplateId != Guid.Empty;
+        // A null template counts as no selection, so TemplateSelected becomes false when the
+        // selection is cleared.
+        TemplateSelected = template != null && template.AuditTemplateId != Guid.Empty;
         if (Audit!.LocationId is null)
             return;
         var users = await lookupUiService.GetAuditModalUsersAsync(Audit!.LocationId!.Value, template?.InspectionType);
@@ -550,18 +550,18 @@ public class AuditDialogViewModel : ViewModelBase {
     }
 
     /// <summary>
-    /// Saves first when the audit is new, so an AuditId exists. The team is then reloaded from the
-    /// server, the status is set to Open with the current time, everything is persisted, and the
+    /// Saves first when the audit is new, so an AuditId exists. The team from the dialog is then
+    /// kept, the status is set to Open with the current time, everything is persisted, and the
     /// dialog navigates to the started audit.
     /// </summary>
     private async Task StartAndOpenAudit() {
+        var auditTeam = Audit!.AuditTeam;
         if (Audit!.AuditId == Guid.Empty) {
             await CreateAudit();
         }
 
-        // Replaces the in-dialog team with the stored team before UpdateAudit, which writes that
-        // team back.
-        Audit!.AuditTeam = await auditTeamUiService.GetTeamMemberIds(Audit.AuditId);
+        // Keeps the in-dialog team before UpdateAudit, which writes that team back.
+        Audit!.AuditTeam = auditTeam;
         Audit.Status = AuditStatusEnum.Status.Open;
         Audit.StartDate = DateTime.Now;
         await UpdateAudit();
