@@ -87,12 +87,21 @@ namespace Comet.Application.Assured
         }
 
         /// <summary>
-        /// The finding id is tracked here only. Switching findings does not reload the note by
-        /// itself.
+        /// The finding id is tracked here. Switching findings clears the loaded note and reloads it
+        /// once the code is set.
         /// </summary>
         public void OnNextCurrentFinding(AuditSectionQuestionFindingModel incomingCurrentFinding)
         {
+            var previousFindingId = findingId;
             findingId = incomingCurrentFinding.AuditSectionQuestionFindingId;
+            if (findingId != previousFindingId)
+            {
+                NoteModel = null;
+                if (code != null)
+                {
+                    _ = GetNotpadItem();
+                }
+            }
         }
 
         public async Task GetNotpadItem()
