@@ -62,16 +62,16 @@ namespace Comet.Application.Assured
         #region Public Methods
 
         /// <summary>
-        /// questionId is stored only after the first fetch, so uploads or deletes before that
-        /// completes use Guid.Empty.
+        /// questionId is stored before the first fetch, so uploads or deletes made while it runs
+        /// use the given question.
         /// </summary>
         public async Task InitAsync(Guid questionId)
         {
+            this.questionId = questionId;
             Documents = await questionUiService.GetQuestionAttachmentsAsync(questionId);
             // Set even when the service returns an empty list, so it marks that loading finished,
             // not that files exist.
             AttachmentsLoaded = true;
-            this.questionId = questionId;
 
         }
 
