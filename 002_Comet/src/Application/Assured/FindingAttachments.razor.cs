@@ -19,6 +19,10 @@ public class FindingAttachments : ComponentBase, IDisposable
 
     [Inject] private FindingAttachmentsViewModel ViewModel { get; set; }
 
+    private bool initialised;
+    private Guid initialisedFindingId;
+    private bool initialisedIsReadOnly;
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenElement(0, "div");
@@ -71,8 +75,17 @@ public class FindingAttachments : ComponentBase, IDisposable
     protected override void OnInitialized()
     {
         ViewModel.PropertyChanged += async (sender, e) => { await InvokeAsync(StateHasChanged); };
-        // FindingId and IsReadOnly are passed once here, with no OnParametersSet, so later changes
-        // to either parameter have no effect.
+    }
+
+    protected override void OnParametersSet()
+    {
+        // FindingId and IsReadOnly are passed to the view model again whenever either parameter
+        // changes.
+        if (initialised && FindingId == initialisedFindingId && IsReadOnly == initialisedIsReadOnly)
+            return;
+        initialised = true;
+        initialisedFindingId = FindingId;
+        initialisedIsReadOnly = IsReadOnly;
         ViewModel.Init(FindingId, IsReadOnly);
     }
 
