@@ -9,7 +9,7 @@ using Syncfusion.Blazor.Grids;
 using Comet.Application.Assured.FindingModal;
 namespace Comet.Application.Assured.FindingModal {
 [Layout(typeof(MainLayout))]
-public class FindingActions : ComponentBase {
+public class FindingActions : ComponentBase, IDisposable {
     [Parameter] public Guid FindingId { get; set; }
     [Inject]
     private FindingActionsViewModel ViewModel { get; set; }
@@ -27,6 +27,10 @@ public class FindingActions : ComponentBase {
     }
     protected override void OnParametersSet() {
         ViewModel.SetParameters(Actions);
+    }
+
+    public void Dispose() {
+        ViewModel.Dispose();
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder) {

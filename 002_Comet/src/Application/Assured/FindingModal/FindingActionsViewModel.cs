@@ -15,7 +15,7 @@ namespace Comet.Application.Assured.FindingModal
     /// Holds a finding's actions sorted by creation date, from either the parent's parameters or
     /// the live actions stream.
     /// </summary>
-    public class FindingActionsViewModel : ViewModelBase
+    public class FindingActionsViewModel : ViewModelBase, IDisposable
     {
         private readonly IFindingUiService findingUiService;
         private readonly ICometModalUiService cometModalUiService;
@@ -60,8 +60,8 @@ namespace Comet.Application.Assured.FindingModal
 
         public void Init(Guid findingId, bool enableAddButton)
         {
-            // Each Init call adds another subscription, and none of them is ever disposed because
-            // this type has no Dispose.
+            // Each Init call replaces the previous subscription; Dispose releases the current one.
+            subscriptionSink.Clear();
             subscriptionSink.Add(findingUiService.CurrentActions.Subscribe(OnNextCurrentActions));
             this.findingId = findingId;
             this.EnableAddButton = enableAddButton;
@@ -97,6 +97,11 @@ namespace Comet.Application.Assured.FindingModal
                 // time; OrderBy keeps equal creation dates in their incoming order.
                 Actions = Actions.OrderBy(x => x.ActionEntity.Created).ToList();
             }
+        }
+
+        public void Dispose()
+        {
+            subscriptionSink.Dispose();
         }
     }
 }
