@@ -635,8 +635,8 @@ namespace Comet.Application.Assured.FindingModal
         {
             IsSaving = true;
             await AddOrUpdateFinding();
-            // Writes the field directly, which skips the SetValue notification.
-            isSaving = false;
+            // Clears the saving state through the property so the view is notified.
+            IsSaving = false;
         }
 
         private void MapFindingProperties()
