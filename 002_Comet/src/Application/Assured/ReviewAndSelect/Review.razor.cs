@@ -15,7 +15,7 @@ namespace Comet.Application.Assured.ReviewAndSelect
     [Route("/assured/review/{AuditId:guid}")]
     [Layout(typeof(AuditLayout))]
     [HasAssuredPermissions]
-    public class Review : ComponentBase
+    public class Review : ComponentBase, IDisposable
     {
         [Parameter]
         public Guid AuditId { get; set; }
@@ -26,6 +26,11 @@ namespace Comet.Application.Assured.ReviewAndSelect
             // marshalled through InvokeAsync.
             ViewModel.PropertyChanged += async (sender, e) => await InvokeAsync(StateHasChanged);
             await ViewModel.InitAsync(AuditId);
+        }
+
+        public void Dispose()
+        {
+            ViewModel.Dispose();
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -12,7 +12,7 @@ namespace Comet.Application.Assured.ReviewAndSelect
     /// </summary>
     public class ReviewViewModel(
         IAuditStateUiService auditStateUiService,
-        INavigationUiService navigationUiService) : ViewModelBase
+        INavigationUiService navigationUiService) : ViewModelBase, IDisposable
     {
         private readonly IAuditStateUiService auditStateUiService = auditStateUiService;
 
@@ -66,10 +66,14 @@ namespace Comet.Application.Assured.ReviewAndSelect
         
         private readonly CompositeDisposable subscriptionSink = [];
 
+        public void Dispose()
+        {
+            subscriptionSink.Dispose();
+        }
+
         /// <summary>
         /// Subscriptions are added before the state service loads, so the values it pushes during
-        /// InitAsync reach these handlers. Nothing here disposes the sink, so each call adds
-        /// another set of subscriptions.
+        /// InitAsync reach these handlers. Dispose ends them.
         /// </summary>
         public async Task InitAsync(Guid auditId)
         {
