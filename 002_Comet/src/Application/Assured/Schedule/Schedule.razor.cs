@@ -22,7 +22,7 @@ namespace Comet.Application.Assured.Schedule
     [Route("/assured/schedule")]
     [Layout(typeof(MainLayout))]
     [HasAssuredPermissions]
-    public class Schedule : ComponentBase
+    public class Schedule : ComponentBase, IDisposable
     {
         private const string Styles = @"<style>
     .add-button {
