@@ -194,9 +194,9 @@ public class AuditTemplateUiService : IAuditTemplateUiService, IUiService
         selectedSection = auditTemplateSectionModel;
         selectedSectionSubject.OnNext(auditTemplateSectionModel);
 
-        if (selectedQuestion == null)
+        if (selectedQuestion != null)
         {
-            var question = auditTemplateSectionModel?.AuditTemplateSectionQuestions?.FirstOrDefault();
+            var question = auditTemplateSectionModel?.AuditTemplateSectionQuestions?.FirstOrDefault(e => e.AuditTemplateSectionQuestionId == selectedQuestion.AuditTemplateSectionQuestionId);
 
             if (question != null)
             {
