@@ -441,6 +441,7 @@ namespace Comet.Application.Assured.Summary
 				return;
 			}
 
+			BindFormPropsToModel();
 			if (!EditContext.Validate()) return;
 
 			await UpdateAndCloseAudit();
