@@ -46,6 +46,8 @@ namespace Comet.Application.Assured.Summary
         #endregion Parameters
 
         #region Lifecycle Methods
+        private Guid loadedAuditId;
+
         protected override async Task OnInitializedAsync()
         {
             // The view model can raise PropertyChanged off the renderer's synchronization context.
@@ -54,7 +56,23 @@ namespace Comet.Application.Assured.Summary
             ViewModel.PropertyChanged += async (sender, e) => await InvokeAsync(StateHasChanged);
             // The handler is attached before InitAsync so that changes raised while loading, such
             // as Loading flipping, trigger a re-render.
+            loadedAuditId = AuditId;
             await ViewModel.InitAsync(AuditId);
+        }
+
+        protected override async Task OnParametersSetAsync()
+        {
+            if (AuditId != loadedAuditId)
+            {
+                // The previous audit's unsaved header edits are saved, as leaving the page does.
+                if (ViewModel.IsAnyTrackedPropertyDirty())
+                {
+                    await ViewModel.SaveAudit();
+                }
+
+                loadedAuditId = AuditId;
+                await ViewModel.InitAsync(AuditId);
+            }
         }
 
         /// <summary>
