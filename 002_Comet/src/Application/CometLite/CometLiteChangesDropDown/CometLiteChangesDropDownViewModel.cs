@@ -77,10 +77,9 @@ namespace Comet.Application.CometLite.CometLiteChangesDropDown
 
         public async Task AddChange(InvestigationChangeModel change)
         {
-            // InvestigationChanges is null until its stream emits, and this call then throws. A
-            // change already recorded is skipped, so picking it again does not assign it to this
-            // event.
-            if (!InvestigationChanges.Exists(x => x.ChangeId == change.ChangeId))
+            // A change already recorded is not created again; it is only assigned to this event.
+            var recordedChange = InvestigationChanges?.Find(x => x.ChangeId == change.ChangeId);
+            if (recordedChange == null)
             {
                 var changeUpdate = ConvertChangeModelToUpdateModel(change);
 
@@ -92,6 +91,9 @@ namespace Comet.Application.CometLite.CometLiteChangesDropDown
                     await investigationChangeUiService.CreateEventChangeAssignmentAsync(eventId,
                         investigationChange.InvestigationChangeId);
             }
+            else
+                await investigationChangeUiService.CreateEventChangeAssignmentAsync(eventId,
+                    recordedChange.InvestigationChangeId);
         }
 
         public InvestigationChangeUpdateModel ConvertChangeModelToUpdateModel(InvestigationChangeModel change)
