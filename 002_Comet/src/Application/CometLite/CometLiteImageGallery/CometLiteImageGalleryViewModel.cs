@@ -126,6 +126,7 @@ public class CometLiteImageGalleryViewModel : ViewModelBase, IDisposable
         CurrentIndex = imageIndex;
         CurrentImagePosition = CurrentIndex + 1;
         SetPreviewImages();
+        previewIndex = PreviewImages.IndexOf(investigationImages[imageIndex]);
         investigationDocumentUiService.LoadCurrentImage(investigationImages[imageIndex]);
         // Cleared so the next slide change decides afresh whether the preview window must move.
         rerenderRequired = false;
@@ -143,10 +144,10 @@ public class CometLiteImageGalleryViewModel : ViewModelBase, IDisposable
                 // Order is cleared before the update and reassigned from list position afterwards.
                 CurrentImageModel.Order = null;
                 await investigationDocumentUiService.UpdateImageAsync(investigationId, CurrentImageModel);
-                // Renumbers the full list first, then the preview window, so preview images finish
-                // with Order 0 to 3 relative to the window.
-                AssignOrder();
+                // Renumbers the preview window first, then the full list, so every image finishes
+                // with Order equal to its position in the full list.
                 AssignPreviewImagesOrder();
+                AssignOrder();
             }
         }
     }
@@ -179,7 +180,7 @@ public class CometLiteImageGalleryViewModel : ViewModelBase, IDisposable
         CurrentImagePosition = CurrentIndex + 1;
         if (investigationImages?.Any() == true)
         {
-            investigationDocumentUiService.LoadCurrentImage(investigationImages[CurrentIndex]);
+            investigationDocumentUiService.LoadCurrentImage(investigationImages[Math.Min(CurrentIndex, investigationImages.Count - 1)]);
         }
         if (investigationImages?.Any() == true && CurrentImageModel != null)
         {
