@@ -165,11 +165,14 @@ namespace Comet.Application.CometLite.CometLiteRootMapCategory
         /// <returns>Task.</returns>
         public async Task UpdateRootCauseDescription(RootMapModel rootMap)
         {
-            // This update model carries only the factor id and details; no RootMapId is set from
-            // rootMap.
+            // This update model carries the id of the root cause recorded for rootMap under this
+            // factor, the factor id, the RootMapId from rootMap and the details.
             var updateModel = new InvestigationRootCauseModel
             {
+                InvestigationRootCauseId = this.InvestigationRootCauses?.FirstOrDefault(x => x.InvestigationCometFactorId == this.CometFactorId
+                    && x.RootMapId == rootMap.RootMapId)?.InvestigationRootCauseId ?? Guid.Empty,
                 InvestigationCometFactorId = this.CometFactorId,
+                RootMapId = rootMap.RootMapId,
                 Details = this.Description,
             };
 
