@@ -102,9 +102,8 @@ public class CometLiteRootMapsViewModel : ViewModelBase, IDisposable
     private void OnNextCheckedSubCategories(Dictionary<string, bool> incomingCheckedSubCategories)
     {
         CheckedNotepadSubCategories = incomingCheckedSubCategories;
-        // Toggles on every emission rather than setting a value, so it depends on how many
-        // emissions have arrived.
-        Disabled = !Disabled;
+        // Disabled while no subcategory is checked, derived from the incoming data alone.
+        Disabled = incomingCheckedSubCategories?.Any(x => x.Value) != true;
     }
 
     public void FilterRootMapsList()
