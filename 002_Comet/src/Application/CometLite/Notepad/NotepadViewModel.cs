@@ -84,9 +84,9 @@ namespace Comet.Application.CometLite.Notepad
         public void FilterNotepadRootMaps()
         {
             // Indexes the per-tab lists by the current tab number, so the tab enum values must
-            // line up with the list order; this throws if the lists failed to load or the tab is
-            // out of range.
-            NotepadRootMapsCategory = categorisedNotepadRootMaps[RootMapTabIndex];
+            // line up with the list order; this throws if the tab is out of range, and an empty
+            // category is used if the lists failed to load.
+            NotepadRootMapsCategory = categorisedNotepadRootMaps?[RootMapTabIndex] ?? new List<NotepadRootMapModel>();
             // The notepad renders only when the selected tab has at least one root map and an
             // event id is set; otherwise the spinner stays.
             HasEventIdAndRootMaps = NotepadRootMapsCategory?.Any() == true && EventId != Guid.Empty;
@@ -140,6 +140,7 @@ namespace Comet.Application.CometLite.Notepad
             {
                 EventId = eventId;
                 await LoadNotepadRootMaps();
+                FilterNotepadRootMaps();
             }
         }
 
