@@ -15,6 +15,8 @@ using Comet.Shared.Abstractions;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Text.Json;
+using System.Reflection;
+using System.ComponentModel;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Utility;
 using Comet.Application.Investigation.Services;
@@ -362,10 +364,24 @@ public class SummaryLiteViewModel : ViewModelBase, IDisposable
   {
     // Validate the specific field
     FieldIdentifier fieldIdentifier = EditContext.Field(fieldName);
+    // The candidate value is placed on the model only while validating, then the previous value is
+    // put back so callers still decide when to apply it locally.
+    PropertyInfo? property = EditContext.Model.GetType().GetProperty(fieldName);
+    bool canSet = property is { CanRead: true, CanWrite: true };
+    object? previousValue = canSet ? property!.GetValue(EditContext.Model) : null;
+    if (canSet)
+    {
+      property!.SetValue(EditContext.Model, ToPropertyValue(property.PropertyType, fieldValue));
+    }
     // Raising the change event triggers validation for this single field, which fills the messages
     // checked next.
     EditContext.NotifyFieldChanged(fieldIdentifier);
-    if (EditContext.GetValidationMessages(fieldIdentifier).Any())
+    bool hasMessages = EditContext.GetValidationMessages(fieldIdentifier).Any();
+    if (canSet)
+    {
+      property!.SetValue(EditContext.Model, previousValue);
+    }
+    if (hasMessages)
     {
       // Returns false without calling the service when the field has validation messages. Callers
       // treat false as "do not apply locally".
@@ -378,5 +394,14 @@ public class SummaryLiteViewModel : ViewModelBase, IDisposable
       FieldName = fieldName,
       FieldValue = JsonSerializer.Serialize(fieldValue)
     });
+  }
+
+  private static object? ToPropertyValue(Type propertyType, object? value)
+  {
+    if (value == null || propertyType.IsInstanceOfType(value))
+    {
+      return value;
+    }
+    return TypeDescriptor.GetConverter(propertyType).ConvertFrom(value);
   }
 }
