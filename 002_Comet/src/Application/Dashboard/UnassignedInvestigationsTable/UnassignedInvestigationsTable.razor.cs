@@ -70,7 +70,7 @@ namespace Comet.Application.Dashboard.UnassignedInvestigationsTable
                     toolbarBuilder.AddAttribute(18, "ChildContent", (RenderFragment)(toolbar =>
                     {
                         toolbar.OpenComponent<ToolbarEvents>(19);
-                        toolbar.AddComponentParameter(20, "Clicked", EventCallback.Factory.Create<ClickEventArgs>(this, OnToolbarClickAsync));
+                        toolbar.AddComponentParameter(20, "Clicked", EventCallback<ClickEventArgs>.Empty);
                         toolbar.CloseComponent();
 
                         toolbar.OpenComponent<ToolbarItems>(22);
