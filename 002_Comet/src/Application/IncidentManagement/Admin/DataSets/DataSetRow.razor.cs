@@ -280,7 +280,7 @@ namespace Comet.Application.IncidentManagement.Admin.DataSets
             else
             {
                 DataSet.DataSetValues.Add(new DataSetValueModel
-                    { DataSetId = Guid.Empty, Name = string.Empty });
+                    { DataSetId = DataSet.DataSetId, Name = string.Empty });
             }
         }
 
