@@ -122,18 +122,20 @@ namespace Comet.Application.IncidentManagement.Admin.DataSets
 
         /// <summary>
         /// Returns the saved model, or null when validation fails or the service returns null.
-        /// Editing ends after any valid attempt, even a failed one, and DataSetValue then holds
-        /// that null.
+        /// Editing ends after any valid attempt, even a failed one; a failed attempt keeps the
+        /// current DataSetValue.
         /// </summary>
         public async Task<DataSetValueModel> SaveAsync()
         {
             if( EditContext.Validate() )
             {
+                DataSetValueModel savedValue;
+
                 if( DataSetValue.DataSetValueId == Guid.Empty )
                 {
-                    DataSetValue = await dataSetUiService.CreateDataSetValueAsync( DataSetValue );
+                    savedValue = await dataSetUiService.CreateDataSetValueAsync( DataSetValue );
 
-                    if( DataSetValue != null )
+                    if( savedValue != null )
                     {
                         toastUiService.ShowSuccess( "Changes Saved", "Data field created." );
                     }
@@ -144,9 +146,9 @@ namespace Comet.Application.IncidentManagement.Admin.DataSets
                 }
                 else
                 {
-                    DataSetValue = await dataSetUiService.UpdateDataSetValueAsync( DataSetValue.DataSetValueId, DataSetValue );
+                    savedValue = await dataSetUiService.UpdateDataSetValueAsync( DataSetValue.DataSetValueId, DataSetValue );
 
-                    if( DataSetValue != null )
+                    if( savedValue != null )
                     {
                         toastUiService.ShowSuccess( "Changes Saved", "Data field updated." );
                     }
@@ -156,9 +158,14 @@ namespace Comet.Application.IncidentManagement.Admin.DataSets
                     }
                 }
 
+                if( savedValue != null )
+                {
+                    DataSetValue = savedValue;
+                }
+
                 IsEditing = false;
 
-                return DataSetValue;
+                return savedValue;
             }
 
             return null;
