@@ -56,7 +56,10 @@ namespace Comet.Application.IncidentManagement.Admin.DataSets
             DataSets = await dataSetUiService.GetDataSetsAsync();
             // One create row per incident type is added after loading, so every group offers a way
             // to add a new data set.
-            AddCreateRows();
+            if (DataSets != null)
+            {
+                AddCreateRows();
+            }
 
             // Expanded state starts empty on each load, so no row opens expanded from an earlier
             // visit.
