@@ -243,19 +243,22 @@ namespace Comet.Application.IncidentManagement.Admin.HoursWorked.HoursWorkedTabl
         //Helpers
         private List<HoursWorkedUpdateModel> CloneList(List<HoursWorkedUpdateModel> list)
         {
-            // Every copy is a new HoursWorkedUpdateModel holding only the four listed fields.
+            // Every copy is a new object of the same kind, keeping the server id and names.
             // Edits to the working list therefore never touch the snapshot.
             var clone = new List<HoursWorkedUpdateModel>();
 
             foreach (var item in list)
             {
-                clone.Add(new HoursWorkedUpdateModel
-                {
-                    AffectedPartyId = item.AffectedPartyId,
-                    Date = item.Date,
-                    Hours = item.Hours,
-                    LocationId = item.LocationId
-                });
+                HoursWorkedUpdateModel copy = item is HoursWorkedModel model
+                    ? new HoursWorkedModel { HoursWorkedId = model.HoursWorkedId }
+                    : new HoursWorkedUpdateModel();
+                copy.AffectedPartyId = item.AffectedPartyId;
+                copy.Date = item.Date;
+                copy.Hours = item.Hours;
+                copy.LocationId = item.LocationId;
+                copy.LocationName = item.LocationName;
+                copy.AffectedPartyName = item.AffectedPartyName;
+                clone.Add(copy);
             }
 
             return clone;
