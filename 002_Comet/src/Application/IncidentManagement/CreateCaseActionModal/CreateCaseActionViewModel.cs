@@ -89,23 +89,30 @@ public class CreateCaseActionViewModel : ViewModelBase
     {
         if (EditContext.Validate())
         {
-            // Hiding the form swaps in the spinner while the save runs. Nothing sets this back to
-            // true, so a null response leaves the spinner showing and the dialog open.
+            // Hiding the form swaps in the spinner while the save runs. The finally block sets this
+            // back to true, so a failed save shows the form again and the dialog can retry or close.
             IsInitialised = false;
-            CreateCaseAction.CaseId = caseId;
-            var response = await caseActionUiService.CreateActionAsync(CreateCaseAction);
-            if (response != null)
+            try
             {
-                // A fresh model and a matching EditContext are needed together. The form binds to
-                // the context, and a new model alone would keep validating the old one.
-                CreateCaseAction = new CaseActionUpdateModel();
-                EditContext = new EditContext(CreateCaseAction);
-                toastUiService.ShowToast("Action Created", "The action has been successfully created",
-                    ToastEnum.ToastStyle.Success);
-                // The tracker is reloaded before closing, so the case view shows the new action
-                // straight after the dialog goes away.
-                await caseActionUiService.LoadCaseActionsTracker(caseId);
-                dialog.Close();
+                CreateCaseAction.CaseId = caseId;
+                var response = await caseActionUiService.CreateActionAsync(CreateCaseAction);
+                if (response != null)
+                {
+                    // A fresh model and a matching EditContext are needed together. The form binds to
+                    // the context, and a new model alone would keep validating the old one.
+                    CreateCaseAction = new CaseActionUpdateModel();
+                    EditContext = new EditContext(CreateCaseAction);
+                    toastUiService.ShowToast("Action Created", "The action has been successfully created",
+                        ToastEnum.ToastStyle.Success);
+                    // The tracker is reloaded before closing, so the case view shows the new action
+                    // straight after the dialog goes away.
+                    await caseActionUiService.LoadCaseActionsTracker(caseId);
+                    dialog.Close();
+                }
+            }
+            finally
+            {
+                IsInitialised = true;
             }
         }
     }
