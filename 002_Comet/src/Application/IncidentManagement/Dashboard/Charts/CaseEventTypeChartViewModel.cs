@@ -71,9 +71,9 @@ namespace Comet.Application.IncidentManagement.Dashboard.Charts
             this.subscriptionSink.Add(this.caseDashboardUiService.CaseDataSubject.Subscribe(this.OnNextCaseList));
             this.subscriptionSink.Add(this.caseDashboardUiService.CaseFilterSubject.Subscribe(this.OnNextCaseFilter));
             this.ContentLabel = "All Cases";
-            // Assigns the field directly, so no change notification is raised for the initial
+            // Assigns through the property, so a change notification is raised for the initial
             // loading state.
-            this.isLoadingData = this.Cases == null;
+            this.IsLoadingData = this.Cases == null;
         }
 
         public void SetCaseFilter(string filterValue)
@@ -96,6 +96,7 @@ namespace Comet.Application.IncidentManagement.Dashboard.Charts
                 this.Cases = cases;
                 this.SetChartCaseEventType();
                 this.TotalCases = this.Cases.Count;
+                this.IsLoadingData = false;
             }
         }
 
