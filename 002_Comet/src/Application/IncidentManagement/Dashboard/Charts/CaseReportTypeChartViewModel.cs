@@ -69,8 +69,8 @@ namespace Comet.Application.IncidentManagement.Dashboard.Charts
             this.subscriptionSink.Add(this.dashboardUiService.CaseDataSubject.Subscribe(this.OnNextCaseList));
             this.subscriptionSink.Add(this.dashboardUiService.CaseFilterSubject.Subscribe(this.OnNextCaseFilter));
             this.ContentLabel = "All Cases";
-            // Set on the field, bypassing SetValue, so no property change is raised.
-            this.isLoadingData = this.Cases == null;
+            // Set through the property so a property change is raised.
+            this.IsLoadingData = this.Cases == null;
         }
 
         public void SetCaseFilter(string filterValue)
@@ -93,6 +93,7 @@ namespace Comet.Application.IncidentManagement.Dashboard.Charts
                 this.Cases = cases;
                 this.SetChartCaseReportType();
                 this.TotalCases = this.Cases.Count;
+                this.IsLoadingData = false;
             }
         }
 
