@@ -214,7 +214,7 @@ namespace Comet.Application.IncidentManagement.Workflow.Step4
             // from the snapshot impact with the same severity, or Guid.Empty if no impact matches.
             if (caseModel.RiskMatrixScoreLocation is not null)
             {
-                var highestRiskRatingCategoryId = CaseSnapshot.RiskMatrixImpacts.Find(x => x.RiskMatrixSeverityId == caseModel.RiskMatrixScoreLocation.RiskMatrixSeverityId)?.RiskMatrixCategoryId;
+                var highestRiskRatingCategoryId = CaseSnapshot?.RiskMatrixImpacts.Find(x => x.RiskMatrixSeverityId == caseModel.RiskMatrixScoreLocation.RiskMatrixSeverityId)?.RiskMatrixCategoryId;
                 HighestRiskRating = new CaseCategoryClassificationModel()
                 {
                     RiskMatrixCategoryId = highestRiskRatingCategoryId.HasValue ? highestRiskRatingCategoryId.Value : Guid.Empty,
