@@ -211,6 +211,7 @@ public class CaseToolbarViewModel : ViewModelBase, IDisposable
         // audit log time is compared against the snapshot's DateTime component, dropping its
         // offset.
         RamUpdateAvailable = latestAuditLog?.Created > SnapshotDateTime.DateTime;
+        RamButtonTooltipText();
     }
     
     /// <summary>
@@ -235,8 +236,8 @@ public class CaseToolbarViewModel : ViewModelBase, IDisposable
             // A case whose id is the empty Guid is treated as not loaded.
             CaseLoaded = caseId != Guid.Empty;
             // The RAM check runs on the background task service, so the tooltip set on the next
-            // line uses riskMatrixValid and RamUpdateAvailable from the previous check; on the
-            // first case these are still false.
+            // line uses riskMatrixValid and RamUpdateAvailable from the previous check until the
+            // check finishes and recomputes it; on the first case these are still false.
             _backgroundTaskService.QueueTask(() => IsRamUpToDate());
             RamButtonTooltipText();
         }
