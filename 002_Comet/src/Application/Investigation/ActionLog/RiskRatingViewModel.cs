@@ -52,6 +52,11 @@ namespace Comet.Application.Investigation.ActionLog
             if (this.RiskMatrixScoreId.HasValue)
             {
                 RiskScore = riskMatrixCaseSnapshot?.RiskMatrixScores.Find(x => x.RiskMatrixScoreId == riskMatrixScoreId);
+                if (RiskScore == null)
+                {
+                    RiskScore = new RiskMatrixScoreModel();
+                    return;
+                }
                 // Content is rendered as markup, so the free-text guidance is HTML-encoded. The
                 // minimum-action text comes from a constant lookup.
                 Content = $@"
