@@ -75,7 +75,7 @@ namespace Comet.Application.Investigation.AddInvestigationUserRoleModal
 
             // The subscription is kept in subscriptionSink so that Dispose can release it. It is
             // added before the load so the stream already has a subscriber when the roles arrive.
-            subscriptionSink.Add(investigationUserRoleUiService.InvestigationUserRoles.Subscribe());
+            subscriptionSink.Add(investigationUserRoleUiService.InvestigationUserRoles.Subscribe(roles => InvestigationUserRoles = roles));
 
             await investigationUserRoleUiService.LoadInvestigationUserRoles();
         }
