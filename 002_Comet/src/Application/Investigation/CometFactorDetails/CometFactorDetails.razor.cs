@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using Microsoft.AspNetCore.Components.CompilerServices;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components;
@@ -9,7 +11,7 @@ using HumanFactorsAnalysisResources = Comet.Resources.InvestigateModule.Investig
 namespace Comet.Application.Investigation.CometFactorDetails;
 
 [Layout(typeof(Shared.MainLayout))]
-public class CometFactorDetails : ComponentBase
+public class CometFactorDetails : ComponentBase, IDisposable
 {
     [Parameter] public string CssClass { get; set; }
 
@@ -19,13 +21,24 @@ public class CometFactorDetails : ComponentBase
 
     /// <summary>
     /// The handler marshals re-renders onto the renderer's sync context, because service pushes can
-    /// arrive from other threads. It is never removed, so the view model must not outlive this
-    /// component.
+    /// arrive from other threads. It is removed, and the view model's
+    /// subscription released, when this component is disposed.
     /// </summary>
     protected override void OnInitialized()
     {
-        ViewModel.PropertyChanged += async (sender, e) => await InvokeAsync(StateHasChanged);
+        ViewModel.PropertyChanged += OnViewModelPropertyChanged;
         ViewModel.Init();
+    }
+
+    private async void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+        await InvokeAsync(StateHasChanged);
+    }
+
+    public void Dispose()
+    {
+        ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
+        ViewModel.Dispose();
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
