@@ -19,7 +19,7 @@ namespace Comet.Application.Investigation.CometLiteReviewAndApproval;
 /// investigation and the admin settings as they are pushed from the state service. Subscriptions
 /// are collected in subscriptionSink.
 /// </summary>
-public class CometLiteReviewAndApprovalViewModel : Shared.Abstractions.ViewModelBase
+public class CometLiteReviewAndApprovalViewModel : Shared.Abstractions.ViewModelBase, IDisposable
 {
     private readonly IInvestigationStateUiService investigationStateUiService;
     private readonly IInvestigationCometFactorUiService investigationCometFactorUiService;
@@ -203,5 +203,10 @@ public class CometLiteReviewAndApprovalViewModel : Shared.Abstractions.ViewModel
     public async Task ReopenInvestigation()
     {
         await investigationSummaryUiService.ReOpenInvestigation(Investigation);
+    }
+
+    public void Dispose()
+    {
+        subscriptionSink.Dispose();
     }
 }
