@@ -244,6 +244,7 @@ namespace Comet.Application.Investigation.EventDataEditor
                 // Replaces EventData without resetting EventDataDescription or
                 // EventDataBorderColor, so the edit fields keep their unsaved values.
                 this.EventData = await this.investigationEventDataUiService.GetAsync(this.EventData.InvestigationEventDataId);
+                this.EventEditContext = new EditContext(this.EventData);
             }
         }
 
