@@ -385,6 +385,10 @@ namespace Comet.Application.Investigation.EventEditor
             if (Event is not null)
             {
                 Event = await investigationEventUiService.GetAsync(Event.InvestigationEventId);
+                if (Event is not null)
+                {
+                    EventEditContext = new EditContext(Event);
+                }
             }
         }
 
