@@ -134,8 +134,8 @@ namespace Comet.Application.Investigation.InvestigationEventDataTile
 			else
             {
 				// Reached when the owning event has no data items, or when no event was found; in
-				// the second case investigationEvent is null and this line throws.
-				scrolTargetId = investigationEvent!.InvestigationEventId;
+				// the second case the target stays empty.
+				scrolTargetId = investigationEvent?.InvestigationEventId ?? Guid.Empty;
 			}
 			
 			// The id is captured before the delete and the scroll runs after it, so the list has
