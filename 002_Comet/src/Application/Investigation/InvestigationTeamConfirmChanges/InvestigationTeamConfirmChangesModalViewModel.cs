@@ -234,11 +234,11 @@ namespace Comet.Application.Investigation.InvestigationTeamConfirmChanges
         {
             DisableAddButton = true;
             // Any call that fails validation falls through to re-enable the Add button.
-            if (EditContext.Validate())
+            if (EditContext.Validate() && UserId.HasValue)
             {
                 bool changingTeamLead = IsChangingTeamLead(InvestigationUserRoleId);
                 // UserId.Value throws when no user has been chosen, so this line depends on
-                // validation having required a user.
+                // the check above having required a user.
                 if (await HandleTeamLeadChange(changingTeamLead, UserId.Value))
                 {
                     InvestigationUsers.Add(
@@ -367,9 +367,9 @@ namespace Comet.Application.Investigation.InvestigationTeamConfirmChanges
 
             if (selectedUser != null)
             {
-                // The member is looked up by InvestigationUserId. Members added in this dialog may
-                // not have that id set yet.
-                isNewRoleIsLead = InvestigationUsers.Where(x => x.InvestigationUserId == selectedUser.InvestigationUserId).FirstOrDefault().InvestigationRole?.IsLead == true;
+                // The member is looked up by UserId, which members added in this dialog already
+                // have set.
+                isNewRoleIsLead = InvestigationUsers.Where(x => x.UserId == selectedUser.UserId).FirstOrDefault().InvestigationRole?.IsLead == true;
                 if (isNewRoleIsLead)
                 {
                     return false;
