@@ -214,6 +214,14 @@ namespace Comet.Application.Investigation.InvestigationUserRole
             ViewModel.SetPageReferences(TableGrid);
         }
 
+        protected override void OnAfterRender(bool firstRender)
+        {
+            if (firstRender)
+            {
+                ViewModel.SetPageReferences(TableGrid);
+            }
+        }
+
         public void Dispose()
         {
             GC.SuppressFinalize(this);
