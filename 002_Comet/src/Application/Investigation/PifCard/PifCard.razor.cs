@@ -15,7 +15,7 @@ using HumanFactorsAnalysis = Comet.Resources.InvestigateModule.Investigation.Hum
 /// its footer.
 /// </summary>
 [Layout(typeof(MainLayout))]
-public class PifCard : ComponentBase
+public class PifCard : ComponentBase, IDisposable
 {
     [Inject]
     private PifCardViewModel ViewModel { get; set; }
@@ -29,6 +29,8 @@ public class PifCard : ComponentBase
         // cause a render.
         ViewModel.Init();
     }
+
+    public void Dispose() => ViewModel.Dispose();
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

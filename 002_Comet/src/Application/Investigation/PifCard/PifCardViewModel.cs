@@ -109,16 +109,16 @@ public class PifCardViewModel : ViewModelBase, IDisposable
     }
 
     /// <summary>
-    /// The subscriptions made here are not added to subscriptionSink, so Dispose does not end them.
+    /// The subscriptions made here are added to subscriptionSink, so Dispose ends them.
     /// </summary>
     public void Init()
     {
-        investigationStateUiService.CurrentInvestigation.Subscribe(OnNextCurrentInvestigation);
-        humanFactorAnalysisUiService.HumanFactors.Subscribe(OnNextHumanFactors);
-        humanFactorAnalysisUiService.CurrentHumanFactor.Subscribe(OnNextCurrentHumanFactor);
-        humanFactorAnalysisUiService.PerformanceFactors.Subscribe(OnNextPerformanceFactors);
-        humanFactorAnalysisUiService.SelectedPerformanceFactors.Subscribe(OnNextSelectedPerformanceFactors);
-        humanFactorAnalysisUiService.PifTab.Subscribe(OnNextPifTab);
+        subscriptionSink.Add(investigationStateUiService.CurrentInvestigation.Subscribe(OnNextCurrentInvestigation));
+        subscriptionSink.Add(humanFactorAnalysisUiService.HumanFactors.Subscribe(OnNextHumanFactors));
+        subscriptionSink.Add(humanFactorAnalysisUiService.CurrentHumanFactor.Subscribe(OnNextCurrentHumanFactor));
+        subscriptionSink.Add(humanFactorAnalysisUiService.PerformanceFactors.Subscribe(OnNextPerformanceFactors));
+        subscriptionSink.Add(humanFactorAnalysisUiService.SelectedPerformanceFactors.Subscribe(OnNextSelectedPerformanceFactors));
+        subscriptionSink.Add(humanFactorAnalysisUiService.PifTab.Subscribe(OnNextPifTab));
     }
     
     public void OnNextCurrentInvestigation(Model.Investigation.InvestigationModel investigation)
@@ -219,7 +219,7 @@ public class PifCardViewModel : ViewModelBase, IDisposable
         {
             SelectedEventName = selectedHumanFactor.Event.Description;
         }
-        else if (CurrentHumanFactor.EventData != null)
+        else if (selectedHumanFactor.EventData != null)
         {
             SelectedEventName = selectedHumanFactor.EventData.Description;
         }
