@@ -143,7 +143,7 @@ public class RootCauseAnalysisViewModel : ViewModelBase, IDisposable
         RcaGridClass = CometLite || IsAuditInvestigation ? "rca-notepad-grid" : "rca-grid";
 
         // This implementation is not ideal, the view model has a lot of responsabilities here.
-        if (IsAuditInvestigation || !CometLite || investigation.InvestigationEvents == null || !investigation.InvestigationEvents.Any())
+        if (!CometLite || investigation.InvestigationEvents == null || !investigation.InvestigationEvents.Any())
         {
             return;
         }
