@@ -28,6 +28,8 @@ namespace Comet.Application.Investigation.RootCauseReview
 		[Parameter]
 		public Guid InvestigationId { get; set; }
 
+		private Guid _initialisedInvestigationId;
+
 		protected override async Task OnInitializedAsync()
 		{
 			// View model changes can arrive from service subscriptions outside the renderer's
@@ -38,6 +40,7 @@ namespace Comet.Application.Investigation.RootCauseReview
 			    await InvokeAsync(StateHasChanged);
 			};
 
+			_initialisedInvestigationId = InvestigationId;
 			await ViewModel.InitAsync(InvestigationId);
 		}
 
@@ -45,6 +48,11 @@ namespace Comet.Application.Investigation.RootCauseReview
 		{
 			// Runs after every parameter set, including the first one. On the first visit the
 			// comet factors are therefore requested both here and in InitAsync.
+			if (InvestigationId != _initialisedInvestigationId)
+			{
+				_initialisedInvestigationId = InvestigationId;
+				await ViewModel.InitAsync(InvestigationId);
+			}
 			await ViewModel.LoadCometFactors();
 		}
 
