@@ -435,8 +435,8 @@ namespace Comet.Application.Investigation.Services
         }
         private string AllCometLiteRootCausesHaveEvidence(List<InvestigationCometFactorModel> cometFactors)
         {
-            var rootCauses = cometFactors[0].InvestigationRootCauses;
-            if (rootCauses?.Any() == false)
+            var rootCauses = cometFactors.FirstOrDefault()?.InvestigationRootCauses;
+            if (rootCauses?.Any() != true)
             {
                 return DiscoverAndAnalyse.DiscoverRootCause ?? "";
             }
@@ -593,9 +593,9 @@ namespace Comet.Application.Investigation.Services
             if (isEvidenceMode)
             {
                 Evidence.Clear();
-                // Only the selected event's evidence ids seed the set. Every event and data tile
+                // Only the selected tile's evidence ids seed the set. Every event and data tile
                 // is then flagged, and the set is rebuilt from the tiles that match.
-                var evidenceIdSet = new HashSet<Guid>(selectedEvent?.EvidenceIds ?? new List<Guid>());
+                var evidenceIdSet = new HashSet<Guid>(selectedEvent?.EvidenceIds ?? selectedEventData?.EvidenceIds ?? new List<Guid>());
                 foreach (var ie in investigation.InvestigationEvents)
                 {
                     ie.IsSelectedEvidence = evidenceIdSet.Contains(ie.InvestigationEventId);
@@ -623,8 +623,9 @@ namespace Comet.Application.Investigation.Services
             else if (selectedEvent != null || selectedEventData != null)
             {
                 // Leaving evidence mode puts back the baseline captured at selection. This assigns
-                // that same set instance rather than a copy.
-                Evidence = previouslySelectedEvidence;
+                // a copy of that set, so the baseline stays separate, and republishes its count.
+                Evidence = new HashSet<Guid>(previouslySelectedEvidence);
+                evidenceCountSubject.OnNext(Evidence.Count);
             }
 
             // The mode change is published last, after the evidence set and count are already up
@@ -869,7 +870,7 @@ namespace Comet.Application.Investigation.Services
             {
                 investigation.InvestigationEvents.Insert(eventIndex, newEvent);
             }
-            else if (!insertLeft && eventIndex >= 0 && eventIndex < investigation.InvestigationEvents.Count - 2)
+            else if (!insertLeft && eventIndex >= 0 && eventIndex < investigation.InvestigationEvents.Count - 1)
             {
                 investigation.InvestigationEvents.Insert(eventIndex + 1, newEvent);
             }
