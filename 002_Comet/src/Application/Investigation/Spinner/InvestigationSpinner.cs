@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -5,8 +6,18 @@ using Microsoft.AspNetCore.Components.Rendering;
 namespace Comet.Application.Investigation.Spinner;
 
 [Layout(typeof(MainLayout))]
-public class InvestigationSpinner : ComponentBase
+public class InvestigationSpinner : ComponentBase, IDisposable
 {
+    #region Public Methods
+
+    public void Dispose()
+    {
+        ViewModel.PropertyChanged -= _onPropertyChanged;
+        ViewModel.Dispose();
+    }
+
+    #endregion
+
     #region Protected Methods
 
     /// <summary>
@@ -15,7 +26,7 @@ public class InvestigationSpinner : ComponentBase
     /// </summary>
     protected override Task OnInitializedAsync()
     {
-        ViewModel.PropertyChanged += async (_, _) =>
+        ViewModel.PropertyChanged += _onPropertyChanged = async (_, _) =>
         {
             // InvokeAsync is needed because the observable may push from a thread other than the
             // renderer's.
@@ -37,6 +48,12 @@ public class InvestigationSpinner : ComponentBase
         __builder.AddComponentParameter(3, "CssClass", "e-spin-overlay comet-spinner");
         __builder.CloseComponent();
     }
+
+    #endregion
+
+    #region Private Fields
+
+    private PropertyChangedEventHandler _onPropertyChanged;
 
     #endregion
 
