@@ -312,11 +312,14 @@ public class SummaryViewModel : ViewModelBase, IDisposable
 
     public async Task OnCategoriesChange(List<Guid> categoryIds)
     {
-        if (await SaveField("CategoryIds", categoryIds))
+        // The new value is placed on the model so validation checks it, and the previous value is
+        // put back when the save does not succeed, keeping the local copy in step with what was
+        // stored.
+        var previousCategoryIds = investigation.CategoryIds;
+        investigation.CategoryIds = categoryIds;
+        if (!await SaveField("CategoryIds", categoryIds))
         {
-            // The local copy is updated only after the save reports success, keeping it in step
-            // with what was stored.
-            investigation.CategoryIds = categoryIds;
+            investigation.CategoryIds = previousCategoryIds;
         }
     }
 
