@@ -17,12 +17,25 @@ namespace Comet.Application.Pages
         [Inject]
         ViewModels.ExternalActionViewModel ViewModel { get; set; }
 
+        private Guid _loadedActionEntityId;
+
         protected override async Task OnInitializedAsync()
         {
             // The view model needs the route id before GetAction runs, since the load reads
             // ActionEntityId to fetch the action.
+            _loadedActionEntityId = ActionEntityId;
             ViewModel.ActionEntityId = ActionEntityId;
             await ViewModel.GetAction();
+        }
+
+        protected override async Task OnParametersSetAsync()
+        {
+            if (ActionEntityId != _loadedActionEntityId)
+            {
+                _loadedActionEntityId = ActionEntityId;
+                ViewModel.ActionEntityId = ActionEntityId;
+                await ViewModel.GetAction();
+            }
         }
     }
 }
