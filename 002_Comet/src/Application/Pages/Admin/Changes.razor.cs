@@ -358,6 +358,7 @@ namespace Comet.Application.Pages.Admin
 
         private void OpenDialog()
         {
+            isEdit = false;
             visible = true;
         }
 
