@@ -300,7 +300,7 @@ namespace Comet.Reliability.Chart.InvestigationChart
         }
 
         /// <summary>
-        /// Selecting exactly one connector remembers it as the constraint to delete and shows the
+        /// Selecting exactly one constraint connector remembers it as the constraint to delete and shows the
         /// user handle that launches the delete tool; any other selection hides the handle and
         /// returns to the pointer tool.
         /// </summary>
@@ -309,9 +309,10 @@ namespace Comet.Reliability.Chart.InvestigationChart
             HasSelection = eventArgs.NewValue.Any(s => s is Node);
             HasSingleSelectedNode = eventArgs.NewValue.Count == 1 && eventArgs.NewValue[0] is Node;
 
-            // A selected parent-child connector is stored here too, so the delete tool also sends
-            // its composite ID.
-            if (eventArgs.NewValue.Count == 1 && eventArgs.NewValue[0] is Connector connector)
+            // Only connectors drawn for constraints are stored here; parent-child connectors are
+            // treated like any other selection.
+            if (eventArgs.NewValue.Count == 1 && eventArgs.NewValue[0] is Connector connector
+                && constraints?.Any(c => $"{c.SidChartConstraintId}" == connector.ID) == true)
             {
                 selectedConstraint = connector;
                 SelectionSettings.Constraints |= SelectorConstraints.UserHandle;
