@@ -51,6 +51,14 @@ namespace Comet.Reliability.Consequences
             ViewModel.SetPageReferences(TableGrid);
         }
 
+        protected override void OnAfterRender(bool firstRender)
+        {
+            if (firstRender)
+            {
+                ViewModel.SetPageReferences(TableGrid);
+            }
+        }
+
         /// <summary>
         /// The view model is disposed with the page, so it must not be shared with another live
         /// page instance.
@@ -76,8 +84,8 @@ namespace Comet.Reliability.Consequences
                 card.AddComponentParameter(9, "AllowExcelExport", true);
                 card.AddComponentParameter(10, "Height", "800");
                 card.AddComponentParameter(11, "ChildContent", (RenderFragment)BuildGridContent);
-                // Assigns the grid instance after render; OnParametersSet passes it to the view
-                // model only on the next parameter update.
+                // Assigns the grid instance after render; OnAfterRender passes it to the view
+                // model once the first render has completed.
                 card.AddComponentReferenceCapture(12, grid => TableGrid = (SfGrid<ConsequenceModel>)grid);
                 card.CloseComponent();
             }));
