@@ -187,8 +187,7 @@ namespace Comet.Reliability.Services
 
                 foreach (var sibling in siblingsBefore)
                 {
-                    // Siblings to the left move up one Order as well as one slot left.
-                    sibling.Order = sibling.Order + 1;
+                    // Siblings to the left keep their Order and move one slot left.
                     // shuffle them to the left
                     sibling.OffsetX = sibling.OffsetX - combinedTileWidthAndSpacing;
                     SidChartNodeModel updatedSibling = await TryUpdateSidChartNodeForCreateAsync(sibling, eventData.InvestigationEventDataId);
@@ -196,10 +195,21 @@ namespace Comet.Reliability.Services
                 }
             }
 
+            // The clicked node and the siblings to its right move up one Order to make room.
+            int siblingOrder = sidChartNodeModel.Order;
+            List<SidChartNodeModel> siblingsFromClicked = GetSiblingsAfter(sidChartNodeModel);
+            siblingsFromClicked.Insert(0, sidChartNodeModel);
+            foreach (var shiftedSibling in siblingsFromClicked)
+            {
+                shiftedSibling.Order = shiftedSibling.Order + 1;
+                SidChartNodeModel updatedShiftedSibling = await TryUpdateSidChartNodeForCreateAsync(shiftedSibling, eventData.InvestigationEventDataId);
+                if (updatedShiftedSibling == null) { return; }
+            }
+
             // The new node takes the clicked node's Order and ParentOrder, and stays on the same
             // row.
             SidChartNodeModel siblingSidChartNode = await TryCreateSidChartNodeAsync(sidChartNodeModel.InvestigationId, eventData.InvestigationEventDataId,
-                (Guid)sidChartNodeModel.ParentId, sidChartNodeModel.Level, sidChartNodeModel.Order, sidChartNodeModel.ParentOrder, offsetX, offsetY);
+                (Guid)sidChartNodeModel.ParentId, sidChartNodeModel.Level, siblingOrder, sidChartNodeModel.ParentOrder, offsetX, offsetY);
             if (siblingSidChartNode == null) { return; }
 
             SetFocusedNodeId(siblingSidChartNode.InvestigationItemId);
@@ -490,8 +500,9 @@ namespace Comet.Reliability.Services
         private List<SidChartNodeModel> GetDescendants(SidChartNodeModel sidChartNodeModel)
         {
             List<SidChartNodeModel> children = GetChildNodes(sidChartNodeModel);
+            int childCount = children.Count;
 
-            for (int i = 0; i < children.Count; i++)
+            for (int i = 0; i < childCount; i++)
             {
                 // Recursively traverse the subtree until all children are collected
                 var child = children[i];
@@ -610,9 +621,11 @@ namespace Comet.Reliability.Services
             List<SidChartNodeModel> tempDescendants = GetDescendants(sidChartNodeModel);
             foreach (SidChartNodeModel tempDescendant in tempDescendants)
             {
-                // Every call adds exactly one to each descendant's Level, regardless of how many
-                // levels the node actually moved.
-                tempDescendant.Level += 1;
+                // Each descendant's Level is set to one more than its parent's Level.
+                int parentLevel = tempDescendant.ParentId == sidChartNodeModel.InvestigationItemId
+                    ? sidChartNodeModel.Level
+                    : tempDescendants.First(n => n.InvestigationItemId == tempDescendant.ParentId).Level;
+                tempDescendant.Level = parentLevel + 1;
 
                 SidChartNodeModel newDescendant = await TryUpdateSidChartNodeForChangeParentAsync(tempDescendant);
                 if (newDescendant == null) { return false; }
