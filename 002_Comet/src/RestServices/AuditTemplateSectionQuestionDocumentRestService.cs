@@ -32,14 +32,14 @@ public class AuditTemplateSectionQuestionDocumentRestService(IRestService restSe
 	}
 
 	/// <summary>
-	/// Sends the same DELETE request as DeleteAsync to the document route, not a download request.
+	/// Requests the document from the same download route as DownloadFileByte.
 	/// </summary>
 	public async Task DownloadDocument(
 		Guid id)
 	{
 		try
 		{
-			await restService.DeleteAsync(url, id);
+			await restService.ReadByteAsyncById($"{url}/downloadfile/{id}");
 		}
 		catch (Exception exception)
 		{
