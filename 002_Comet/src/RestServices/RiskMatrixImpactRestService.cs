@@ -8,16 +8,21 @@ using Microsoft.Extensions.Logging;
 namespace Comet.RestServices
 {
     /// <summary>
-    /// Client for risk matrix impacts. Writes log errors and return normally, so a failed save
-    /// looks like success.
+    /// Client for risk matrix impacts. A failed create or update is also shown to the user as an
+    /// error toast; the other calls log errors and return normally.
     /// </summary>
     public class RiskMatrixImpactRestService : RestServiceBase, IRiskMatrixImpactRestService, ITransientService
     {
         private const string url = "riskmatriximpact";
         private readonly IRestService restService;
+        private readonly IToastUiService toastUiService;
 
-        public RiskMatrixImpactRestService(IRestService restService, ILogger<InvestigationBarrierRestService> logger)
-            : base(logger) => this.restService = restService;
+        public RiskMatrixImpactRestService(IRestService restService, IToastUiService toastUiService, ILogger<InvestigationBarrierRestService> logger)
+            : base(logger)
+        {
+            this.restService = restService;
+            this.toastUiService = toastUiService;
+        }
 
         public async Task CreateRiskMatrixImpactAsync(RiskMatrixImpactUpdateModel model)
         {
@@ -27,7 +32,7 @@ namespace Comet.RestServices
             }
             catch (Exception e)
             {
-                this.LogException(e);
+                this.HandleError("Unable to save the impact.", e, this.toastUiService);
             }
         }
 
@@ -39,7 +44,7 @@ namespace Comet.RestServices
             }
             catch (System.Exception e)
             {
-                this.LogException(e);
+                this.HandleError("Unable to save the impact.", e, this.toastUiService);
             }
         }
 
