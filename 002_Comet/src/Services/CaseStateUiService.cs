@@ -254,7 +254,7 @@ public class CaseStateUiService : ICaseStateUiService
         {
             // The action name is compared with ClosingRemarkSourceReason member names using
             // nameof, so renaming those enum members changes which actions match here.
-            var action = caseModel.RiskMatrixScoreLocation.RiskMatrixScore.MinimumRequiredAction;
+            var action = caseModel.RiskMatrixScoreLocation.RiskMatrixScore?.MinimumRequiredAction;
 
             if (action != nameof(ClosingRemarkSourceReason.CloseCase))
             {
