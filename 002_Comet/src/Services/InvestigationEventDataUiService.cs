@@ -64,6 +64,12 @@ namespace Comet.Services
                     await this.investigationEventDataRestService.PutOrderAsync(
                         dataModel.InvestigationEventDataId, dataModel);
 
+                // A failed put gives null; only items the server saved are added to the list.
+                if (updatedData == null)
+                {
+                    continue;
+                }
+
                 // The client's evidence ids are kept because the order response may not carry
                 // them.
                 if (dataModel.EvidenceIds != null)
@@ -71,8 +77,6 @@ namespace Comet.Services
                     updatedData.EvidenceIds = dataModel.EvidenceIds;
                 }
 
-                // A failed put gives null, which throws when evidence ids are copied, or else is
-                // added to the list as null.
                 updatedDatas.Add(updatedData);
             }
 
