@@ -64,6 +64,11 @@ namespace Comet.Services
                     await this.investigationEventRestService.PutOrderAsync(
                         eventModel.InvestigationEventId, eventModel);
 
+                if (updatedEvent == null)
+                {
+                    continue;
+                }
+
                 if (eventModel.EvidenceIds != null)
                 {
                     // The order response may lack evidence ids, so the client's own ids are put
