@@ -155,7 +155,8 @@ namespace Comet.Services
         /// </summary>
         public bool CheckIfUserHasAccessToInvestigationLocation(LocationModel location, List<LocationModel> locations, List<Guid> userLocationIds)
         {
-            if (userLocationIds.Contains(location.LocationId) || userLocationIds.Count == 0)
+            // A location missing from the list (null) is reached only by a user without locations.
+            if (userLocationIds.Count == 0 || (location != null && userLocationIds.Contains(location.LocationId)))
             {
                 // The user is a direct member of the location or the parent location set is empty because the user has no UserLocations available
                 // meaning that the user should have access to all locations and we can't really validate
@@ -165,7 +166,7 @@ namespace Comet.Services
 
             // The recursion ends at a root, or when the parent id is not in the supplied list;
             // either way access is denied. A cycle in the parent ids would recurse without end.
-            if (location.ParentLocationId != null)
+            if (location?.ParentLocationId != null)
             {
                 var parentLocation = locations.FirstOrDefault(l => l.LocationId == location.ParentLocationId);
 
@@ -197,8 +198,8 @@ namespace Comet.Services
                 {
                     var userLocationIds = investigationUser.User.UserLocations.Select(ul => ul.LocationId).ToList();
                     // The lookup does not depend on the user, so it yields the same location on
-                    // every pass; if locationId is not in the list, the result is null and is
-                    // passed on unchecked.
+                    // every pass; if locationId is not in the list, the result is null and the
+                    // restricted user is treated as having no access.
                     var location = locations.FirstOrDefault(l => l.LocationId == locationId);
 
                     if (!CheckIfUserHasAccessToInvestigationLocation(location, locations, userLocationIds))
