@@ -47,7 +47,7 @@ public class CometApiAdaptor<TModel> : DataAdaptor
         // A single simple condition is sent as a field lookup on its own field. An operator
         // missing from operatorMapping throws KeyNotFoundException here, where GetFilters would
         // skip it.
-        if (dataManagerRequest.Where != null && !dataManagerRequest.Where[0].IsComplex)
+        if (dataManagerRequest.Where != null && dataManagerRequest.Where.Count == 1 && !dataManagerRequest.Where[0].IsComplex)
         {
             var filter = dataManagerRequest.Where[0];
             var filterModel = new FilterModel
