@@ -33,6 +33,7 @@ namespace Comet.Shared.Components.Locations
 		/// </summary>
 		private object locationsParam;
 		private object selectedLocationIdsParam;
+		private Guid? selectedLocationIdParam;
 		public List<LocationTreeModel> Locations
 		{
 			get { return locations; }
@@ -104,8 +105,9 @@ namespace Comet.Shared.Components.Locations
 				if (SelectedLocationIds.Length > 0 && SelectedLocationId != SelectedLocationIds[0])
 					SelectedLocationId = SelectedLocationIds[0];
 			}
-			if (initializing || selectedLocationId != this.selectedLocationId)
+			if (initializing || selectedLocationId != selectedLocationIdParam)
 			{
+				selectedLocationIdParam = selectedLocationId;
 				SelectedLocationId = selectedLocationId;
 
 				// Keep selectedLocationIds in sync with selectedLocationId if it changed
@@ -126,8 +128,8 @@ namespace Comet.Shared.Components.Locations
 			if (selectedLocationIds != null)
 			{
 				SelectedLocationIds = selectedLocationIds;
-				// FirstOrDefault yields Guid.Empty, not null, for an empty array.
-				SelectedLocationId = selectedLocationIds.FirstOrDefault();
+				// An empty array clears the single id to null.
+				SelectedLocationId = selectedLocationIds.Length > 0 ? selectedLocationIds[0] : (Guid?)null;
 				await selectedLocationIdsChanged.InvokeAsync(selectedLocationIds);
 				await selectedLocationIdChanged.InvokeAsync(SelectedLocationId);
 			}
@@ -139,7 +141,7 @@ namespace Comet.Shared.Components.Locations
 			if (values != null)
 			{
 				SelectedLocationIds = values;
-				SelectedLocationId = values.FirstOrDefault();
+				SelectedLocationId = values.Length > 0 ? values[0] : (Guid?)null;
 				await selectedLocationIdsChanged.InvokeAsync(values);
 				await selectedLocationIdChanged.InvokeAsync(SelectedLocationId);
 				NotifyFieldChanged();
