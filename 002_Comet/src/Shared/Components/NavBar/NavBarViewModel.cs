@@ -495,8 +495,8 @@ namespace Comet.Shared.Components.NavBar
             {
                 await GetReleaseNotes();
                 // Runs after GetReleaseNotes because it compares against ReleaseNoteModel, which
-                // that call sets; if the list came back empty ReleaseNoteModel is null and this
-                // call throws on .Version.
+                // that call sets; if the list came back empty ReleaseNoteModel is null and no
+                // badge is shown.
                 SetReleaseNoteMenuStatus();
                 // LocationIds is rebuilt from UserLocations and becomes null when UserLocations is
                 // null.
@@ -603,7 +603,7 @@ namespace Comet.Shared.Components.NavBar
         /// </summary>
         private void SetReleaseNoteMenuStatus()
         {
-            if (string.IsNullOrEmpty(user.Version) || user.Version != ReleaseNoteModel.Version)
+            if (ReleaseNoteModel != null && (string.IsNullOrEmpty(user.Version) || user.Version != ReleaseNoteModel.Version))
             {
                 IsViewed = false;
                 IconStatus = "icon-badge";
