@@ -380,12 +380,17 @@ public class NavMenuViewModel : ViewModelBase
     #endregion
 
     /// <summary>
-    /// The flags are only ever set to true, never cleared, so after the user moves between modules
-    /// more than one can be true. Integration, Reliability, User and any other value leave every
-    /// flag as it is.
+    /// The flags are cleared before the new module's flag is set, so at most one is true.
+    /// Integration, Reliability, User and any other value leave every flag cleared.
     /// </summary>
     private void OnNextCurrentModule(CometModuleEnum.Module module) 
     {
+        CurrentModuleIsIncidentManagement = false;
+        CurrentModuleIsInvestigate = false;
+        CurrentModuleIsAssured = false;
+        CurrentModuleIsActionTracker = false;
+        CurrentModuleIsAdministration = false;
+
         switch (module)
         {
             case CometModuleEnum.Module.IncidentManagement:
