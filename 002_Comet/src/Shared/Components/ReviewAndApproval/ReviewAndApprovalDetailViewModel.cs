@@ -620,8 +620,12 @@ public class ReviewAndApprovalDetailViewModel<TModel>
             return Comet.Resources.ReviewAndApproval.ReviewAndApproval.Approval;
         }
 
-        // A review-only template gets an empty title, unlike the list view, which falls back to
-        // "Approval".
+        if (reviewRequired)
+        {
+            return Comet.Resources.ReviewAndApproval.ReviewAndApproval.Review;
+        }
+
+        // A template requiring neither a review nor an approval gets an empty title.
         return string.Empty;
     }
 }
