@@ -58,7 +58,8 @@ public class Stepper : ComponentBase
             var Width = await JS.InvokeAsync<double>("getContainerChildrenTotalWidth", stepperContainer);
             stepperChildrenTotalWidth = (int)Width;
             // Re-renders so the style block uses the measured width.
-            await InvokeAsync(StateHasChanged);
+            if (stepperChildrenTotalWidth != 0)
+                await InvokeAsync(StateHasChanged);
         }
     }
 
