@@ -79,7 +79,7 @@ public class CometUploaderViewModel : ViewModelBase
         MultipartFormDataContent content = new MultipartFormDataContent();
         ByteArrayContent stringContent = new ByteArrayContent(stream.ToArray());
         stringContent.Headers.ContentType =
-            new MediaTypeHeaderValue(file.ContentType);
+            new MediaTypeHeaderValue(string.IsNullOrEmpty(file.ContentType) ? "application/octet-stream" : file.ContentType);
         string fileName = file.Name;
 
         content.Add(
