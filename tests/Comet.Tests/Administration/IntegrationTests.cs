@@ -73,6 +73,21 @@ namespace Comet.Tests.Administration
             Assert.DoesNotContain("Audit import", page.Markup);
         }
 
+        [Fact]
+        public void AnExpandedRunsLog_FormatsTheErrorAfterOneHoldingADate()
+        {
+            var viewModel = this.Services.GetRequiredService<Comet.Application.Administration.Integration.IntegrationViewModel>();
+            var run = new Comet.Model.Models.Integration.IntegrationRunModel
+            {
+                Log = "<span data-type=\"error\">Row 4 refused at <span data-type=\"datetime\">Tue, 02 Apr 2024 06:00:00 GMT</span></span>\n"
+                    + "<span data-type=\"error\">Row 9 refused</span>"
+            };
+
+            viewModel.RowExpanded(run);
+
+            Assert.Contains("<b class=\"text-danger\">Row 9 refused</b>", run.LogHtml);
+        }
+
         /// <summary>Integration is a configuration switch (no licence flag), off unless configured on.</summary>
         private void SwitchIntegration(bool on) => this.Services.Configure<CometSettings>(settings => settings.Integration = on);
     }
