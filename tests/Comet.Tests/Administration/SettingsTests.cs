@@ -111,4 +111,39 @@ namespace Comet.Tests.Administration
             }
         }
     }
+
+    /// <summary>
+    /// /admin/settings: an unsaved tick while a template is uploaded (a store of its own, so the upload above starts
+    /// with none uploaded).
+    /// </summary>
+    public class SettingsUnsavedTickTests : AdminPageTests
+    {
+        public SettingsUnsavedTickTests(ApiServer api) : base(api)
+        {
+        }
+
+        [Fact]
+        public async Task UploadingATemplate_KeepsAnUnsavedTickToSave()
+        {
+            (await this.Http.PutAsJsonAsync("pdfsetting/settings", new Dictionary<string, string> { ["LoginNotificationMessage"] = "Welcome" })).EnsureSuccessStatusCode();
+            var page = this.RenderPage<SettingsPage>();
+            IHtmlInputElement Box(string label) =>
+                (IHtmlInputElement)page.FindAll("label.e-checkbox-wrapper").First(l => l.TextContent.Trim() == label).QuerySelector("input");
+            page.WaitForAssertion(() => Assert.True(Box("Login Notification").IsChecked), Wait);
+
+            Box("Mandatory SID Tile Review").Change(true);
+            page.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromText("template", "full-report.docx",
+                contentType: "application/vnd.openxmlformats-officedocument.wordprocessingml.document"));
+            page.WaitForAssertion(() => Assert.Single(page.FindAll(".is-uploaded")), Wait);
+
+            Assert.False(page.FindAll("button").First(b => b.TextContent.Trim() == "Save").HasAttribute("disabled"));
+            ClickInPage(page, "Save");
+            var until = DateTime.UtcNow + Wait;
+            while (System.Text.Json.Nodes.JsonNode.Parse(await this.Http.GetStringAsync("pdfsetting/settings"))["MandatorySidTileReview"]?.ToString() != "True")
+            {
+                Assert.True(DateTime.UtcNow < until, "The tick was never saved.");
+                await Task.Delay(50);
+            }
+        }
+    }
 }
