@@ -125,6 +125,25 @@ namespace Comet.Tests.Investigation
                 Text(i, "investigationId") == investigationId.ToString() && Text(i, "userId") == userId.ToString()));
         }
 
+        [Fact]
+        public async Task UnassignedInvestigations_ExportOnce()
+        {
+            await this.SignInAsync();
+            await this.CreateAsync("investigation", new { name = "Unowned spill", format = "COM", sidType = "GRD", type = "SAF" });
+            var module = this.JSInterop.SetupModule("./_content/Syncfusion.Blazor/sf-grid.js");
+            module.SetupVoid("saveFile", _ => true).SetVoidResult();
+
+            var page = this.RenderWithHost<Dashboard>();
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll("[role='tab']"), t => t.TextContent.Contains(DashboardResources.UnassignedInvestigations)), Wait);
+            await page.InvokeAsync(() => page.FindAll("[role='tab']").First(t => t.TextContent.Contains(DashboardResources.UnassignedInvestigations)).Click());
+            page.WaitForAssertion(() => Assert.Contains("Unowned spill", page.Find("#UnassignedInvestigationTableGrid").TextContent), Wait);
+            await page.InvokeAsync(() => page.Find("#UnassignedInvestigationTableGrid").QuerySelectorAll("button").First(b => b.TextContent.Trim() == "Export").Click());
+
+            page.WaitForAssertion(() => Assert.NotEmpty(module.Invocations["saveFile"]), Wait);
+            await Task.Delay(500);
+            Assert.Single(module.Invocations["saveFile"]);
+        }
+
         /// <summary>
         /// A privileged investigation made by the administrator is not listed for a user made on the Users page who is not on its
         /// team, and is listed for them once they are added to its team.
