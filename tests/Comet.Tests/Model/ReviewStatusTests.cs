@@ -36,4 +36,20 @@ public class ReviewStatusTests
 
         Assert.Equal(expected, review.GetStatus(Now));
     }
+
+    [Fact]
+    public void GetStatus_PassesOverACommentWithoutAStatus()
+    {
+        var review = new ReviewModel
+        {
+            DueDate = Now.AddDays(1),
+            Comments = new List<ReviewCommentModel>
+            {
+                new ReviewCommentModel { Comment = "Looked at the photos", CreatedAt = Now.AddHours(-2) },
+                new ReviewCommentModel { Status = "APP", CreatedAt = Now.AddHours(-1) }
+            }
+        };
+
+        Assert.Equal("APP", review.GetStatus(Now));
+    }
 }
