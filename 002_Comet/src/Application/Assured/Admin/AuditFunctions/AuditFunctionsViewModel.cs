@@ -62,6 +62,10 @@ namespace Comet.Application.Assured.Admin.AuditFunctions
         public async Task ShowEditDialogAsync(Guid auditFunctionId)
         {
             AuditFunctionUpdateModel updateModel = await this.auditFunctionsUiService.GetAuditFunctionById(auditFunctionId);
+            if (updateModel == null)
+            {
+                return;
+            }
 
             // The current name seeds the input so a rename starts from the existing value.
             string result = await this.cometModalUiService.ShowTextInputModalAsync("Edit Functions", updateModel.Name, "Function Name");
