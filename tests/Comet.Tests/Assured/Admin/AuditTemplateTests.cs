@@ -85,6 +85,27 @@ namespace Comet.Tests.Assured.Admin
             await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "name") == "Well control" && Text(q, "question") == "Is the blowout preventer tested weekly?"));
         }
 
+        /// <summary>A question added beside another stays selected, so the text typed next is its own.</summary>
+        [Fact]
+        public async Task AddQuestion_BesideAnother_KeepsTheNewQuestionSelectedForItsText()
+        {
+            var templateId = Id(await this.CreateAsync("audittemplate", new { name = "Berth audit" }), "auditTemplateId");
+            var sectionId = Id(await this.CreateAsync("audittemplatesection", new { auditTemplateId = templateId, name = "Mooring", order = 0 }), "auditTemplateSectionId");
+            await this.CreateAsync("audittemplatesectionquestion", new { auditTemplateSectionId = sectionId, name = "Lines", order = 0 });
+            var page = this.RenderTemplate(templateId);
+
+            page.WaitForAssertion(() => Assert.Single(Items(page, 1)), Wait);
+            page.FindAll("button").Last(b => b.TextContent.Trim() == "Add New" && !b.HasAttribute("disabled")).Click();
+            this.DialogInputs(1)[0].Change("Bollards");
+            this.ClickInDialog("Save");
+            await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "name") == "Bollards"));
+            this.WaitForDialogsClosed();
+            page.WaitForAssertion(() => page.FindAll("textarea")[0].Change("Are the bollards sound?"), Wait);
+            page.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click();
+
+            await this.WaitForApiAsync("audittemplatesectionquestion", questions => questions.Any(q => Text(q, "name") == "Bollards" && Text(q, "question") == "Are the bollards sound?"));
+        }
+
         [Fact]
         public async Task DroppingSectionsAndQuestions_SavesTheirNewOrder()
         {
