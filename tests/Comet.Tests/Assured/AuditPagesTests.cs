@@ -421,6 +421,28 @@ namespace Comet.Tests.Assured
             await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString() && Text(n, "code") == "C1"));
         }
 
+        /// <summary>Noting a second finding after the first writes the second's own note and leaves the first's as it was.</summary>
+        [Fact]
+        public async Task Audit_NotingTwoFindingsInTurn_StoresANoteForEach()
+        {
+            await this.SeedAuditAsync("Winch audit");
+            await this.AddFindingAsync(this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId)), this.QuestionId, "Worn cable", "The winch cable is worn");
+            await this.DisposeComponentsAsync();
+            var findings = (await this.Service<IAuditRestService>().GetByIdAsync(this.AuditId)).AuditSections.Single().AuditSectionQuestions.Single().AuditSectionQuestionFindings;
+            var item = this.Service<Comet.Application.Assured.AuditNotepadItemViewModel>();
+            item.Init();
+
+            this.Service<IFindingUiService>().LoadCurrentFinding(findings.Single(f => f.Name == "Loose rail"));
+            await item.SetStateAsync(new Comet.Model.NotepadRootMap.NotepadRootMapModel { Code = "C1" });
+            await item.OnInfluenceSelected(InfluenceEnum.Influence.Negative);
+            var worn = findings.Single(f => f.Name == "Worn cable");
+            this.Service<IFindingUiService>().LoadCurrentFinding(worn);
+            await item.OnInfluenceSelected(InfluenceEnum.Influence.Positive);
+
+            await this.WaitForStoreAsync("auditfindingnote", notes => notes.Any(n => Text(n, "auditSectionQuestionFindingId") == worn.AuditSectionQuestionFindingId.ToString()));
+            Assert.Contains(this.Api.Store.All("auditfindingnote"), n => Text(n, "auditSectionQuestionFindingId") == this.FindingId.ToString() && Text(n, "code") == "C1");
+        }
+
         /// <summary>A finding scored Major shows its score's name on its COMET Notepad tab once the page is opened again.</summary>
         [Fact]
         public async Task Audit_AFindingScoredMajor_ShowsItsScoreOnItsNotepadAfterAReload()
