@@ -416,8 +416,8 @@ namespace Comet.Application.Investigation.Services
         }
         private string AllCometLiteNotesCategoriesHaveEvidence(InvestigationModel investigation)
         {
-            var notepad = investigation.InvestigationEvents[0].CometLiteNotes;
-            if (notepad?.Any() == false)
+            var notepad = investigation.InvestigationEvents.FirstOrDefault()?.CometLiteNotes;
+            if (notepad?.Any() != true)
             {
                 return DiscoverAndAnalyse.NotePadCategoryWarning ?? "";
             }
