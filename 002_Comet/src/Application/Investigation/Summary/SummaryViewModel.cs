@@ -332,13 +332,14 @@ public class SummaryViewModel : ViewModelBase, IDisposable
             if (await cometModalUiService.ConfirmOkCancel(InvestigationSummary.ChangeLocation,
                     InvestigationSummary.ChangeLocationMes))
             {
-                // Null becomes an empty string here, which is what gets saved when the location is
-                // cleared.
+                // The new location is applied locally before the save, so validation checks it,
+                // and before the access check, which reads Investigation.LocationId. The previous
+                // one is put back when the save does not succeed.
+                var previousLocationId = Investigation.LocationId;
+                Investigation.LocationId = newLocation;
+                // A cleared location (null) fails the model's Required check, so it is not saved.
                 if (await SaveField("LocationId", newLocation.ToString()))
                 {
-                    // The new location is applied locally before the access check, because that
-                    // check reads Investigation.LocationId.
-                    Investigation.LocationId = newLocation;
                     if (userUiService.CheckIfAnyUsersCantAccessLocation(Investigation.InvestigationUsers, Locations,
                             Investigation.LocationId))
                     {
@@ -351,6 +352,10 @@ public class SummaryViewModel : ViewModelBase, IDisposable
                             await cometModalUiService.ShowInvestigationTeamsConfirmationModal(investigation.InvestigationId);
                         }
                     }
+                }
+                else
+                {
+                    Investigation.LocationId = previousLocationId;
                 }
             }
         }
