@@ -192,8 +192,8 @@ public class RootCauseActionModalViewModel : ViewModelBase, IDisposable
     }
     /// <summary>
     /// An empty investigationActionId means "add"; any other value loads that action for editing.
-    /// In edit mode no subscriptions are taken and the investigation id comes from the loaded
-    /// action, so the root cause, prompts and previous-action panels stay hidden.
+    /// In edit mode no subscriptions are taken and the investigation and root cause ids come from
+    /// the loaded action, so the root cause, prompts and previous-action panels stay hidden.
     /// </summary>
     public async Task InitAsync(ModalDialogReference modalDialogReference,
                                 Guid cometFactorId,
@@ -218,6 +218,7 @@ public class RootCauseActionModalViewModel : ViewModelBase, IDisposable
                 // If the action is not found, Name stays empty and Validate will block saving.
                 Name = investigationAction.ActionEntity.Name;
                 investigationId = investigationAction.InvestigationId.GetValueOrDefault();
+                this.rootCauseId = investigationAction.InvestigationRootCauseId.GetValueOrDefault();
             }
         }
         else
