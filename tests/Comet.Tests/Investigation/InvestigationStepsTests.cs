@@ -429,6 +429,41 @@ namespace Comet.Tests.Investigation
                 Text(a, "action") == "Lock out the pump before work" && Text(a, "investigationRootCauseId") == rootCauseId.ToString()));
         }
 
+        /// <summary>
+        /// A root cause's action renamed in its edit dialog (opened by the action alone, as the root cause table opens it) keeps its
+        /// investigation and root cause.
+        /// </summary>
+        [Fact]
+        public async Task RootCauseAction_RenamedInItsEditDialog_KeepsItsInvestigationAndRootCause()
+        {
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Trip on stairs");
+            var rootCauseId = (await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel
+            {
+                InvestigationCometFactorId = cometFactorId, RootMapId = this.LibraryId("rootmap", "M3"),
+            })).InvestigationRootCauseId;
+            this.RenderHost();
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var modals = this.Services.GetRequiredService<ICometModalUiService>();
+            _ = this.Host.InvokeAsync(() => modals.ShowPreventativeActionModal(cometFactorId, rootCauseId));
+            this.Host.WaitForAssertion(() => this.Host.Find(".e-combobox input").Change("Fit a handrail"), Wait);
+            this.ClickInHost("Add action");
+            await this.WaitForStoreAsync("investigationaction", all => all.Any(a => Text(a, "action") == "Fit a handrail"));
+            var actionId = Guid.Parse(Text(this.Api.Store.All("investigationaction").Single(a => Text(a, "action") == "Fit a handrail"), "investigationActionId"));
+
+            // The edit dialog opens over the add dialog, which lists the action it added.
+            var editing = this.Host.InvokeAsync(() => modals.ShowRootCauseActionModal(actionId));
+            this.WaitForHostText("Edit action");
+            this.Host.WaitForAssertion(() => this.Host.FindAll("input").Last(i => i.GetAttribute("value") == "Fit a handrail").Change("Fit a handrail both sides"), Wait);
+            this.ClickInHost("Save changes");
+            await editing;
+
+            var action = this.Api.Store.Get("investigationaction", actionId);
+            Assert.Equal("Fit a handrail both sides", Text(action, "action"));
+            Assert.Equal(investigationId.ToString(), Text(action, "investigationId"));
+            Assert.Equal(rootCauseId.ToString(), Text(action, "investigationRootCauseId"));
+        }
+
         [Fact]
         public async Task ActionTracker_ListsTheActionsAddedToTheInvestigation_Open()
         {
