@@ -141,6 +141,34 @@ namespace Comet.Tests.Investigation
         }
 
         /// <summary>
+        /// On the SID grid, the evidence picked for an event data tile and saved with it is still picked when evidence is picked for
+        /// it again.
+        /// </summary>
+        [Fact]
+        public async Task Evidence_SavedWithAnEventDataTile_IsStillPickedWhenItsEvidenceIsPickedAgain()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Pump restarted");
+            var state = this.Services.GetRequiredService<IInvestigationStateUiService>();
+            await state.InitAsync(investigationId);
+            var opened = await this.Services.GetRequiredService<IInvestigationEventUiService>().CreateAsync(new() { InvestigationId = investigationId, Description = "Valve opened" });
+            var eventDatas = this.Services.GetRequiredService<IInvestigationEventDataUiService>();
+            var tagMissing = await eventDatas.CreateAsync(new() { InvestigationEventId = opened.InvestigationEventId, Description = "Isolation tag missing" });
+            state.SetSelectedEventData(tagMissing);
+            state.SetEvidenceMode(true);
+            state.AddEvidence(opened.InvestigationEventId);
+            state.ApplyEvidence();
+            Assert.True(await eventDatas.SaveAsync(tagMissing));
+            state.SetEvidenceMode(false);
+
+            await state.RefreshInvestigationAsync();
+            state.SetSelectedEventData(state.Investigation.InvestigationEvents.Single(e => e.Description == "Valve opened").InvestigationEventDatas.Single());
+            state.SetEvidenceMode(true);
+
+            Assert.Equal(new[] { opened.InvestigationEventId }, state.Evidence);
+        }
+
+        /// <summary>
         /// On the SID grid, an event and an event data raised as comet factors through their dialog, beside two other events so raised,
         /// and then deleted as their tiles delete them, take their factors with them, the event its two data tiles and the factor one
         /// of them owns: /comet-factors and /root-cause-analysis list only the other two, in their order and numbers, the next factor
