@@ -11,7 +11,7 @@ using Comet.Shared;
 namespace Comet.Application.Investigation.ActionReadOnly
 {
     [Layout(typeof(MainLayout))]
-    public partial class ActionReadOnlyModal
+    public partial class ActionReadOnlyModal : IDisposable
     {
         [Parameter]
         public ModalDialogReference? modalDialogReference { get; set; }
@@ -38,5 +38,7 @@ namespace Comet.Application.Investigation.ActionReadOnly
             // OnInitializedAsync.
             await ViewModel.SetState();
         }
+
+        public void Dispose() => ViewModel.Dispose();
     }
 }
