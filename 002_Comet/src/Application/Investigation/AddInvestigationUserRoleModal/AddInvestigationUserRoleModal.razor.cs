@@ -15,7 +15,7 @@ using InvestigationUserRoleResources = Comet.Resources.InvestigateModule.Admin.I
 namespace Comet.Application.Investigation.AddInvestigationUserRoleModal
 {
     [Layout(typeof(MainLayout))]
-    public class AddInvestigationUserRoleModal : ComponentBase
+    public class AddInvestigationUserRoleModal : ComponentBase, IDisposable
     {
         /// <summary>
         /// Passed in by the dialog system. The view model needs it to close the dialog.
@@ -138,5 +138,7 @@ namespace Comet.Application.Investigation.AddInvestigationUserRoleModal
             };
             await ViewModel.Init(this.ModalDialogReference);
         }
+
+        public void Dispose() => ViewModel.Dispose();
     }
 }
