@@ -20,7 +20,7 @@ namespace Comet.Application.Investigation.RootCauseReview
 	[HasInvestigationPermissions] 
 	[Layout(typeof(InvestigationLayout.InvestigationLayout))]
 	[Route("/root-cause-review/{InvestigationId:guid}")]
-	public partial class RootCauseReview : ComponentBase
+	public partial class RootCauseReview : ComponentBase, IDisposable
 	{
 		[Inject]
 		private RootCauseReviewViewModel ViewModel { get; set; } 
@@ -55,6 +55,8 @@ namespace Comet.Application.Investigation.RootCauseReview
 			}
 			await ViewModel.LoadCometFactors();
 		}
+
+		public void Dispose() => ViewModel.Dispose();
 
         private List<InvestigationRootCauseModel> SortedCometFactorRootCauses(List<InvestigationRootCauseModel> rootCausesToSort) {
             return ViewModel.SortCometFactorRootCauses(rootCausesToSort);
