@@ -348,6 +348,11 @@ public class ReviewAndApprovalViewModel<TModel>
             return Comet.Resources.InvestigateModule.Investigation.ReviewAndApproval.ReviewAndApproval.ReviewAndApprovalName;
         }
 
+        if (reviewRequired)
+        {
+            return Comet.Resources.InvestigateModule.Investigation.ReviewAndApproval.ReviewAndApproval.Review;
+        }
+
         return Comet.Resources.InvestigateModule.Investigation.ReviewAndApproval.ReviewAndApproval.Approval;
     }
 
