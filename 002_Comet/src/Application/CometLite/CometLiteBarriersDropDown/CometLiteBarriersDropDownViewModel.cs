@@ -118,9 +118,10 @@ public class
  
     public async Task AddBarrierToInvestigationAsync(BarrierDisplayModel barrier)
     {
-        // A barrier already on the investigation is skipped, so picking an item marked assigned
-        // creates nothing.
-        if (!InvestigationBarriers.Exists(x => x.BarrierId == barrier.BarrierId))
+        // A barrier already on the investigation is not created again; it is only assigned to
+        // this event.
+        var recordedBarrier = InvestigationBarriers?.Find(x => x.BarrierId == barrier.BarrierId);
+        if (recordedBarrier == null)
         {
             var barrierToAdd = ConvertBarrierModelToUpdateModel(barrier);
             barrierToAdd.InvestigationEventId = eventId;
@@ -132,6 +133,10 @@ public class
             {
                 await investigationBarrierUiService.CreateEventBarrierAssignmentAsync(eventId, newBarrier.InvestigationBarrierId);
             }
+        }
+        else
+        {
+            await investigationBarrierUiService.CreateEventBarrierAssignmentAsync(eventId, recordedBarrier.InvestigationBarrierId);
         }
     }
 
