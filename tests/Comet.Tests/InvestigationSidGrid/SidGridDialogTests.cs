@@ -234,6 +234,46 @@ namespace Comet.Tests.InvestigationSidGrid
         }
 
         [Fact]
+        public async Task ChangeParent_ToADeeperNode_StoresEachDescendantOneLevelBelowItsParent()
+        {
+            await this.SignInAsync();
+            var investigationId = await this.CreateInvestigationThroughDialogAsync("Pump seal leak");
+            var incidentId = await this.CreateEventAsync(investigationId, "Seal leaked", 0);
+            async Task<Guid> NodeAsync(string description, Guid parentId, int level)
+            {
+                var data = await this.CreateAsync("investigationeventdata", new { investigationEventId = incidentId, description, order = 0 });
+                var itemId = Guid.Parse(Text(data, "investigationEventDataId"));
+                await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = itemId, parentId, level, order = 0 });
+                return itemId;
+            }
+            await this.CreateAsync("sidchartnode", new { investigationId, investigationItemId = incidentId, level = 0, order = 0 });
+            var feed = await NodeAsync("Feed pump stopped", incidentId, 1);
+            var motor = await NodeAsync("Motor tripped", feed, 2);
+            var valve = await NodeAsync("Valve stuck shut", incidentId, 1);
+            var stem = await NodeAsync("Stem corroded", valve, 2);
+            var coating = await NodeAsync("Coating worn", stem, 3);
+            await this.Services.GetRequiredService<IInvestigationStateUiService>().InitAsync(investigationId);
+            var chart = this.Services.GetRequiredService<ISidChartUiService>();
+            chart.Init(50, 75, 180, 189);
+            await chart.LoadNodesForInvestigationAsync(investigationId);
+            var valveNode = this.Api.Store.All("sidchartnode").Single(n => Text(n, "investigationItemId") == valve.ToString());
+
+            await chart.ChangeParentAsync(new SidChartNodeModel
+            {
+                SidChartNodeId = Guid.Parse(Text(valveNode, "sidChartNodeId")),
+                InvestigationId = investigationId,
+                InvestigationItemId = valve,
+                ParentId = incidentId,
+                Level = 1,
+            }, motor);
+
+            string LevelOf(Guid itemId) => Text(this.Api.Store.All("sidchartnode").Single(n => Text(n, "investigationItemId") == itemId.ToString()), "level");
+            Assert.Equal("3", LevelOf(valve));
+            Assert.Equal("4", LevelOf(stem));
+            Assert.Equal("5", LevelOf(coating));
+        }
+
+        [Fact]
         public async Task SupportingData_AddedUnderTheIncident_IsStoredWithItsChartNode()
         {
             await this.SignInAsync();
