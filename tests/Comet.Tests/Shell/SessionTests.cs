@@ -59,6 +59,27 @@ namespace Comet.Tests.Shell
         }
 
         [Fact]
+        public async Task ReleaseNotes_NoneOnTheServer_TheBellOpens_WithNoBadge()
+        {
+            await this.SignInAsync();
+            var notes = this.Api.Store.All("releasenote");
+            notes.ForEach(n => this.Api.Store.Remove("releasenote", DocumentStore.IdOf("releasenote", n).Value));
+            try
+            {
+                var navBar = this.Render<NavBar>();
+                navBar.Find(".notification-icon .fa-bell").Click();
+
+                navBar.WaitForAssertion(() => Assert.Contains("Release notification", navBar.Markup), Wait);
+                Assert.Empty(navBar.FindAll(".icon-badge"));
+                Assert.False(this.Renderer.UnhandledException.IsCompleted);
+            }
+            finally
+            {
+                notes.ForEach(n => this.Api.Store.Save("releasenote", n, DocumentStore.IdOf("releasenote", n)));
+            }
+        }
+
+        [Fact]
         public void ResetPassword_AskedForFromTheLoginPage_SendsTheRequest_AndClosesTheDialog()
         {
             var toasts = this.Render<Toast>();
