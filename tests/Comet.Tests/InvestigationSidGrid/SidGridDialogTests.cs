@@ -6,11 +6,13 @@ using Comet.Application.Investigation.InvestigationChanges;
 using Comet.DialogSystem;
 using Comet.Model.InvestigationEvent;
 using Comet.Model.Models.SidChart;
+using Comet.Reliability.Chart.InvestigationChart;
 using Comet.Reliability.Services.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 using Xunit;
 using Microsoft.Extensions.DependencyInjection;
+using Syncfusion.Blazor.Diagram;
 
 namespace Comet.Tests.InvestigationSidGrid
 {
@@ -198,6 +200,20 @@ namespace Comet.Tests.InvestigationSidGrid
 
             await this.WaitForStoreAsync("sidchartconstraint", stored => stored.Any(c =>
                 Text(c, "sourceItemId") == sourceId.ToString() && Text(c, "constraint") == "AND"));
+        }
+
+        [Fact]
+        public async Task ParentChildConnector_Selected_OffersNoConstraintDelete()
+        {
+            await this.SignInAsync();
+            var chart = this.Services.GetRequiredService<InvestigationChartViewModel>();
+            var parentId = Guid.NewGuid();
+            var childId = Guid.NewGuid();
+
+            chart.OnSelectionChanged(new SelectionChangedEventArgs { NewValue = { new Connector { ID = $"{parentId}-{childId}" } } });
+            await chart.DeleteSelectedConstraint();
+
+            Assert.False(chart.SelectionSettings.Constraints.HasFlag(SelectorConstraints.UserHandle));
         }
 
         [Fact]
