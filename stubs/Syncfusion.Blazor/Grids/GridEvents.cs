@@ -6,7 +6,7 @@ namespace Syncfusion.Blazor.Grids
 {
     public class GridEvents<TValue> : SfChildComponent<SfGrid<TValue>>
     {
-        /// <summary>A toolbar item (grid toolbar or a toolbar in its ToolbarTemplate) was clicked.</summary>
+        /// <summary>An item of the grid's own toolbar was clicked; a toolbar in its ToolbarTemplate raises only its own Clicked.</summary>
         [Parameter]
         public EventCallback<ClickEventArgs> OnToolbarClick { get; set; }
 

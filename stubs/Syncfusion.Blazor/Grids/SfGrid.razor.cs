@@ -13,7 +13,7 @@ using Syncfusion.Blazor.Navigations;
 namespace Syncfusion.Blazor.Grids
 {
     [CascadingTypeParameter(nameof(TValue))]
-    public partial class SfGrid<TValue> : SfGridBase, IDataManagerHost, IToolbarClickHost
+    public partial class SfGrid<TValue> : SfGridBase, IDataManagerHost
     {
         private static readonly int[] DefaultPageSizes = { 5, 10, 12, 20, 50, 100 };
 
@@ -200,14 +200,6 @@ namespace Syncfusion.Blazor.Grids
             if (this.IsRemote && this.rendered)
             {
                 _ = this.InvokeAsync(this.ReloadAsync);
-            }
-        }
-
-        async Task IToolbarClickHost.ToolbarItemClickedAsync(object args)
-        {
-            if (this.Events != null && args is ClickEventArgs clickEventArgs)
-            {
-                await this.Events.OnToolbarClick.InvokeAsync(clickEventArgs);
             }
         }
 
