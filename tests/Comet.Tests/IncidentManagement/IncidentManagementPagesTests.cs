@@ -39,6 +39,31 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Fact]
+        public async Task HoursWorked_ChangedAfterACancel_UpdatesTheSavedRow()
+        {
+            await this.SignInAsync();
+            var locationId = Guid.NewGuid();
+            var affectedPartyId = Guid.NewGuid();
+            this.Seed("location", locationId, new LocationModel { LocationId = locationId, Name = "East site" });
+            this.Seed("affectedparty", affectedPartyId, new { affectedPartyId, name = "Fitters", fteReportable = true });
+            var page = this.RenderPage<HoursWorkedAdmin>();
+            page.WaitForAssertion(() => page.FindAll(".e-list-text").First(n => n.TextContent.Contains("East site")).Click(), Wait);
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll(".e-summarycell"), c => c.TextContent.Trim() == "0"), Wait);
+            void Enter(string hours) => page.WaitForAssertion(() => page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Fitters")).QuerySelector("input[placeholder='Input hours']").Change(hours), Wait);
+            Enter("1200");
+            ClickInPage(page, "Save");
+            page.WaitForAssertion(() => Assert.Contains(page.FindAll(".e-summarycell"), c => c.TextContent.Trim() == "1200"), Wait);
+
+            Enter("1300");
+            ClickInPage(page, "Cancel");
+            Enter("1400");
+            ClickInPage(page, "Save");
+
+            await this.WaitForStoreAsync("hoursworked", h => h.Any(r => Text(r, "locationId") == locationId.ToString() && Text(r, "hours") == "1400"));
+            Assert.Single(this.Records("hoursworked"), r => Text(r, "locationId") == locationId.ToString());
+        }
+
+        [Fact]
         public async Task QuestionSet_CreatedWithItsQuestionsReordered_ThenSavedAgainUnderItsId()
         {
             await this.SignInAsync();
