@@ -48,6 +48,25 @@ namespace Comet.Tests.Administration
         }
 
         [Fact]
+        public async Task Add_AfterAnEditClosedWithEscape_StoresANewChange()
+        {
+            var change = await this.CreateAsync("change", new { category = "M", name = "New foreman" });
+            var page = this.RenderPage<ChangesPage>();
+            ClickInRow(page, "New foreman", "Edit");
+            page.WaitForAssertion(() => Assert.Equal("New foreman", page.Find("input[placeholder='Name']").GetAttribute("value")), Wait);
+            page.Find(".e-dialog").KeyDown(new Microsoft.AspNetCore.Components.Web.KeyboardEventArgs { Key = "Escape" });
+
+            ClickInPage(page, "Create change");
+            page.WaitForAssertion(() => Assert.Contains("Add changes", page.Markup), Wait);
+            page.Find("input[placeholder='Name']").Change("New gantry");
+            Pick(page, "Category", "Equipment");
+            ClickInPage(page, "Add");
+
+            await this.WaitForApiAsync("change", changes => changes.Any(c => Text(c, "name") == "New gantry" && Text(c, "category") == "E"));
+            Assert.Contains(await this.ListAsync("change"), c => Text(c, "changeId") == Text(change, "changeId") && Text(c, "name") == "New foreman");
+        }
+
+        [Fact]
         public async Task Delete_AsksFirst_ThenRemovesTheChange()
         {
             var change = await this.CreateAsync("change", new { category = "M", name = "Procedure rewrite" });
