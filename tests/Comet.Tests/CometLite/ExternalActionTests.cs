@@ -40,6 +40,21 @@ namespace Comet.Tests.CometLite
         }
 
         [Fact]
+        public async Task Action_OpenedFromAnotherActionsPage_ShowsTheNewAction()
+        {
+            await this.SignInAsync();
+            var first = await this.CreateAsync("actionentity", new { name = "Sweep yard", status = "OPE" });
+            var second = await this.CreateAsync("actionentity", new { name = "Replace lamp", status = "OPE" });
+            var page = this.Render<ExternalAction>(p => p.Add(a => a.ActionEntityId, Guid.Parse(Text(first, "actionEntityId"))));
+            page.WaitForAssertion(() => Assert.Contains("Sweep yard", page.Markup), Wait);
+
+            page.Render(p => p.Add(a => a.ActionEntityId, Guid.Parse(Text(second, "actionEntityId"))));
+
+            page.WaitForAssertion(() => Assert.Contains("Replace lamp", page.Markup), Wait);
+            Assert.DoesNotContain("Sweep yard", page.Markup);
+        }
+
+        [Fact]
         public async Task Close_IsRefusedWithoutAnUpdate_AndTheActionStaysOpen()
         {
             await this.SignInAsync();
