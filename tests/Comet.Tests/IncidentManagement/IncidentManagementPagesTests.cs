@@ -199,6 +199,30 @@ namespace Comet.Tests.IncidentManagement
             Assert.Single(listed().QuerySelectorAll(".new-data-set-value-row"));
         }
 
+        [Fact]
+        public async Task DataSetValue_RenamedAfterAnotherUserDeletedIt_StaysListedToTryAgain()
+        {
+            await this.SignInAsync();
+            var page = this.RenderPage<DataSets>();
+            page.WaitForAssertion(() => page.FindAll(".e-acrdn-header").First(h => h.TextContent.Trim() == "Safety").Click(), Wait);
+            page.FindAll(".e-acrdn-item").First(i => i.QuerySelector(".e-acrdn-header").TextContent.Trim() == "Safety").QuerySelector(".new-data-set-row-button").Click();
+            page.WaitForAssertion(() => page.Find(".edit-name-input input").Change("Glove types"), Wait);
+            page.Find(".data-set-row-action-buttons i.fa-check").Click();
+            var dataSet = OpenDataSet(page, "Glove types");
+            page.WaitForAssertion(() => dataSet().QuerySelector(".new-data-set-value-row").Click(), Wait);
+            page.WaitForAssertion(() => dataSet().QuerySelector(".edit-name-input input").Change("Leather"), Wait);
+            dataSet().QuerySelector(".data-set-value-row-action-buttons i.fa-check").Click();
+            await this.WaitForStoreAsync("datasetvalue", v => v.Any(r => Text(r, "name") == "Leather"));
+            this.Api.Store.Remove("datasetvalue", Guid.Parse(Text(this.Records("datasetvalue").Single(r => Text(r, "name") == "Leather"), "dataSetValueId")));
+
+            page.WaitForAssertion(() => dataSet().QuerySelector(".data-set-value-row i.fa-pencil").Click(), Wait);
+            page.WaitForAssertion(() => dataSet().QuerySelector(".data-set-value-row .edit-name-input input").Change("Nitrile"), Wait);
+            dataSet().QuerySelector(".data-set-value-row-action-buttons i.fa-check").Click();
+
+            page.WaitForAssertion(() => Assert.NotNull(dataSet().QuerySelector(".data-set-value-row i.fa-pencil")), Wait);
+            Assert.Equal("Nitrile", dataSet().QuerySelector(".data-set-value-name").TextContent);
+        }
+
         /// <summary>Opens the panel of the data set of that name once it is drawn; gives its row as it stands.</summary>
         private static Func<IElement> OpenDataSet(IRenderedComponent<DataSets> page, string name)
         {
