@@ -135,7 +135,7 @@ namespace Comet.Application.IncidentManagement.Workflow.Step4
         /// Closing is allowed when the selected score asks for CloseCase. It is also allowed when
         /// approval is off and a non-empty investigation id is set.
         /// </summary>
-        public bool EnableCloseCaseButton => CaseModel.RiskMatrixScoreLocation?.RiskMatrixScore.MinimumRequiredAction == "CloseCase" ||
+        public bool EnableCloseCaseButton => CaseModel.RiskMatrixScoreLocation?.RiskMatrixScore?.MinimumRequiredAction == "CloseCase" ||
                                             (!CaseModel.ApprovalEnabled(approvalSetting) &&
                                              caseModel.InvestigationId != null && 
                                              caseModel.InvestigationId != Guid.Empty);
@@ -281,7 +281,7 @@ namespace Comet.Application.IncidentManagement.Workflow.Step4
 
             // This assumes a score location is set, and EnableSendForInvestigationButton makes
             // sure of that.
-            await incidentManagementModalUiService.ShowSendForInvestigationModal(CaseModel.CaseId, CaseModel.RiskMatrixScoreLocation.RiskMatrixScore.MinimumRequiredAction);
+            await incidentManagementModalUiService.ShowSendForInvestigationModal(CaseModel.CaseId, CaseModel.RiskMatrixScoreLocation.RiskMatrixScore?.MinimumRequiredAction);
         }
 
         public void NavigateToInvestigation()
