@@ -56,7 +56,7 @@ namespace Comet.Reliability.AddConstraint
     {
         private readonly System.Reactive.Disposables.CompositeDisposable subscriptionSink = new System.Reactive.Disposables.CompositeDisposable();
         private readonly IInvestigationStateUiService investigationStateUiService;
-        private readonly ISidChartUiService sinChartUiService;
+        private readonly ISidChartUiService sidChartUiService;
         private ModalDialogReference modalDialogReference;
         private string selectedConstraint;
         private Guid? selectedTarget;
@@ -68,10 +68,10 @@ namespace Comet.Reliability.AddConstraint
         /// The constraint values offered to the user; the first entry is the default set in Init.
         /// </summary>
         public List<string> Constraints { get; } = new List<string> { "AND", "OR", "AND-OR" };
-        public AddConstraintModalViewModel(IInvestigationStateUiService investigationStateUiService, ISidChartUiService sinChartUiService)
+        public AddConstraintModalViewModel(IInvestigationStateUiService investigationStateUiService, ISidChartUiService sidChartUiService)
         {
             this.investigationStateUiService = investigationStateUiService;
-            this.sinChartUiService = sinChartUiService;
+            this.sidChartUiService = sidChartUiService;
         }
 
         public string SelectedConstraint
@@ -105,7 +105,7 @@ namespace Comet.Reliability.AddConstraint
                 return;
             }
 
-            await sinChartUiService.AddConstraintAsync(investigationId, sourceItemId, SelectedTarget.Value, SelectedConstraint);
+            await sidChartUiService.AddConstraintAsync(investigationId, sourceItemId, SelectedTarget.Value, SelectedConstraint);
 
             // The dialog closes only after the constraint call completes; if that call throws, the
             // dialog stays open.

@@ -28,7 +28,7 @@ namespace Comet.Reliability.ChangeParent
     public class ChangeParentModalViewModel : ViewModelBase, IDisposable
     {
         private readonly IInvestigationStateUiService investigationStateUiService;
-        private readonly ISidChartUiService sinChartUiService;
+        private readonly ISidChartUiService sidChartUiService;
 
         private List<CandidateParent> candidateParents;
         private Comet.DialogSystem.ModalDialogReference modalDialogReference;
@@ -40,10 +40,10 @@ namespace Comet.Reliability.ChangeParent
 
         public ChangeParentModalViewModel(
             IInvestigationStateUiService investigationStateUiService,
-            ISidChartUiService sinChartUiService)
+            ISidChartUiService sidChartUiService)
         {
             this.investigationStateUiService = investigationStateUiService;
-            this.sinChartUiService = sinChartUiService;
+            this.sidChartUiService = sidChartUiService;
         }
 
         public List<CandidateParent> CandidateParents
@@ -69,7 +69,7 @@ namespace Comet.Reliability.ChangeParent
                 return;
             }
 
-            await sinChartUiService.ChangeParentAsync(
+            await sidChartUiService.ChangeParentAsync(
                 targetNode,
                 this.SelectedParent.Value);
 
