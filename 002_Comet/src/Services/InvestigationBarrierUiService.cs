@@ -225,9 +225,9 @@ public class InvestigationBarrierUiService : IInvestigationBarrierUiService, IUi
     /// </summary>
     public void LoadTargetsForInvestigationType(string investigationType)
     {
-        var teargets = IncidentTypeConstant.Targets(investigationType).ToDictionary(x => x.Key, x => x.Value);
+        var targets = IncidentTypeConstant.Targets(investigationType).ToDictionary(x => x.Key, x => x.Value);
 
-        targetsSubject.OnNext(teargets);
+        targetsSubject.OnNext(targets);
     }
 
     /// <summary>
