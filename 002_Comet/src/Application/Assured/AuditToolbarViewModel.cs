@@ -3,7 +3,6 @@ using Comet.Assured.Services.Interfaces;
 using Comet.Common.Enums;
 using Comet.Common.Permissions;
 using Comet.Model.Audit;
-using Comet.Model.Models.Audit;
 using Comet.Services.Interface;
 using Comet.Shared.Abstractions;
 using Comet.Shared.Services.Interfaces;
@@ -175,9 +174,8 @@ namespace Comet.Application.Assured
                 Title = incomingCurrentAudit.Title;
                 PercentComplete = incomingCurrentAudit.PercentComplete;
                 PercentCompleteString = incomingCurrentAudit.PercentCompleteString;
-                // Attachments open as closed when the audit is closed, archived or deleted. The
-                // cast reads Status through AuditModelBase.
-                isClosed = ((AuditModelBase)incomingCurrentAudit).Status == AuditStatusEnum.Status.Closed || incomingCurrentAudit.Archived || incomingCurrentAudit.IsDeleted;
+                // Attachments open as closed when the audit is closed, archived or deleted.
+                isClosed = incomingCurrentAudit.Status == AuditStatusEnum.Status.Closed || incomingCurrentAudit.Archived || incomingCurrentAudit.IsDeleted;
             }
         }
 

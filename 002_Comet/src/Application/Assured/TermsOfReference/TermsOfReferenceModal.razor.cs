@@ -8,7 +8,6 @@ using Comet.Model.AuditFunction;
 using Comet.Model.AuditTemplate;
 using Comet.Model.AuditType;
 using Comet.Model.AuditVendor;
-using Comet.Model.Models.Audit;
 using Comet.Model.User;
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
@@ -165,9 +164,7 @@ public class TermsOfReferenceModal : ComponentBase, IDisposable
         builder.AddComponentParameter(256, "Format", FormatConstants.DateFormat);
         builder.AddComponentParameter(257, "AllowEdit", false);
         builder.AddComponentParameter(258, "Readonly", true);
-        // Value and setter go through the AuditModelBase view of StartDate, while the expression
-        // reads ViewModel.Audit.StartDate.
-        AddBinding(builder, 259, ((AuditModelBase)ViewModel.Audit).StartDate, value => ((AuditModelBase)ViewModel.Audit).StartDate = value, () => ViewModel.Audit.StartDate);
+        AddBinding(builder, 259, ViewModel.Audit.StartDate, value => ViewModel.Audit.StartDate = value, () => ViewModel.Audit.StartDate);
         builder.CloseComponent();
         CloseColumn(builder);
         OpenColumn(builder, 270, "col-md-2");

@@ -1,5 +1,4 @@
 using Blazored.LocalStorage;
-using Comet.Model.Models.Attachment;
 using Comet.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -129,7 +128,7 @@ namespace Comet.Application.CometLite.CometLiteImageGallery
                         // Order; Order.Value throws if an image has no order.
                         contentBuilder.AddAttribute(34, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ViewModel.SetCurrentImage(image.Order.Value)));
                         contentBuilder.OpenElement(35, "img");
-                        contentBuilder.AddAttribute(36, "src", ((AttachmentModelBase)image).Image);
+                        contentBuilder.AddAttribute(36, "src", image.Image);
                         // The thumbnail whose Order equals CurrentIndex gets the highlight class,
                         // so Order and CurrentIndex must count in the same way.
                         contentBuilder.AddAttribute(37, "class", "preview-image " + (image.Order == ViewModel.CurrentIndex ? "selected-image" : ""));
