@@ -464,7 +464,7 @@ public class SummaryViewModel : ViewModelBase, IDisposable
         foreach (var latentFactor in LatentFactors ?? Array.Empty<InvestigationLatentFactorSummaryModel>())
         {
             Investigation.Issues +=
-                $"{InvestigationSummary.Description} - {((InvestigationLatentFactorModel)latentFactor).Description} <br/>" +
+                $"{InvestigationSummary.Description} - {latentFactor.Description} <br/>" +
                 $"{InvestigationSummary.Categories} - {latentFactor.CategoriesDescription} <br/> <br/>";
         }
     }

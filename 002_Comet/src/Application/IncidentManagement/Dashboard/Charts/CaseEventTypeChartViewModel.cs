@@ -111,10 +111,9 @@ namespace Comet.Application.IncidentManagement.Dashboard.Charts
 
         private void SetChartCaseEventType()
         {
-            // Every case must be a CreateCaseModel or the cast throws. Slice keys are the incident
-            // type's ToString, which the filter must match exactly.
+            // Slice keys are the incident type's ToString, which the filter must match exactly.
             this.ChartModels = this.Cases
-                .GroupBy(x => ((CreateCaseModel)x).IncidentType)
+                .GroupBy(x => x.IncidentType)
                 .Select(xGroup =>
                     new CaseChartModel(
                         xGroup.Key.ToString(),

@@ -107,10 +107,9 @@ namespace Comet.Application.IncidentManagement.Dashboard.Charts
 
         private void SetChartCaseReportType()
         {
-            // Casting each case to CreateCaseModel throws for any other CaseModel subtype; the
-            // description is passed for both text arguments of the chart model.
+            // The description is passed for both text arguments of the chart model.
             this.ChartModels = this.Cases
-                .GroupBy(x => ((CreateCaseModel)x).CaseType)
+                .GroupBy(x => x.CaseType)
                 .Select(xGroup =>
                 new CaseChartModel(
                     xGroup.Key.ToString(),
