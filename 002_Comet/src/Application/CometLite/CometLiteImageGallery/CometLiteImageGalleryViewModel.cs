@@ -294,7 +294,7 @@ public class CometLiteImageGalleryViewModel : ViewModelBase, IDisposable
                 // shows images 2 to 5; below index 3 it shows the first four.
                 if (CurrentIndex - 3 < 0)
                 {
-                    PreviewImages = investigationImages.Where(x => x.Order >= 0 && x.Order < 4).ToList();
+                    PreviewImages = investigationImages.Where(x => x.Order >= 0 && x.Order < PREVIEW_IMAGE_COUNT).ToList();
                 }
                 else
                 {
