@@ -266,11 +266,11 @@ public class SummaryLiteViewModel : ViewModelBase, IDisposable
     if (this.Investigation.LocationId != newLocation)
     {
       // The location is only saved after the user confirms.
-      bool selec = await cometModalUiService.ConfirmOkCancel(
+      bool confirmed = await cometModalUiService.ConfirmOkCancel(
         SummaryResx.ChangeLocation,
         SummaryResx.ChangeLocationMes);
 
-      if (selec)
+      if (confirmed)
       {
         // The local model is updated only after the save succeeds, so a failed validation or save
         // leaves the previous location in place.
