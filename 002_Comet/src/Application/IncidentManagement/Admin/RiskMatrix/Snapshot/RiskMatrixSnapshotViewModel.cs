@@ -129,7 +129,8 @@ public class RiskMatrixSnapshotViewModel : ViewModelBase
 
     /// <summary>
     /// Only one cell stays selected: the previous selection is cleared before this cell toggles.
-    /// Clicking the selected cell clears it, yet the callback still receives this cell's location.
+    /// Clicking the selected cell clears and toggles it back, so it stays selected, as the callback
+    /// again receives this cell's location.
     /// </summary>
     public async Task OnCellClick(RiskMatrixCellViewModel cell)
     {
