@@ -15,8 +15,6 @@ using Comet.Shared.Abstractions;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Text.Json;
-using System.Reflection;
-using System.ComponentModel;
 using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Utility;
 using Comet.Application.Investigation.Services;
@@ -272,13 +270,12 @@ public class SummaryLiteViewModel : ViewModelBase, IDisposable
 
       if (confirmed)
       {
-        // The local model is updated only after the save succeeds, so a failed validation or save
-        // leaves the previous location in place.
+        // The new location is placed on the model before the save, so validation checks it, and
+        // the previous one is put back when the save does not succeed.
+        var previousLocationId = Investigation.LocationId;
+        Investigation.LocationId = newLocation;
         if (await SaveField("LocationId", newLocation.ToString()))
         {
-          // Set the new location
-          Investigation.LocationId = newLocation;
-
           // Check if any user is not able to access the investigation to warn about permissions
           if (userUiService.CheckIfAnyUsersCantAccessLocation(Investigation.InvestigationUsers, Locations, Investigation.LocationId))
           {
@@ -290,16 +287,23 @@ public class SummaryLiteViewModel : ViewModelBase, IDisposable
             }
           }
         }
+        else
+        {
+          Investigation.LocationId = previousLocationId;
+        }
       }
     }
   }
 
   public async Task OnCategoriesChange(List<Guid>? categoryIds)
   {
-    // As with location, the local CategoryIds change only when the save reports success.
-    if (await SaveField("CategoryIds", categoryIds))
+    // As with location, the new CategoryIds are validated on the model and put back when the save
+    // does not succeed.
+    var previousCategoryIds = investigation!.CategoryIds;
+    investigation.CategoryIds = categoryIds;
+    if (!await SaveField("CategoryIds", categoryIds))
     {
-      investigation!.CategoryIds = categoryIds;
+      investigation.CategoryIds = previousCategoryIds;
     }
   }
 
@@ -364,24 +368,10 @@ public class SummaryLiteViewModel : ViewModelBase, IDisposable
   {
     // Validate the specific field
     FieldIdentifier fieldIdentifier = EditContext.Field(fieldName);
-    // The candidate value is placed on the model only while validating, then the previous value is
-    // put back so callers still decide when to apply it locally.
-    PropertyInfo? property = EditContext.Model.GetType().GetProperty(fieldName);
-    bool canSet = property is { CanRead: true, CanWrite: true };
-    object? previousValue = canSet ? property!.GetValue(EditContext.Model) : null;
-    if (canSet)
-    {
-      property!.SetValue(EditContext.Model, ToPropertyValue(property.PropertyType, fieldValue));
-    }
     // Raising the change event triggers validation for this single field, which fills the messages
     // checked next.
     EditContext.NotifyFieldChanged(fieldIdentifier);
-    bool hasMessages = EditContext.GetValidationMessages(fieldIdentifier).Any();
-    if (canSet)
-    {
-      property!.SetValue(EditContext.Model, previousValue);
-    }
-    if (hasMessages)
+    if (EditContext.GetValidationMessages(fieldIdentifier).Any())
     {
       // Returns false without calling the service when the field has validation messages. Callers
       // treat false as "do not apply locally".
@@ -394,14 +384,5 @@ public class SummaryLiteViewModel : ViewModelBase, IDisposable
       FieldName = fieldName,
       FieldValue = JsonSerializer.Serialize(fieldValue)
     });
-  }
-
-  private static object? ToPropertyValue(Type propertyType, object? value)
-  {
-    if (value == null || propertyType.IsInstanceOfType(value))
-    {
-      return value;
-    }
-    return TypeDescriptor.GetConverter(propertyType).ConvertFrom(value);
   }
 }
