@@ -18,6 +18,7 @@ using Comet.Assured.Services.Interfaces;
 using Comet.Application.Assured.Admin.AuditTemplates.Template;
 using Comet.Common.Constants;
 using Comet.Common.Enums;
+using Comet.Common.Permissions;
 using Comet.Model.Audit;
 using Comet.Model.AuditCriteria;
 using Comet.Model.AuditTemplateSection;
@@ -601,6 +602,23 @@ namespace Comet.Tests.Assured
             var page = this.RenderPage<Summary>(p => p.Add(c => c.AuditId, this.AuditId));
 
             page.WaitForAssertion(() => Assert.Contains(page.FindAll("input"), i => i.GetAttribute("value") == "Cargo hold audit"), Wait);
+        }
+
+        /// <summary>The closed audit's Reopen Audit is offered to the administrator who closed it, and disabled for a user who may only read audits.</summary>
+        [Fact]
+        public async Task Summary_OfAClosedAudit_OffersReopenToTheModuleAdminOnly()
+        {
+            await this.SeedAuditAsync("Bilge audit", completed: true);
+            var page = this.RenderPage<Summary>(p => p.Add(c => c.AuditId, this.AuditId));
+            await ClickAsync(page, "Close Audit");
+            page.WaitForAssertion(() => Assert.False(page.FindAll("button").Single(b => b.TextContent.Trim() == "Reopen Audit").HasAttribute("disabled")), Wait);
+            var reader = await this.CreateUserAsync("Rita", "Reed", "rita.reed@comet.local", (PermissionSet)(AssuredPermissions.Access | AssuredPermissions.Read));
+            await this.DisposeComponentsAsync();
+
+            await this.SignInAsAsync(reader);
+            page = this.RenderPage<Summary>(p => p.Add(c => c.AuditId, this.AuditId));
+
+            page.WaitForAssertion(() => Assert.True(page.FindAll("button").Single(b => b.TextContent.Trim() == "Reopen Audit").HasAttribute("disabled")), Wait);
         }
 
         /// <summary>

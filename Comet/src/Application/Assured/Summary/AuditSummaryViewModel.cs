@@ -296,9 +296,9 @@ namespace Comet.Application.Assured.Summary
 			this.cometModalUiService = cometModalUiService;
 			this.lookupUiService = lookupUiService;
 			this.auditLookupUiService = auditLookupUiService;
-			// UserIsAdmin is taken from the Read permission and is fixed for the lifetime of this
-			// view model.
-			UserIsAdmin = claimsUtility.HasPermissions(AssuredPermissions.Read);
+			// UserIsAdmin is taken from the module admin permission, as on the review and approval
+			// page's Reopen Audit, and is fixed for the lifetime of this view model.
+			UserIsAdmin = claimsUtility.HasPermissions(AssuredPermissions.AssuredModuleAdmin);
 		}
 
 		/// <summary>
