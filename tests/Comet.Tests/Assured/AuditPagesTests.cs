@@ -22,6 +22,7 @@ using Comet.Common.Permissions;
 using Comet.Model.Audit;
 using Comet.Model.AuditCriteria;
 using Comet.Model.AuditTemplateSection;
+using Comet.Model.Investigation;
 using Comet.Model.Location;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
@@ -31,10 +32,12 @@ using Comet.Shared.AttachmentsModal;
 using Comet.Tests.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
 using InvestigationResources = Comet.Resources.InvestigateModule.Investigation.Investigation.Investigation;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using AnalysisPage = Comet.Application.Assured.Analysis.Analysis;
 using AssuredDashboard = Comet.Application.Assured.Dashboard.Dashboard;
 using InvestigationSummary = Comet.Application.Investigation.Summary.Summary;
+using InvestigationCard = Comet.Application.Assured.InvestigationCard.InvestigationCard;
 
 namespace Comet.Tests.Assured
 {
@@ -714,6 +717,20 @@ namespace Comet.Tests.Assured
                 Assert.Contains(InvestigationResources.Negatively, sideBar);
                 Assert.Contains("rail.txt", sideBar);
             }, Wait);
+        }
+
+        /// <summary>An investigation card that the findings list hands another investigation (its list shifted) goes to the one it shows.</summary>
+        [Fact]
+        public async Task Analysis_AnInvestigationCardGivenAnotherInvestigation_GoesToTheOneItShows()
+        {
+            await this.SignInAsync();
+            var shifted = new InvestigationModel { InvestigationId = Guid.NewGuid(), Name = "Loose rail", Status = "ACT", Format = "C60" };
+            var card = this.RenderPage<InvestigationCard>(p => p.Add(c => c.Model, new InvestigationModel { InvestigationId = Guid.NewGuid(), Name = "Worn cable", Status = "ACT", Format = "C60" }));
+
+            card.Render(p => p.Add(c => c.Model, shifted));
+            await ClickAsync(card, "Go To Investigation");
+
+            Assert.EndsWith($"assured-lite-discover-and-analyse/{shifted.InvestigationId}", this.Services.GetRequiredService<NavigationManager>().Uri);
         }
 
         [Fact]

@@ -98,11 +98,18 @@ namespace Comet.Application.Assured.InvestigationCard
                 await InvokeAsync(StateHasChanged);
             };
 
-            // Model and CssClass are passed only once here, so later parameter changes do not
-            // update the view model's investigation.
+            // Model and CssClass are passed here once; a later Model is passed on in
+            // OnParametersSet.
             ViewModel.Init(this.Model, CssClass);
 
             base.OnInitialized();
+        }
+
+        protected override void OnParametersSet()
+        {
+            // The parent's list can hand this card another investigation (no @key), so the buttons
+            // act on the investigation the card shows.
+            ViewModel.Investigation = this.Model;
         }
 
         public void Dispose()
