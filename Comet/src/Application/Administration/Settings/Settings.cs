@@ -371,7 +371,7 @@ public class Settings : ComponentBase, IDisposable
         if (ViewModel.IsAssured)
         {
             BuildTemplateUpload(builder, 9, "Terms Of Reference",
-                ViewModel.GetUploadedStatusStyle(ViewModel.AuditReportTemplateUploaded), ViewModel.OnUploadTermsOfReferenceTemplate);
+                ViewModel.GetUploadedStatusStyle(ViewModel.TermsOfReferenceTemplateUploaded), ViewModel.OnUploadTermsOfReferenceTemplate);
             BuildTemplateUpload(builder, 10, "Upload Audit Report Template",
                 ViewModel.GetUploadedStatusStyle(ViewModel.AuditReportTemplateUploaded), ViewModel.OnUploadAuditReportTemplate);
         }

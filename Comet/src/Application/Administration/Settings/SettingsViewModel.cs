@@ -26,6 +26,7 @@ public class SettingsViewModel : ViewModelBase, IDisposable, IPendingChangeSourc
     private bool summaryReportTemplateUploaded;
     private bool cometLiteReportTemplateUploaded;
     private bool auditReportTemplateUploaded;
+    private bool termsOfReferenceTemplateUploaded;
     private bool mandatorySidTileReview;
     private bool mandatoryCometFactorEvidenceReview;
     private bool mandatoryBarrierEvaluation;
@@ -142,6 +143,12 @@ public class SettingsViewModel : ViewModelBase, IDisposable, IPendingChangeSourc
     {
         get => auditReportTemplateUploaded;
         set => SetValue(ref auditReportTemplateUploaded, value);
+    }
+
+    public bool TermsOfReferenceTemplateUploaded
+    {
+        get => termsOfReferenceTemplateUploaded;
+        set => SetValue(ref termsOfReferenceTemplateUploaded, value);
     }
 
     public bool MandatorySidTileReview
@@ -302,6 +309,7 @@ public class SettingsViewModel : ViewModelBase, IDisposable, IPendingChangeSourc
             CometLiteReportTemplateUploaded = incomingSettings.Any(x => x.ReportType == ReportTypeEnum.ReportType.CoreReport && x.HasValue);
             CometLiteReportPrivateTemplateUploaded = incomingSettings.Any(x => x.ReportType == ReportTypeEnum.ReportType.CoreReportPrivate && x.HasValue);
             AuditReportTemplateUploaded = incomingSettings.Any(x => x.ReportType == ReportTypeEnum.ReportType.AuditToolReport && x.HasValue);
+            TermsOfReferenceTemplateUploaded = incomingSettings.Any(x => x.ReportType == ReportTypeEnum.ReportType.TermsOfReference && x.HasValue);
             CaseReportTemplateUploaded = incomingSettings.Any(x => x.ReportType == ReportTypeEnum.ReportType.CaseReport && x.HasValue);
         }
     }
