@@ -550,6 +550,42 @@ namespace Comet.Tests.Investigation
         }
 
         [Fact]
+        public async Task PreventiveAction_ClosedInTheActionTracker_IsListedWithoutEditAndDelete()
+        {
+            await this.SignInAsync();
+            var (investigationId, cometFactorId) = await this.CreateInvestigationAsync("Guard removed");
+            await this.Services.GetRequiredService<IRootCauseUiService>().CreateRootCauseAsync(new InvestigationRootCauseCreateModel
+            {
+                InvestigationCometFactorId = cometFactorId, RootMapId = this.LibraryId("rootmap", "M3"),
+            });
+            var actions = this.RenderPage<Actions>(investigationId);
+            actions.WaitForAssertion(() => actions.Find(".actions-card .root-cause-row button").Click(), Wait);
+            this.Host.WaitForAssertion(() => this.Host.Find(".e-combobox input").Change("Refit the guard"), Wait);
+            this.ClickInHost("Add action");
+            this.Host.WaitForAssertion(() => Assert.NotNull(this.Host.Find(".action-row .fa-trash")), Wait);
+            this.ClickInHost("Close");
+
+            var tracker = this.Render<ActionsDashboard>();
+            tracker.WaitForAssertion(() => Assert.Contains("Refit the guard", tracker.Find("table").TextContent), Wait);
+            _ = tracker.InvokeAsync(() => tracker.FindAll("button").First(b => b.TextContent.Trim() == "Refit the guard").Click());
+            this.ClickInHost("Close action");
+            this.Host.WaitForAssertion(() => Assert.Equal(2, this.Host.FindAll("[placeholder='Update req']").Count), Wait);
+            this.Host.FindAll("[placeholder='Update req']").Last().Change("Guard refitted.");
+            await this.Host.InvokeAsync(() => this.Host.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click());
+            await this.WaitForApiAsync("actionentity", all => all.Any(a => Text(a, "name") == "Refit the guard" && Text(a, "status") == "CMP"));
+
+            // Back on the actions page, the root cause's dialog lists the closed action with neither icon.
+            await this.DisposeComponentsAsync();
+            actions = this.RenderPage<Actions>(investigationId);
+            actions.WaitForAssertion(() => actions.Find(".actions-card .root-cause-row button").Click(), Wait);
+            this.Host.WaitForAssertion(() =>
+            {
+                Assert.Contains("Refit the guard", this.Host.Find(".action-row").TextContent);
+                Assert.Empty(this.Host.FindAll(".action-row i"));
+            }, Wait);
+        }
+
+        [Fact]
         public async Task Summary_ShowsWhatWasEntered()
         {
             await this.SignInAsync();

@@ -183,8 +183,8 @@ namespace Comet.Application.Investigation.PreventativeActionRow
         private void SetAction(InvestigationActionModel value)
         {
             action = value;
-            // The name "CMP" marks the action closed, which hides the edit and delete icons.
-            IsActionClosed = action.ActionEntity.Name == "CMP";
+            // The status "CMP" marks the action closed, which hides the edit and delete icons.
+            IsActionClosed = action.ActionEntity.Status == "CMP";
             ActionString = action.ActionEntity.Name;
         }
 
