@@ -1,5 +1,6 @@
 using Bunit;
 using Comet.Common.Enums;
+using Comet.Common.Permissions;
 using Comet.Shared.Components.NavMenu;
 using Comet.Shared.Services.Interfaces;
 using Comet.Tests.Infrastructure;
@@ -53,6 +54,22 @@ namespace Comet.Tests.Shell
 
             this.WaitForAddress("accessDenied");
             app.WaitForAssertion(() => Assert.Contains("Access Denied", app.Markup), Wait);
+        }
+
+        [Theory]
+        [InlineData(IncidentManagementPermissions.InjuryManagement, "accessDenied")]
+        [InlineData(IncidentManagementPermissions.IncidentManagementManagement, "admin/likelihood-definition")]
+        public async Task LikelihoodDefinition_OpensOnlyForIncidentManagementAdministration(IncidentManagementPermissions rights, string address)
+        {
+            await this.SignInAsync();
+            var user = await this.CreateUserAsync("Ivy", "Nurse", $"ivy.{Guid.NewGuid():N}@comet.local", (PermissionSet)rights);
+            await this.SignInAsAsync(user);
+            this.Navigation.NavigateTo("admin/likelihood-definition");
+
+            var app = this.Render<App>();
+
+            app.WaitForAssertion(() => Assert.Contains(address == "accessDenied" ? "Access Denied" : "Create Likelihood", app.Markup), Wait);
+            Assert.Equal(address, this.Address);
         }
     }
 }

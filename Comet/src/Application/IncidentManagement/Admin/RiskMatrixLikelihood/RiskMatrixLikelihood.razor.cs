@@ -16,7 +16,7 @@ using Syncfusion.Blazor.Popups;
 
 namespace Comet.Application.IncidentManagement.Admin.RiskMatrixLikelihood;
 
-[HasPermission(IncidentManagementPermissions.InjuryManagement)]
+[HasPermission(IncidentManagementPermissions.IncidentManagementManagement)]
 public partial class RiskMatrixLikelihood : ComponentBase, IDisposable
 {
     [Inject]
