@@ -8,16 +8,21 @@ using Microsoft.Extensions.Logging;
 namespace Comet.RestServices
 {
     /// <summary>
-    /// Client for risk matrix likelihoods. Writes swallow errors after logging; reads return null
-    /// on failure.
+    /// Client for risk matrix likelihoods. A failed create or update is also shown to the user as an
+    /// error toast; the other calls log errors, and reads return null on failure.
     /// </summary>
     public class RiskMatrixLikelihoodRestService : RestServiceBase, IRiskMatrixLikelihoodRestService, ITransientService
     {
         private const string url = "riskmatrixlikelihood";
         private readonly IRestService restService;
+        private readonly IToastUiService toastUiService;
 
-        public RiskMatrixLikelihoodRestService(IRestService restService, ILogger<InvestigationBarrierRestService> logger)
-            : base(logger) => this.restService = restService;
+        public RiskMatrixLikelihoodRestService(IRestService restService, IToastUiService toastUiService, ILogger<InvestigationBarrierRestService> logger)
+            : base(logger)
+        {
+            this.restService = restService;
+            this.toastUiService = toastUiService;
+        }
 
         public async Task CreateRiskMatrixLikelihoodAsync(RiskMatrixLikelihoodUpdateModel model)
         {
@@ -27,7 +32,7 @@ namespace Comet.RestServices
             }
             catch (Exception e)
             {
-                this.LogException(e);
+                this.HandleError("Unable to save the likelihood.", e, this.toastUiService);
             }
         }
 
@@ -39,7 +44,7 @@ namespace Comet.RestServices
             }
             catch (System.Exception e)
             {
-                this.LogException(e);
+                this.HandleError("Unable to save the likelihood.", e, this.toastUiService);
             }
         }
 

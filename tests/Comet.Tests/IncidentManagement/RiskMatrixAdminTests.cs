@@ -9,6 +9,7 @@ using Comet.Model.RiskMatrixCategory;
 using Comet.Model.RiskMatrixImpact;
 using Comet.Model.RiskMatrixLikelihood;
 using Comet.Model.RiskMatrixSeverity;
+using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
 using Comet.Tests.Infrastructure;
 
@@ -111,6 +112,29 @@ namespace Comet.Tests.IncidentManagement
             var orders = this.Records("riskmatrixlikelihood").OrderBy(l => (int)l["order"]).ToList();
             Assert.Equal(new[] { "Almost certain", "Remote", "Unlikely" }, orders.Select(l => Text(l, "name")).Where(n => n is "Almost certain" or "Remote" or "Unlikely"));
             Assert.Equal(Enumerable.Range(1, orders.Count), orders.Select(l => (int)l["order"]));
+        }
+
+        [Fact]
+        public async Task Likelihood_EditOfOneDeletedMeanwhile_TellsTheUserItWasNotSaved()
+        {
+            await this.SignInAsync();
+            var toasts = new List<ToastMessage>();
+            using var subscription = this.Service<IToastUiService>().Toasts.Subscribe(toasts.Add);
+            var page = this.RenderPage<RiskMatrixLikelihood>();
+            ClickInPage(page, "Create Likelihood");
+            this.DialogInput("Name*").Change("Occasional");
+            this.Dialogs.Find("textarea").Change("Once a month");
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("riskmatrixlikelihood", l => l.Any(r => Text(r, "name") == "Occasional"));
+
+            ClickInRow(page, "Occasional", "Edit");
+            this.DialogInput("Name*", "Occasional").Change("Frequent");
+            // Another administrator deletes it while the dialog is open.
+            var id = Guid.Parse(Text(this.Records("riskmatrixlikelihood").Single(r => Text(r, "name") == "Occasional"), "riskMatrixLikelihoodId"));
+            await this.Service<IRiskMatrixLikelihoodRestService>().DeleteAsync(id);
+            this.ClickInDialog("Save");
+
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(toasts, t => t.Content == "Unable to save the likelihood."), Wait);
         }
 
         [Fact]
