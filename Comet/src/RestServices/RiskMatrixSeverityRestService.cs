@@ -19,19 +19,21 @@ namespace Comet.RestServices
         #region Fields
         private const string url = "riskmatrixseverity";
         private readonly IRestService restService;
+        private readonly IToastUiService toastUiService;
         #endregion
 
         #region Constructor
-        public RiskMatrixSeverityRestService(IRestService restService, ILogger<InvestigationBarrierRestService> logger) : base(logger)
+        public RiskMatrixSeverityRestService(IRestService restService, IToastUiService toastUiService, ILogger<InvestigationBarrierRestService> logger) : base(logger)
         {
             this.restService = restService;
+            this.toastUiService = toastUiService;
         }
         #endregion
 
         #region Methods
         /// <summary>
-        /// Create and update discard the response and swallow failures, so the caller gets no
-        /// confirmation that anything was saved.
+        /// Create and update discard the response; a failure is logged and shown to the user as an
+        /// error toast.
         /// </summary>
         public async Task CreateRiskMatrixSeverityAsync(RiskMatrixSeverityUpdateModel model)
         {
@@ -41,7 +43,7 @@ namespace Comet.RestServices
             }
             catch (Exception ex)
             {
-                LogException(ex, nameof(CreateRiskMatrixSeverityAsync));
+                HandleError("Unable to save the severity.", ex, this.toastUiService);
             }
         }
 
@@ -53,7 +55,7 @@ namespace Comet.RestServices
             }
             catch (Exception ex)
             {
-                LogException(ex, nameof(UpdateRiskMatrixSeverityAsync));
+                HandleError("Unable to save the severity.", ex, this.toastUiService);
             }
         }
 

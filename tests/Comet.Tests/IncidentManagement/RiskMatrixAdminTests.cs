@@ -158,6 +158,25 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Fact]
+        public async Task Severity_EditOfOneDeletedMeanwhile_TellsTheUserItWasNotSaved()
+        {
+            await this.SignInAsync();
+            var toasts = new List<ToastMessage>();
+            using var subscription = this.Service<IToastUiService>().Toasts.Subscribe(toasts.Add);
+            await this.Service<IRiskMatrixSeverityUiService>().CreateRiskMatrixSeverity(new RiskMatrixSeverityUpdateModel { Name = "Serious", Description = "Hospital stay" });
+            var page = this.RenderPage<RiskMatrixSeverity>();
+
+            ClickInRow(page, "Serious", "Edit");
+            this.DialogInput("Name*", "Serious").Change("Grave");
+            // Another administrator deletes it while the dialog is open.
+            var id = Guid.Parse(Text(this.Records("riskmatrixseverity").Single(r => Text(r, "name") == "Serious"), "riskMatrixSeverityId"));
+            await this.Service<IRiskMatrixSeverityRestService>().DeleteAsync(id);
+            this.ClickInDialog("Save");
+
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(toasts, t => t.Content == "Unable to save the severity."), Wait);
+        }
+
+        [Fact]
         public async Task Matrix_ANewScoreSetOnEveryTileIsSaved()
         {
             await this.SignInAsync();
