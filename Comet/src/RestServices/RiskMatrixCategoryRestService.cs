@@ -8,16 +8,21 @@ using Microsoft.Extensions.Logging;
 namespace Comet.RestServices
 {
     /// <summary>
-    /// Client for risk matrix categories. Create, update and delete swallow errors after logging,
-    /// so callers should reload to confirm.
+    /// Client for risk matrix categories. A failed create or update is also shown to the user as an
+    /// error toast; delete swallows errors after logging, so callers should reload to confirm.
     /// </summary>
     public class RiskMatrixCategoryRestService : RestServiceBase, IRiskMatrixCategoryRestService, ITransientService
     {
         private const string url = "riskmatrixcategory";
         private readonly IRestService restService;
+        private readonly IToastUiService toastUiService;
 
-        public RiskMatrixCategoryRestService(IRestService restService, ILogger<InvestigationBarrierRestService> logger)
-            : base(logger) => this.restService = restService;
+        public RiskMatrixCategoryRestService(IRestService restService, IToastUiService toastUiService, ILogger<InvestigationBarrierRestService> logger)
+            : base(logger)
+        {
+            this.restService = restService;
+            this.toastUiService = toastUiService;
+        }
 
         public async Task CreateRiskMatrixCategoryAsync(RiskMatrixCategoryUpdateModel model)
         {
@@ -27,7 +32,7 @@ namespace Comet.RestServices
             }
             catch (Exception e)
             {
-                this.LogException(e);
+                this.HandleError("Unable to save the category.", e, this.toastUiService);
             }
         }
 
@@ -39,7 +44,7 @@ namespace Comet.RestServices
             }
             catch (System.Exception e)
             {
-                this.LogException(e);
+                this.HandleError("Unable to save the category.", e, this.toastUiService);
             }
         }
 

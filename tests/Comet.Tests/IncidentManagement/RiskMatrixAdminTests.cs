@@ -49,6 +49,29 @@ namespace Comet.Tests.IncidentManagement
         }
 
         [Fact]
+        public async Task Category_EditOfOneDeletedMeanwhile_TellsTheUserItWasNotSaved()
+        {
+            await this.SignInAsync();
+            var toasts = new List<ToastMessage>();
+            using var subscription = this.Service<IToastUiService>().Toasts.Subscribe(toasts.Add);
+            var page = this.RenderPage<RiskMatrixCategory>();
+            ClickInPage(page, "Create Category");
+            this.DialogInput("Name*").Change("Assets");
+            this.DialogInput("Abbreviation* (3 char. max)").Change("AST");
+            this.ClickInDialog("Save");
+            await this.WaitForStoreAsync("riskmatrixcategory", c => c.Any(r => Text(r, "name") == "Assets"));
+
+            ClickInRow(page, "Assets", "Edit");
+            this.DialogInput("Name*", "Assets").Change("Plant");
+            // Another administrator deletes it while the dialog is open.
+            var id = Guid.Parse(Text(this.Records("riskmatrixcategory").Single(r => Text(r, "name") == "Assets"), "riskMatrixCategoryId"));
+            await this.Service<IRiskMatrixCategoryRestService>().DeleteAsync(id);
+            this.ClickInDialog("Save");
+
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(toasts, t => t.Content == "Unable to save the category."), Wait);
+        }
+
+        [Fact]
         public async Task Impact_AddedForACategoryAndSeverity()
         {
             await this.SignInAsync();

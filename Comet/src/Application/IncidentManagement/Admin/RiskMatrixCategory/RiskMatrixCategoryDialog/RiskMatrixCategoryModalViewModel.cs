@@ -79,8 +79,8 @@ public class RiskMatrixCategoryModalViewModel : ViewModelBase
 			{
 				await riskMatrixCategoryUiService.CreateRiskMatrixCategory(RiskMatrixCategory);
 			}
-			// Only reached after a successful save; an invalid form keeps the dialog open with
-			// messages shown.
+			// Reached once the save call returns, also after a failed save, which the service has
+			// shown as an error; an invalid form keeps the dialog open with messages shown.
 			modalDialogReference.Close();
 		}
 	}
