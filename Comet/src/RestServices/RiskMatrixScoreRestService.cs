@@ -12,19 +12,21 @@ namespace Comet.RestServices
 {
     /// <summary>
     /// Client for risk matrix scores. Failures are logged, and reads and writes give back null in
-    /// place of an exception.
+    /// place of an exception; a failed create or update is also shown to the user as an error toast.
     /// </summary>
     public class RiskMatrixScoreRestService : RestServiceBase, IRiskMatrixScoreRestService, ITransientService
     {
         #region Fields
         private readonly IRestService restService;
+        private readonly IToastUiService toastUiService;
         private const string url = "riskmatrixscore";
         #endregion
 
         #region Constructor
-        public RiskMatrixScoreRestService(IRestService restService, ILogger<RiskMatrixScoreRestService> logger) : base(logger)
+        public RiskMatrixScoreRestService(IRestService restService, IToastUiService toastUiService, ILogger<RiskMatrixScoreRestService> logger) : base(logger)
         {
             this.restService = restService;
+            this.toastUiService = toastUiService;
         }
         #endregion
 
@@ -85,7 +87,7 @@ namespace Comet.RestServices
             }
             catch (Exception ex)
             {
-                LogException(ex, nameof(PostAsync));
+                HandleError("Unable to save the score.", ex, this.toastUiService);
                 return null;
             }
         }
@@ -98,7 +100,7 @@ namespace Comet.RestServices
             }
             catch (Exception ex)
             {
-                LogException(ex, nameof(PutAsync));
+                HandleError("Unable to save the score.", ex, this.toastUiService);
                 return null;
             }
         }

@@ -8,6 +8,7 @@ using Comet.Application.IncidentManagement.Admin.RiskMatrixSeverity;
 using Comet.Model.RiskMatrixCategory;
 using Comet.Model.RiskMatrixImpact;
 using Comet.Model.RiskMatrixLikelihood;
+using Comet.Model.RiskMatrixScore;
 using Comet.Model.RiskMatrixSeverity;
 using Comet.RestServices.Interfaces;
 using Comet.Services.Interface;
@@ -230,6 +231,29 @@ namespace Comet.Tests.IncidentManagement
             page.WaitForAssertion(() => Assert.Contains("The RAM is complete", page.Markup), Wait);
             // A complete RAM lets a case be made.
             Assert.True(await this.Service<ICaseStateUiService>().ValidateRiskMatrix());
+        }
+
+        [Fact]
+        public async Task Score_EditOfOneDeletedMeanwhile_TellsTheUserItWasNotSaved()
+        {
+            await this.SignInAsync();
+            var toasts = new List<ToastMessage>();
+            using var subscription = this.Service<IToastUiService>().Toasts.Subscribe(toasts.Add);
+            // The matrix, and its scores beside it, show once it has a likelihood and a severity.
+            await this.Service<IRiskMatrixLikelihoodUiService>().CreateRiskMatrixLikelihood(new RiskMatrixLikelihoodUpdateModel { Name = "Seldom", Description = "Once in five years" });
+            await this.Service<IRiskMatrixSeverityUiService>().CreateRiskMatrixSeverity(new RiskMatrixSeverityUpdateModel { Name = "Minor", Description = "First aid" });
+            await this.Service<IRiskMatrixScoreUiService>().CreateScoreAsync(new RiskMatrixScoreUpdateModel { Name = "Extreme", Colour = "#800000", MinimumRequiredAction = "CloseCase" });
+            var scoreId = Text(this.Records("riskmatrixscore").Single(r => Text(r, "name") == "Extreme"), "riskMatrixScoreId");
+            var page = this.RenderPage<RiskMatrixAdmin>();
+
+            page.WaitForAssertion(() => page.Find($"button.e-contextmenu-toggle[title='#{scoreId}']").Click(), Wait);
+            page.WaitForAssertion(() => page.FindAll("li.e-menu-item").First(li => li.TextContent.Trim() == "Edit").Click(), Wait);
+            this.Dialogs.WaitForAssertion(() => this.Dialogs.FindAll(".e-dialog input.e-input").First(i => i.GetAttribute("value") == "Extreme").Change("Severe"), Wait);
+            // Another administrator deletes it while the dialog is open.
+            await this.Service<IRiskMatrixScoreRestService>().DeleteAsync(Guid.Parse(scoreId));
+            this.ClickInDialog("Save");
+
+            this.Dialogs.WaitForAssertion(() => Assert.Contains(toasts, t => t.Content == "Unable to save the score."), Wait);
         }
     }
 }
