@@ -1,6 +1,8 @@
 using System.Globalization;
+using System.Reflection;
 using System.Text.Json;
 using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using AngleSharp.Dom;
 using Bunit;
@@ -26,6 +28,7 @@ using Comet.Model.Investigation;
 using Comet.Model.Location;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
+using Comet.Services;
 using Comet.Services.Interface;
 using Comet.Shared;
 using Comet.Shared.AttachmentsModal;
@@ -731,6 +734,25 @@ namespace Comet.Tests.Assured
             await ClickAsync(card, "Go To Investigation");
 
             Assert.EndsWith($"assured-lite-discover-and-analyse/{shifted.InvestigationId}", this.Services.GetRequiredService<NavigationManager>().Uri);
+        }
+
+        /// <summary>
+        /// The analysis page, left once it has shown the findings sent for analysis, no longer follows the audit's investigations.
+        /// </summary>
+        [Fact]
+        public async Task Analysis_Left_NoLongerFollowsTheAuditsInvestigations()
+        {
+            await this.SeedAuditAsync("Anchor audit", completed: true);
+            await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { this.FindingId });
+            var investigations = (ReplaySubject<List<InvestigationModel>>)typeof(AuditStateUiService)
+                .GetField("currentAuditInvestigationsSubject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.Service<IAuditStateUiService>());
+            var page = this.RenderPage<AnalysisPage>(p => p.Add(c => c.AuditId, this.AuditId));
+            page.WaitForAssertion(() => Assert.Contains("Loose rail", page.Find(".question-container").TextContent), Wait);
+            Assert.True(investigations.HasObservers);
+
+            await this.DisposeComponentsAsync();
+
+            Assert.False(investigations.HasObservers);
         }
 
         [Fact]

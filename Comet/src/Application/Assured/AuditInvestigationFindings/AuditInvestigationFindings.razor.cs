@@ -10,7 +10,7 @@ using Microsoft.AspNetCore.Components;
 namespace Comet.Application.Assured.AuditInvestigationFindings
 {
     [Layout(typeof(MainLayout))]
-    public partial class AuditInvestigationFindings
+    public partial class AuditInvestigationFindings : IDisposable
     {
         #region Properties
 
@@ -29,6 +29,12 @@ namespace Comet.Application.Assured.AuditInvestigationFindings
             ViewModel.PropertyChanged += async (sender, e) => await InvokeAsync(StateHasChanged);
 
             await ViewModel.Init();
+        }
+
+        public void Dispose()
+        {
+            GC.SuppressFinalize(this);
+            ViewModel.Dispose();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Comet.Application.Assured.AuditInvestigationFindings
     /// Loads the current audit's investigations and tags and exposes them in creation order for the
     /// findings view.
     /// </summary>
-    public class AuditInvestigationFindingsViewModel : ViewModelBase
+    public class AuditInvestigationFindingsViewModel : ViewModelBase, IDisposable
     {
         private readonly IAuditStateUiService auditStateUiService;
 
@@ -82,6 +82,11 @@ namespace Comet.Application.Assured.AuditInvestigationFindings
         public AuditInvestigationFindingsViewModel(IAuditStateUiService auditStateUiService)
         {
             this.auditStateUiService = auditStateUiService;
+        }
+
+        public void Dispose()
+        {
+            subscriptionSink.Dispose();
         }
 
         public async Task Init()
