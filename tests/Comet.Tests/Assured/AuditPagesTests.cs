@@ -8,6 +8,7 @@ using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
 using Comet.Application.Assured.AuditModal;
+using Comet.Application.Assured.QuestionFindingSideBar;
 using Comet.Application.Assured.QuestionModal;
 using Comet.Application.Assured.Services.Interfaces;
 using Comet.Application.Assured.Reporting;
@@ -26,6 +27,7 @@ using Comet.Model.AuditCriteria;
 using Comet.Model.AuditTemplateSection;
 using Comet.Model.Investigation;
 using Comet.Model.Location;
+using Comet.Model.Models.AutoSaveTextField;
 using Comet.Model.ScoringSet;
 using Comet.RestServices.Interfaces;
 using Comet.Services;
@@ -753,6 +755,38 @@ namespace Comet.Tests.Assured
             await this.DisposeComponentsAsync();
 
             Assert.False(investigations.HasObservers);
+        }
+
+        /// <summary>
+        /// The Audit Findings side bar, open on the investigation of one of an audit's findings, names the investigation of its other
+        /// finding once that one is loaded.
+        /// </summary>
+        [Fact]
+        public async Task AuditFindingsSideBar_OpenAsAnotherInvestigationIsLoaded_NamesThatOne()
+        {
+            await this.SeedAuditAsync("Davit audit");
+            var audit = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            await this.AddFindingAsync(audit, this.QuestionId, "Worn step", "Step by the davit is worn");
+            await this.DisposeComponentsAsync();
+            var investigationIds = new List<Guid>();
+            foreach (var (finding, name) in new[] { ("Loose rail", "Loose rails"), ("Worn step", "Worn steps") })
+            {
+                var findingId = Id(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "name") == finding && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()), "auditSectionQuestionFindingId");
+                var investigationId = (await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { findingId })).InvestigationId;
+                await this.Service<IInvestigationUiService>().UpdateInvestigationByFieldAsync(investigationId, new AutoSaveFieldModel { FieldName = nameof(InvestigationModel.Name), FieldValue = JsonSerializer.Serialize(name) });
+                investigationIds.Add(investigationId);
+            }
+
+            var state = this.Service<IInvestigationStateUiService>();
+            await state.InitAsync(investigationIds[0]);
+            var sideBar = this.RenderPage<QuestionFindingSidebar>();
+            await sideBar.InvokeAsync(() => this.Service<IInvestigationToolbarUiService>().ToggleFindingSidebar());
+            sideBar.WaitForAssertion(() => Assert.EndsWith("Loose rails", sideBar.Find("#finding-side-bar h2").TextContent), Wait);
+
+            await state.InitAsync(investigationIds[1]);
+
+            sideBar.WaitForAssertion(() => Assert.EndsWith("Worn steps", sideBar.Find("#finding-side-bar h2").TextContent), Wait);
+            Assert.Contains("Step by the davit is worn", sideBar.Find("#finding-side-bar").TextContent);
         }
 
         [Fact]

@@ -51,15 +51,13 @@ namespace Comet.Application.Assured.QuestionFindingSideBar
         public bool HasFindings
         {
             get => hasFindings;
-            // HasFindings and InvestigationName raise no change; their updates show only when
-            // Findings changes or the view re-renders for another reason.
-            set => SetValue(ref hasFindings, value, raisePropertyChanged: false);
+            set => SetValue(ref hasFindings, value);
         }
 
         public string InvestigationName
         {
             get => investigationName;
-            set => SetValue(ref investigationName, value, raisePropertyChanged: false);
+            set => SetValue(ref investigationName, value);
         }
 
         public bool Visible
