@@ -118,6 +118,42 @@ namespace Comet.Tests.Assured
             page.WaitForAssertion(() => Assert.Equal(new[] { InfluenceEnum.Influence.Negative.ToString(), "None" }, page.FindAll(".note-influence-text").Select(t => t.TextContent.Trim())), Wait);
         }
 
+        /// <summary>
+        /// Discover and Analyse, open on the lite investigation of one of an audit's findings when that of its other finding (its
+        /// Communication Written entry noted) is loaded, shows that entry switched on, and its Communication Verbal entry switched on
+        /// there notes the other investigation's event.
+        /// </summary>
+        [Fact]
+        public async Task DiscoverAndAnalyse_AnotherInvestigationLoaded_ShowsAndTakesTheNotesOfItsEvent()
+        {
+            await this.SeedAuditAsync("Davit audit");
+            var audit = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            await this.AddFindingAsync(audit, this.QuestionId, "Worn step", "Step by the davit is worn");
+            await this.DisposeComponentsAsync();
+            var investigationIds = new List<Guid>();
+            foreach (var finding in new[] { "Loose rail", "Worn step" })
+            {
+                var findingId = Id(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "name") == finding && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()), "auditSectionQuestionFindingId");
+                investigationIds.Add((await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { findingId })).InvestigationId);
+            }
+
+            var eventId = Id((await this.ListAsync($"investigationevent/byinvestigation/{investigationIds[1]}")).Single(), "investigationEventId");
+            await this.Service<ICometLiteNotepadUiService>().AddCometLiteNote(new CometLiteNoteEditModel
+            {
+                InvestigationEventId = eventId, NotepadRootMapId = this.LibraryId("notepadrootmap", "C1"), Evidence = "Step edge worn",
+            });
+            var page = this.RenderPage<DiscoverAndAnalyse>(p => p.Add(c => c.InvestigationId, investigationIds[0]));
+            page.WaitForAssertion(() => Assert.Equal(new[] { false, false }, page.FindAll("input[role='switch']").Select(s => s.HasAttribute("checked"))), Wait);
+
+            await this.Service<IInvestigationStateUiService>().InitAsync(investigationIds[1]);
+
+            page.WaitForAssertion(() => Assert.Equal(new[] { true, false }, page.FindAll("input[role='switch']").Select(s => s.HasAttribute("checked"))), Wait);
+            var notes = this.Api.Store.All("cometlitenote").Select(n => Text(n, "cometLiteNoteId")).ToList();
+            await page.InvokeAsync(() => page.FindAll("input[role='switch']")[1].Change(true));
+            await this.WaitForStoreAsync("cometlitenote", all => all.Any(n => !notes.Contains(Text(n, "cometLiteNoteId"))));
+            Assert.Equal(eventId.ToString(), Text(this.Api.Store.All("cometlitenote").Single(n => !notes.Contains(Text(n, "cometLiteNoteId"))), "investigationEventId"));
+        }
+
         [Fact]
         public async Task ReviewAndAction_WithDiscoveryUnfinished_LeadsBackToDiscoverAndAnalyse()
         {

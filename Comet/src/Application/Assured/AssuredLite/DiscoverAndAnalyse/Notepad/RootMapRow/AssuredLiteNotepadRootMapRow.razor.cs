@@ -39,8 +39,8 @@ public partial class AssuredLiteNotepadRootMapRow : IDisposable
     protected override async Task OnParametersSetAsync()
     {
         // Runs on every parameter change, reloading the row text, audit note and quick note state
-        // for the new RootMap.
-        await ViewModel.SetState(RootMap);
+        // for the new RootMap and EventId.
+        await ViewModel.SetState(RootMap, EventId);
         base.OnParametersSet();
     }
 

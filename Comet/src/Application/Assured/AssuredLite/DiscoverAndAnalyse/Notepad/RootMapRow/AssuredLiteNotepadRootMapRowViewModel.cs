@@ -130,8 +130,9 @@ public class AssuredLiteNotepadRootMapRowViewModel : ViewModelBase, IDisposable
         SetAuditNotepadState(CurrentFinding);
     }
 
-    public async Task SetState(NotepadRootMapModel rootMap)
+    public async Task SetState(NotepadRootMapModel rootMap, Guid eventId)
     {
+        this.eventId = eventId;
         SetNotepadRootMapState(rootMap);
         // Reapplied here because Code may have changed, and the subscription only reruns the match
         // when the finding changes.
