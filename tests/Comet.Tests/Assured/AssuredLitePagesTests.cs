@@ -127,15 +127,7 @@ namespace Comet.Tests.Assured
         public async Task DiscoverAndAnalyse_AnotherInvestigationLoaded_ShowsAndTakesTheNotesOfItsEvent()
         {
             await this.SeedAuditAsync("Davit audit");
-            var audit = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
-            await this.AddFindingAsync(audit, this.QuestionId, "Worn step", "Step by the davit is worn");
-            await this.DisposeComponentsAsync();
-            var investigationIds = new List<Guid>();
-            foreach (var finding in new[] { "Loose rail", "Worn step" })
-            {
-                var findingId = Id(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "name") == finding && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()), "auditSectionQuestionFindingId");
-                investigationIds.Add((await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { findingId })).InvestigationId);
-            }
+            var investigationIds = await this.InvestigationsOfTwoFindingsAsync();
 
             var eventId = Id((await this.ListAsync($"investigationevent/byinvestigation/{investigationIds[1]}")).Single(), "investigationEventId");
             await this.Service<ICometLiteNotepadUiService>().AddCometLiteNote(new CometLiteNoteEditModel

@@ -4,6 +4,7 @@ using System.Text.Json.Nodes;
 using AngleSharp.Dom;
 using Bunit;
 using Comet.Application.Assured.AuditFindings;
+using Comet.Application.Investigation.Services.Interfaces;
 using Comet.Model.AuditFunction;
 using Comet.Model.AuditTemplate;
 using Comet.Model.AuditTemplateSection;
@@ -215,6 +216,25 @@ namespace Comet.Tests.Assured
 
             this.ClickInDialog("Close");
             this.WaitForDialogsClosed();
+        }
+
+        /// <summary>
+        /// Raises a second finding, "Worn step", on the audit's question and makes an investigation from each of its two findings;
+        /// their ids, that of "Loose rail" first.
+        /// </summary>
+        protected async Task<List<Guid>> InvestigationsOfTwoFindingsAsync()
+        {
+            var audit = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
+            await this.AddFindingAsync(audit, this.QuestionId, "Worn step", "Step by the davit is worn");
+            await this.DisposeComponentsAsync();
+            var investigationIds = new List<Guid>();
+            foreach (var finding in new[] { "Loose rail", "Worn step" })
+            {
+                var findingId = Id(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "name") == finding && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()), "auditSectionQuestionFindingId");
+                investigationIds.Add((await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { findingId })).InvestigationId);
+            }
+
+            return investigationIds;
         }
 
         /// <summary>The questions of the audit's sections, as the stand-in holds them.</summary>

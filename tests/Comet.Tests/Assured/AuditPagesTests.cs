@@ -765,16 +765,10 @@ namespace Comet.Tests.Assured
         public async Task AuditFindingsSideBar_OpenAsAnotherInvestigationIsLoaded_NamesThatOne()
         {
             await this.SeedAuditAsync("Davit audit");
-            var audit = this.RenderPage<AuditFindings>(p => p.Add(c => c.AuditId, this.AuditId));
-            await this.AddFindingAsync(audit, this.QuestionId, "Worn step", "Step by the davit is worn");
-            await this.DisposeComponentsAsync();
-            var investigationIds = new List<Guid>();
-            foreach (var (finding, name) in new[] { ("Loose rail", "Loose rails"), ("Worn step", "Worn steps") })
+            var investigationIds = await this.InvestigationsOfTwoFindingsAsync();
+            foreach (var (investigationId, name) in investigationIds.Zip(new[] { "Loose rails", "Worn steps" }))
             {
-                var findingId = Id(this.Api.Store.All("auditsectionquestionfinding").Single(f => Text(f, "name") == finding && Text(f, "auditSectionQuestionId") == this.QuestionId.ToString()), "auditSectionQuestionFindingId");
-                var investigationId = (await this.Service<IInvestigationRestService>().FromFindingPostAsync(this.AuditId, new List<Guid> { findingId })).InvestigationId;
                 await this.Service<IInvestigationUiService>().UpdateInvestigationByFieldAsync(investigationId, new AutoSaveFieldModel { FieldName = nameof(InvestigationModel.Name), FieldValue = JsonSerializer.Serialize(name) });
-                investigationIds.Add(investigationId);
             }
 
             var state = this.Service<IInvestigationStateUiService>();
