@@ -52,7 +52,8 @@ namespace Comet.Tests.IncidentManagement
             void Enter(string hours) => page.WaitForAssertion(() => page.FindAll("tr.e-row").First(r => r.TextContent.Contains("Fitters")).QuerySelector("input[placeholder='Input hours']").Change(hours), Wait);
             Enter("1200");
             ClickInPage(page, "Save");
-            page.WaitForAssertion(() => Assert.Contains(page.FindAll(".e-summarycell"), c => c.TextContent.Trim() == "1200"), Wait);
+            // Saved once its reload has cleared the changes; hours typed before then are replaced by the reload.
+            page.WaitForAssertion(() => Assert.True(page.FindAll("button").Single(b => b.TextContent.Trim() == "Save").HasAttribute("disabled")), Wait);
 
             Enter("1300");
             ClickInPage(page, "Cancel");

@@ -482,7 +482,9 @@ namespace Comet.Tests.Investigation
             // The edit dialog opens over the add dialog, which lists the action it added.
             var editing = this.Host.InvokeAsync(() => modals.ShowRootCauseActionModal(actionId));
             this.WaitForHostText("Edit action");
-            this.Host.WaitForAssertion(() => this.Host.FindAll("input").Last(i => i.GetAttribute("value") == "Fit a handrail").Change("Fit a handrail both sides"), Wait);
+            // Its name box, the last, shows once the action is loaded.
+            this.Host.WaitForAssertion(() => Assert.Equal("Fit a handrail", this.Host.FindAll("input[placeholder='Action name*']").Last().GetAttribute("value")), Wait);
+            this.Host.FindAll("input[placeholder='Action name*']").Last().Change("Fit a handrail both sides");
             this.ClickInHost("Save changes");
             await editing;
 
