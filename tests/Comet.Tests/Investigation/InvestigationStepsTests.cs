@@ -509,6 +509,7 @@ namespace Comet.Tests.Investigation
             _ = this.Host.InvokeAsync(() => this.Services.GetRequiredService<ICometModalUiService>().ShowPreventativeActionModal(cometFactorId, rootCauseId));
             this.Host.WaitForAssertion(() => this.Host.Find(".e-combobox input").Change("Fit a handrail"), Wait);
             this.ClickInHost("Add action");
+            await this.WaitForStoreAsync("investigationaction", all => all.Any(a => Text(a, "action") == "Fit a handrail"));
             // The dialog lists the action it added, read with its Action Tracker record.
             this.Host.WaitForAssertion(() => Assert.Contains(this.Host.FindAll("input"), i => i.GetAttribute("value") == "Fit a handrail"), Wait);
 
